@@ -1,0 +1,571 @@
+using Galdator.DTO;
+using Galdator.DTO.Common;
+using Galdator.WCF;
+using Galdator.WSTOOLS;
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Globalization;
+using System.Web;
+
+/// <summary>
+/// Description résumée de GaldatorServices
+/// </summary>
+/// 
+namespace Galdator.WCF
+
+{
+
+    public partial class GaldatorServices : IGaldatorServices
+    {
+        #region terdoctypedocument
+        /// <summary>
+        /// Fills the document-type pick list. Every entry of Objets is checked first, then each
+        /// entry's OE_PARAM is queried in turn and the rows are concatenated into one list. Every
+        /// returned item carries its own clsResultat status.
+        /// </summary>
+        public List<clsPartypedocument> pvgListeTypeDocumentCombo(List<clsObjetEnvoiListe> Objets)
+        {
+            var retour = new BOJ.clsObjetRetour();
+            var Envoi = new BOJ.clsObjetEnvoi();
+            // The key and user read from AppSettings go onto the shared clsDonnee before any
+            // database call. The per-item Envoi objects built later in the loop never receive
+            // them.
+            Envoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            Envoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = (Envoi.OE_D);
+            clsDonnee.vogUtilisateur = (Envoi.OE_X);
+            List<clsPartypedocument> List = new List<clsPartypedocument>();
+            // Setting fr-FR on the current thread changes how the DataRow values are turned into
+            // text by ToString below. For example, a decimal 1234.5 comes out as "1234,5".
+            CultureInfo vlgCulture = new CultureInfo("fr-FR");
+            System.Threading.Thread.CurrentThread.CurrentCulture = vlgCulture;
+            // Validation runs over the whole list before the transaction starts. The first entry
+            // with a missing clsObjetEnvoi or TYPEOPERATION ends the call with a single GNE0001
+            // item, and nothing is sent to the database.
+            foreach (var oi in Objets)
+            {
+                if (oi.clsObjetEnvoi == null)
+                {
+                    clsPartypedocument Ut = new clsPartypedocument();
+                    Ut.clsResultat = new clsResultat();
+                    Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    Ut.clsResultat.SL_RESULTAT = "FALSE";
+                    Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    List.Add(Ut);
+                    return List;
+                }
+
+                else
+                {
+                    if (string.IsNullOrEmpty(oi.clsObjetEnvoi.TYPEOPERATION))
+                    {
+                        clsPartypedocument Ut = new clsPartypedocument();
+                        Ut.clsResultat = new clsResultat();
+                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                        Ut.clsResultat.SL_RESULTAT = "FALSE";
+                        Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                        List.Add(Ut);
+                        return List;
+
+                    }
+                }
+            }
+            // With an empty Objets list the loop below never runs, so the list comes back empty
+            // with no status item at all.
+            try
+            {
+                clsDonnee.pvgDemarrerTransaction();
+                foreach (var oi in Objets)
+                {
+                    Envoi = new BOJ.clsObjetEnvoi();
+                    var Utilisateurs = new WSBLL.clsPartypedocumentWSBLL();
+                    Envoi.OE_PARAM = (oi.OE_PARAM);
+                    // OR_BOOLEEN, and therefore the commit or rollback in finally, reflects only
+                    // the value set by the last SetValue. An entry with no rows adds a GNE0280
+                    // item but does not stop the following entries.
+                    retour.SetValue(true, Utilisateurs.pvgChargerDansDataSetPourCombo(clsDonnee, Envoi), "Opération effectuée avec succès !!!");
+
+                    if (retour.OR_BOOLEEN)
+                    {
+                        // Only the first table of the returned DataSet is read.
+                        if (retour.OR_DATASET.Tables[0].Rows.Count > 0)
+                        {
+
+                            foreach (System.Data.DataRow dataRow in retour.OR_DATASET.Tables[0].Rows)
+                            {
+                                clsPartypedocument Ut = new clsPartypedocument();
+                                Ut.clsResultat = new clsResultat();
+
+                                Ut.TD_CODETYEDOCUMENT = (dataRow["TD_CODETYEDOCUMENT"]).ToString();
+                                Ut.TD_LIBELLEDOCUMENT = (dataRow["TD_LIBELLEDOCUMENT"]).ToString();
+                                Ut.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                Ut.clsResultat.SL_RESULTAT = "TRUE";
+                                Ut.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                List.Add(Ut);
+                            }
+                        }
+                        else
+                        {
+                            clsPartypedocument Ut = new clsPartypedocument();
+                            Ut.clsResultat = new clsResultat();
+                            Ut.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            Ut.clsResultat.SL_RESULTAT = "FALSE";
+                            Ut.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            List.Add(Ut);
+                        }
+                    }
+                    else
+                    {
+                        clsPartypedocument Ut = new clsPartypedocument();
+                        Ut.clsResultat = new clsResultat();
+                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        Ut.clsResultat.SL_RESULTAT = "FALSE";
+                        Ut.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        List.Add(Ut);
+                    }
+                }
+            }
+            catch (System.Data.SqlClient.SqlException ex)
+            {
+                clsPartypedocument Ut = new clsPartypedocument();
+                Ut.clsResultat = new clsResultat();
+                Ut.clsResultat.SL_RESULTAT = "FALSE";
+                Ut.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Ut);
+
+            }
+            catch (System.Exception ex)
+            {
+                clsPartypedocument Ut = new clsPartypedocument();
+                Ut.clsResultat = new clsResultat();
+                Ut.clsResultat.SL_RESULTAT = "FALSE";
+                Ut.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Ut);
+            }
+            finally
+            {
+                // The transaction is always closed here. The argument is the negation of the
+                // status last recorded in retour. An exception thrown before any SetValue leaves
+                // retour as it was created.
+                clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
+            }
+            return List;
+        }
+        #endregion terdoctypedocument
+
+        #region document
+        /// <summary>
+        /// Creates, updates or deletes documents and returns only the first item of the result
+        /// list. TYPEOPERATION "0" needs the type, label and active flag. "1" also needs
+        /// DO_CODEDOCUMENT. "2" needs only DO_CODEDOCUMENT.
+        /// </summary>
+        public clsPardocument pvgMajDocument(List<clsPardocument> Objets)
+        {
+            var retour = new BOJ.clsObjetRetour();
+            var Envoi = new BOJ.clsObjetEnvoi();
+            Envoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            Envoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = (Envoi.OE_D);
+            clsDonnee.vogUtilisateur = (Envoi.OE_X);
+            List<clsPardocument> List = new List<clsPardocument>();
+            CultureInfo vlgCulture = new CultureInfo("fr-FR");
+            System.Threading.Thread.CurrentThread.CurrentCulture = vlgCulture;
+            // The checks are nested so that at most one missing field is reported, in this order:
+            // clsObjetEnvoi, TYPEOPERATION, code, type, label, active flag. Any failure returns
+            // before the transaction starts.
+            foreach (var oi in Objets)
+            {
+                if (oi.clsObjetEnvoi == null)
+                {
+                    clsPardocument Ut = new clsPardocument();
+                    Ut.clsResultat = new clsResultat();
+                    Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    Ut.clsResultat.SL_RESULTAT = "FALSE";
+                    Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    List.Add(Ut);
+                    return List[0];
+                }
+
+                else
+                {
+                    if (string.IsNullOrEmpty(oi.clsObjetEnvoi.TYPEOPERATION))
+                    {
+                        clsPardocument Ut = new clsPardocument();
+                        Ut.clsResultat = new clsResultat();
+                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                        Ut.clsResultat.SL_RESULTAT = "FALSE";
+                        Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                        List.Add(Ut);
+                        return List[0];
+
+                    }
+                    else
+                    {
+                        // The code is required only for TYPEOPERATION "1" and "2". For "0" it may
+                        // be empty.
+                        if (string.IsNullOrEmpty(oi.DO_CODEDOCUMENT) && (oi.clsObjetEnvoi.TYPEOPERATION == "1" || oi.clsObjetEnvoi.TYPEOPERATION == "2"))
+                        {
+                            clsPardocument Ut = new clsPardocument();
+                            Ut.clsResultat = new clsResultat();
+                            Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                            Ut.clsResultat.SL_RESULTAT = "FALSE";
+                            Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_CODEDOCUMENT"; ;
+                            List.Add(Ut);
+                            return List[0];
+
+                        }
+                        else
+                        {
+                            // The type, label and active flag are required only for TYPEOPERATION
+                            // "0" and "1". A "2" request passes with just the code.
+                            if (string.IsNullOrEmpty(oi.TD_CODETYEDOCUMENT) && (oi.clsObjetEnvoi.TYPEOPERATION == "0" || oi.clsObjetEnvoi.TYPEOPERATION == "1"))
+                            {
+                                clsPardocument Ut = new clsPardocument();
+                                Ut.clsResultat = new clsResultat();
+                                Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                                Ut.clsResultat.SL_RESULTAT = "FALSE";
+                                Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TD_CODETYEDOCUMENT"; ;
+                                List.Add(Ut);
+                                return List[0];
+
+                            }
+                            else
+                            {
+                                if (string.IsNullOrEmpty(oi.DO_LIBELLEDOCUMENT) && (oi.clsObjetEnvoi.TYPEOPERATION == "0" || oi.clsObjetEnvoi.TYPEOPERATION == "1"))
+                                {
+                                    clsPardocument Ut = new clsPardocument();
+                                    Ut.clsResultat = new clsResultat();
+                                    Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                                    Ut.clsResultat.SL_RESULTAT = "FALSE";
+                                    Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_LIBELLEDOCUMENT"; ;
+                                    List.Add(Ut);
+                                    return List[0];
+
+                                }
+                                else
+                                {
+                                    // An unrecognised TYPEOPERATION value passes all of these
+                                    // checks and is handed to pvgMiseajour as it stands.
+                                    if (string.IsNullOrEmpty(oi.DO_ACTIF) && (oi.clsObjetEnvoi.TYPEOPERATION == "0" || oi.clsObjetEnvoi.TYPEOPERATION == "1"))
+                                    {
+                                        clsPardocument Ut = new clsPardocument();
+                                        Ut.clsResultat = new clsResultat();
+                                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                                        Ut.clsResultat.SL_RESULTAT = "FALSE";
+                                        Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_ACTIF"; ;
+                                        List.Add(Ut);
+                                        return List[0];
+
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            try
+            {
+                clsDonnee.pvgDemarrerTransaction();
+                // All entries are written inside one transaction, so the finally block commits or
+                // rolls back all of them together.
+                foreach (var oi in Objets)
+                {
+                    Envoi = new BOJ.clsObjetEnvoi();
+                    var Utilisateurs = new WSBLL.clsPardocumentWSBLL();
+                    // Only these four fields and TYPEOPERATION are copied to the business object.
+                    // Anything else on the incoming item is ignored.
+                    BOJ.clsPardocument Utilisateur = new BOJ.clsPardocument();
+                    Utilisateur.DO_CODEDOCUMENT = oi.DO_CODEDOCUMENT;
+                    Utilisateur.TD_CODETYEDOCUMENT = oi.TD_CODETYEDOCUMENT;
+                    Utilisateur.DO_LIBELLEDOCUMENT = oi.DO_LIBELLEDOCUMENT;
+                    Utilisateur.DO_ACTIF = oi.DO_ACTIF;
+                    Utilisateur.TYPEOPERATION = oi.clsObjetEnvoi.TYPEOPERATION;
+                    // A success item is added only when OR_BOOLEEN is true after the call. Because
+                    // the caller receives List[0], it sees the status of the first entry that was
+                    // added, not a summary of all entries.
+                    retour.SetValue(true, Utilisateurs.pvgMiseajour(clsDonnee, Utilisateur, Envoi), "Opération effectuée avec succès !!!");
+                    if (retour.OR_BOOLEEN)
+                    {
+                        clsPardocument Ut = new clsPardocument();
+                        Ut.clsResultat = new clsResultat();
+                        Ut.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        Ut.clsResultat.SL_RESULTAT = "TRUE";
+                        Ut.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        List.Add(Ut);
+                    }
+                }
+
+            }
+            catch (System.Data.SqlClient.SqlException ex)
+            {
+                clsPardocument Ut = new clsPardocument();
+                Ut.clsResultat = new clsResultat();
+                Ut.clsResultat.SL_RESULTAT = "FALSE";
+                Ut.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Ut);
+
+            }
+            catch (System.Exception ex)
+            {
+                clsPardocument Ut = new clsPardocument();
+                Ut.clsResultat = new clsResultat();
+                Ut.clsResultat.SL_RESULTAT = "FALSE";
+                Ut.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Ut);
+            }
+            finally
+            {
+                // Whether changes are committed depends on OR_BOOLEEN as last set by SetValue.
+                clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
+            }
+            // Indexing assumes at least one item was added. An empty Objets list, or a run where
+            // no entry added an item, makes this throw ArgumentOutOfRangeException outside the try
+            // block.
+            return List[0];
+        }
+        /// <summary>
+        /// Lists full document records for each entry's OE_PARAM. The validation, transaction and
+        /// status rules are the same as for the document-type pick list.
+        /// </summary>
+        public List<clsPardocument> pvgListeDocument(List<clsObjetEnvoiListe> Objets)
+        {
+            var retour = new BOJ.clsObjetRetour();
+            var Envoi = new BOJ.clsObjetEnvoi();
+            Envoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            Envoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = (Envoi.OE_D);
+            clsDonnee.vogUtilisateur = (Envoi.OE_X);
+            List<clsPardocument> List = new List<clsPardocument>();
+            CultureInfo vlgCulture = new CultureInfo("fr-FR");
+            System.Threading.Thread.CurrentThread.CurrentCulture = vlgCulture;
+            foreach (var oi in Objets)
+            {
+                if (oi.clsObjetEnvoi == null)
+                {
+                    clsPardocument Ut = new clsPardocument();
+                    Ut.clsResultat = new clsResultat();
+                    Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    Ut.clsResultat.SL_RESULTAT = "FALSE";
+                    Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    List.Add(Ut);
+                    return List;
+                }
+
+                else
+                {
+                    if (string.IsNullOrEmpty(oi.clsObjetEnvoi.TYPEOPERATION))
+                    {
+                        clsPardocument Ut = new clsPardocument();
+                        Ut.clsResultat = new clsResultat();
+                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                        Ut.clsResultat.SL_RESULTAT = "FALSE";
+                        Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                        List.Add(Ut);
+                        return List;
+
+                    }
+                }
+            }
+            try
+            {
+                clsDonnee.pvgDemarrerTransaction();
+                foreach (var oi in Objets)
+                {
+                    Envoi = new BOJ.clsObjetEnvoi();
+                    var Utilisateurs = new WSBLL.clsPardocumentWSBLL();
+                    Envoi.OE_PARAM = (oi.OE_PARAM);
+                    // This uses pvgChargerDansDataSet, which returns all four document columns.
+                    // The pick-list method below calls pvgChargerDansDataSetPourCombo and reads
+                    // only code and label.
+                    retour.SetValue(true, Utilisateurs.pvgChargerDansDataSet(clsDonnee, Envoi), "Opération effectuée avec succès !!!");
+                    if (retour.OR_BOOLEEN)
+                    {
+                        if (retour.OR_DATASET.Tables[0].Rows.Count > 0)
+                        {
+
+                            foreach (System.Data.DataRow dataRow in retour.OR_DATASET.Tables[0].Rows)
+                            {
+                                clsPardocument Ut = new clsPardocument();
+                                Ut.clsResultat = new clsResultat();
+                                // These column names must match the result set exactly, otherwise
+                                // the DataRow indexer throws and the catch adds a FALSE item.
+                                Ut.DO_CODEDOCUMENT = (dataRow["DO_CODEDOCUMENT"]).ToString();
+                                Ut.TD_CODETYEDOCUMENT = (dataRow["TD_CODETYEDOCUMENT"]).ToString();
+                                Ut.DO_LIBELLEDOCUMENT = (dataRow["DO_LIBELLEDOCUMENT"]).ToString();
+                                // DO_ACTIF is returned as the text form of the column value,
+                                // formatted under the fr-FR culture set above.
+                                Ut.DO_ACTIF = (dataRow["DO_ACTIF"]).ToString();
+                                Ut.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                Ut.clsResultat.SL_RESULTAT = "TRUE";
+                                Ut.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                List.Add(Ut);
+                            }
+                        }
+                        else
+                        {
+                            clsPardocument Ut = new clsPardocument();
+                            Ut.clsResultat = new clsResultat();
+                            Ut.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            Ut.clsResultat.SL_RESULTAT = "FALSE";
+                            Ut.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            List.Add(Ut);
+                        }
+                    }
+                    else
+                    {
+                        clsPardocument Ut = new clsPardocument();
+                        Ut.clsResultat = new clsResultat();
+                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        Ut.clsResultat.SL_RESULTAT = "FALSE";
+                        Ut.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        List.Add(Ut);
+                    }
+                }
+            }
+            catch (System.Data.SqlClient.SqlException ex)
+            {
+                clsPardocument Ut = new clsPardocument();
+                Ut.clsResultat = new clsResultat();
+                Ut.clsResultat.SL_RESULTAT = "FALSE";
+                Ut.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Ut);
+
+            }
+            catch (System.Exception ex)
+            {
+                clsPardocument Ut = new clsPardocument();
+                Ut.clsResultat = new clsResultat();
+                Ut.clsResultat.SL_RESULTAT = "FALSE";
+                Ut.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Ut);
+            }
+            finally
+            {
+                clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
+            }
+            return List;
+        }
+        /// <summary>
+        /// Fills the document pick list. Only DO_CODEDOCUMENT and DO_LIBELLEDOCUMENT are set on
+        /// each item, so the type and active flag stay unset.
+        /// </summary>
+        public List<clsPardocument> pvgListeDocumentCombo(List<clsObjetEnvoiListe> Objets)
+        {
+            var retour = new BOJ.clsObjetRetour();
+            var Envoi = new BOJ.clsObjetEnvoi();
+            Envoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            Envoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = (Envoi.OE_D);
+            clsDonnee.vogUtilisateur = (Envoi.OE_X);
+            List<clsPardocument> List = new List<clsPardocument>();
+            CultureInfo vlgCulture = new CultureInfo("fr-FR");
+            System.Threading.Thread.CurrentThread.CurrentCulture = vlgCulture;
+            // As in the other list methods, TYPEOPERATION must be present even though its value is
+            // never passed to the query.
+            foreach (var oi in Objets)
+            {
+                if (oi.clsObjetEnvoi == null)
+                {
+                    clsPardocument Ut = new clsPardocument();
+                    Ut.clsResultat = new clsResultat();
+                    Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    Ut.clsResultat.SL_RESULTAT = "FALSE";
+                    Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    List.Add(Ut);
+                    return List;
+                }
+
+                else
+                {
+                    if (string.IsNullOrEmpty(oi.clsObjetEnvoi.TYPEOPERATION))
+                    {
+                        clsPardocument Ut = new clsPardocument();
+                        Ut.clsResultat = new clsResultat();
+                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                        Ut.clsResultat.SL_RESULTAT = "FALSE";
+                        Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                        List.Add(Ut);
+                        return List;
+
+                    }
+                }
+            }
+            try
+            {
+                clsDonnee.pvgDemarrerTransaction();
+                foreach (var oi in Objets)
+                {
+                    Envoi = new BOJ.clsObjetEnvoi();
+                    var Utilisateurs = new WSBLL.clsPardocumentWSBLL();
+                    Envoi.OE_PARAM = (oi.OE_PARAM);
+                    // A query error surfaces as an exception, not as a false OR_BOOLEEN. The catch
+                    // blocks report it with the exception message and no message code.
+                    retour.SetValue(true, Utilisateurs.pvgChargerDansDataSetPourCombo(clsDonnee, Envoi), "Opération effectuée avec succès !!!");
+                    if (retour.OR_BOOLEEN)
+                    {
+                        if (retour.OR_DATASET.Tables[0].Rows.Count > 0)
+                        {
+
+                            foreach (System.Data.DataRow dataRow in retour.OR_DATASET.Tables[0].Rows)
+                            {
+                                clsPardocument Ut = new clsPardocument();
+                                Ut.clsResultat = new clsResultat();
+                                Ut.DO_CODEDOCUMENT = (dataRow["DO_CODEDOCUMENT"]).ToString();
+                                Ut.DO_LIBELLEDOCUMENT = (dataRow["DO_LIBELLEDOCUMENT"]).ToString();
+                                Ut.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                Ut.clsResultat.SL_RESULTAT = "TRUE";
+                                Ut.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                List.Add(Ut);
+                            }
+                        }
+                        else
+                        {
+                            clsPardocument Ut = new clsPardocument();
+                            Ut.clsResultat = new clsResultat();
+                            Ut.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            Ut.clsResultat.SL_RESULTAT = "FALSE";
+                            Ut.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            List.Add(Ut);
+                        }
+                    }
+                    else
+                    {
+                        clsPardocument Ut = new clsPardocument();
+                        Ut.clsResultat = new clsResultat();
+                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        Ut.clsResultat.SL_RESULTAT = "FALSE";
+                        Ut.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        List.Add(Ut);
+                    }
+                }
+            }
+            catch (System.Data.SqlClient.SqlException ex)
+            {
+                clsPardocument Ut = new clsPardocument();
+                Ut.clsResultat = new clsResultat();
+                Ut.clsResultat.SL_RESULTAT = "FALSE";
+                Ut.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Ut);
+
+            }
+            catch (System.Exception ex)
+            {
+                clsPardocument Ut = new clsPardocument();
+                Ut.clsResultat = new clsResultat();
+                Ut.clsResultat.SL_RESULTAT = "FALSE";
+                Ut.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Ut);
+            }
+            finally
+            {
+                // The read runs inside a transaction like the write methods, and it is closed here
+                // on every path.
+                clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
+            }
+            return List;
+        }
+
+        #endregion document
+    }
+}

@@ -1,0 +1,669 @@
+using Galdator.BOJ;
+using Galdator.WSTOOLS;
+using System;
+using System.CodeDom;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data.SqlClient;
+using System.Runtime.Remoting.Services;
+using System.Security.Cryptography;
+using System.Web;
+
+namespace Galdator.WCF
+{    
+    public partial class GaldatorServices : IGaldatorServices
+    {
+        //Mise à jour d'une facturation
+        public Galdator.DTO.clsFacturation pvgMajFacturation(List<Galdator.DTO.clsFacturation> Objets)
+        {
+            //Déclaration des variables
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+
+            // Declared outside the loops because the down-payment step after the payment loop
+            // reuses the last instance filled.
+            clsFacturationreglementdetail clsFacturationreglementdetail = new clsFacturationreglementdetail();
+            // Starts empty so that an invoice with no payment lines still reports a defined value
+            // instead of null.
+            string strResultat = "";
+            //Objet d'envoi du constructeur NameValueCollection
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
+
+            // Read on every call, so a change in the configuration takes effect without restarting
+            // the service.
+            clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+            // The identifier set here applies to all database calls made through clsDonnee for
+            // this request.
+            clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+
+            //On attribut à la cléf de cryptage de la base de données
+            clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+            //On attribut l'identificant de l'utilisateur
+            clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
+
+
+            //Déclaration de la liste d'objet des services
+            List<Galdator.DTO.clsFacturation> Lienservice = new List<Galdator.DTO.clsFacturation>();
+
+           //On change de culture
+            System.Globalization.CultureInfo cultureinfo = new System.Globalization.CultureInfo("fr-FR");
+            // The thread culture is set before any parsing. DateTime.Parse and double.Parse below
+            // depend on it: dates are read day first, and decimals use a comma, so "12,5" parses
+            // to 12.5 while "12.5" fails or is misread. Moving this line after the parsing changes
+            // every stored amount and date.
+            System.Threading.Thread.CurrentThread.CurrentCulture = cultureinfo;           
+            
+            //BOUCLE DE VALIDATION**************************************************
+            foreach (var Objet in Objets) 
+            {
+
+                //Vérifier l'existence da clsObjetEnvoi
+                if (Objet.clsObjetEnvoi == null)
+                {
+                    // In the first loop every header is checked before any write, so one invalid
+                    // invoice rejects the whole request with nothing touched.
+                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                    // All validation failures share this code. The field at fault is named only in
+                    // SL_MESSAGE.
+                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    Lienservice.Add(clsFacturation1);
+                    return Lienservice[0];
+                }
+                else if (string.IsNullOrEmpty(Objet.clsObjetEnvoi.TYPEOPERATION))
+                {
+                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    Lienservice.Add(clsFacturation1);
+                    return Lienservice[0];
+                }else if (string.IsNullOrEmpty(Objet.FA_CODEFACTURATION) && (Objet.clsObjetEnvoi.TYPEOPERATION == "1" || Objet.clsObjetEnvoi.TYPEOPERATION == "2"))
+                {
+                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FA_CODEFACTURATION ";
+                    Lienservice.Add(clsFacturation1);
+                    return Lienservice[0];
+                }
+                else if (string.IsNullOrEmpty(Objet.NF_CODENATUREFACTURATION) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NF_CODENATUREFACTURATION";
+                    Lienservice.Add(clsFacturation1);
+                    return Lienservice[0];
+                }
+                else if (string.IsNullOrEmpty(Objet.AN_CODEANTENNE) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
+                    Lienservice.Add(clsFacturation1);
+                    return Lienservice[0];
+                }
+                else if (string.IsNullOrEmpty(Objet.FA_LIBELLEFACTURATION) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FA_LIBELLEFACTURATION";
+                    Lienservice.Add(clsFacturation1);
+                    return Lienservice[0];
+                }
+                else if (string.IsNullOrEmpty(Objet.AG_CODEAGENT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AG_CODEAGENT";
+                    Lienservice.Add(clsFacturation1);
+                    return Lienservice[0];
+                }
+                else if (string.IsNullOrEmpty(Objet.MONTANTVERSEMENT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! MONTANTVERSEMENT";
+                    Lienservice.Add(clsFacturation1);
+                    return Lienservice[0];
+                }
+                else if (string.IsNullOrEmpty(Objet.FA_DATEFACTURATION) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FA_DATEFACTURATION";
+                    Lienservice.Add(clsFacturation1);
+                    return Lienservice[0];
+                }
+                else if (string.IsNullOrEmpty(Objet.FA_STATUT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FA_STATUT  ";
+                    Lienservice.Add(clsFacturation1);
+                    return Lienservice[0];
+                }
+            }
+
+            //BOUCLE SQL***********************************************************
+            try
+            {
+                // Validation of the invoice headers happens before this point. Detail lines are
+                // validated only inside the transaction, after their header has already been
+                // written, so their errors depend on the finally block to be undone.
+                clsDonnee.pvgDemarrerTransaction();//Début de la transaction
+
+                
+
+                //Boucle pour chaque objets de type Facturation
+                foreach (var Objet in Objets)
+                {
+                    //Objet d'envoi du constructeur NameValueCollection
+                    clsObjetEnvoi = new clsObjetEnvoi();
+
+                    // A new, empty send object replaces the configured one for each invoice. It is
+                    // passed unchanged to every BLL call for that invoice.
+                    Galdator.WSBLL.clsFacturationWSBLL clsFacturationWSBLL = new Galdator.WSBLL.clsFacturationWSBLL();
+                    clsFacturation clsFacturation = new clsFacturation();
+                    clsFacturation.FA_CODEFACTURATION = Objet.FA_CODEFACTURATION;
+                    clsFacturation.AN_CODEANTENNE = Objet.AN_CODEANTENNE;
+                    clsFacturation.FA_LIBELLEFACTURATION = Objet.FA_LIBELLEFACTURATION;
+                    clsFacturation.AG_CODEAGENT = Objet.AG_CODEAGENT;
+                    clsFacturation.NF_CODENATUREFACTURATION = Objet.NF_CODENATUREFACTURATION;
+                    clsFacturation.AC_CODEACTEUR = Objet.AC_CODEACTEUR;
+                    clsFacturation.SI_CODESITE = Objet.SI_CODESITE;
+                    // Validation only guarantees that the field is non-empty. A value the fr-FR
+                    // parser cannot read throws here and lands in the generic catch.
+                    clsFacturation.FA_DATEFACTURATION = DateTime.Parse(Objet.FA_DATEFACTURATION);
+                    clsFacturation.FA_REFERENCEFACTURE = Objet.FA_REFERENCEFACTURE;
+                    clsFacturation.FA_STATUT = Objet.FA_STATUT;
+                    // The operation type drives which header fields were required: "0" and "1"
+                    // need nature, antenna, label, agent, amount, date and status, while "1" and
+                    // "2" need FA_CODEFACTURATION.
+                    clsFacturation.TYPEOPERATION = Objet.clsObjetEnvoi.TYPEOPERATION;                   
+
+                    //BOJ POUR LA FACTURATION************************
+                    clsObjetRetour.SetValue(true, clsFacturationWSBLL.pvgMiseajour(clsDonnee, clsFacturation, clsObjetEnvoi), "Opération effectuée avec succès !!!");
+
+                    //Si le résultat de la précédente opération renvoie true alors on continu sinon retourne un message d'erreur
+                    if (clsObjetRetour.OR_BOOLEEN == true)
+                    {
+                        //récupère le numéro intelligent de la facturation
+                        string NumeroFacture = clsObjetRetour.OR_STRING;
+
+                        //BOJ POUR FACTURATIONDETAILSTOCK***********************
+                        if (Objet.clsFacturationdetailstocks != null)
+                        {
+                            // Detail lines are inserted in the order received, each linked to the
+                            // number returned for the header, not to any code the client sent.
+                            foreach (var lstFacturationdetailstock in Objet.clsFacturationdetailstocks)
+                            {
+                                // Each detail must carry its own send object. A missing one aborts
+                                // the whole request even if earlier lines were valid.
+                                if (lstFacturationdetailstock.clsObjetEnvoi == null)
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.AN_CODEANTENNE))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.clsObjetEnvoi.TYPEOPERATION))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.PR_CODEPRODUIT) && string.IsNullOrEmpty(lstFacturationdetailstock.LT_CODELOT))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! PR_CODEPRODUIT ou LT_CODELOT";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_QUANTITEENTREE))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_QUANTITEENTREE";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_QUANTITESORTIE))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_QUANTITESORTIE";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_PRIXUNITAIREACHAT))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_PRIXUNITAIREACHAT";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_PRIXUNITAIREAVENTE))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_PRIXUNITAIREAVENTE";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_STATUT))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_STATUT";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_DATESAISIE))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_DATESAISIE";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+
+
+                                
+                                    clsFacturationdetailstock clsFacturationdetailstock = new clsFacturationdetailstock();
+                                    clsFacturationdetailstock.AN_CODEANTENNE = lstFacturationdetailstock.AN_CODEANTENNE;
+                                    clsFacturationdetailstock.FS_CODEFACTURATIONDETAILSTOCK = lstFacturationdetailstock.FS_CODEFACTURATIONDETAILSTOCK;
+                                    // The link to the header comes from the header write, so the
+                                    // client value for FA_CODEFACTURATION on detail lines is
+                                    // ignored.
+                                    clsFacturationdetailstock.FA_CODEFACTURATION = NumeroFacture;
+                                    clsFacturationdetailstock.PR_CODEPRODUIT = lstFacturationdetailstock.PR_CODEPRODUIT;
+                                    clsFacturationdetailstock.LT_CODELOT = lstFacturationdetailstock.LT_CODELOT;
+                                    // int.Parse accepts no decimals. A quantity such as "2,5"
+                                    // throws and rolls back the whole request.
+                                    clsFacturationdetailstock.FS_QUANTITEENTREE = int.Parse(lstFacturationdetailstock.FS_QUANTITEENTREE);
+                                    clsFacturationdetailstock.FS_QUANTITESORTIE = int.Parse(lstFacturationdetailstock.FS_QUANTITESORTIE);
+                                    // Parsed under fr-FR, so "1500,75" gives 1500.75.
+                                    clsFacturationdetailstock.FS_PRIXUNITAIREACHAT = double.Parse(lstFacturationdetailstock.FS_PRIXUNITAIREACHAT);
+                                    clsFacturationdetailstock.FS_PRIXUNITAIREAVENTE = double.Parse(lstFacturationdetailstock.FS_PRIXUNITAIREAVENTE);
+                                    clsFacturationdetailstock.FS_STATUT = lstFacturationdetailstock.FS_STATUT;
+                                    // Parsed day first under fr-FR.
+                                    clsFacturationdetailstock.FS_DATESAISIE = DateTime.Parse(lstFacturationdetailstock.FS_DATESAISIE);
+                                    clsFacturationdetailstock.TYPEOPERATION = lstFacturationdetailstock.clsObjetEnvoi.TYPEOPERATION; 
+                                
+                                    //Déclaration des paramettres 
+                                    Galdator.WSBLL.clsFacturationdetailstockWSBLL clsFacturationdetailstockWSBLL = new Galdator.WSBLL.clsFacturationdetailstockWSBLL();
+
+                                     // The return value is discarded. A detail write that reports
+                                     // failure without throwing does not stop the invoice from
+                                     // succeeding.
+                                     clsFacturationdetailstockWSBLL.pvgMiseajour(clsDonnee, clsFacturationdetailstock, clsObjetEnvoi);
+                                
+                            }                                                
+                        }
+
+
+                        //BOJ pour Facturationreglementdetail*******************
+                        if (Objet.clsFacturationreglementdetails != null)
+                        {
+                            // 0 means no piece number has been drawn yet for this invoice. 1 means
+                            // later lines must reuse strFRNUMEROPIECE.
+                            int IntTrouverPourFRNUMEROPIECE = 0;//0=piece pas encore incrémenté avec function(incrementtitremvt)     1=piece déjà passé dans la function(incrementtitremvt) et continuer pour FR_NUMEROSEQUENCE
+                            // Reset for each invoice, so two invoices in one request never share a
+                            // piece number.
+                            string strFRNUMEROPIECE = "";//Stocker le FR_NUMEROPIECE une seule fois au debut du premier item
+                            foreach (var lstFacturationReglementDetail in Objet.clsFacturationreglementdetails)
+                            {
+                                // The same rule applies here: each payment line carries its own
+                                // send object, and any missing field aborts the request through
+                                // the finally block.
+                                if (lstFacturationReglementDetail.clsObjetEnvoi == null)
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.AN_CODEANTENNE))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.clsObjetEnvoi.TYPEOPERATION))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.AG_CODEAGENT))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AG_CODEAGENT";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.TO_CODETYPESCHEMACOMPTABLE))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TO_CODETYPESCHEMACOMPTABLE";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_NUMEROPIECE))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_NUMEROPIECE";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_NUMEROSEQUENCE))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_NUMEROSEQUENCE";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_DATEPIECE))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_DATEPIECE";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_DATESAISIE))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_DATESAISIE";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_LIBELLEFACTURATIONREGLEMENTDETAIL";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_ANNULER))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_ANNULER";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_MONTANTCREDIT))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_MONTANTCREDIT";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_MONTANTDEBIT))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_MONTANTDEBIT";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.CO_CODECOMPTE))
+                                {
+                                    Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
+                                    clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
+                                    clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
+                                    clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
+                                    clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! CO_CODECOMPTE";
+                                    Lienservice.Add(clsFacturation1);
+                                    return Lienservice[0];
+                                }
+                                
+                                    clsFacturationreglementdetail = new clsFacturationreglementdetail();
+                                    clsFacturationreglementdetail.AN_CODEANTENNE = lstFacturationReglementDetail.AN_CODEANTENNE;
+                                    clsFacturationreglementdetail.FR_CODEFACTURATIONREGLEMENTDETAIL = lstFacturationReglementDetail.FR_CODEFACTURATIONREGLEMENTDETAIL;
+                                    // Payment lines are also linked to the number returned for the
+                                    // header.
+                                    clsFacturationreglementdetail.FA_CODEFACTURATION = NumeroFacture;
+                                    clsFacturationreglementdetail.MR_CODEMODEREGLEMENT = lstFacturationReglementDetail.MR_CODEMODEREGLEMENT;
+                                    clsFacturationreglementdetail.AG_CODEAGENT = lstFacturationReglementDetail.AG_CODEAGENT;
+                                    clsFacturationreglementdetail.AC_CODEACTEUR = lstFacturationReglementDetail.AC_CODEACTEUR;
+                                    clsFacturationreglementdetail.TO_CODETYPESCHEMACOMPTABLE = lstFacturationReglementDetail.TO_CODETYPESCHEMACOMPTABLE;
+                                    clsFacturationreglementdetail.SI_CODESITE = lstFacturationReglementDetail.SI_CODESITE;
+                                    clsFacturationreglementdetail.LT_CODELOT = lstFacturationReglementDetail.LT_CODELOT;
+                                    clsFacturationreglementdetail.FR_NUMEROPIECE = lstFacturationReglementDetail.FR_NUMEROPIECE;
+                                    clsFacturationreglementdetail.FR_NUMEROSEQUENCE = lstFacturationReglementDetail.FR_NUMEROSEQUENCE;
+                                    // Both dates are read day first.
+                                    clsFacturationreglementdetail.FR_DATEPIECE = DateTime.Parse(lstFacturationReglementDetail.FR_DATEPIECE);
+                                    clsFacturationreglementdetail.FR_DATESAISIE = DateTime.Parse(lstFacturationReglementDetail.FR_DATESAISIE);
+                                    clsFacturationreglementdetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL = lstFacturationReglementDetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL;
+                                    clsFacturationreglementdetail.FR_REFERENCEFACTURATIONREGLEMENTDETAIL = lstFacturationReglementDetail.FR_REFERENCEFACTURATIONREGLEMENTDETAIL;
+                                    // Amounts are parsed under fr-FR with a decimal comma.
+                                    clsFacturationreglementdetail.FR_MONTANTCREDIT = double.Parse(lstFacturationReglementDetail.FR_MONTANTCREDIT);
+                                    clsFacturationreglementdetail.FR_MONTANTDEBIT = double.Parse(lstFacturationReglementDetail.FR_MONTANTDEBIT);
+                                    clsFacturationreglementdetail.FR_ANNULER = lstFacturationReglementDetail.FR_ANNULER;
+                                    clsFacturationreglementdetail.FR_REMETTANT = lstFacturationReglementDetail.FR_REMETTANT;
+                                    clsFacturationreglementdetail.TYPEOPERATION = lstFacturationReglementDetail.clsObjetEnvoi.TYPEOPERATION;
+                                    clsFacturationreglementdetail.CO_CODECOMPTE = lstFacturationReglementDetail.CO_CODECOMPTE;
+
+                                    //Déclaration des paramettres 
+                                    Galdator.WSBLL.clsFacturationreglementdetailWSBLL clsFacturationreglementdetailWSBLL = new Galdator.WSBLL.clsFacturationreglementdetailWSBLL();
+                                    // The piece number is incremented only on the first line.
+                                    // Every later line reuses it, so all payment lines of one
+                                    // invoice share one piece number. The FR_NUMEROPIECE the
+                                    // client sent is still required by validation but always
+                                    // overwritten.
+                                    if (IntTrouverPourFRNUMEROPIECE == 0)//Condition Boucle qui donne FR_NUMEROPIECE incrémenté une seule fois au premier tour de la boucle et saisie réutilisé
+                                    {
+                                       strFRNUMEROPIECE = clsFacturationreglementdetailWSBLL.pvgIncrementmvts(clsDonnee, clsFacturationreglementdetail);
+                                        IntTrouverPourFRNUMEROPIECE = 1;
+                                    }
+                                    // Applied on every line, including the first, so the client
+                                    // value never reaches the database.
+                                    clsFacturationreglementdetail.FR_NUMEROPIECE = strFRNUMEROPIECE;
+
+                                // Each payment line overwrites strResultat. After the loop it
+                                // holds the result of the last line only.
+                                strResultat = clsFacturationreglementdetailWSBLL.pvgMiseajour(clsDonnee, clsFacturationreglementdetail, clsObjetEnvoi);                                  
+                            }
+
+                            // The down payment is read from the first object of the request, not
+                            // the current one. It is booked only when that invoice also carries a
+                            // non-null payment-detail list. Parsing uses fr-FR: "0" books nothing,
+                            // and "150,5" books a credit of 150.5.
+                            if (double.Parse( Objets[0].MONTANTVERSEMENT) > 0)
+                            {
+                                // This entry reuses the object filled for the last payment line of
+                                // the loop. Every field not overwritten below (antenna, agent,
+                                // account, dates, label) comes from that last line. If the list
+                                // was empty, it is the bare object created at the top of the
+                                // method.
+                                Galdator.WSBLL.clsFacturationreglementdetailWSBLL clsFacturationreglementdetailWSBLL1 = new Galdator.WSBLL.clsFacturationreglementdetailWSBLL();
+                                // The down payment gets its own freshly incremented piece number,
+                                // separate from the one shared by the loop lines. If there were
+                                // three payment lines, they share one number and the down payment
+                                // takes the next one.
+                                strFRNUMEROPIECE = clsFacturationreglementdetailWSBLL1.pvgIncrementmvts(clsDonnee, clsFacturationreglementdetail);
+                                IntTrouverPourFRNUMEROPIECE = 1;
+                                clsFacturationreglementdetail.FR_NUMEROPIECE = strFRNUMEROPIECE;
+                                // The payment mode comes from the first object of the request, not
+                                // from the last payment line.
+                                clsFacturationreglementdetail.MR_CODEMODEREGLEMENT = Objets[0].MR_CODEMODEREGLEMENT;
+                                clsFacturationreglementdetail.FR_MONTANTCREDIT = double.Parse(Objets[0].MONTANTVERSEMENT);
+                                // A down payment is always booked as a pure credit, whatever the
+                                // last line's debit was.
+                                clsFacturationreglementdetail.FR_MONTANTDEBIT = 0;
+                                // This call replaces the result of the last pvgMiseajour. The code
+                                // returned to the client therefore comes from the down-payment
+                                // booking whenever one is made.
+                                strResultat = clsFacturationreglementdetailWSBLL1.pvgMiseajourVersement(clsDonnee, clsFacturationreglementdetail, clsObjetEnvoi);
+
+                            }
+                        }
+
+
+
+                        //RESULTAT FINAL POUR L'APPLIC
+                        Galdator.DTO.clsFacturation clsFacturation2 = new Galdator.DTO.clsFacturation();
+                        clsFacturation2.clsResultat = new Galdator.DTO.Common.clsResultat();
+                        // The code reported to the client is the last payment result, not
+                        // NumeroFacture. An invoice sent without payment lines therefore reports
+                        // an empty string here.
+                        clsFacturation2.FA_CODEFACTURATION = strResultat;
+                        // SUCCESS is set only here. Failures carry either GNE0001 or no code.
+                        clsFacturation2.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        clsFacturation2.clsResultat.SL_RESULTAT = "TRUE";
+                        clsFacturation2.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        // One entry is added per successfully processed invoice, in request order.
+                        Lienservice.Add(clsFacturation2);
+
+                    }
+
+
+                }
+
+                
+            }
+            catch (SqlException ex)
+            {
+                // The more specific SqlException is caught first. Both handlers build the same
+                // result, with the database message passed through and no SL_CODEMESSAGE set.
+                Galdator.DTO.clsFacturation clsFacturation = new Galdator.DTO.clsFacturation();
+                clsFacturation.clsResultat = new Galdator.DTO.Common.clsResultat();
+                clsFacturation.clsResultat.SL_RESULTAT = "FALSE";
+                clsFacturation.clsResultat.SL_MESSAGE = ex.Message;
+                // Appended after any success entries already built, so this entry is first only
+                // when the failure occurs on the first invoice.
+                Lienservice.Add(clsFacturation);
+                
+            }
+            catch (Exception ex)
+            {
+                // Catches parse failures such as a quantity or date the fr-FR culture cannot read.
+                Galdator.DTO.clsFacturation clsFacturation = new Galdator.DTO.clsFacturation();
+                clsFacturation.clsResultat = new Galdator.DTO.Common.clsResultat();
+                clsFacturation.clsResultat.SL_RESULTAT = "FALSE";
+                clsFacturation.clsResultat.SL_MESSAGE = ex.Message;
+                Lienservice.Add(clsFacturation);
+                
+            }
+            finally
+            {
+                // This check also runs after the early validation returns inside the try block,
+                // because finally executes on return. Those returns put a FALSE entry first, so
+                // everything already written in this call goes through the failure path below,
+                // including an invoice header whose detail lines failed validation.
+                if (Lienservice[0].clsResultat.SL_RESULTAT == "FALSE")
+                {
+                    // Only the first entry in the list decides the outcome. Success entries for
+                    // later invoices and an error appended after them do not change what is
+                    // decided here.
+                    clsObjetRetour.OR_BOOLEEN = false;
+                }
+                // The flag passed is the negation of the success flag. A failed first result
+                // passes true, and a successful run passes false.
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+            }
+            
+
+            // The caller always receives only the first entry. With several invoices in one
+            // request, the results of the second and later ones are built but never returned.
+            return Lienservice[0];
+
+        }
+
+
+
+
+
+    }
+}

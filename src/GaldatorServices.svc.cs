@@ -1,0 +1,508 @@
+using Galdator.BOJ;
+using Galdator.DTO;
+using Galdator.WSBLL;
+using Galdator.WSTOOLS;
+using Galdator.WCF;
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
+using System.Data.SqlClient;
+using clsAntenne = Galdator.DTO.clsAntenne;
+using Common = Galdator.DTO.Common;
+
+namespace Galdator.WCF
+{
+    public partial class GaldatorServices : IGaldatorServices
+    {
+        #region Antenne
+        public clsAntenne pvgMajAntenne(List<clsAntenne> Objets)
+        {
+            clsObjetRetour clsRetour = new clsObjetRetour();
+            clsObjetEnvoi clsEnvoi = new clsObjetEnvoi();
+
+            clsEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            clsEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+
+            clsDonnee.vogCleCryptage = clsEnvoi.OE_D;
+            clsDonnee.vogUtilisateur = clsEnvoi.OE_X;
+
+            List<clsAntenne> listLogin = new List<clsAntenne>();
+            System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("fr-FR");
+            System.Threading.Thread.CurrentThread.CurrentCulture = ci;
+
+            foreach (var item in Objets)
+            {
+                if (item.clsObjetEnvoi == null)
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+
+                    listLogin.Add(login);
+
+                    return listLogin[0];
+                }
+               
+                if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+
+                    listLogin.Add(login);
+
+                    return listLogin[0];
+                }
+
+                if (string.IsNullOrEmpty(item.AN_CODEANTENNE)
+                    && (item.clsObjetEnvoi.TYPEOPERATION == "1" || item.clsObjetEnvoi.TYPEOPERATION == "2"))
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
+
+                    listLogin.Add(login);
+
+                    return listLogin[0];
+                }
+
+                if (string.IsNullOrEmpty(item.ET_CODEETABLISSEMENT)
+                    && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! ET_CODEETABLISSEMENT";
+
+                    listLogin.Add(login);
+
+                    return listLogin[0];
+                }
+
+                if (string.IsNullOrEmpty(item.AN_LIBELLEANTENNE)
+                    && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_LIBELLEANTENNE";
+
+                    listLogin.Add(login);
+
+                    return listLogin[0];
+                }
+
+                if (string.IsNullOrEmpty(item.AN_CONTACT)
+                    && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CONTACT";
+
+                    listLogin.Add(login);
+
+                    return listLogin[0];
+                }
+
+                if (string.IsNullOrEmpty(item.AN_EMAIL)
+                    && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_EMAIL";
+
+                    listLogin.Add(login);
+
+                    return listLogin[0];
+                }
+
+                if (string.IsNullOrEmpty(item.AN_MOTDEPASSEEMAIL)
+                    && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_MOTDEPASSEEMAIL";
+
+                    listLogin.Add(login);
+
+                    return listLogin[0];
+                }
+
+                if (string.IsNullOrEmpty(item.AN_ADRESSEGEOGRAPHIQUE)
+                    && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_ADRESSEGEOGRAPHIQUE";
+
+                    listLogin.Add(login);
+
+                    return listLogin[0];
+                }
+
+                if (string.IsNullOrEmpty(item.AN_DATECREATION)
+                    && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_DATECREATION";
+
+                    listLogin.Add(login);
+
+                    return listLogin[0];
+                }
+
+                if (string.IsNullOrEmpty(item.AN_DATESAISIE)
+                    && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_DATESAISIE";
+
+                    listLogin.Add(login);
+
+                    return listLogin[0];
+                }
+             
+            }
+
+            try
+            {
+                clsDonnee.pvgDemarrerTransaction();
+
+                foreach (var item in Objets)
+                {
+                    clsEnvoi = new clsObjetEnvoi();
+
+                    Galdator.WSBLL.clsAntenneWSBLL clsAntenneWSBLL = new clsAntenneWSBLL();
+
+                    Galdator.BOJ.clsAntenne clsAntenne = new Galdator.BOJ.clsAntenne();
+
+                    clsAntenne.AN_CODEANTENNE = item.AN_CODEANTENNE;
+                    clsAntenne.AG_CODEAGENT = item.AG_CODEAGENT;
+                    clsAntenne.ET_CODEETABLISSEMENT = item.ET_CODEETABLISSEMENT;
+                    clsAntenne.AN_LIBELLEANTENNE = item.AN_LIBELLEANTENNE;
+                    clsAntenne.AN_CONTACT = item.AN_CONTACT;
+                    clsAntenne.AN_EMAIL = item.AN_EMAIL;
+                    clsAntenne.AN_MOTDEPASSEEMAIL = item.AN_MOTDEPASSEEMAIL;
+                    clsAntenne.AN_ADRESSEGEOGRAPHIQUE = item.AN_ADRESSEGEOGRAPHIQUE;
+                    clsAntenne.AN_DATECREATION = DateTime.Parse(item.AN_DATECREATION);
+                    clsAntenne.AN_DATESAISIE = DateTime.Parse(item.AN_DATESAISIE);
+                    clsAntenne.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
+
+                    clsRetour.SetValue(true, clsAntenneWSBLL.pvgMiseajour(clsDonnee, clsAntenne, clsEnvoi), "Opération effectuée avec succès !!!");
+
+                    if (clsRetour.OR_BOOLEEN)
+                    {
+                        clsAntenne login = new clsAntenne();
+                        login.clsResultat = new Common.clsResultat();
+                        login.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        login.clsResultat.SL_RESULTAT = "TRUE";
+                        login.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+
+                        listLogin.Add(login);
+                    }
+                }
+            }
+            catch (SqlException sqlEx)
+            {
+                clsAntenne login = new clsAntenne();
+                login.clsResultat = new Common.clsResultat();
+                login.clsResultat.SL_RESULTAT = "FALSE";
+                login.clsResultat.SL_MESSAGE = sqlEx.Message;
+                listLogin.Add(login);
+            }
+            catch (Exception ex)
+            {
+                clsAntenne login = new clsAntenne();
+                login.clsResultat = new Common.clsResultat();
+                login.clsResultat.SL_RESULTAT = "FALSE";
+                login.clsResultat.SL_MESSAGE = ex.Message;
+                listLogin.Add(login);
+            }
+            finally
+            {
+                clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN);
+            }
+
+            return listLogin[0];
+        }
+
+        public List<clsAntenne> pvgListeAntenne(List<Common.clsObjetEnvoiListe> Objets)
+        {
+            clsObjetRetour clsRetour = new clsObjetRetour();
+            clsObjetEnvoi clsEnvoi = new clsObjetEnvoi();
+
+            clsEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            clsEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+
+            clsDonnee.vogCleCryptage = clsEnvoi.OE_D;
+            clsDonnee.vogUtilisateur = clsEnvoi.OE_X;
+
+            List<clsAntenne> listLogin = new List<clsAntenne>();
+            System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("fr-FR");
+            System.Threading.Thread.CurrentThread.CurrentCulture = ci;
+
+            foreach (Common.clsObjetEnvoiListe item in Objets)
+            {
+                if (item.clsObjetEnvoi == null)
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+
+                    listLogin.Add(login);
+
+                    return listLogin;
+                }
+
+                if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+
+                    listLogin.Add(login);
+
+                    return listLogin;
+                }
+            }
+
+            try
+            {
+                clsDonnee.pvgDemarrerTransaction();
+
+                foreach (Common.clsObjetEnvoiListe item in Objets)
+                {
+                    clsEnvoi = new clsObjetEnvoi();
+
+                    Galdator.WSBLL.clsAntenneWSBLL clsAntenneWSBLL = new clsAntenneWSBLL();
+
+                    clsEnvoi.OE_PARAM = item.OE_PARAM;
+
+                    clsRetour.SetValue(true, clsAntenneWSBLL.pvgChargerDansDataSet(clsDonnee, clsEnvoi), "Opération effectuée avec succès !!!");
+
+                    if (clsRetour.OR_BOOLEEN)
+                    {
+                        if (clsRetour.OR_DATASET.Tables[0].Rows.Count > 0)
+                        {
+                            foreach (DataRow ligne in clsRetour.OR_DATASET.Tables[0].Rows)
+                            {
+                                clsAntenne login = new clsAntenne();
+                                login.clsResultat = new Common.clsResultat();
+                                login.AN_CODEANTENNE = ligne["AN_CODEANTENNE"].ToString();
+                                login.AG_CODEAGENT = ligne["AG_CODEAGENT"].ToString();
+                                login.ET_CODEETABLISSEMENT = ligne["ET_CODEETABLISSEMENT"].ToString();
+                                login.AN_LIBELLEANTENNE = ligne["AN_LIBELLEANTENNE"].ToString();
+                                login.AN_CONTACT = ligne["AN_CONTACT"].ToString();
+                                login.AN_EMAIL = ligne["AN_EMAIL"].ToString();
+                                login.AN_MOTDEPASSEEMAIL = ligne["AN_MOTDEPASSEEMAIL"].ToString();
+                                login.AN_ADRESSEGEOGRAPHIQUE = ligne["AN_ADRESSEGEOGRAPHIQUE"].ToString();
+                                login.AN_DATECREATION = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(ligne["AN_DATECREATION"].ToString());
+                                login.AN_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(ligne["AN_DATESAISIE"].ToString());
+
+                                login.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                login.clsResultat.SL_RESULTAT = "TRUE";
+                                login.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+
+                                listLogin.Add(login);
+                            }
+                        }
+                        else
+                        {
+                            clsAntenne login = new clsAntenne();
+                            login.clsResultat = new Common.clsResultat();
+                            login.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            login.clsResultat.SL_RESULTAT = "FALSE";
+                            login.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+
+                            listLogin.Add(login);
+                        }
+                    }
+                    else
+                    {
+                        clsAntenne login = new clsAntenne();
+                        login.clsResultat = new Common.clsResultat();
+                        login.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        login.clsResultat.SL_RESULTAT = "FALSE";
+                        login.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+
+                        listLogin.Add(login);
+                    }
+                }
+            }
+            catch (SqlException sqlEx)
+            {
+                clsAntenne login = new clsAntenne();
+                login.clsResultat = new Common.clsResultat();
+                login.clsResultat.SL_RESULTAT = "FALSE";
+                login.clsResultat.SL_MESSAGE = sqlEx.Message;
+                listLogin.Add(login);
+            }
+            catch (Exception ex)
+            {
+                clsAntenne login = new clsAntenne();
+                login.clsResultat = new Common.clsResultat();
+                login.clsResultat.SL_RESULTAT = "FALSE";
+                login.clsResultat.SL_MESSAGE = ex.Message;
+                listLogin.Add(login);
+            }
+            finally
+            {
+                clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN);
+            }
+
+            return listLogin;
+        }
+
+        public List<clsAntenne> pvgListeAntenneCombo(List<Common.clsObjetEnvoiListe> Objets)
+        {
+            clsObjetRetour clsRetour = new clsObjetRetour();
+            clsObjetEnvoi clsEnvoi = new clsObjetEnvoi();
+
+            clsEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            clsEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+
+            clsDonnee.vogCleCryptage = clsEnvoi.OE_D;
+            clsDonnee.vogUtilisateur = clsEnvoi.OE_X;
+
+            List<clsAntenne> listLogin = new List<clsAntenne>();
+            System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("fr-FR");
+            System.Threading.Thread.CurrentThread.CurrentCulture = ci;
+
+            foreach (Common.clsObjetEnvoiListe item in Objets)
+            {
+                if (item.clsObjetEnvoi == null)
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+
+                    listLogin.Add(login);
+
+                    return listLogin;
+                }
+
+                if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
+                {
+                    clsAntenne login = new clsAntenne();
+                    login.clsResultat = new Common.clsResultat();
+                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    login.clsResultat.SL_RESULTAT = "FALSE";
+                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+
+                    listLogin.Add(login);
+
+                    return listLogin;
+                }
+            }
+
+            try
+            {
+                clsDonnee.pvgDemarrerTransaction();
+
+                foreach (Common.clsObjetEnvoiListe item in Objets)
+                {
+                    clsEnvoi = new clsObjetEnvoi();
+
+                    Galdator.WSBLL.clsAntenneWSBLL clsAntenneWSBLL = new clsAntenneWSBLL();
+
+                    clsEnvoi.OE_PARAM = item.OE_PARAM;
+
+                    clsRetour.SetValue(true, clsAntenneWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, clsEnvoi), "Opération effectuée avec succès !!!");
+
+                    if (clsRetour.OR_BOOLEEN)
+                    {
+                        if (clsRetour.OR_DATASET.Tables[0].Rows.Count > 0)
+                        {
+                            foreach (DataRow ligne in clsRetour.OR_DATASET.Tables[0].Rows)
+                            {
+                                clsAntenne login = new clsAntenne();
+                                login.clsResultat = new Common.clsResultat();
+                                login.AN_CODEANTENNE = ligne["AN_CODEANTENNE"].ToString();
+                                login.AN_LIBELLEANTENNE = ligne["AN_LIBELLEANTENNE"].ToString();
+
+
+                                login.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                login.clsResultat.SL_RESULTAT = "TRUE";
+                                login.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+
+                                listLogin.Add(login);
+                            }
+                        }
+                        else
+                        {
+                            clsAntenne login = new clsAntenne();
+                            login.clsResultat = new Common.clsResultat();
+                            login.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            login.clsResultat.SL_RESULTAT = "FALSE";
+                            login.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+
+                            listLogin.Add(login);
+                        }
+                    }
+                    else
+                    {
+                        clsAntenne login = new clsAntenne();
+                        login.clsResultat = new Common.clsResultat();
+                        login.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        login.clsResultat.SL_RESULTAT = "FALSE";
+                        login.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+
+                        listLogin.Add(login);
+                    }
+                }
+            }
+            catch (SqlException sqlEx)
+            {
+                clsAntenne login = new clsAntenne();
+                login.clsResultat = new Common.clsResultat();
+                login.clsResultat.SL_RESULTAT = "FALSE";
+                login.clsResultat.SL_MESSAGE = sqlEx.Message;
+                listLogin.Add(login);
+            }
+            catch (Exception ex)
+            {
+                clsAntenne login = new clsAntenne();
+                login.clsResultat = new Common.clsResultat();
+                login.clsResultat.SL_RESULTAT = "FALSE";
+                login.clsResultat.SL_MESSAGE = ex.Message;
+                listLogin.Add(login);
+            }
+            finally
+            {
+                clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN);
+            }
+
+            return listLogin;
+        }
+        #endregion
+    }
+}
