@@ -1,0 +1,6 @@
+namespace Galdator.WCF.Controllers
+{
+    public class LogController
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Galdator.WSBLL
+{
+    public class clsTontinewebWSBLL
+    {
+    }
+}
