@@ -8,13 +8,10 @@ using System.ServiceModel.Activation;
 using System.ServiceModel.Web;
 using System.Threading;
 using Galdator.BOJ;
-using Galdator.BOJ.UTILITAIRES;
 using Galdator.DTO;
 using Galdator.DTO.Common;
-using Galdator.DTO.ViewModels;
 using Galdator.WSBLL;
 using Galdator.WSTOOLS;
-using clsSiteProvince = Galdator.DTO.ViewModels.clsSiteProvince;
 using clsLot = Galdator.DTO.clsLot;
 using clsPartypedocument = Galdator.DTO.clsPartypedocument;
 

@@ -12,6 +12,7 @@ using Galdator.DTO;
 using Galdator.WSTOOLS;
 using bol = Galdator.BOJ;
 using bus = Galdator.WSBLL;
+using Common = Galdator.DTO.Common;
 
 namespace Galdator.WCF
 {

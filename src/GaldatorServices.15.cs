@@ -18,8 +18,6 @@ namespace Galdator.WCF
     public partial class GaldatorServices : IGaldatorServices
     {
 
-        public clsDonnee clsDonnee { get; set; }
-
         #region BALANCESTOCK
 
         /// <summary>
@@ -414,14 +412,10 @@ namespace Galdator.WCF
                 foreach (clsObjetEnvoiListe objet in Objets)
                 {
                     clsObjetEnvoi = new clsObjetEnvoi();
-                    // The combo rows are loaded through clsPardocumentWSBLL, not
-                    // clsBalancestockWSBLL. The result set must still contain BS_CODEBALANCESTOCK
-                    // and PR_CODEPRODUIT columns, or the indexer below throws and the error item
-                    // is returned.
-                    clsPardocumentWSBLL clsPardocumentWSBLL = new clsPardocumentWSBLL();
+                    clsBalancestockWSBLL clsBalancestockWSBLL = new clsBalancestockWSBLL();
 
                     clsObjetEnvoi.OE_PARAM = objet.OE_PARAM;
-                    lvrRetour.SetValue(true, clsPardocumentWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, clsObjetEnvoi), "Opération effectuée avec succès !!!");
+                    lvrRetour.SetValue(true, clsBalancestockWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, clsObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (lvrRetour.OR_BOOLEEN)
                     {

@@ -7,6 +7,7 @@ using System.Configuration;
 using System.Data.SqlClient;
 using Galdator.WSTOOLS;
 using WEB.WSTOOLS;
+using clsDate = WEB.WSTOOLS.clsDate;
 
 namespace Galdator.WCF
 {
@@ -226,9 +227,7 @@ namespace Galdator.WCF
                     #region Remplissage variables
 
                     vObjEnvoi = new BOJ.clsObjetEnvoi();
-                    // The combo rows come from the document BLL, but they are mapped into
-                    // facturation DTOs.
-                    var cls = new clsPardocumentWSBLL();
+                    var cls = new clsFacturationWSBLL();
 
                     #endregion Remplissage variables
 
@@ -252,7 +251,7 @@ namespace Galdator.WCF
                                 // The column name must match the name in the returned table
                                 // exactly. A name that does not match throws, and the error is
                                 // reported through the generic catch.
-                                obj.FA_CODEFACTURATION = dr["FA_CODEFACTURATION "].ToString();
+                                obj.FA_CODEFACTURATION = dr["FA_CODEFACTURATION"].ToString();
                                 obj.FA_LIBELLEFACTURATION= dr["FA_LIBELLEFACTURATION"].ToString();
                                 obj.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 obj.clsResultat.SL_RESULTAT = "TRUE";

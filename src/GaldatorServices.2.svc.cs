@@ -27,22 +27,11 @@ namespace Galdator.WCF
     /// transaction opened and ended through clsDonnee. Outcomes travel in clsResultat as the
     /// strings "TRUE" and "FALSE", not as booleans.
     /// </summary>
-    public class GaldatorServices : IGaldatorServices
+    public partial class GaldatorServices : IGaldatorServices
     {
       
         #region PUBLIC
         #region Journeetravail
-
-        /// <summary>
-        /// Every operation copies the configured OE_D and OE_X into this object and opens its
-        /// transaction through it without a null check. It must therefore be assigned before any
-        /// operation is called; nothing in this class creates it.
-        /// </summary>
-        public clsDonnee clsDonnee
-        {
-        get;
-        set;
-        }
 
         /// <summary>
         /// Saves working days. Only one result comes back, objRetour[0]: either the validation

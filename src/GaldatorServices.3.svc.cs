@@ -7,7 +7,6 @@ using System.Threading;
 
 using Galdator.BOJ;
 using Galdator.WSTOOLS;
-using Galdator.BOJ.TOOLS;
 using Galdator.WSBLL;
 using Galdator.DTO.Common;
 

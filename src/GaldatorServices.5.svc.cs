@@ -6,7 +6,6 @@ using Galdator.DTO;
 using System.Data;
 using WEB.WSTOOLS.clsDate;
 using System.Configuration;
-using WEB.WSTOOLS.clsXml;
 using System.Threading;
 using System.Globalization;
 using clsCompteutilisateur = Galdator.DTO.clsCompteutilisateur;

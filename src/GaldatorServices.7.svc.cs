@@ -10,7 +10,6 @@ using Galdator.DTO.Common;
 using System.Globalization;
 using System.Threading;
 using Galdator.WSTOOLS;
-using CrystalDecisions.CrystalReports.Engine;
 using System.Data.OleDb;
 using clsPartypeproduit = Galdator.DTO.clsPartypeproduit;
 using clsProduits = Galdator.DTO.clsProduits;

@@ -12,8 +12,7 @@ namespace Galdator.WCF
     using System.Data.SqlClient;
     using System.Globalization;
     using System.Threading;
-    using System.Web.Http;
-    using System.Web.Http.Results;
+    using clsProduits = Galdator.DTO.clsProduits;
 
     public partial class GaldatorServices : IGaldatorServices
     {

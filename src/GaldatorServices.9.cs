@@ -5,6 +5,7 @@ using System.Security.Cryptography;
 using System.Web;
 using Galdator.DTO;
 using WEB.WSTOOLS;
+using clsDate = WEB.WSTOOLS.clsDate;
 using System.Globalization;
 using System.Threading;
 using System.Data.OleDb;

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using WEB.WSTOOLS;
+using clsDate = WEB.WSTOOLS.clsDate;
 
 namespace Galdator.WCF
 {

@@ -18,11 +18,6 @@ namespace Galdator.WCF
     public partial class GaldatorServices : IGaldatorServices
     {
         #region AGENT
-        /// <summary>
-        /// This connection context is shared by every operation in this partial class. Each method
-        /// overwrites its key and user before starting a transaction.
-        /// </summary>
-        public clsDonnee clsDonnee { get; set; }
 
         /// <summary>
         /// Liste agent combo

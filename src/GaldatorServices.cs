@@ -17,9 +17,8 @@ using clsObjetEnvoi = Galdator.BOJ.clsObjetEnvoi;
 
 namespace Galdator.WCF
 {
-    public class GaldatorServices : IGaldatorServices
+    public partial class GaldatorServices : IGaldatorServices
     {
-        private clsDonnee _clsDonnee;
         #region propriete
         public clsDonnee clsDonnee { get => _clsDonnee; set => _clsDonnee = value; }
         #endregion
