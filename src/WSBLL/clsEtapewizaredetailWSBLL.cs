@@ -40,10 +40,10 @@ namespace Galdator.WSBLL
             return vlCodeSite;
         }
 
-        // OE_PARAM: [0] SI_CODESITE, [1] ET_CODEWIZARE (the CAST reads the REAL amount back as double, not float)
+        // OE_PARAM: [0] SI_CODESITE, [1] ET_CODEWIZARE
         public DataSet pvgChargerDansDataSet(clsDonnee clsDonnee, clsObjetEnvoi clsObjetEnvoi)
         {
-            return clsDonnee.pvgChargerDansDataSet("SELECT SI_CODESITE, ET_CODEWIZARE, ED_URLDOCUMENT, AG_CODEAGENT, ED_DATESAISIE, ED_AVIS, CAST(ED_MONTANT AS REAL) AS ED_MONTANT FROM ETAPEWIZAREDETAIL WHERE (@SI_CODESITE = '' OR SI_CODESITE = @SI_CODESITE) AND (@ET_CODEWIZARE = '' OR ET_CODEWIZARE = @ET_CODEWIZARE) ORDER BY SI_CODESITE, ET_CODEWIZARE",
+            return clsDonnee.pvgChargerDansDataSet("SELECT SI_CODESITE, ET_CODEWIZARE, ED_URLDOCUMENT, AG_CODEAGENT, ED_DATESAISIE, ED_AVIS, ED_MONTANT FROM ETAPEWIZAREDETAIL WHERE (@SI_CODESITE = '' OR SI_CODESITE = @SI_CODESITE) AND (@ET_CODEWIZARE = '' OR ET_CODEWIZARE = @ET_CODEWIZARE) ORDER BY SI_CODESITE, ET_CODEWIZARE",
                 "@SI_CODESITE", clsDonnee.pvgParametre(clsObjetEnvoi.OE_PARAM, 0), "@ET_CODEWIZARE", clsDonnee.pvgParametre(clsObjetEnvoi.OE_PARAM, 1));
         }
 
