@@ -1,0 +1,19 @@
+using System;
+
+namespace Galdator.BOJ
+{
+    public class clsAntenne
+    {
+        public string AN_CODEANTENNE { get; set; }
+        public string AG_CODEAGENT { get; set; }
+        public string ET_CODEETABLISSEMENT { get; set; }
+        public string AN_LIBELLEANTENNE { get; set; }
+        public string AN_CONTACT { get; set; }
+        public string AN_EMAIL { get; set; }
+        public string AN_MOTDEPASSEEMAIL { get; set; }
+        public string AN_ADRESSEGEOGRAPHIQUE { get; set; }
+        public DateTime AN_DATECREATION { get; set; }
+        public DateTime AN_DATESAISIE { get; set; }
+        public string TYPEOPERATION { get; set; }
+    }
+}

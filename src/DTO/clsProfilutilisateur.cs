@@ -1,0 +1,12 @@
+using Galdator.DTO.Common;
+
+namespace Galdator.DTO
+{
+    public class clsProfilutilisateur
+    {
+        public Galdator.BOJ.clsObjetEnvoi clsObjetEnvoi { get; set; }
+        public clsResultat clsResultat { get; set; }
+        public string PO_CODEPROFIL { get; set; }
+        public string PO_LIBELLEPROFIL { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using Galdator.DTO.Common;
+
+namespace Galdator.DTO
+{
+    public class clsServices
+    {
+        public Galdator.BOJ.clsObjetEnvoi clsObjetEnvoi { get; set; }
+        public clsResultat clsResultat { get; set; }
+        public string SE_CODESERVICE { get; set; }
+        public string SE_LIBELLE { get; set; }
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Data;
+using Galdator.BOJ;
+using Galdator.WSTOOLS;
+
+namespace Galdator.WSBLL
+{
+    public class clsAgentWSBLL
+    {
+        /// <summary>
+        /// TYPEOPERATION "0" inserts the agent (AG_CODEAGENT generated when empty, AG_NUMEROAGENT always generated) and its
+        /// user account; "1" updates the agent and its account's profile, service and branch (login and password when given);
+        /// "2" deletes the agent and its account. The agent's account is the COMPTEUTILISATEUR row holding its AG_CODEAGENT
+        /// and no AC_CODEACTEUR. Returns AG_CODEAGENT.
+        /// </summary>
+        public string pvgMiseajour(clsDonnee clsDonnee, clsAgent clsAgent, clsObjetEnvoi clsObjetEnvoi)
+        {
+            string vlCode = clsAgent.AG_CODEAGENT;
+            int vlNombre = 0;
+            switch (clsAgent.TYPEOPERATION)
+            {
+                case "0":
+                    if (string.IsNullOrEmpty(vlCode)) vlCode = clsDonnee.pvgCodeSuivant("AGENT", "AG_CODEAGENT");
+                    string vlNumero = clsDonnee.pvgCodeSuivant("AGENT", "AG_NUMEROAGENT");
+                    vlNombre = clsDonnee.pvgExecuterRequete("INSERT INTO AGENT (AG_CODEAGENT, AG_NUMEROAGENT, AN_CODEANTENNE, AG_NOMAGENT, AG_CONTACTAGENT, AG_EMAILAGENT, AG_DATESAISIE, CO_CODECOMPTE, AG_DATECLOTURE, AG_ADRESSEGEOGRAPHIQUEAGENT, NA_CODENATUREAGENT) VALUES (@AG_CODEAGENT, @AG_NUMEROAGENT, @AN_CODEANTENNE, @AG_NOMAGENT, @AG_CONTACTAGENT, @AG_EMAILAGENT, @AG_DATESAISIE, @CO_CODECOMPTE, @AG_DATECLOTURE, @AG_ADRESSEGEOGRAPHIQUEAGENT, @NA_CODENATUREAGENT)",
+                        "@AG_CODEAGENT", vlCode, "@AG_NUMEROAGENT", vlNumero, "@AN_CODEANTENNE", clsAgent.AN_CODEANTENNE, "@AG_NOMAGENT", clsAgent.AG_NOMAGENT, "@AG_CONTACTAGENT", clsAgent.AG_CONTACTAGENT,
+                        "@AG_EMAILAGENT", clsAgent.AG_EMAILAGENT, "@AG_DATESAISIE", clsAgent.AG_DATESAISIE, "@CO_CODECOMPTE", clsAgent.CO_CODECOMPTE, "@AG_DATECLOTURE", clsAgent.AG_DATECLOTURE,
+                        "@AG_ADRESSEGEOGRAPHIQUEAGENT", clsAgent.AG_ADRESSEGEOGRAPHIQUEAGENT, "@NA_CODENATUREAGENT", clsAgent.NA_CODENATUREAGENT);
+                    string vlCompte = clsAgent.CU_CODECOMPTEUTILISATEUR;
+                    if (string.IsNullOrEmpty(vlCompte)) vlCompte = clsDonnee.pvgCodeSuivant("COMPTEUTILISATEUR", "CU_CODECOMPTEUTULISATEUR");
+                    clsDonnee.pvgExecuterRequete("INSERT INTO COMPTEUTILISATEUR (CU_CODECOMPTEUTULISATEUR, AN_CODEANTENNE, TU_CODETYPEUTILISATEUR, AG_CODEAGENT, AC_CODEACTEUR, CU_LOGIN, CU_MOTDEPASSE, CU_DATECREATION, CU_DATECLOTURE, PO_CODEPROFIL, SE_CODESERVICE) VALUES (@CU_CODECOMPTEUTULISATEUR, @AN_CODEANTENNE, @TU_CODETYPEUTILISATEUR, @AG_CODEAGENT, NULL, @CU_LOGIN, @CU_MOTDEPASSE, @CU_DATECREATION, @CU_DATECLOTURE, @PO_CODEPROFIL, @SE_CODESERVICE)",
+                        "@CU_CODECOMPTEUTULISATEUR", vlCompte, "@AN_CODEANTENNE", clsAgent.AN_CODEANTENNE, "@TU_CODETYPEUTILISATEUR", clsAgent.TU_CODETYPECOMPTEUTILISATEUR, "@AG_CODEAGENT", vlCode,
+                        "@CU_LOGIN", clsAgent.CU_LOGIN, "@CU_MOTDEPASSE", clsAgent.CU_PWD, "@CU_DATECREATION", clsAgent.AG_DATESAISIE, "@CU_DATECLOTURE", clsAgent.AG_DATECLOTURE,
+                        "@PO_CODEPROFIL", clsAgent.PO_CODEPROFIL, "@SE_CODESERVICE", clsAgent.SE_CODESERVICE);
+                    break;
+                case "1":
+                    vlNombre = clsDonnee.pvgExecuterRequete("UPDATE AGENT SET AN_CODEANTENNE = @AN_CODEANTENNE, AG_NOMAGENT = @AG_NOMAGENT, AG_CONTACTAGENT = @AG_CONTACTAGENT, AG_EMAILAGENT = @AG_EMAILAGENT, AG_DATESAISIE = @AG_DATESAISIE, CO_CODECOMPTE = @CO_CODECOMPTE, AG_DATECLOTURE = @AG_DATECLOTURE, AG_ADRESSEGEOGRAPHIQUEAGENT = @AG_ADRESSEGEOGRAPHIQUEAGENT, NA_CODENATUREAGENT = @NA_CODENATUREAGENT WHERE AG_CODEAGENT = @AG_CODEAGENT",
+                        "@AG_CODEAGENT", vlCode, "@AN_CODEANTENNE", clsAgent.AN_CODEANTENNE, "@AG_NOMAGENT", clsAgent.AG_NOMAGENT, "@AG_CONTACTAGENT", clsAgent.AG_CONTACTAGENT,
+                        "@AG_EMAILAGENT", clsAgent.AG_EMAILAGENT, "@AG_DATESAISIE", clsAgent.AG_DATESAISIE, "@CO_CODECOMPTE", clsAgent.CO_CODECOMPTE, "@AG_DATECLOTURE", clsAgent.AG_DATECLOTURE,
+                        "@AG_ADRESSEGEOGRAPHIQUEAGENT", clsAgent.AG_ADRESSEGEOGRAPHIQUEAGENT, "@NA_CODENATUREAGENT", clsAgent.NA_CODENATUREAGENT);
+                    if (vlNombre == 0) break;
+                    clsDonnee.pvgExecuterRequete("UPDATE COMPTEUTILISATEUR SET AN_CODEANTENNE = @AN_CODEANTENNE, PO_CODEPROFIL = @PO_CODEPROFIL, SE_CODESERVICE = @SE_CODESERVICE, CU_DATECLOTURE = @CU_DATECLOTURE, CU_LOGIN = CASE WHEN @CU_LOGIN = '' THEN CU_LOGIN ELSE @CU_LOGIN END, CU_MOTDEPASSE = CASE WHEN @CU_MOTDEPASSE = '' THEN CU_MOTDEPASSE ELSE @CU_MOTDEPASSE END WHERE AG_CODEAGENT = @AG_CODEAGENT AND IFNULL(AC_CODEACTEUR, '') = ''",
+                        "@AG_CODEAGENT", vlCode, "@AN_CODEANTENNE", clsAgent.AN_CODEANTENNE, "@PO_CODEPROFIL", clsAgent.PO_CODEPROFIL, "@SE_CODESERVICE", clsAgent.SE_CODESERVICE,
+                        "@CU_DATECLOTURE", clsAgent.AG_DATECLOTURE, "@CU_LOGIN", clsAgent.CU_LOGIN ?? "", "@CU_MOTDEPASSE", clsAgent.CU_PWD ?? "");
+                    break;
+                case "2":
+                    vlNombre = clsDonnee.pvgExecuterRequete("DELETE FROM AGENT WHERE AG_CODEAGENT = @AG_CODEAGENT", "@AG_CODEAGENT", vlCode);
+                    if (vlNombre == 0) break;
+                    clsDonnee.pvgExecuterRequete("DELETE FROM COMPTEUTILISATEUR WHERE AG_CODEAGENT = @AG_CODEAGENT AND IFNULL(AC_CODEACTEUR, '') = ''", "@AG_CODEAGENT", vlCode);
+                    break;
+            }
+            if (vlNombre == 0) throw new Exception("Cet agent n'existe pas !!! " + vlCode);
+            return vlCode;
+        }
+
+        // OE_PARAM: [0] AG_CODEAGENT, [1] AN_CODEANTENNE
+        public DataSet pvgChargerDansDataSet(clsDonnee clsDonnee, clsObjetEnvoi clsObjetEnvoi)
+        {
+            return clsDonnee.pvgChargerDansDataSet("SELECT AG.AG_CODEAGENT AS AG_CODEAGENT, AG.AG_NUMEROAGENT AS AG_NUMEROAGENT, AG.AN_CODEANTENNE AS AN_CODEANTENNE, AG.AG_NOMAGENT AS AG_NOMAGENT, AG.AG_CONTACTAGENT AS AG_CONTACTAGENT, AG.AG_EMAILAGENT AS AG_EMAILAGENT, AG.AG_DATESAISIE AS AG_DATESAISIE, AG.CO_CODECOMPTE AS CO_CODECOMPTE, AG.AG_DATECLOTURE AS AG_DATECLOTURE, AG.AG_ADRESSEGEOGRAPHIQUEAGENT AS AG_ADRESSEGEOGRAPHIQUEAGENT, AG.NA_CODENATUREAGENT AS NA_CODENATUREAGENT, " +
+                "CU.CU_CODECOMPTEUTULISATEUR AS CU_CODECOMPTEUTULISATEUR, CU.TU_CODETYPEUTILISATEUR AS TU_CODETYPEUTILISATEUR, CU.CU_LOGIN AS CU_LOGIN, CU.CU_MOTDEPASSE AS CU_MOTDEPASSE, CU.PO_CODEPROFIL AS PO_CODEPROFIL, PO.PO_LIBELLEPROFIL AS PO_LIBELLEPROFIL, CU.SE_CODESERVICE AS SE_CODESERVICE, SE.SE_LIBELLE AS SE_LIBELLE, " +
+                "IFNULL((SELECT TK.TK_TOKEN FROM TOKEN TK WHERE TK.CU_CODECOMPTEUTULISATEUR = CU.CU_CODECOMPTEUTULISATEUR ORDER BY TK.TK_DATESAISIE DESC, CAST(TK.TK_CODETOKEN AS INTEGER) DESC LIMIT 1), '') AS CU_TOKEN " +
+                "FROM AGENT AG LEFT JOIN COMPTEUTILISATEUR CU ON CU.AG_CODEAGENT = AG.AG_CODEAGENT AND IFNULL(CU.AC_CODEACTEUR, '') = '' LEFT JOIN PROFILUTILISATEUR PO ON PO.PO_CODEPROFIL = CU.PO_CODEPROFIL LEFT JOIN SERVICES SE ON SE.SE_CODESERVICE = CU.SE_CODESERVICE " +
+                "WHERE (@AG_CODEAGENT = '' OR AG.AG_CODEAGENT = @AG_CODEAGENT) AND (@AN_CODEANTENNE = '' OR AG.AN_CODEANTENNE = @AN_CODEANTENNE) ORDER BY AG.AG_CODEAGENT",
+                "@AG_CODEAGENT", clsDonnee.pvgParametre(clsObjetEnvoi.OE_PARAM, 0), "@AN_CODEANTENNE", clsDonnee.pvgParametre(clsObjetEnvoi.OE_PARAM, 1));
+        }
+
+        // OE_PARAM: [0] AG_CODEAGENT, [1] AN_CODEANTENNE
+        public DataSet pvgChargerDansDataSetPourCombo(clsDonnee clsDonnee, clsObjetEnvoi clsObjetEnvoi)
+        {
+            return clsDonnee.pvgChargerDansDataSet("SELECT AG_CODEAGENT, AG_NOMAGENT FROM AGENT WHERE (@AG_CODEAGENT = '' OR AG_CODEAGENT = @AG_CODEAGENT) AND (@AN_CODEANTENNE = '' OR AN_CODEANTENNE = @AN_CODEANTENNE) ORDER BY AG_NOMAGENT",
+                "@AG_CODEAGENT", clsDonnee.pvgParametre(clsObjetEnvoi.OE_PARAM, 0), "@AN_CODEANTENNE", clsDonnee.pvgParametre(clsObjetEnvoi.OE_PARAM, 1));
+        }
+    }
+}
