@@ -1,0 +1,27 @@
+using Galdator.DTO.Common;
+
+namespace Galdator.DTO
+{
+    public class clsLot
+    {
+        public Galdator.BOJ.clsObjetEnvoi clsObjetEnvoi { get; set; }
+        public clsResultat clsResultat { get; set; }
+        public string LT_CODELOT { get; set; }
+        public string TL_CODETYPELOT { get; set; }
+        public string IL_CODEILOT { get; set; }
+        public string AC_CODEACTEUR { get; set; }
+        public string AC_NUMEROACTEUR { get; set; }
+        public string AC_NOMACTEUR { get; set; }
+        public string AC_CONTACT { get; set; }
+        public string LT_NUMEROLOT { get; set; }
+        public string LT_PRIXACHATLOT { get; set; }
+        public string LT_PRIXVENTELOT { get; set; }
+        public string LT_LONGITUDE { get; set; }
+        public string LT_LATITUDE { get; set; }
+        public string LT_SUPERFICIELOT { get; set; }
+        public string LT_DATESAISIE { get; set; }
+        public string AN_CODEANTENNE { get; set; }
+        public string SI_CODESITE { get; set; }
+        public string AG_CODEAGENT { get; set; }
+    }
+}
