@@ -4,7 +4,6 @@ namespace Galdator.DTO
 {
     public class clsParschamacomptablefamille
     {
-        public Galdator.BOJ.clsObjetEnvoi clsObjetEnvoi { get; set; }
         public clsResultat clsResultat { get; set; }
         public string NF_CODENATUREFAMILLESCHEMACOMPTABLE { get; set; }
         public string NF_LIBELLENATUREFAMILLESCHEMACOMPTABLE { get; set; }

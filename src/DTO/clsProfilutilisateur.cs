@@ -4,7 +4,6 @@ namespace Galdator.DTO
 {
     public class clsProfilutilisateur
     {
-        public Galdator.BOJ.clsObjetEnvoi clsObjetEnvoi { get; set; }
         public clsResultat clsResultat { get; set; }
         public string PO_CODEPROFIL { get; set; }
         public string PO_LIBELLEPROFIL { get; set; }

@@ -4,7 +4,6 @@ namespace Galdator.DTO
 {
     public class clsServices
     {
-        public Galdator.BOJ.clsObjetEnvoi clsObjetEnvoi { get; set; }
         public clsResultat clsResultat { get; set; }
         public string SE_CODESERVICE { get; set; }
         public string SE_LIBELLE { get; set; }

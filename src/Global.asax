@@ -1,0 +1,1 @@
+<%@ Application Inherits="Galdator.WCF.Global" Language="C#" %>
