@@ -35,7 +35,6 @@ http {
 }
 CONF
 
-export MONO_IOMAP=all
 fastcgi-mono-server4 /applications=/:"$ROOT/src/" /socket=tcp:127.0.0.1:"$FASTCGI_PORT" /printlog=false > "$RUN/fastcgi.log" 2>&1 &
 FASTCGI_PID=$!
 nginx -c "$RUN/nginx.conf" -g "daemon off;" &
