@@ -31,6 +31,7 @@ namespace Galdator.WSTOOLS
             if (vapConnexion == null) return;
             try
             {
+                if (vapTransaction == null) return;
                 if (vppAnnuler) vapTransaction.Rollback();
                 else vapTransaction.Commit();
             }
