@@ -17,6 +17,7 @@ using clsObjetEnvoi = Galdator.BOJ.clsObjetEnvoi;
 
 namespace Galdator.WCF
 {
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public partial class GaldatorServices : IGaldatorServices
     {
         #region propriete
