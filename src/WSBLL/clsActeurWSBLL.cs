@@ -21,7 +21,7 @@ namespace Galdator.WSBLL
 
         /// <summary>
         /// TYPEOPERATION "0" inserts the actor (code and number generated) and its user account, "1" updates the actor
-        /// and its account's profile (login and password when given), "2" deletes the actor and its account; returns the code.
+        /// and its account's profile (login and password when given), "2" deletes the actor and its account with its tokens; returns the code.
         /// </summary>
         public string pvgMiseajour(clsDonnee clsDonnee, clsActeur clsActeur, clsObjetEnvoi clsObjetEnvoi)
         {
@@ -38,9 +38,9 @@ namespace Galdator.WSBLL
                         "@AC_EMAIL", clsActeur.AC_EMAIL, "@AC_DATESAISIE", clsActeur.AC_DATESAISIE, "@AC_DATECLOTURE", clsActeur.AC_DATECLOTURE, "@AC_ADRESSEGEOGRAPHIQUEACTEUR", clsActeur.AC_ADRESSEGEOGRAPHIQUEACTEUR);
                     string vlCompte = clsActeur.CU_CODECOMPTEUTILISATEUR;
                     if (string.IsNullOrEmpty(vlCompte)) vlCompte = clsDonnee.pvgCodeSuivant("COMPTEUTILISATEUR", "CU_CODECOMPTEUTULISATEUR");
-                    clsDonnee.pvgExecuterRequete("INSERT INTO COMPTEUTILISATEUR (CU_CODECOMPTEUTULISATEUR, AN_CODEANTENNE, TU_CODETYPEUTILISATEUR, AG_CODEAGENT, AC_CODEACTEUR, CU_LOGIN, CU_MOTDEPASSE, CU_DATECREATION, PO_CODEPROFIL) VALUES (@CU_CODECOMPTEUTULISATEUR, @AN_CODEANTENNE, @TU_CODETYPEUTILISATEUR, @AG_CODEAGENT, @AC_CODEACTEUR, @CU_LOGIN, @CU_MOTDEPASSE, @CU_DATECREATION, @PO_CODEPROFIL)",
+                    clsDonnee.pvgExecuterRequete("INSERT INTO COMPTEUTILISATEUR (CU_CODECOMPTEUTULISATEUR, AN_CODEANTENNE, TU_CODETYPEUTILISATEUR, AG_CODEAGENT, AC_CODEACTEUR, CU_LOGIN, CU_MOTDEPASSE, CU_DATECREATION, CU_DATECLOTURE, PO_CODEPROFIL) VALUES (@CU_CODECOMPTEUTULISATEUR, @AN_CODEANTENNE, @TU_CODETYPEUTILISATEUR, @AG_CODEAGENT, @AC_CODEACTEUR, @CU_LOGIN, @CU_MOTDEPASSE, @CU_DATECREATION, @CU_DATECLOTURE, @PO_CODEPROFIL)",
                         "@CU_CODECOMPTEUTULISATEUR", vlCompte, "@AN_CODEANTENNE", clsActeur.AN_CODEANTENNE, "@TU_CODETYPEUTILISATEUR", clsActeur.TU_CODETYPECOMPTEUTILISATEUR, "@AG_CODEAGENT", clsActeur.AG_CODEAGENT,
-                        "@AC_CODEACTEUR", vlCode, "@CU_LOGIN", clsActeur.CU_LOGIN, "@CU_MOTDEPASSE", clsActeur.CU_PWD, "@CU_DATECREATION", clsActeur.AC_DATESAISIE, "@PO_CODEPROFIL", clsActeur.PO_CODEPROFIL);
+                        "@AC_CODEACTEUR", vlCode, "@CU_LOGIN", clsActeur.CU_LOGIN, "@CU_MOTDEPASSE", clsActeur.CU_PWD, "@CU_DATECREATION", clsActeur.AC_DATESAISIE, "@CU_DATECLOTURE", clsActeur.AC_DATECLOTURE, "@PO_CODEPROFIL", clsActeur.PO_CODEPROFIL);
                     break;
                 case "1":
                     vlNombre = clsDonnee.pvgExecuterRequete("UPDATE ACTEUR SET AN_CODEANTENNE = @AN_CODEANTENNE, CO_CODECOMPTE = @CO_CODECOMPTE, AG_CODEAGENT = @AG_CODEAGENT, TA_TYPEACTEUR = @TA_TYPEACTEUR, AC_NOMACTEUR = @AC_NOMACTEUR, AC_CONTACT = @AC_CONTACT, AC_EMAIL = @AC_EMAIL, AC_DATESAISIE = @AC_DATESAISIE, AC_DATECLOTURE = @AC_DATECLOTURE, AC_ADRESSEGEOGRAPHIQUEACTEUR = @AC_ADRESSEGEOGRAPHIQUEACTEUR WHERE AC_CODEACTEUR = @AC_CODEACTEUR",
@@ -53,6 +53,7 @@ namespace Galdator.WSBLL
                     break;
                 case "2":
                     vlNombre = clsDonnee.pvgExecuterRequete("DELETE FROM ACTEUR WHERE AC_CODEACTEUR = @AC_CODEACTEUR", "@AC_CODEACTEUR", vlCode);
+                    clsDonnee.pvgExecuterRequete("DELETE FROM TOKEN WHERE CU_CODECOMPTEUTULISATEUR IN (SELECT CU_CODECOMPTEUTULISATEUR FROM COMPTEUTILISATEUR WHERE AC_CODEACTEUR = @AC_CODEACTEUR)", "@AC_CODEACTEUR", vlCode);
                     clsDonnee.pvgExecuterRequete("DELETE FROM COMPTEUTILISATEUR WHERE AC_CODEACTEUR = @AC_CODEACTEUR", "@AC_CODEACTEUR", vlCode);
                     break;
             }

@@ -7,7 +7,7 @@ namespace Galdator.WSBLL
 {
     public class clsCompteutilisateurWSBLL
     {
-        /// <summary>TYPEOPERATION "0" inserts (the code is generated when empty), "1" updates, "2" deletes; returns the code.</summary>
+        /// <summary>TYPEOPERATION "0" inserts (the code is generated when empty), "1" updates, "2" deletes it with its tokens; returns the code.</summary>
         public string pvgMiseajour(clsDonnee clsDonnee, clsCompteutilisateur clsCompteutilisateur, clsObjetEnvoi clsObjetEnvoi)
         {
             string vlCode = clsCompteutilisateur.CU_CODECOMPTEUTULISATEUR;
@@ -28,6 +28,7 @@ namespace Galdator.WSBLL
                         "@CU_DATECREATION", clsCompteutilisateur.CU_DATECREATION, "@CU_DATECLOTURE", clsCompteutilisateur.CU_DATECLOTURE, "@PO_CODEPROFIL", clsCompteutilisateur.PO_CODEPROFIL);
                     break;
                 case "2":
+                    clsDonnee.pvgExecuterRequete("DELETE FROM TOKEN WHERE CU_CODECOMPTEUTULISATEUR = @CU_CODECOMPTEUTULISATEUR", "@CU_CODECOMPTEUTULISATEUR", vlCode);
                     vlNombre = clsDonnee.pvgExecuterRequete("DELETE FROM COMPTEUTILISATEUR WHERE CU_CODECOMPTEUTULISATEUR = @CU_CODECOMPTEUTULISATEUR", "@CU_CODECOMPTEUTULISATEUR", vlCode);
                     break;
             }

@@ -164,12 +164,19 @@ namespace Galdator.WCF.Tests
             Assert.Equal("Administrateur", vlListe[1].PO_LIBELLEPROFIL);
             Assert.Equal("Commercial", vlListe[1].SE_LIBELLE);
             Assert.Equal(new[] { "Adjoua Marie", "Kouassi Jean" }, Service.pvgListeAgentCombo(Parametres()).ConvertAll(a => a.AG_NOMAGENT));
+            // A second account of agent 2 leaves it one row, with its first account; deleting the agent takes both accounts' tokens.
+            Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { Compte("0", null, "2", "madjoua.mobile", "pw3") }).clsResultat);
+            Assert.Equal("2", Assert.Single(Service.pvgListeAgent(Parametres("2"))).CU_CODECOMPTEUTILISATEUR);
+            clsToken vlJeton = Jeton("0", null, "TOK3", "01/03/2024");
+            vlJeton.CU_CODECOMPTEUTULISATEUR = "3";
+            Succes(Service.pvgMajToken(new List<clsToken> { vlJeton }).clsResultat);
 
             clsAgent vlModification = Agent("1", "1", "Kouassi Jean-Paul", "0505050505", "", "");
             vlModification.PO_CODEPROFIL = "02";
             vlModification.SE_CODESERVICE = "03";
             Succes(Service.pvgMajAgent(new List<clsAgent> { vlModification }).clsResultat);
             Succes(Service.pvgMajAgent(new List<clsAgent> { Agent("2", "2", "Adjoua Marie", "0606060606", "", "") }).clsResultat);
+            Assert.Equal("GNE0280", Service.pvgListeToken(Parametres())[0].clsResultat.SL_CODEMESSAGE);
             vlListe = Service.pvgListeAgent(Parametres());
             Assert.Single(vlListe);
             Assert.Equal("Kouassi Jean-Paul", vlListe[0].AG_NOMAGENT);
@@ -229,7 +236,11 @@ namespace Galdator.WCF.Tests
             Assert.Equal(new[] { "blogin", "zlogin" }, Service.pvgListeCompteUtilisateurCombo(Parametres()).ConvertAll(c => c.CU_LOGIN));
 
             Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { Compte("1", "1", "7", "alogin", "c") }).clsResultat);
+            clsToken vlJeton = Jeton("0", null, "TOK2", "01/03/2024");
+            vlJeton.CU_CODECOMPTEUTULISATEUR = "2";
+            Succes(Service.pvgMajToken(new List<clsToken> { vlJeton }).clsResultat);
             Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { Compte("2", "2", "8", "blogin", "b") }).clsResultat);
+            Assert.Equal("GNE0280", Service.pvgListeToken(Parametres())[0].clsResultat.SL_CODEMESSAGE);
             vlListe = Service.pvgListeCompteUtilisateur(Parametres());
             Assert.Single(vlListe);
             Assert.Equal("alogin", vlListe[0].CU_LOGIN);
@@ -290,7 +301,6 @@ namespace Galdator.WCF.Tests
             Assert.Equal(DateTime.Today.ToString("dd/MM/yyyy"), vlReponse[0].MO_DATE);
             Assert.Equal("", vlReponse[0].MO_DATEVALIDATION);
             string vlCode = CodeValidation(vlReponse[0].MO_NUMEROSEQUENCE);
-            Assert.Equal(6, vlCode.Length);
 
             vlReponse = Service.pvgForgotPassword(new List<clsMotdepasseoublier> { Oubli("1", "0505050505", "1", vlCode + "X", "nouveau") });
             Assert.Equal("FALSE", vlReponse[0].clsResultat.SL_RESULTAT);

@@ -96,7 +96,10 @@ namespace Galdator.WCF.Tests
         {
             pvpNatures("Client");
             pvpTypes("1:Particulier");
-            pvpActeurs(pvpActeur("Kouassi Ama", "1", "1", "05/03/2024", "7"), pvpActeur("Bamba Issa", "1", "1", "06/03/2024", "8"));
+            clsActeur vlBamba = pvpActeur("Bamba Issa", "1", "1", "06/03/2024", "8");
+            vlBamba.CU_LOGIN = "bamba";
+            vlBamba.CU_PWD = "secret";
+            pvpActeurs(pvpActeur("Kouassi Ama", "1", "1", "05/03/2024", "7"), vlBamba);
 
             List<clsActeur> vlListe = Service.pvgListeActeur(Parametres());
             Assert.Equal(2, vlListe.Count);
@@ -110,13 +113,19 @@ namespace Galdator.WCF.Tests
             vlModifie.clsObjetEnvoi = Operation("1");
             vlModifie.AC_CODEACTEUR = "1";
             Succes(Service.pvgMajActeur(new List<clsActeur> { vlModifie }).clsResultat);
+            // The actor's account keeps its closing date, so it can be saved back as listed.
+            clsCompteutilisateur vlCompte = Service.pvgListeCompteUtilisateur(Parametres("", "", "", "2")).Single();
+            vlCompte.clsObjetEnvoi = Operation("1");
+            Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { vlCompte }).clsResultat);
+            Succes(Service.pvgMajToken(new List<clsToken> { new clsToken { clsObjetEnvoi = Operation("0"), CU_CODECOMPTEUTULISATEUR = vlCompte.CU_CODECOMPTEUTULISATEUR, TK_TOKEN = "TOK2", TK_DATESAISIE = "06/03/2024", TK_DATECLOTURE = "31/12/2024", TK_DUREETOKEN = "3600" } }).clsResultat);
             vlListe[1].clsObjetEnvoi = Operation("2");
             Succes(Service.pvgMajActeur(new List<clsActeur> { vlListe[1] }).clsResultat);
 
             clsActeur vlReste = Service.pvgListeActeur(Parametres()).Single();
             Assert.Equal("1:Kouassi Ama Epse Yao:9", vlReste.AC_CODEACTEUR + ":" + vlReste.AC_NOMACTEUR + ":" + vlReste.CO_CODECOMPTE);
-            // The delete took the actor's user account with it.
+            // The delete took the actor's user account and its token with it.
             Assert.Equal("GNE0280", Service.pvgListeCompteUtilisateur(Parametres("", "", "", "2"))[0].clsResultat.SL_CODEMESSAGE);
+            Assert.Equal("GNE0280", Service.pvgListeToken(Parametres())[0].clsResultat.SL_CODEMESSAGE);
         }
 
         [Fact]
