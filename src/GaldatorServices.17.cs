@@ -248,9 +248,6 @@ namespace Galdator.WCF
                             {
                                 var obj = new Galdator.DTO.clsFacturation();
                                 obj.clsResultat = new Galdator.DTO.Common.clsResultat();
-                                // The column name must match the name in the returned table
-                                // exactly. A name that does not match throws, and the error is
-                                // reported through the generic catch.
                                 obj.FA_CODEFACTURATION = dr["FA_CODEFACTURATION"].ToString();
                                 obj.FA_LIBELLEFACTURATION= dr["FA_LIBELLEFACTURATION"].ToString();
                                 obj.clsResultat.SL_CODEMESSAGE = "SUCCESS";

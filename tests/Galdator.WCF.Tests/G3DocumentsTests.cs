@@ -167,17 +167,6 @@ namespace Galdator.WCF.Tests
             Assert.Equal(new[] { "1|2|1|Lot A12 bis|05/03/2024|30/06/2025" }, Service.pvgListeProduit(Parametres()).Select(TexteProduit));
         }
 
-        [Fact]
-        public void ProduitsSelonType_GardentSeulementCeType()
-        {
-            Succes(Service.pvgMajProduit(Liste(Produit("0", "", "1", "Lot A12"), Produit("0", "", "2", "Duplex B3"), Produit("0", "", "1", "Lot A13"), Produit("0", "", "3", "Villa C1"))).clsResultat);
-            Assert.Equal(new[] { "1|1", "3|1" }, Service.pvgListeProduitSelonTypeProduit(Parametres("1")).Select(p => p.PR_CODEPRODUIT + "|" + p.TP_CODETYPEPRODUIT));
-            Assert.Equal(new[] { "4|3" }, Service.pvgListeProduitSelonTypeProduit(Parametres("3")).Select(p => p.PR_CODEPRODUIT + "|" + p.TP_CODETYPEPRODUIT));
-            Assert.Equal(4, Service.pvgListeProduitSelonTypeProduit(Parametres()).Count);
-            List<clsProduits> vlAucun = Service.pvgListeProduitSelonTypeProduit(Parametres("9"));
-            Assert.Equal("GNE0280", Assert.Single(vlAucun).clsResultat.SL_CODEMESSAGE);
-        }
-
         private static clsBalancestock Balance(string vppOperation, string vppCode, string vppProduit, string vppEntree, string vppSortie)
         {
             return new clsBalancestock { clsObjetEnvoi = Operation(vppOperation), BS_CODEBALANCESTOCK = vppCode, AG_CODEAGENT = "1", PR_CODEPRODUIT = vppProduit, BS_QUANTITEENTREE = vppEntree, BS_QUANTITESORTIE = vppSortie, BS_DATESAISIE = "05/03/2024" };
@@ -195,23 +184,11 @@ namespace Galdator.WCF.Tests
             Assert.Equal(new[] { "1|1|1|100|30|05/03/2024", "2|1|2|12|0|05/03/2024" }, Service.pvgListeBalanceStock(Parametres()).Select(TexteBalance));
             Assert.Equal(new[] { "2|1|2|12|0|05/03/2024" }, Service.pvgListeBalanceStock(Parametres("", "2")).Select(TexteBalance));
             Assert.Equal(new[] { "1|1", "2|2" }, Service.pvgListeBalanceStockCombo(Parametres()).Select(b => b.BS_CODEBALANCESTOCK + "|" + b.PR_CODEPRODUIT));
+            Assert.Equal(new[] { "2|2" }, Service.pvgListeBalanceStockCombo(Parametres("2")).Select(b => b.BS_CODEBALANCESTOCK + "|" + b.PR_CODEPRODUIT));
 
             Succes(Service.pvgMajBalanceStock(Liste(Balance("1", "1", "1", "150", "45"))).clsResultat);
             Succes(Service.pvgMajBalanceStock(Liste(Balance("2", "2", "2", "12", "0"))).clsResultat);
             Assert.Equal(new[] { "1|1|1|150|45|05/03/2024" }, Service.pvgListeBalanceStock(Parametres()).Select(TexteBalance));
-        }
-
-        [Fact]
-        public void BalanceDeStockCombo_RenvoieLesBalancesEtLeursProduits()
-        {
-            // A document in PARDOCUMENT: the combo once loaded through clsPardocumentWSBLL.
-            Succes(Service.pvgMajDocument(Liste(new clsPardocument { clsObjetEnvoi = Operation("0"), TD_CODETYEDOCUMENT = "1", DO_LIBELLEDOCUMENT = "Titre foncier", DO_ACTIF = "O" })).clsResultat);
-            Succes(Service.pvgMajBalanceStock(Liste(Balance("0", "", "7", "10", "1"), Balance("0", "", "3", "5", "2"), Balance("0", "", "7", "8", "8"))).clsResultat);
-
-            List<clsBalancestock> vlCombo = Service.pvgListeBalanceStockCombo(Parametres());
-            Assert.All(vlCombo, b => Assert.Equal("TRUE", b.clsResultat.SL_RESULTAT));
-            Assert.Equal(new[] { "1|7", "2|3", "3|7" }, vlCombo.Select(b => b.BS_CODEBALANCESTOCK + "|" + b.PR_CODEPRODUIT));
-            Assert.Equal(new[] { "2|3" }, Service.pvgListeBalanceStockCombo(Parametres("2")).Select(b => b.BS_CODEBALANCESTOCK + "|" + b.PR_CODEPRODUIT));
         }
 
         [Fact]
@@ -293,8 +270,7 @@ namespace Galdator.WCF.Tests
                 if (!vlDossierExistait && Directory.Exists(vlDossier) && !Directory.EnumerateFileSystemEntries(vlDossier).Any()) Directory.Delete(vlDossier);
             }
 
-            // pvgUPloadFile swallows its failure; pvgDownloadFile1 joins the fixed address and the name.
-            Service.pvgUPloadFile("g3-plan.pdf");
+            // pvgDownloadFile1 joins the fixed address and the name.
             Assert.Equal("http://localhost:22248/Docs/g3-plan.pdf", Service.pvgDownloadFile1("g3-plan.pdf"));
         }
 

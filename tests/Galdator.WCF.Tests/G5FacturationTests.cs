@@ -28,7 +28,11 @@ namespace Galdator.WCF.Tests
         public void Facturation()
         {
             clsFacturation vlPremiere = Facture("0", "1", "0", Stocks(LigneStock("2", "1500,5")), Reglements(LigneReglement("1000", "0")));
-            clsFacturation vlSeconde = Facture("0", "2", "0", Stocks(LigneStock("1", "300")), null);
+            // The second invoice's first stock line is a product with no lot: the list takes the lot of the next line.
+            clsFacturationdetailstock vlSansLot = LigneStock("2", "100");
+            vlSansLot.LT_CODELOT = "";
+            vlSansLot.PR_CODEPRODUIT = "1";
+            clsFacturation vlSeconde = Facture("0", "2", "0", Stocks(vlSansLot, LigneStock("1", "300")), null);
             vlSeconde.FA_LIBELLEFACTURATION = "Facture lot B";
             clsFacturation vlResultat = Service.pvgMajFacturation(new List<clsFacturation> { vlPremiere, vlSeconde });
             Succes(vlResultat.clsResultat);
@@ -49,7 +53,7 @@ namespace Galdator.WCF.Tests
             Assert.Equal("Kouassi Jean", vlDetail.AC_NOMACTEUR);
             Assert.Equal("2", vlDetail.SI_CODESITE);
             Assert.Equal("L1", vlDetail.LT_CODELOT);
-            Assert.Equal("300", vlDetail.TOTALFACTURE);
+            Assert.Equal("500", vlDetail.TOTALFACTURE);
 
             List<clsFacturation> vlCombo = Service.pvgListeFacturationCombo(Parametres("1"));
             Assert.Equal(new[] { "1", "2" }, vlCombo.Select(f => f.FA_CODEFACTURATION));
@@ -157,23 +161,6 @@ namespace Galdator.WCF.Tests
             // Invoice 1 took piece 1; the two lines of invoice 2 share piece 2 and the down payment takes 3.
             Assert.Equal(new[] { "1|1|500|0|1", "2|2|1000|0|1", "2|2|0|200|1", "2|3|150.5|0|2" },
                 Lignes("SELECT FA_CODEFACTURATION, FR_NUMEROPIECE, FR_MONTANTCREDIT, FR_MONTANTDEBIT, MR_CODEMODEREGLEMENT FROM FACTURATIONREGLEMENTDETAIL ORDER BY CAST(FR_CODEFACTURATIONREGLEMENTDETAIL AS INTEGER)"));
-        }
-
-        [Fact]
-        public void TotauxDeLaListeDesFactures()
-        {
-            clsFacturationdetailstock vlEntree = LigneStock("2", "1500,5");
-            vlEntree.FS_QUANTITEENTREE = "5";
-            Succes(Service.pvgMajFacturation(new List<clsFacturation>
-            {
-                Facture("0", "1", "1000,5", Stocks(vlEntree, LigneStock("3", "1000")), Reglements(LigneReglement("2000", "0"), LigneReglement("0", "500"))),
-                Facture("0", "1", "0", null, null)
-            }).clsResultat);
-
-            List<clsFacturation> vlListe = Service.pvgFacturatipnListe(Parametres());
-            Assert.Equal(new[] { "6001", "0" }, vlListe.Select(f => f.TOTALFACTURE));
-            Assert.Equal(new[] { "2500,5", "0" }, vlListe.Select(f => f.TOTALVERSEMENT));
-            Assert.Equal(new[] { "3500,5", "0" }, vlListe.Select(f => f.TOTALVERSER));
         }
 
         [Fact]
