@@ -21,7 +21,7 @@ namespace Galdator.WCF
             clsDeclaration.ED_MONTANT = vlFormulaire ? vlRequete.Form.GetValues("ED_MONTANT") : null;
             clsDeclaration.DOCUMENT_FICHIER = vlFormulaire && vlRequete.Files.Count > 0 ? new HttpPostedFileWrapper(vlRequete.Files[0]) : null;
             // Mono's WCF cannot bind a multipart body to the HttpPostedFileBase parameter of
-            // pvgUPloadFile2 (and the fault it raises then stops the host), so that route is run here.
+            // pvgUPloadFile2 (clsErreurRequete answers it 400), so that route is run here.
             if (vlFormulaire && vlRequete.Path.EndsWith("/pvgUPloadFile2", StringComparison.OrdinalIgnoreCase))
             {
                 new GaldatorServices().pvgUPloadFile2(clsDeclaration.DOCUMENT_FICHIER);
