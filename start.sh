@@ -24,6 +24,11 @@ http {
     server {
         listen 127.0.0.1:$PORT;
         root $ROOT/src;
+        # The wizard steps' document links (FICHIERS/ + name) lead to the service's upload folder
+        # C:\temp\uploads: each backslash doubled for nginx, and doubled again for this heredoc.
+        location /FICHIERS/ {
+            alias "$ROOT/C:\\\\temp\\\\uploads/";
+        }
         location / {
             fastcgi_split_path_info ^(.+?\.svc)(/.*)\$;
             include /etc/nginx/fastcgi_params;
