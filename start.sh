@@ -12,6 +12,7 @@ dotnet build src/Galdator.WCF.csproj -v quiet -nologo
 [ -f src/App_Data/Galdator.db ] || sqlite3 src/App_Data/Galdator.db < src/App_Data/Galdator.sql
 
 cat > "$RUN/nginx.conf" <<CONF
+user $(id -un) $(id -gn);
 worker_processes 1;
 pid $RUN/nginx.pid;
 error_log $RUN/error.log;
