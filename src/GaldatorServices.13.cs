@@ -348,7 +348,7 @@ namespace Galdator.WCF
                     _clsDocumentouverturedossierclientprincipal.AC_CODEACTEUR = _clsListObjet.AC_CODEACTEUR;
                     _clsDocumentouverturedossierclientprincipal.LT_CODELOT = _clsListObjet.LT_CODELOT;
                     _clsDocumentouverturedossierclientprincipal.AG_CODEAGENT = _clsListObjet.AG_CODEAGENT;
-                    _clsDocumentouverturedossierclientprincipal.DP_DATESAISIE = DateTime.Parse(_clsListObjet.DP_DATESAISIE);
+                    _clsDocumentouverturedossierclientprincipal.DP_DATESAISIE = string.IsNullOrEmpty(_clsListObjet.DP_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(_clsListObjet.DP_DATESAISIE);
                     _clsDocumentouverturedossierclientprincipal.TYPEOPERATION = _clsListObjet.clsObjetEnvoi.TYPEOPERATION;
                     _objetRetour.SetValue(true, metier.pvgMiseajour(clsDonnee, _clsDocumentouverturedossierclientprincipal, _objetEnvoi), "Opération effectuée avec succès !!!");
                     if (_objetRetour.OR_BOOLEEN)
@@ -365,6 +365,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                _objetRetour.OR_BOOLEEN = false;
+                lstRetour.Clear();
                 clsDocumentouverturedossierclientprincipal Retour = new clsDocumentouverturedossierclientprincipal();
                 Retour.clsResultat = new clsResultat();
                 Retour.clsResultat.SL_RESULTAT = "FALSE";
@@ -373,6 +375,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                _objetRetour.OR_BOOLEEN = false;
+                lstRetour.Clear();
                 clsDocumentouverturedossierclientprincipal Retour = new clsDocumentouverturedossierclientprincipal();
                 Retour.clsResultat = new clsResultat();
                 Retour.clsResultat.SL_RESULTAT = "FALSE";
@@ -383,7 +387,7 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgTerminerTransaction(!_objetRetour.OR_BOOLEEN);
             }
-            return lstRetour[0];
+            return lstRetour.Count > 0 ? lstRetour[0] : null;
         }
 
         /// <summary>

@@ -226,7 +226,7 @@ namespace Galdator.WCF
         /// <summary>
         /// Records, updates or deletes each document in the batch within one transaction. It
         /// returns only the first entry of the result list, so callers see one status for the whole
-        /// batch. An empty Objets list adds no entry, and indexing the empty list then throws.
+        /// batch. An empty Objets list adds no entry, and null is returned.
         /// </summary>
         public clsDocumentouverturedossierclient pvgMajOuvertureDossierClient(List<clsDocumentouverturedossierclient> Objets)
         {
@@ -337,13 +337,12 @@ namespace Galdator.WCF
                     // Parsed under the fr-FR culture set above, so a day-first value such as
                     // "03/04/..." reads as the 3rd of the 4th month. A value that does not parse
                     // throws and is reported by the general catch.
-                    clsTable.DO_DATESAISIE = DateTime.Parse(DTO.DO_DATESAISIE);
+                    clsTable.DO_DATESAISIE = string.IsNullOrEmpty(DTO.DO_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(DTO.DO_DATESAISIE);
                     clsTable.DO_URLDOCUMENT = DTO.DO_URLDOCUMENT;
                     clsTable.TYPEOPERATION = DTO.clsObjetEnvoi.TYPEOPERATION;
 
-                    // A success entry is added only when the response is true. Because only index
-                    // 0 is returned, a later failure in the batch is not visible to the caller
-                    // once an earlier item succeeded.
+                    // A success entry is added only when the response is true. A later failure
+                    // in the batch clears these entries in the catch blocks, so the caller sees it.
                     clsReponse.SetValue(true, clsBLL.pvgMiseajour(clsDonnee, clsTable, clsEnvoi), "Opération effectuée avec succès !!!");
                     if (clsReponse.OR_BOOLEEN)
                     {
@@ -358,6 +357,8 @@ namespace Galdator.WCF
             }
             catch (SqlException sqlException)
             {
+                clsReponse.OR_BOOLEEN = false;
+                lstObjetR.Clear();
                 clsDocumentouverturedossierclient DTO = new clsDocumentouverturedossierclient();
                 DTO.clsResultat = new clsResultat();
                 DTO.clsResultat.SL_RESULTAT = "FALSE";
@@ -366,6 +367,8 @@ namespace Galdator.WCF
             }
             catch (Exception exception)
             {
+                clsReponse.OR_BOOLEEN = false;
+                lstObjetR.Clear();
                 clsDocumentouverturedossierclient DTO = new clsDocumentouverturedossierclient();
                 DTO.clsResultat = new clsResultat();
                 DTO.clsResultat.SL_RESULTAT = "FALSE";
@@ -377,8 +380,9 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!clsReponse.OR_BOOLEEN);
             }
             // Returns the first entry only: the validation error, the first success, or the
-            // exception entry when nothing was added before it.
-            return lstObjetR[0];
+            // exception entry (the catch blocks clear the successes before it); null when
+            // Objets is empty.
+            return lstObjetR.Count > 0 ? lstObjetR[0] : null;
         }
 
         /// <summary>

@@ -397,14 +397,13 @@ namespace Galdator.WCF
 
                     // SetValue is always called with true, so OR_BOOLEEN becomes true whenever
                     // pvgMiseajour returns without throwing. Only an exception from pvgMiseajour
-                    // moves control to the catch blocks with OR_BOOLEEN still holding its earlier
-                    // value.
+                    // moves control to the catch blocks, which set OR_BOOLEEN back to false so
+                    // that the whole batch is rolled back.
                     loObjetRetour.SetValue(true, f.pvgMiseajour(clsDonnee, g, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     // There is no else branch, so when OR_BOOLEEN is false nothing is added for
                     // this item. If that happens for every item and nothing is thrown, liste stays
-                    // empty and the return below throws ArgumentOutOfRangeException outside the
-                    // try, after the transaction has already ended.
+                    // empty and the return below gives null.
                     if (loObjetRetour.OR_BOOLEEN)
                     {
                         clsPartypelot res = new clsPartypelot();
@@ -419,6 +418,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                loObjetRetour.OR_BOOLEEN = false;
+                liste.Clear();
                 clsPartypelot res = new clsPartypelot();
                 res.clsResultat = new clsResultat();
                 res.clsResultat.SL_RESULTAT = "FALSE";
@@ -427,6 +428,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                loObjetRetour.OR_BOOLEEN = false;
+                liste.Clear();
                 clsPartypelot res = new clsPartypelot();
                 res.clsResultat = new clsResultat();
                 res.clsResultat.SL_RESULTAT = "FALSE";
@@ -439,11 +442,10 @@ namespace Galdator.WCF
             }
 
             // Only liste[0] is returned, so with several items the caller sees just the first
-            // item's status; later successes or a trailing exception entry are dropped. A batch
-            // whose first item succeeded and whose second threw still reports SUCCESS here while
-            // the finally block rolls back, because the catch result was appended after the
-            // success.
-            return liste[0];
+            // item's status; later successes are dropped. A batch whose first item succeeded and
+            // whose second threw reports the error, because the catch blocks clear the entries
+            // of the rolled-back items first. An empty list gets null.
+            return liste.Count > 0 ? liste[0] : null;
         }
         public List<clsPartypelot> pvgListeTypeLot(List<clsObjetEnvoiListe> Objets)
         {

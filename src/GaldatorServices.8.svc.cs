@@ -259,15 +259,15 @@ namespace Galdator.WCF
                     // These parse calls use the fr-FR culture set above. If one throws, the
                     // general catch below records ex.Message and the remaining items are not
                     // processed.
-                    clsParsiteBOJ.SI_DATESAISIE = DateTime.Parse(Item.SI_DATESAISIE);
+                    clsParsiteBOJ.SI_DATESAISIE = string.IsNullOrEmpty(Item.SI_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(Item.SI_DATESAISIE);
                     clsParsiteBOJ.SI_ACTIF = Item.SI_ACTIF;
-                    clsParsiteBOJ.SI_DATECLOTURE = DateTime.Parse(Item.SI_DATECLOTURE);
+                    clsParsiteBOJ.SI_DATECLOTURE = string.IsNullOrEmpty(Item.SI_DATECLOTURE) ? DateTime.MinValue : DateTime.Parse(Item.SI_DATECLOTURE);
                     // Surface, plot range bounds and total lot count are sent as text and stored
                     // as double. For example, "1500,75" becomes 1500.75.
-                    clsParsiteBOJ.SI_SUPERFICIE = Double.Parse(Item.SI_SUPERFICIE);
-                    clsParsiteBOJ.SI_PLAGEILOTDEBUT = Double.Parse(Item.SI_PLAGEILOTDEBUT);
-                    clsParsiteBOJ.SI_PLAGEILOTFIN = Double.Parse(Item.SI_PLAGEILOTFIN);
-                    clsParsiteBOJ.SI_NOMBRETOTALLOT = Double.Parse(Item.SI_NOMBRETOTALLOT);
+                    clsParsiteBOJ.SI_SUPERFICIE = string.IsNullOrEmpty(Item.SI_SUPERFICIE) ? 0 : Double.Parse(Item.SI_SUPERFICIE);
+                    clsParsiteBOJ.SI_PLAGEILOTDEBUT = string.IsNullOrEmpty(Item.SI_PLAGEILOTDEBUT) ? 0 : Double.Parse(Item.SI_PLAGEILOTDEBUT);
+                    clsParsiteBOJ.SI_PLAGEILOTFIN = string.IsNullOrEmpty(Item.SI_PLAGEILOTFIN) ? 0 : Double.Parse(Item.SI_PLAGEILOTFIN);
+                    clsParsiteBOJ.SI_NOMBRETOTALLOT = string.IsNullOrEmpty(Item.SI_NOMBRETOTALLOT) ? 0 : Double.Parse(Item.SI_NOMBRETOTALLOT);
                     clsParsiteBOJ.SI_NUMEROARRETE = Item.SI_NUMEROARRETE;
                     clsParsiteBOJ.SI_AFFECTATION = Item.SI_AFFECTATION;
                     clsParsiteBOJ.SI_NUMEROTF = Item.SI_NUMEROTF;
@@ -297,6 +297,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                OBJETRETOUR.OR_BOOLEEN = false;
+                LSTPARSITE.Clear();
                 var clsReponse = new clsParsite();
                 clsReponse.clsResultat = new clsResultat();
                 clsReponse.clsResultat.SL_RESULTAT = "FALSE";
@@ -305,6 +307,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                OBJETRETOUR.OR_BOOLEEN = false;
+                LSTPARSITE.Clear();
                 var clsReponse = new clsParsite();
                 clsReponse.clsResultat = new clsResultat();
                 clsReponse.clsResultat.SL_RESULTAT = "FALSE";
@@ -318,9 +322,9 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!OBJETRETOUR.OR_BOOLEEN);
             }
 
-            // The caller always gets entry 0. When earlier entries exist, an error entry added
-            // later by a catch block is not the one returned.
-            return LSTPARSITE[0];
+            // The caller gets entry 0. A catch block clears the entries of the rolled-back items,
+            // so an error is the one returned; an empty request list adds none and gets null.
+            return LSTPARSITE.Count > 0 ? LSTPARSITE[0] : null;
         }
         
         /// <summary>

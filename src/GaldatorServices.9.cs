@@ -207,11 +207,11 @@ namespace Galdator.WCF {
                     _OBJ_FONCTION.SI_CODESITE = item.SI_CODESITE;
                     _OBJ_FONCTION.IL_LIBELLEILOT = item.IL_LIBELLEILOT;
                     _OBJ_FONCTION.IL_NUMEROILOT = item.IL_NUMEROILOT;
-                    // A null bound throws here. With TYPEOPERATION "2" the bounds are not
-                    // validated, so the client must still send parseable values.
-                    _OBJ_FONCTION.IL_PLAGELOTDEBUT = double.Parse(item.IL_PLAGELOTDEBUT);
-                    _OBJ_FONCTION.IL_PLAGELOTFIN = double.Parse(item.IL_PLAGELOTFIN);
-                    _OBJ_FONCTION.IL_DATESAISIE = DateTime.Parse(item.IL_DATESAISIE);
+                    // With TYPEOPERATION "2" the bounds and date are not validated: an empty one
+                    // stands as 0 or DateTime.MinValue, since a delete needs only the block code.
+                    _OBJ_FONCTION.IL_PLAGELOTDEBUT = string.IsNullOrEmpty(item.IL_PLAGELOTDEBUT) ? 0 : double.Parse(item.IL_PLAGELOTDEBUT);
+                    _OBJ_FONCTION.IL_PLAGELOTFIN = string.IsNullOrEmpty(item.IL_PLAGELOTFIN) ? 0 : double.Parse(item.IL_PLAGELOTFIN);
+                    _OBJ_FONCTION.IL_DATESAISIE = string.IsNullOrEmpty(item.IL_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(item.IL_DATESAISIE);
 
                     _OBJ_FONCTION.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
 
@@ -234,6 +234,8 @@ namespace Galdator.WCF {
             }
             catch (System.Data.SqlClient.SqlException err)
             {
+                _OBJ_RETOUR.OR_BOOLEEN = false;
+                results.Clear();
                 clsIlot _ILOT_RESULT = new clsIlot();
                 _ILOT_RESULT.clsResultat = new clsResultat();
                 _ILOT_RESULT.clsResultat.SL_RESULTAT = "FALSE";
@@ -242,6 +244,8 @@ namespace Galdator.WCF {
             }
             catch (Exception err)
             {
+                _OBJ_RETOUR.OR_BOOLEEN = false;
+                results.Clear();
                 clsIlot _ILOT_RESULT = new clsIlot();
                 _ILOT_RESULT.clsResultat = new clsResultat();
                 _ILOT_RESULT.clsResultat.SL_RESULTAT = "FALSE";
@@ -251,14 +255,13 @@ namespace Galdator.WCF {
             finally
             {
                 // The argument is the rollback flag: false commits, true rolls back. It reflects
-                // the last value stored in OR_BOOLEEN, which may come from an earlier item if a
-                // later one threw.
+                // the last value stored in OR_BOOLEEN, which the catch blocks set to false when
+                // an item threw.
                 clsDonnee.pvgTerminerTransaction(!_OBJ_RETOUR.OR_BOOLEEN);
             }
 
-            // With an empty input list no entry is ever added, so this index throws
-            // ArgumentOutOfRangeException outside the try block.
-            return results[0];
+            // With an empty input list no entry is ever added, so null is returned.
+            return results.Count > 0 ? results[0] : null;
         }
 
         /// <summary>
@@ -384,6 +387,8 @@ namespace Galdator.WCF {
             }
             catch (System.Data.SqlClient.SqlException err)
             {
+                _OBJ_RETOUR.OR_BOOLEEN = false;
+                results.Clear();
                 clsIlot _ILOT_RESULT = new clsIlot();
                 _ILOT_RESULT.clsResultat = new clsResultat();
                 _ILOT_RESULT.clsResultat.SL_RESULTAT = "FALSE";
@@ -392,6 +397,8 @@ namespace Galdator.WCF {
             }
             catch (Exception err)
             {
+                _OBJ_RETOUR.OR_BOOLEEN = false;
+                results.Clear();
                 clsIlot _ILOT_RESULT = new clsIlot();
                 _ILOT_RESULT.clsResultat = new clsResultat();
                 _ILOT_RESULT.clsResultat.SL_RESULTAT = "FALSE";
@@ -404,7 +411,7 @@ namespace Galdator.WCF {
                 clsDonnee.pvgTerminerTransaction(!_OBJ_RETOUR.OR_BOOLEEN);
             }
 
-            return results[0];
+            return results.Count > 0 ? results[0] : null;
         }
 
         /// <summary>

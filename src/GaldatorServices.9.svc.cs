@@ -215,16 +215,16 @@ namespace Galdator.WCF
                     clsEnvoiWCF.LT_LONGITUDE = clsP.LT_LONGITUDE;
                     clsEnvoiWCF.LT_LATITUDE = clsP.LT_LATITUDE;
                     clsEnvoiWCF.LT_SUPERFICIELOT = clsP.LT_SUPERFICIELOT;
-                    // Both prices are parsed for every operation type, including "2", for which
-                    // they are not checked above. A null or unparsable value throws a
-                    // FormatException or ArgumentNullException, and the general catch below turns
+                    // Both prices and the date are not checked above for type "2": an empty one
+                    // stands as 0 or DateTime.MinValue, since a delete needs only LT_CODELOT. An
+                    // unparsable value throws a FormatException, and the general catch below turns
                     // it into a FALSE result. Under fr-FR a comma is the decimal separator:
                     // "1250,50" gives 1250.5.
-                    clsEnvoiWCF.LT_PRIXACHATLOT = Double.Parse(clsP.LT_PRIXACHATLOT);
-                    clsEnvoiWCF.LT_PRIXVENTELOT = Double.Parse(clsP.LT_PRIXVENTELOT);
+                    clsEnvoiWCF.LT_PRIXACHATLOT = string.IsNullOrEmpty(clsP.LT_PRIXACHATLOT) ? 0 : Double.Parse(clsP.LT_PRIXACHATLOT);
+                    clsEnvoiWCF.LT_PRIXVENTELOT = string.IsNullOrEmpty(clsP.LT_PRIXVENTELOT) ? 0 : Double.Parse(clsP.LT_PRIXVENTELOT);
                     // Parsing follows the fr-FR culture set above, so a date string is read day
                     // first, whatever the caller's own culture.
-                    clsEnvoiWCF.LT_DATESAISIE = DateTime.Parse(clsP.LT_DATESAISIE);
+                    clsEnvoiWCF.LT_DATESAISIE = string.IsNullOrEmpty(clsP.LT_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(clsP.LT_DATESAISIE);
                     clsEnvoiWCF.TYPEOPERATION = clsP.clsObjetEnvoi.TYPEOPERATION;
                     // SetValue records true together with what pvgMiseajour returns. OR_BOOLEEN
                     // therefore reflects the most recent lot only, and the finally block acts on
@@ -247,6 +247,8 @@ namespace Galdator.WCF
             }
             catch (System.Data.SqlClient.SqlException ex)
             {
+                loc_clsObjetRetour.OR_BOOLEEN = false;
+                clsL.Clear();
                 clsLot clsLot = new clsLot();
                 clsLot.clsResultat = new clsResultat();
                 clsLot.clsResultat.SL_RESULTAT = "FALSE";
@@ -255,6 +257,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                loc_clsObjetRetour.OR_BOOLEEN = false;
+                clsL.Clear();
                 clsLot clsLot = new clsLot();
                 clsLot.clsResultat = new clsResultat();
                 clsLot.clsResultat.SL_RESULTAT = "FALSE";
@@ -270,9 +274,9 @@ namespace Galdator.WCF
             }
 
             // Only the first entry is returned, even when several lots were processed. If an
-            // exception follows earlier successes, the caller still sees the first "SUCCESS" and
-            // not the error message added at the end of the list.
-            return clsL[0];
+            // exception follows earlier successes, the catch blocks have cleared those entries,
+            // so the caller sees the error message. An empty list of lots gets null.
+            return clsL.Count > 0 ? clsL[0] : null;
         }
 
         /// <summary>
@@ -435,6 +439,8 @@ namespace Galdator.WCF
             }
             catch (System.Data.SqlClient.SqlException ex)
             {
+                loc_clsObjetRetour.OR_BOOLEEN = false;
+                clsL.Clear();
                 clsLot clsLot = new clsLot();
                 clsLot.clsResultat = new clsResultat();
                 clsLot.clsResultat.SL_RESULTAT = "FALSE";
@@ -443,6 +449,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                loc_clsObjetRetour.OR_BOOLEEN = false;
+                clsL.Clear();
                 clsLot clsLot = new clsLot();
                 clsLot.clsResultat = new clsResultat();
                 clsLot.clsResultat.SL_RESULTAT = "FALSE";
@@ -457,7 +465,7 @@ namespace Galdator.WCF
             }
 
             // Only the first result is returned, just as in pvgMajLot.
-            return clsL[0];
+            return clsL.Count > 0 ? clsL[0] : null;
         }
 
         /// <summary>

@@ -114,6 +114,11 @@ namespace Galdator.WCF.Tests
             clsParsite vlSite = Service.pvgListeSite(Parametres()).Single();
             Assert.Equal("Cité Riviera 2", vlSite.SI_LIBELLESITE);
             Assert.Equal("4", vlSite.SI_PLAGEILOTFIN);
+            // A batch whose second item fails reports the failure and keeps nothing; a delete needs only the code.
+            Assert.Equal("FALSE", Service.pvgMajSite(new List<clsParsite> { Site("0", "", "Cité Akwaba", "2", "1", "5"), Site("2", "99", "Cité Akwaba", "2", "1", "5") }).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeSite(Parametres()));
+            Succes(Service.pvgMajSite(new List<clsParsite> { new clsParsite { clsObjetEnvoi = Operation("2"), SI_CODESITE = "1" } }).clsResultat);
+            Assert.Null(Service.pvgMajSite(new List<clsParsite>()));
         }
 
         [Fact]
@@ -129,6 +134,10 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajTypeLot(new List<clsPartypelot> { TypeLot("1", "1", "Villa") }).clsResultat);
             Succes(Service.pvgMajTypeLot(new List<clsPartypelot> { TypeLot("2", "2", "Commercial") }).clsResultat);
             Assert.Equal("Villa", Service.pvgListeTypeLot(Parametres()).Single().TL_LIBELLETYPELOT);
+            // A batch whose second item fails reports the failure and keeps nothing.
+            Assert.Equal("FALSE", Service.pvgMajTypeLot(new List<clsPartypelot> { TypeLot("0", "", "Commercial"), TypeLot("2", "99", "") }).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeTypeLot(Parametres()));
+            Assert.Null(Service.pvgMajTypeLot(new List<clsPartypelot>()));
         }
 
         [Fact]
@@ -153,6 +162,13 @@ namespace Galdator.WCF.Tests
             Assert.Equal("Ilot B", vlIlot.IL_LIBELLEILOT);
             Assert.Equal("12", vlIlot.IL_PLAGELOTFIN);
             Assert.Equal("3", Service.pvgListeIlot(Parametres("2")).Single().IL_CODEILOT);
+            // A batch whose second item fails reports the failure and keeps nothing; a delete needs only the code.
+            Assert.Equal("FALSE", Service.pvgMajIlot(new List<clsIlot> { Ilot("0", "", "1", "1", "3", "1", "5"), Ilot("2", "99", "1", "1", "3", "1", "5") }).clsResultat.SL_RESULTAT);
+            Assert.Equal("FALSE", Service.pvgGenererIlot(new List<clsIlot> { Ilot("0", "", "1", "1", "", "1", "5"), Ilot("0", "", "1", "99", "", "1", "5") }).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeIlot(Parametres("1")));
+            Succes(Service.pvgMajIlot(new List<clsIlot> { new clsIlot { clsObjetEnvoi = Operation("2"), IL_CODEILOT = "1" } }).clsResultat);
+            Assert.Null(Service.pvgMajIlot(new List<clsIlot>()));
+            Assert.Null(Service.pvgGenererIlot(new List<clsIlot>()));
         }
 
         [Fact]
@@ -182,6 +198,15 @@ namespace Galdator.WCF.Tests
             Assert.Equal("2000,25", vlLot.LT_PRIXVENTELOT);
             Assert.Equal("Traore Awa", vlLot.AC_NOMACTEUR);
             Assert.Equal(2, Service.pvgListeLot(Parametres()).Count);
+            // A batch whose second item fails reports the failure and keeps nothing; a delete needs only the code.
+            Assert.Equal("FALSE", Service.pvgMajLot(new List<clsLot> { Lot("0", "", "1", "1", "1", "4", "08/03/2024"), Lot("2", "99", "1", "1", "1", "4", "08/03/2024") }).clsResultat.SL_RESULTAT);
+            List<clsLot> vlGenerations = new List<clsLot> { Lot("0", "", "1", "1", "1", "", "16/03/2024"), Lot("0", "", "1", "99", "1", "", "16/03/2024") };
+            vlGenerations.ForEach(l => { l.AN_CODEANTENNE = "1"; l.SI_CODESITE = "1"; });
+            Assert.Equal("FALSE", Service.pvgGenererLot(vlGenerations).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeLot(Parametres("1")));
+            Succes(Service.pvgMajLot(new List<clsLot> { new clsLot { clsObjetEnvoi = Operation("2"), LT_CODELOT = "1" } }).clsResultat);
+            Assert.Null(Service.pvgMajLot(new List<clsLot>()));
+            Assert.Null(Service.pvgGenererLot(new List<clsLot>()));
         }
 
         [Fact]
@@ -201,6 +226,11 @@ namespace Galdator.WCF.Tests
             Assert.Equal("3", vlDossier.LT_CODELOT);
             Assert.Equal("12/03/2024", vlDossier.DP_DATESAISIE);
             Assert.Equal("1", Service.pvgListeOuvertureDossierClientPrincipal(Parametres("1")).Single().DP_CODEDOCUMMENTPRINCIPAL);
+            // A batch whose second item fails reports the failure and keeps nothing; a delete needs only the code.
+            Assert.Equal("FALSE", Service.pvgMajOuvertureDossierClientPrincipal(new List<clsDocumentouverturedossierclientprincipal> { Dossier("0", "", "1", "2", "2", "11/03/2024"), Dossier("2", "99", "1", "2", "2", "11/03/2024") }).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeOuvertureDossierClientPrincipal(Parametres()));
+            Succes(Service.pvgMajOuvertureDossierClientPrincipal(new List<clsDocumentouverturedossierclientprincipal> { new clsDocumentouverturedossierclientprincipal { clsObjetEnvoi = Operation("2"), DP_CODEDOCUMMENTPRINCIPAL = "1" } }).clsResultat);
+            Assert.Null(Service.pvgMajOuvertureDossierClientPrincipal(new List<clsDocumentouverturedossierclientprincipal>()));
         }
 
         [Fact]
@@ -223,6 +253,11 @@ namespace Galdator.WCF.Tests
             vlListe = Service.pvgListeOuvertureDossierClient(Parametres("1"));
             Assert.Equal(new[] { "0", "0", "1", "0" }, vlListe.Select(d => d.COCHER));
             Assert.Equal("facture-2.pdf", vlListe[2].DO_URLDOCUMENT);
+            // A batch whose second item fails reports the failure and keeps nothing; a delete needs only the codes.
+            Assert.Equal("FALSE", Service.pvgMajOuvertureDossierClient(new List<clsDocumentouverturedossierclient> { Piece("0", "1", "02", "photo.jpg"), Piece("2", "99", "01", "cni.pdf") }).clsResultat.SL_RESULTAT);
+            Assert.Equal(new[] { "0", "0", "1", "0" }, Service.pvgListeOuvertureDossierClient(Parametres("1")).Select(d => d.COCHER));
+            Succes(Service.pvgMajOuvertureDossierClient(new List<clsDocumentouverturedossierclient> { new clsDocumentouverturedossierclient { clsObjetEnvoi = Operation("2"), DP_CODEDOCUMMENTPRINCIPAL = "1", OP_CODEDOCUMENT = "03" } }).clsResultat);
+            Assert.Null(Service.pvgMajOuvertureDossierClient(new List<clsDocumentouverturedossierclient>()));
         }
         #endregion
 
