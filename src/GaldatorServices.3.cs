@@ -93,7 +93,7 @@ namespace Galdator.WCF
                                 clsCompteutilisateur1.CU_DATECLOTURE = ClasseDate.pvgFormaterDate(dr["CU_DATECLOTURE"].ToString());
                                 clsCompteutilisateur1.CU_DATECREATION = ClasseDate.pvgFormaterDate(dr["CU_DATECREATION"].ToString());
                                 clsCompteutilisateur1.CU_LOGIN = dr["CU_LOGIN"].ToString();
-                                clsCompteutilisateur1.CU_MOTDEPASSE = dr["CU_MOTDEPASSE"].ToString();
+                                clsCompteutilisateur1.CU_MOTDEPASSE = "";
                                 clsCompteutilisateur1.TU_CODETYPEUTILISATEUR = dr["TU_CODETYPEUTILISATEUR"].ToString();
                                 clsCompteutilisateur1.SE_CODESERVICE = dr["SE_CODESERVICE"].ToString();
                                 clsCompteutilisateur1.PO_CODEPROFIL = dr["PO_CODEPROFIL"].ToString();
@@ -531,13 +531,13 @@ namespace Galdator.WCF
                                 clsAgent1.CU_CODECOMPTEUTILISATEUR = dr["CU_CODECOMPTEUTULISATEUR"].ToString();
                                 clsAgent1.TU_CODETYPECOMPTEUTILISATEUR = dr["TU_CODETYPEUTILISATEUR"].ToString();
                                 clsAgent1.CU_LOGIN = dr["CU_LOGIN"].ToString();
-                                clsAgent1.CU_PWD = dr["CU_MOTDEPASSE"].ToString();
+                                clsAgent1.CU_PWD = "";
                                 clsAgent1.PO_CODEPROFIL = dr["PO_CODEPROFIL"].ToString();
                                 clsAgent1.PO_LIBELLEPROFIL = dr["PO_LIBELLEPROFIL"].ToString();
                                 clsAgent1.SE_CODESERVICE = dr["SE_CODESERVICE"].ToString();
                                 clsAgent1.SE_LIBELLE = dr["SE_LIBELLE"].ToString();
                                 clsAgent1.NA_CODENATUREAGENT = dr["NA_CODENATUREAGENT"].ToString();
-                                clsAgent1.CU_TOKEN = dr["CU_TOKEN"].ToString();
+                                clsAgent1.CU_TOKEN = "";
 
                              
 

@@ -317,7 +317,7 @@ namespace Galdator.WCF
                                 objRetour.AG_CODEAGENT = dtr["AG_CODEAGENT"].ToString();
                                 objRetour.AC_CODEACTEUR = dtr["AC_CODEACTEUR"].ToString();
                                 objRetour.CU_LOGIN = dtr["CU_LOGIN"].ToString();
-                                objRetour.CU_MOTDEPASSE = dtr["CU_MOTDEPASSE"].ToString();
+                                objRetour.CU_MOTDEPASSE = "";
                                 objRetour.PO_CODEPROFIL = dtr["PO_CODEPROFIL"].ToString();
                                 objRetour.CU_DATECREATION = ClasseDate.pvgFormaterDate(dtr["CU_DATECREATION"].ToString());
                                 objRetour.CU_DATECLOTURE = ClasseDate.pvgFormaterDate(dtr["CU_DATECLOTURE"].ToString());

@@ -304,7 +304,7 @@ namespace Galdator.WCF
                             str.ET_LIBELLEETABLISSEMENT = item_["ET_LIBELLEETABLISSEMENT"].ToString();
                             str.ET_CONTACT = item_["ET_CONTACT"].ToString();
                             str.ET_EMAIL = item_["ET_EMAIL"].ToString();
-                            str.ET_MOTDEPASSEEMAIL = item_["ET_MOTDEPASSEEMAIL"].ToString();
+                            str.ET_MOTDEPASSEEMAIL = "";
                             str.ET_ADRESSEGEOGRAPHIQUE = item_["ET_ADRESSEGEOGRAPHIQUE"].ToString();
                             str.ET_DATECREATION = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(item_["ET_DATECREATION"].ToString());
                             str.ET_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(item_["ET_DATESAISIE"].ToString());

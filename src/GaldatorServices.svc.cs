@@ -321,7 +321,7 @@ namespace Galdator.WCF
                                 login.AN_LIBELLEANTENNE = ligne["AN_LIBELLEANTENNE"].ToString();
                                 login.AN_CONTACT = ligne["AN_CONTACT"].ToString();
                                 login.AN_EMAIL = ligne["AN_EMAIL"].ToString();
-                                login.AN_MOTDEPASSEEMAIL = ligne["AN_MOTDEPASSEEMAIL"].ToString();
+                                login.AN_MOTDEPASSEEMAIL = "";
                                 login.AN_ADRESSEGEOGRAPHIQUE = ligne["AN_ADRESSEGEOGRAPHIQUE"].ToString();
                                 login.AN_DATECREATION = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(ligne["AN_DATECREATION"].ToString());
                                 login.AN_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(ligne["AN_DATESAISIE"].ToString());

@@ -83,6 +83,7 @@ namespace Galdator.WCF.Tests
             Assert.Equal("Agence Bouake", vlListe[1].ET_LIBELLEETABLISSEMENT);
             Assert.Equal("05/03/2024", vlListe[0].ET_DATECREATION);
             Assert.Equal("06/03/2024", vlListe[0].ET_DATESAISIE);
+            Assert.Equal("", vlListe[0].ET_MOTDEPASSEEMAIL);
             Assert.Equal(new[] { "Agence Bouake", "Galdator Abidjan" }, Service.pvgListeEtablissementCombo(Parametres()).ConvertAll(e => e.ET_LIBELLEETABLISSEMENT));
 
             Succes(Service.pvgMajEtablissement(new List<clsEtablissement> { Etablissement("1", "1", "Galdator Siège") }).clsResultat);
@@ -101,6 +102,7 @@ namespace Galdator.WCF.Tests
             Assert.Equal("2", vlListe[0].AN_CODEANTENNE);
             Assert.Equal("Bouake centre", vlListe[0].AN_LIBELLEANTENNE);
             Assert.Equal("01/02/2024", vlListe[0].AN_DATECREATION);
+            Assert.Equal("", vlListe[0].AN_MOTDEPASSEEMAIL);
             Assert.Equal(new[] { "Bouake centre", "Cocody" }, Service.pvgListeAntenneCombo(Parametres()).ConvertAll(a => a.AN_LIBELLEANTENNE));
 
             Succes(Service.pvgMajAntenne(new List<clsAntenne> { Antenne("1", "1", "2", "Cocody Riviera") }).clsResultat);
@@ -161,6 +163,7 @@ namespace Galdator.WCF.Tests
             Assert.Equal("31/12/2030", vlListe[1].AG_DATECLOTURE);
             Assert.Equal("2", vlListe[1].CU_CODECOMPTEUTILISATEUR);
             Assert.Equal("madjoua", vlListe[1].CU_LOGIN);
+            Assert.Equal("", vlListe[1].CU_PWD);
             Assert.Equal("Administrateur", vlListe[1].PO_LIBELLEPROFIL);
             Assert.Equal("Commercial", vlListe[1].SE_LIBELLE);
             Assert.Equal(new[] { "Adjoua Marie", "Kouassi Jean" }, Service.pvgListeAgentCombo(Parametres()).ConvertAll(a => a.AG_NOMAGENT));
@@ -229,7 +232,8 @@ namespace Galdator.WCF.Tests
             Assert.Single(vlListe);
             Assert.Equal("2", vlListe[0].CU_CODECOMPTEUTULISATEUR);
             Assert.Equal("blogin", vlListe[0].CU_LOGIN);
-            Assert.Equal("b", vlListe[0].CU_MOTDEPASSE);
+            Assert.Equal("", vlListe[0].CU_MOTDEPASSE);
+            Assert.Equal("TRUE", Connexion("blogin", "b"));
             Assert.Equal("15/01/2024", vlListe[0].CU_DATECREATION);
             Assert.Equal("31/12/2026", vlListe[0].CU_DATECLOTURE);
             Assert.Equal("02", vlListe[0].PO_CODEPROFIL);
@@ -244,7 +248,8 @@ namespace Galdator.WCF.Tests
             vlListe = Service.pvgListeCompteUtilisateur(Parametres());
             Assert.Single(vlListe);
             Assert.Equal("alogin", vlListe[0].CU_LOGIN);
-            Assert.Equal("c", vlListe[0].CU_MOTDEPASSE);
+            Assert.Equal("", vlListe[0].CU_MOTDEPASSE);
+            Assert.Equal("TRUE", Connexion("alogin", "c"));
         }
 
         /// <summary>The joined row: agent, branch, establishment, profile, service, latest open day and the year covering it.</summary>
@@ -262,6 +267,7 @@ namespace Galdator.WCF.Tests
             clsCompteutilisateur vlLigne = vlListe[0];
             Succes(vlLigne.clsResultat);
             Assert.Equal("1", vlLigne.CU_CODECOMPTEUTULISATEUR);
+            Assert.Equal("", vlLigne.CU_MOTDEPASSE);
             Assert.Equal("Kouassi Jean", vlLigne.AG_NOMAGENT);
             Assert.Equal("0505050505", vlLigne.AG_CONTACTAGENT);
             Assert.Equal("Cocody", vlLigne.AN_LIBELLEANTENNE);
@@ -329,7 +335,7 @@ namespace Galdator.WCF.Tests
             Assert.Equal("31/12/2024", vlListe[1].TK_DATECLOTURE);
             Assert.Equal("3600", vlListe[1].TK_DUREETOKEN);
             Assert.Equal("AAA111", Service.pvgListeTokenCombo(Parametres("1"))[0].TK_TOKEN);
-            Assert.Equal("BBB222", Service.pvgListeAgent(Parametres("1"))[0].CU_TOKEN);
+            Assert.Equal("", Service.pvgListeAgent(Parametres("1"))[0].CU_TOKEN);
 
             Succes(Service.pvgMajToken(new List<clsToken> { Jeton("1", "1", "CCC333", "03/03/2024") }).clsResultat);
             Succes(Service.pvgMajToken(new List<clsToken> { Jeton("2", "2", "BBB222", "02/03/2024") }).clsResultat);

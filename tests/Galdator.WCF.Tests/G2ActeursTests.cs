@@ -113,9 +113,10 @@ namespace Galdator.WCF.Tests
             vlModifie.clsObjetEnvoi = Operation("1");
             vlModifie.AC_CODEACTEUR = "1";
             Succes(Service.pvgMajActeur(new List<clsActeur> { vlModifie }).clsResultat);
-            // The actor's account keeps its closing date, so it can be saved back as listed.
+            // The actor's account keeps its closing date, so it can be saved back as listed, its password (not listed) entered again.
             clsCompteutilisateur vlCompte = Service.pvgListeCompteUtilisateur(Parametres("", "", "", "2")).Single();
             vlCompte.clsObjetEnvoi = Operation("1");
+            vlCompte.CU_MOTDEPASSE = "secret";
             Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { vlCompte }).clsResultat);
             Succes(Service.pvgMajToken(new List<clsToken> { new clsToken { clsObjetEnvoi = Operation("0"), CU_CODECOMPTEUTULISATEUR = vlCompte.CU_CODECOMPTEUTULISATEUR, TK_TOKEN = "TOK2", TK_DATESAISIE = "06/03/2024", TK_DATECLOTURE = "31/12/2024", TK_DUREETOKEN = "3600" } }).clsResultat);
             vlListe[1].clsObjetEnvoi = Operation("2");
