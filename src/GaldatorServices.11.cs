@@ -131,8 +131,8 @@ namespace Galdator.WCF
                         TK_CODETOKEN = Item.TK_CODETOKEN,
                         CU_CODECOMPTEUTULISATEUR = Item.CU_CODECOMPTEUTULISATEUR,
                         TK_TOKEN = Item.TK_TOKEN,
-                        TK_DATESAISIE = DateTime.Parse(Item.TK_DATESAISIE),
-                        TK_DATECLOTURE = DateTime.Parse(Item.TK_DATECLOTURE),
+                        TK_DATESAISIE = string.IsNullOrEmpty(Item.TK_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(Item.TK_DATESAISIE),
+                        TK_DATECLOTURE = string.IsNullOrEmpty(Item.TK_DATECLOTURE) ? DateTime.MinValue : DateTime.Parse(Item.TK_DATECLOTURE),
                         TK_DUREETOKEN = Item.TK_DUREETOKEN,
                         TYPEOPERATION = Item.clsObjetEnvoi.TYPEOPERATION,
                     };

@@ -244,18 +244,18 @@ namespace Galdator.WCF
                     exercice.AN_CODEANTENNE = exerciceEntete.AN_CODEANTENNE;
                     exercice.AG_CODEAGENT = exerciceEntete.AG_CODEAGENT;
                     exercice.EX_EXERCICE = exerciceEntete.EX_EXERCICE;
-                    // Each date string is parsed under fr-FR. A string that does not parse throws
-                    // FormatException, which the general handler turns into a FALSE entry holding
-                    // the exception message.
-                    exercice.JT_DATEJOURNEETRAVAIL = DateTime.Parse(exerciceEntete.JT_DATEJOURNEETRAVAIL);
-                    exercice.EX_DATEDEBUT = DateTime.Parse(exerciceEntete.EX_DATEDEBUT);
-                    exercice.EX_DATEFIN = DateTime.Parse(exerciceEntete.EX_DATEFIN);
+                    // Each date string is parsed under fr-FR; an empty one (a "2" needs none) gives
+                    // DateTime.MinValue. A string that does not parse throws FormatException, which
+                    // the general handler turns into a FALSE entry holding the exception message.
+                    exercice.JT_DATEJOURNEETRAVAIL = string.IsNullOrEmpty(exerciceEntete.JT_DATEJOURNEETRAVAIL) ? DateTime.MinValue : DateTime.Parse(exerciceEntete.JT_DATEJOURNEETRAVAIL);
+                    exercice.EX_DATEDEBUT = string.IsNullOrEmpty(exerciceEntete.EX_DATEDEBUT) ? DateTime.MinValue : DateTime.Parse(exerciceEntete.EX_DATEDEBUT);
+                    exercice.EX_DATEFIN = string.IsNullOrEmpty(exerciceEntete.EX_DATEFIN) ? DateTime.MinValue : DateTime.Parse(exerciceEntete.EX_DATEFIN);
                     exercice.EX_DESCEXERCICE = exerciceEntete.EX_DESCEXERCICE;
-                    exercice.EX_DATEDEBUTBILAN = DateTime.Parse(exerciceEntete.EX_DATEDEBUTBILAN);
-                    exercice.EX_DATEFINBILAN = DateTime.Parse(exerciceEntete.EX_DATEFINBILAN);
+                    exercice.EX_DATEDEBUTBILAN = string.IsNullOrEmpty(exerciceEntete.EX_DATEDEBUTBILAN) ? DateTime.MinValue : DateTime.Parse(exerciceEntete.EX_DATEDEBUTBILAN);
+                    exercice.EX_DATEFINBILAN = string.IsNullOrEmpty(exerciceEntete.EX_DATEFINBILAN) ? DateTime.MinValue : DateTime.Parse(exerciceEntete.EX_DATEFINBILAN);
                     exercice.EX_ETATEXERCICE = exerciceEntete.EX_ETATEXERCICE;
                     exercice.EX_DOUBLEEXERCICE = exerciceEntete.EX_DOUBLEEXERCICE;
-                    exercice.EX_DATESAISIE = DateTime.Parse(exerciceEntete.EX_DATESAISIE);
+                    exercice.EX_DATESAISIE = string.IsNullOrEmpty(exerciceEntete.EX_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(exerciceEntete.EX_DATESAISIE);
                     exercice.TYPEOPERATION = exerciceEntete.clsObjetEnvoi.TYPEOPERATION;
 
                     // The parameter array holds the branch code first, then the year code.

@@ -379,9 +379,9 @@ namespace Galdator.WCF
                     clsAgent1.AG_NOMAGENT = item.AG_NOMAGENT;
                     clsAgent1.AG_CONTACTAGENT = item.AG_CONTACTAGENT;
                     clsAgent1.AG_EMAILAGENT = item.AG_EMAILAGENT;
-                    clsAgent1.AG_DATESAISIE = DateTime.Parse(item.AG_DATESAISIE);
+                    clsAgent1.AG_DATESAISIE = string.IsNullOrEmpty(item.AG_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(item.AG_DATESAISIE);
                     clsAgent1.CO_CODECOMPTE = item.CO_CODECOMPTE;
-                    clsAgent1.AG_DATECLOTURE = DateTime.Parse(item.AG_DATECLOTURE);
+                    clsAgent1.AG_DATECLOTURE = string.IsNullOrEmpty(item.AG_DATECLOTURE) ? DateTime.MinValue : DateTime.Parse(item.AG_DATECLOTURE);
                     clsAgent1.AG_ADRESSEGEOGRAPHIQUEAGENT = item.AG_ADRESSEGEOGRAPHIQUEAGENT;
                     clsAgent1.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
                     clsAgent1.CU_CODECOMPTEUTILISATEUR = item.CU_CODECOMPTEUTILISATEUR;

@@ -178,8 +178,8 @@ namespace Galdator.WCF
                     objCompteutilisateur.AC_CODEACTEUR = objParam.AC_CODEACTEUR;
                     objCompteutilisateur.CU_LOGIN = objParam.CU_LOGIN;
                     objCompteutilisateur.CU_MOTDEPASSE = objParam.CU_MOTDEPASSE;
-                    objCompteutilisateur.CU_DATECREATION = DateTime.Parse(objParam.CU_DATECREATION);
-                    objCompteutilisateur.CU_DATECLOTURE = DateTime.Parse(objParam.CU_DATECLOTURE);
+                    objCompteutilisateur.CU_DATECREATION = String.IsNullOrEmpty(objParam.CU_DATECREATION) ? DateTime.MinValue : DateTime.Parse(objParam.CU_DATECREATION);
+                    objCompteutilisateur.CU_DATECLOTURE = String.IsNullOrEmpty(objParam.CU_DATECLOTURE) ? DateTime.MinValue : DateTime.Parse(objParam.CU_DATECLOTURE);
                     objCompteutilisateur.PO_CODEPROFIL = objParam.PO_CODEPROFIL;
                     objCompteutilisateur.TYPEOPERATION = objParam.clsObjetEnvoi.TYPEOPERATION;
 

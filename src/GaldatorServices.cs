@@ -185,8 +185,8 @@ namespace Galdator.WCF
                     _objetClsEtablissement.ET_EMAIL = Objets_.ET_EMAIL;
                     _objetClsEtablissement.ET_MOTDEPASSEEMAIL = Objets_.ET_MOTDEPASSEEMAIL;
                     _objetClsEtablissement.ET_ADRESSEGEOGRAPHIQUE = Objets_.ET_ADRESSEGEOGRAPHIQUE;
-                    _objetClsEtablissement.ET_DATECREATION = DateTime.Parse(Objets_.ET_DATECREATION);
-                    _objetClsEtablissement.ET_DATESAISIE = DateTime.Parse(Objets_.ET_DATESAISIE);
+                    _objetClsEtablissement.ET_DATECREATION = string.IsNullOrEmpty(Objets_.ET_DATECREATION) ? DateTime.MinValue : DateTime.Parse(Objets_.ET_DATECREATION);
+                    _objetClsEtablissement.ET_DATESAISIE = string.IsNullOrEmpty(Objets_.ET_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(Objets_.ET_DATESAISIE);
                     _objetClsEtablissement.TYPEOPERATION = Objets_.clsObjetEnvoi.TYPEOPERATION;
                     vReponse.SetValue(true, _clsEtablissementWSBLL.pvgMiseajour(_clsDonnee, _objetClsEtablissement, ObjetEnvoi), "Opération effectuée avec succès !!!");
 

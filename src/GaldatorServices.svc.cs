@@ -207,8 +207,8 @@ namespace Galdator.WCF
                     clsAntenne.AN_EMAIL = item.AN_EMAIL;
                     clsAntenne.AN_MOTDEPASSEEMAIL = item.AN_MOTDEPASSEEMAIL;
                     clsAntenne.AN_ADRESSEGEOGRAPHIQUE = item.AN_ADRESSEGEOGRAPHIQUE;
-                    clsAntenne.AN_DATECREATION = DateTime.Parse(item.AN_DATECREATION);
-                    clsAntenne.AN_DATESAISIE = DateTime.Parse(item.AN_DATESAISIE);
+                    clsAntenne.AN_DATECREATION = string.IsNullOrEmpty(item.AN_DATECREATION) ? DateTime.MinValue : DateTime.Parse(item.AN_DATECREATION);
+                    clsAntenne.AN_DATESAISIE = string.IsNullOrEmpty(item.AN_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(item.AN_DATESAISIE);
                     clsAntenne.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
 
                     clsRetour.SetValue(true, clsAntenneWSBLL.pvgMiseajour(clsDonnee, clsAntenne, clsEnvoi), "Opération effectuée avec succès !!!");

@@ -87,7 +87,7 @@ namespace Galdator.WCF.Tests
             Assert.Equal(new[] { "Agence Bouake", "Galdator Abidjan" }, Service.pvgListeEtablissementCombo(Parametres()).ConvertAll(e => e.ET_LIBELLEETABLISSEMENT));
 
             Succes(Service.pvgMajEtablissement(new List<clsEtablissement> { Etablissement("1", "1", "Galdator Siège") }).clsResultat);
-            Succes(Service.pvgMajEtablissement(new List<clsEtablissement> { Etablissement("2", "2", "Agence Bouake") }).clsResultat);
+            Succes(Service.pvgMajEtablissement(new List<clsEtablissement> { new clsEtablissement { clsObjetEnvoi = Operation("2"), ET_CODEETABLISSEMENT = "2" } }).clsResultat);
             vlListe = Service.pvgListeEtablissement(Parametres());
             Assert.Single(vlListe);
             Assert.Equal("Galdator Siège", vlListe[0].ET_LIBELLEETABLISSEMENT);
@@ -106,7 +106,7 @@ namespace Galdator.WCF.Tests
             Assert.Equal(new[] { "Bouake centre", "Cocody" }, Service.pvgListeAntenneCombo(Parametres()).ConvertAll(a => a.AN_LIBELLEANTENNE));
 
             Succes(Service.pvgMajAntenne(new List<clsAntenne> { Antenne("1", "1", "2", "Cocody Riviera") }).clsResultat);
-            Succes(Service.pvgMajAntenne(new List<clsAntenne> { Antenne("2", "2", "2", "Bouake centre") }).clsResultat);
+            Succes(Service.pvgMajAntenne(new List<clsAntenne> { new clsAntenne { clsObjetEnvoi = Operation("2"), AN_CODEANTENNE = "2" } }).clsResultat);
             vlListe = Service.pvgListeAntenne(Parametres("", "2"));
             Assert.Single(vlListe);
             Assert.Equal("Cocody Riviera", vlListe[0].AN_LIBELLEANTENNE);
@@ -127,7 +127,7 @@ namespace Galdator.WCF.Tests
             Assert.StartsWith("01/01/2024", vlCombo[0].EX_DATEDEBUT);
 
             Succes(Service.pvgMajExercice(new List<clsExercice> { Exercice("1", "2024", "Exercice clos") }).clsResultat);
-            Succes(Service.pvgMajExercice(new List<clsExercice> { Exercice("2", "2023", "Exercice 2023") }).clsResultat);
+            Succes(Service.pvgMajExercice(new List<clsExercice> { new clsExercice { clsObjetEnvoi = Operation("2"), AN_CODEANTENNE = "1", EX_EXERCICE = "2023" } }).clsResultat);
             vlListe = Service.pvgListeExercice(Parametres("1"));
             Assert.Single(vlListe);
             Assert.Equal("Exercice clos", vlListe[0].EX_DESCEXERCICE);
@@ -178,7 +178,7 @@ namespace Galdator.WCF.Tests
             vlModification.PO_CODEPROFIL = "02";
             vlModification.SE_CODESERVICE = "03";
             Succes(Service.pvgMajAgent(new List<clsAgent> { vlModification }).clsResultat);
-            Succes(Service.pvgMajAgent(new List<clsAgent> { Agent("2", "2", "Adjoua Marie", "0606060606", "", "") }).clsResultat);
+            Succes(Service.pvgMajAgent(new List<clsAgent> { new clsAgent { clsObjetEnvoi = Operation("2"), AG_CODEAGENT = "2" } }).clsResultat);
             Assert.Equal("GNE0280", Service.pvgListeToken(Parametres())[0].clsResultat.SL_CODEMESSAGE);
             vlListe = Service.pvgListeAgent(Parametres());
             Assert.Single(vlListe);
@@ -243,7 +243,7 @@ namespace Galdator.WCF.Tests
             clsToken vlJeton = Jeton("0", null, "TOK2", "01/03/2024");
             vlJeton.CU_CODECOMPTEUTULISATEUR = "2";
             Succes(Service.pvgMajToken(new List<clsToken> { vlJeton }).clsResultat);
-            Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { Compte("2", "2", "8", "blogin", "b") }).clsResultat);
+            Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { new clsCompteutilisateur { clsObjetEnvoi = Operation("2"), CU_CODECOMPTEUTULISATEUR = "2" } }).clsResultat);
             Assert.Equal("GNE0280", Service.pvgListeToken(Parametres())[0].clsResultat.SL_CODEMESSAGE);
             vlListe = Service.pvgListeCompteUtilisateur(Parametres());
             Assert.Single(vlListe);
@@ -338,7 +338,7 @@ namespace Galdator.WCF.Tests
             Assert.Equal("", Service.pvgListeAgent(Parametres("1"))[0].CU_TOKEN);
 
             Succes(Service.pvgMajToken(new List<clsToken> { Jeton("1", "1", "CCC333", "03/03/2024") }).clsResultat);
-            Succes(Service.pvgMajToken(new List<clsToken> { Jeton("2", "2", "BBB222", "02/03/2024") }).clsResultat);
+            Succes(Service.pvgMajToken(new List<clsToken> { new clsToken { clsObjetEnvoi = Operation("2"), TK_CODETOKEN = "2" } }).clsResultat);
             vlListe = Service.pvgListeToken(Parametres());
             Assert.Single(vlListe);
             Assert.Equal("CCC333", vlListe[0].TK_TOKEN);
