@@ -151,6 +151,8 @@ namespace Galdator.WCF
             }
             catch (SqlException fe)
             {
+                OBJ_RETOUR.OR_BOOLEEN = false;
+                Result.Clear();
                 clsToken clsToken = new clsToken();
                 clsToken.clsResultat = new clsResultat();
                 clsToken.clsResultat.SL_RESULTAT = "FALSE";
@@ -159,6 +161,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                OBJ_RETOUR.OR_BOOLEEN = false;
+                Result.Clear();
                 clsToken clsToken = new clsToken();
                 clsToken.clsResultat = new clsResultat();
                 clsToken.clsResultat.SL_RESULTAT = "FALSE";
@@ -169,7 +173,7 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgTerminerTransaction(!OBJ_RETOUR.OR_BOOLEEN);
             }
-            return Result[0];
+            return Result.Count > 0 ? Result[0] : null;
         }
 
         public List<clsToken> pvgListeToken(List<clsObjetEnvoiListe> Objets)

@@ -262,9 +262,8 @@ namespace Galdator.WCF
                     objetEnvoi.OE_PARAM = new string[] { exercice.AN_CODEANTENNE, 
                                                          exercice.EX_EXERCICE
                                                         };
-                    // SetValue runs only if pvgMiseajour returns. When the call throws, OR_BOOLEEN
-                    // keeps whatever it held before: the value recorded for the previous item, or
-                    // the object's initial value on the first item.
+                    // SetValue runs only if pvgMiseajour returns. When the call throws, the handlers
+                    // below set OR_BOOLEEN to false, so the items already saved are rolled back too.
                     objetRetour.SetValue(true, bllExercice.pvgMiseajour(clsDonnee, exercice, objetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (objetRetour.OR_BOOLEEN)
@@ -283,6 +282,8 @@ namespace Galdator.WCF
                 // The SqlException handler must stay before the general one, since SqlException
                 // derives from Exception and the compiler rejects an unreachable catch. Error
                 // entries set no SL_CODEMESSAGE, only FALSE and the exception text.
+                objetRetour.OR_BOOLEEN = false;
+                listeReponse.Clear();
                 clsExercice reponseTemp = new clsExercice();
                 reponseTemp.clsResultat = new clsResultat();
                 reponseTemp.clsResultat.SL_RESULTAT = "FALSE";
@@ -291,6 +292,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                objetRetour.OR_BOOLEEN = false;
+                listeReponse.Clear();
                 clsExercice reponseTemp = new clsExercice();
                 reponseTemp.clsResultat = new clsResultat();
                 reponseTemp.clsResultat.SL_RESULTAT = "FALSE";
@@ -304,8 +307,8 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!objetRetour.OR_BOOLEEN);
             }
             // The caller receives only the first entry of listeReponse, however many items were
-            // processed.
-            return listeReponse[0];
+            // processed: after an error, the error entry alone; null for an empty request.
+            return listeReponse.Count > 0 ? listeReponse[0] : null;
         }
         #endregion
 

@@ -179,6 +179,8 @@ namespace Galdator.WCF
                 // Error entries leave SL_CODEMESSAGE unset; only SL_RESULTAT and the exception
                 // text are filled. The exception also ends the loop, so items after the failing
                 // one are not processed.
+                varObjetRetour.OR_BOOLEEN = false;
+                objRetour.Clear();
                 var varClsJourneetravail = new clsJourneetravail();
                 varClsJourneetravail.clsResultat = new clsResultat();
                 varClsJourneetravail.clsResultat.SL_RESULTAT = "FALSE";
@@ -187,6 +189,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                varObjetRetour.OR_BOOLEEN = false;
+                objRetour.Clear();
                 var varClsJourneetravail = new clsJourneetravail();
                 varClsJourneetravail.clsResultat = new clsResultat();
                 varClsJourneetravail.clsResultat.SL_RESULTAT = "FALSE";
@@ -195,14 +199,13 @@ namespace Galdator.WCF
             }
             finally
             {
-                // The flag is the negation of OR_BOOLEEN as last set, which is the outcome of the
-                // last item whose business call returned. An exception thrown inside a call skips
-                // SetValue, so the previous item's value (or the one clsObjetRetour starts with)
-                // is what decides here.
+                // The flag is the negation of OR_BOOLEEN as last set: the outcome of the last
+                // item's business call, or false when a handler above caught an exception, so
+                // that the items already saved are rolled back too.
                 clsDonnee.pvgTerminerTransaction(!varObjetRetour.OR_BOOLEEN);
             }
            
-            return objRetour[0];
+            return objRetour.Count > 0 ? objRetour[0] : null;
         }
 
         /// <summary>

@@ -424,6 +424,8 @@ namespace Galdator.WCF
             }
             catch (SqlException SQLex)
             {
+                clsObjetRetour.OR_BOOLEEN = false;
+                listeClsAgent.Clear();
                 DTO.clsAgent clsAgent = new DTO.clsAgent();
                 clsAgent.clsResultat = new DTO.Common.clsResultat();
                 clsAgent.clsResultat.SL_RESULTAT = "FALSE";
@@ -432,6 +434,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                clsObjetRetour.OR_BOOLEEN = false;
+                listeClsAgent.Clear();
                 DTO.clsAgent clsAgent = new DTO.clsAgent();
                 clsAgent.clsResultat = new DTO.Common.clsResultat();
                 clsAgent.clsResultat.SL_RESULTAT = "FALSE";
@@ -446,7 +450,7 @@ namespace Galdator.WCF
 
             }
 
-            return listeClsAgent[0];
+            return listeClsAgent.Count > 0 ? listeClsAgent[0] : null;
         }
 
 

@@ -259,6 +259,8 @@ namespace Galdator.WCF
             catch (SqlException SqlEx)
             {
                 #region Erreur
+                returnObj.OR_BOOLEEN = false;
+                listRet.Clear();
                 clsPartypecompteutilisateur objRetourError = new clsPartypecompteutilisateur();
                 objRetourError.clsResultat = new clsResultat();
                 objRetourError.clsResultat.SL_RESULTAT = "FALSE";
@@ -269,6 +271,8 @@ namespace Galdator.WCF
             catch (Exception E)
             {
                 #region Erreur
+                returnObj.OR_BOOLEEN = false;
+                listRet.Clear();
                 clsPartypecompteutilisateur objRetourError = new clsPartypecompteutilisateur();
                 objRetourError.clsResultat = new clsResultat();
                 objRetourError.clsResultat.SL_RESULTAT = "FALSE";
@@ -281,7 +285,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!returnObj.OR_BOOLEEN);
             }
 
-            return listRet[0];
+            return listRet.Count > 0 ? listRet[0] : null;
         }
 
         /// <summary>

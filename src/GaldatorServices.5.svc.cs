@@ -210,6 +210,8 @@ namespace Galdator.WCF
             }
             catch (System.Data.SqlClient.SqlException sqlEx)
             {
+                OBJRES.OR_BOOLEEN = false;
+                objlst.Clear();
                 //on instancie l'objet de retour
                 clsCompteutilisateur objRetour = new clsCompteutilisateur();
                 objRetour.clsResultat = new DTO.Common.clsResultat();
@@ -219,6 +221,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                OBJRES.OR_BOOLEEN = false;
+                objlst.Clear();
                 //on instancie l'objet de retour
                 clsCompteutilisateur objRetour = new clsCompteutilisateur();
                 objRetour.clsResultat = new DTO.Common.clsResultat();
@@ -231,7 +235,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!OBJRES.OR_BOOLEEN);
             }
             //on retourne l'objet résultat
-            return objlst[0];
+            return objlst.Count > 0 ? objlst[0] : null;
         }
 
         public List<clsCompteutilisateur> pvgListeCompteUtilisateur(List<DTO.Common.clsObjetEnvoiListe> Objets)

@@ -204,6 +204,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                vReponse.OR_BOOLEEN = false;
+                clslist.Clear();
                 clsEtablissement str = new clsEtablissement();
                 str.clsResultat = new clsResultat();
                 str.clsResultat.SL_RESULTAT = "FALSE";
@@ -212,6 +214,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                vReponse.OR_BOOLEEN = false;
+                clslist.Clear();
                 clsEtablissement str = new clsEtablissement();
                 str.clsResultat = new clsResultat();
                 str.clsResultat.SL_RESULTAT = "FALSE";
@@ -222,7 +226,7 @@ namespace Galdator.WCF
             {
                 _clsDonnee.pvgTerminerTransaction(!vReponse.OR_BOOLEEN);
             }
-            return clslist[0];
+            return clslist.Count > 0 ? clslist[0] : null;
         }
 
         //def:liste

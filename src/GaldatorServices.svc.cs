@@ -227,6 +227,8 @@ namespace Galdator.WCF
             }
             catch (SqlException sqlEx)
             {
+                clsRetour.OR_BOOLEEN = false;
+                listLogin.Clear();
                 clsAntenne login = new clsAntenne();
                 login.clsResultat = new Common.clsResultat();
                 login.clsResultat.SL_RESULTAT = "FALSE";
@@ -235,6 +237,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                clsRetour.OR_BOOLEEN = false;
+                listLogin.Clear();
                 clsAntenne login = new clsAntenne();
                 login.clsResultat = new Common.clsResultat();
                 login.clsResultat.SL_RESULTAT = "FALSE";
@@ -246,7 +250,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN);
             }
 
-            return listLogin[0];
+            return listLogin.Count > 0 ? listLogin[0] : null;
         }
 
         public List<clsAntenne> pvgListeAntenne(List<Common.clsObjetEnvoiListe> Objets)

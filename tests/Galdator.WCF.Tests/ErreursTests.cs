@@ -62,6 +62,9 @@ namespace Galdator.WCF.Tests
                 Assert.Contains("n'existe pas", vlResultat.SL_MESSAGE);
             }
 
+            // A later item fails: the first one is rolled back and the error is the answer.
+            Assert.Equal("FALSE", Service.pvgMajEtablissement(new List<clsEtablissement> { Etablissement("0", "", "C"), Etablissement("2", "99", "C") }).clsResultat.SL_RESULTAT);
+
             clsEtablissement vlDateInvalide = Etablissement("1", "1", "B");
             vlDateInvalide.ET_DATESAISIE = "31/02/2024";
             Assert.Equal("FALSE", Service.pvgMajEtablissement(new List<clsEtablissement> { vlDateInvalide }).clsResultat.SL_RESULTAT);

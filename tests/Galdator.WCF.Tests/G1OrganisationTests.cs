@@ -88,6 +88,7 @@ namespace Galdator.WCF.Tests
 
             Succes(Service.pvgMajEtablissement(new List<clsEtablissement> { Etablissement("1", "1", "Galdator Siège") }).clsResultat);
             Succes(Service.pvgMajEtablissement(new List<clsEtablissement> { new clsEtablissement { clsObjetEnvoi = Operation("2"), ET_CODEETABLISSEMENT = "2" } }).clsResultat);
+            Assert.Null(Service.pvgMajEtablissement(new List<clsEtablissement>()));
             vlListe = Service.pvgListeEtablissement(Parametres());
             Assert.Single(vlListe);
             Assert.Equal("Galdator Siège", vlListe[0].ET_LIBELLEETABLISSEMENT);
@@ -96,6 +97,8 @@ namespace Galdator.WCF.Tests
         [Fact]
         public void Antennes()
         {
+            // The second item fails: the first one is not kept (the codes and the combo below show it).
+            Assert.Equal("FALSE", Service.pvgMajAntenne(new List<clsAntenne> { Antenne("0", null, "1", "Cocody"), Antenne("2", "99", "1", "Cocody") }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajAntenne(new List<clsAntenne> { Antenne("0", null, "1", "Cocody"), Antenne("0", null, "2", "Bouake centre") }).clsResultat);
             List<clsAntenne> vlListe = Service.pvgListeAntenne(Parametres("", "2"));
             Assert.Single(vlListe);
@@ -107,6 +110,7 @@ namespace Galdator.WCF.Tests
 
             Succes(Service.pvgMajAntenne(new List<clsAntenne> { Antenne("1", "1", "2", "Cocody Riviera") }).clsResultat);
             Succes(Service.pvgMajAntenne(new List<clsAntenne> { new clsAntenne { clsObjetEnvoi = Operation("2"), AN_CODEANTENNE = "2" } }).clsResultat);
+            Assert.Null(Service.pvgMajAntenne(new List<clsAntenne>()));
             vlListe = Service.pvgListeAntenne(Parametres("", "2"));
             Assert.Single(vlListe);
             Assert.Equal("Cocody Riviera", vlListe[0].AN_LIBELLEANTENNE);
@@ -115,6 +119,7 @@ namespace Galdator.WCF.Tests
         [Fact]
         public void Exercices()
         {
+            Assert.Equal("FALSE", Service.pvgMajExercice(new List<clsExercice> { Exercice("0", "2022", "Exercice 2022"), Exercice("2", "1999", "Exercice 1999") }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajExercice(new List<clsExercice> { Exercice("0", "2024", "Exercice 2024"), Exercice("0", "2023", "Exercice 2023") }).clsResultat);
             List<clsExercice> vlListe = Service.pvgListeExercice(Parametres("1"));
             Assert.Equal(new[] { "2023", "2024" }, vlListe.ConvertAll(e => e.EX_EXERCICE));
@@ -128,6 +133,7 @@ namespace Galdator.WCF.Tests
 
             Succes(Service.pvgMajExercice(new List<clsExercice> { Exercice("1", "2024", "Exercice clos") }).clsResultat);
             Succes(Service.pvgMajExercice(new List<clsExercice> { new clsExercice { clsObjetEnvoi = Operation("2"), AN_CODEANTENNE = "1", EX_EXERCICE = "2023" } }).clsResultat);
+            Assert.Null(Service.pvgMajExercice(new List<clsExercice>()));
             vlListe = Service.pvgListeExercice(Parametres("1"));
             Assert.Single(vlListe);
             Assert.Equal("Exercice clos", vlListe[0].EX_DESCEXERCICE);
@@ -136,6 +142,7 @@ namespace Galdator.WCF.Tests
         [Fact]
         public void JourneesTravail()
         {
+            Assert.Equal("FALSE", Service.pvgMajJourneeTravail(new List<clsJourneetravail> { Journee("0", "06/03/2024", "O"), Journee("2", "01/01/1999", "O") }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajJourneeTravail(new List<clsJourneetravail> { Journee("0", "04/03/2024", "O"), Journee("0", "05/03/2024", "O") }).clsResultat);
             List<clsJourneetravail> vlListe = Service.pvgListeJourneeTravail(Parametres("1"));
             Assert.Equal(new[] { "04/03/2024", "05/03/2024" }, vlListe.ConvertAll(j => j.JT_DATEJOURNEETRAVAIL));
@@ -149,11 +156,13 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajJourneeTravail(new List<clsJourneetravail> { Journee("2", "05/03/2024", "O") }).clsResultat);
             vlListe = Service.pvgListeJourneeTravail(Parametres("1", "05/03/2024"));
             Assert.Equal("GNE0280", vlListe[0].clsResultat.SL_CODEMESSAGE);
+            Assert.Null(Service.pvgMajJourneeTravail(new List<clsJourneetravail>()));
         }
 
         [Fact]
         public void Agents()
         {
+            Assert.Equal("FALSE", Service.pvgMajAgent(new List<clsAgent> { Agent("0", null, "Yao Paul", "0404040404", "pyao", "pw0"), Agent("2", "99", "Yao Paul", "0404040404", "", "") }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajAgent(new List<clsAgent> { Agent("0", null, "Kouassi Jean", "0505050505", "jkouassi", "pw1"), Agent("0", null, "Adjoua Marie", "0606060606", "madjoua", "pw2") }).clsResultat);
             List<clsAgent> vlListe = Service.pvgListeAgent(Parametres());
             Assert.Equal(new[] { "1", "2" }, vlListe.ConvertAll(a => a.AG_CODEAGENT));
@@ -179,6 +188,7 @@ namespace Galdator.WCF.Tests
             vlModification.SE_CODESERVICE = "03";
             Succes(Service.pvgMajAgent(new List<clsAgent> { vlModification }).clsResultat);
             Succes(Service.pvgMajAgent(new List<clsAgent> { new clsAgent { clsObjetEnvoi = Operation("2"), AG_CODEAGENT = "2" } }).clsResultat);
+            Assert.Null(Service.pvgMajAgent(new List<clsAgent>()));
             Assert.Equal("GNE0280", Service.pvgListeToken(Parametres())[0].clsResultat.SL_CODEMESSAGE);
             vlListe = Service.pvgListeAgent(Parametres());
             Assert.Single(vlListe);
@@ -209,6 +219,7 @@ namespace Galdator.WCF.Tests
         [Fact]
         public void TypesCompteUtilisateur()
         {
+            Assert.Equal("FALSE", Service.pvgMajTypeCompteUtilisateur(new List<clsPartypecompteutilisateur> { new clsPartypecompteutilisateur { clsObjetEnvoi = Operation("0"), TU_LIBELLETYPEUTILISATEUR = "Stagiaire", TU_ACTIF = "O" }, new clsPartypecompteutilisateur { clsObjetEnvoi = Operation("2"), TU_CODETYPEUTILISATEUR = "99" } }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajTypeCompteUtilisateur(new List<clsPartypecompteutilisateur> { new clsPartypecompteutilisateur { clsObjetEnvoi = Operation("0"), TU_LIBELLETYPEUTILISATEUR = "Personnel", TU_ACTIF = "O" }, new clsPartypecompteutilisateur { clsObjetEnvoi = Operation("0"), TU_LIBELLETYPEUTILISATEUR = "Client", TU_ACTIF = "N" } }).clsResultat);
             List<clsPartypecompteutilisateur> vlListe = Service.pvgListeTypeCompteUtilisateur(Parametres());
             Assert.Equal(new[] { "1", "2" }, vlListe.ConvertAll(t => t.TU_CODETYPEUTILISATEUR));
@@ -218,6 +229,7 @@ namespace Galdator.WCF.Tests
 
             Succes(Service.pvgMajTypeCompteUtilisateur(new List<clsPartypecompteutilisateur> { new clsPartypecompteutilisateur { clsObjetEnvoi = Operation("1"), TU_CODETYPEUTILISATEUR = "2", TU_LIBELLETYPEUTILISATEUR = "Client final", TU_ACTIF = "O" } }).clsResultat);
             Succes(Service.pvgMajTypeCompteUtilisateur(new List<clsPartypecompteutilisateur> { new clsPartypecompteutilisateur { clsObjetEnvoi = Operation("2"), TU_CODETYPEUTILISATEUR = "1" } }).clsResultat);
+            Assert.Null(Service.pvgMajTypeCompteUtilisateur(new List<clsPartypecompteutilisateur>()));
             vlListe = Service.pvgListeTypeCompteUtilisateur(Parametres());
             Assert.Single(vlListe);
             Assert.Equal("Client final", vlListe[0].TU_LIBELLETYPEUTILISATEUR);
@@ -227,6 +239,7 @@ namespace Galdator.WCF.Tests
         [Fact]
         public void ComptesUtilisateur()
         {
+            Assert.Equal("FALSE", Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { Compte("0", null, "6", "ylogin", "y"), Compte("2", "99", "6", "ylogin", "y") }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { Compte("0", null, "7", "zlogin", "a"), Compte("0", null, "8", "blogin", "b") }).clsResultat);
             List<clsCompteutilisateur> vlListe = Service.pvgListeCompteUtilisateur(Parametres("", "1", "8"));
             Assert.Single(vlListe);
@@ -244,6 +257,7 @@ namespace Galdator.WCF.Tests
             vlJeton.CU_CODECOMPTEUTULISATEUR = "2";
             Succes(Service.pvgMajToken(new List<clsToken> { vlJeton }).clsResultat);
             Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { new clsCompteutilisateur { clsObjetEnvoi = Operation("2"), CU_CODECOMPTEUTULISATEUR = "2" } }).clsResultat);
+            Assert.Null(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur>()));
             Assert.Equal("GNE0280", Service.pvgListeToken(Parametres())[0].clsResultat.SL_CODEMESSAGE);
             vlListe = Service.pvgListeCompteUtilisateur(Parametres());
             Assert.Single(vlListe);
@@ -327,6 +341,7 @@ namespace Galdator.WCF.Tests
         public void Jetons()
         {
             Succes(Service.pvgMajAgent(new List<clsAgent> { Agent("0", null, "Kouassi Jean", "0505050505", "jkouassi", "pw") }).clsResultat);
+            Assert.Equal("FALSE", Service.pvgMajToken(new List<clsToken> { Jeton("0", null, "ZZZ000", "01/03/2024"), Jeton("2", "99", "ZZZ000", "01/03/2024") }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajToken(new List<clsToken> { Jeton("0", null, "AAA111", "01/03/2024"), Jeton("0", null, "BBB222", "02/03/2024") }).clsResultat);
             List<clsToken> vlListe = Service.pvgListeToken(Parametres("", "1"));
             Assert.Equal(new[] { "1", "2" }, vlListe.ConvertAll(t => t.TK_CODETOKEN));
@@ -339,6 +354,7 @@ namespace Galdator.WCF.Tests
 
             Succes(Service.pvgMajToken(new List<clsToken> { Jeton("1", "1", "CCC333", "03/03/2024") }).clsResultat);
             Succes(Service.pvgMajToken(new List<clsToken> { new clsToken { clsObjetEnvoi = Operation("2"), TK_CODETOKEN = "2" } }).clsResultat);
+            Assert.Null(Service.pvgMajToken(new List<clsToken>()));
             vlListe = Service.pvgListeToken(Parametres());
             Assert.Single(vlListe);
             Assert.Equal("CCC333", vlListe[0].TK_TOKEN);
