@@ -244,27 +244,26 @@ namespace Galdator.WCF
                     exercice.AN_CODEANTENNE = exerciceEntete.AN_CODEANTENNE;
                     exercice.AG_CODEAGENT = exerciceEntete.AG_CODEAGENT;
                     exercice.EX_EXERCICE = exerciceEntete.EX_EXERCICE;
-                    // Each date string is parsed under fr-FR. A string that does not parse throws
-                    // FormatException, which the general handler turns into a FALSE entry holding
-                    // the exception message.
-                    exercice.JT_DATEJOURNEETRAVAIL = DateTime.Parse(exerciceEntete.JT_DATEJOURNEETRAVAIL);
-                    exercice.EX_DATEDEBUT = DateTime.Parse(exerciceEntete.EX_DATEDEBUT);
-                    exercice.EX_DATEFIN = DateTime.Parse(exerciceEntete.EX_DATEFIN);
+                    // Each date string is parsed under fr-FR; an empty one (a "2" needs none) gives
+                    // DateTime.MinValue. A string that does not parse throws FormatException, which
+                    // the general handler turns into a FALSE entry holding the exception message.
+                    exercice.JT_DATEJOURNEETRAVAIL = string.IsNullOrEmpty(exerciceEntete.JT_DATEJOURNEETRAVAIL) ? DateTime.MinValue : DateTime.Parse(exerciceEntete.JT_DATEJOURNEETRAVAIL);
+                    exercice.EX_DATEDEBUT = string.IsNullOrEmpty(exerciceEntete.EX_DATEDEBUT) ? DateTime.MinValue : DateTime.Parse(exerciceEntete.EX_DATEDEBUT);
+                    exercice.EX_DATEFIN = string.IsNullOrEmpty(exerciceEntete.EX_DATEFIN) ? DateTime.MinValue : DateTime.Parse(exerciceEntete.EX_DATEFIN);
                     exercice.EX_DESCEXERCICE = exerciceEntete.EX_DESCEXERCICE;
-                    exercice.EX_DATEDEBUTBILAN = DateTime.Parse(exerciceEntete.EX_DATEDEBUTBILAN);
-                    exercice.EX_DATEFINBILAN = DateTime.Parse(exerciceEntete.EX_DATEFINBILAN);
+                    exercice.EX_DATEDEBUTBILAN = string.IsNullOrEmpty(exerciceEntete.EX_DATEDEBUTBILAN) ? DateTime.MinValue : DateTime.Parse(exerciceEntete.EX_DATEDEBUTBILAN);
+                    exercice.EX_DATEFINBILAN = string.IsNullOrEmpty(exerciceEntete.EX_DATEFINBILAN) ? DateTime.MinValue : DateTime.Parse(exerciceEntete.EX_DATEFINBILAN);
                     exercice.EX_ETATEXERCICE = exerciceEntete.EX_ETATEXERCICE;
                     exercice.EX_DOUBLEEXERCICE = exerciceEntete.EX_DOUBLEEXERCICE;
-                    exercice.EX_DATESAISIE = DateTime.Parse(exerciceEntete.EX_DATESAISIE);
+                    exercice.EX_DATESAISIE = string.IsNullOrEmpty(exerciceEntete.EX_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(exerciceEntete.EX_DATESAISIE);
                     exercice.TYPEOPERATION = exerciceEntete.clsObjetEnvoi.TYPEOPERATION;
 
                     // The parameter array holds the branch code first, then the year code.
                     objetEnvoi.OE_PARAM = new string[] { exercice.AN_CODEANTENNE, 
                                                          exercice.EX_EXERCICE
                                                         };
-                    // SetValue runs only if pvgMiseajour returns. When the call throws, OR_BOOLEEN
-                    // keeps whatever it held before: the value recorded for the previous item, or
-                    // the object's initial value on the first item.
+                    // SetValue runs only if pvgMiseajour returns. When the call throws, the handlers
+                    // below set OR_BOOLEEN to false, so the items already saved are rolled back too.
                     objetRetour.SetValue(true, bllExercice.pvgMiseajour(clsDonnee, exercice, objetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (objetRetour.OR_BOOLEEN)
@@ -283,6 +282,8 @@ namespace Galdator.WCF
                 // The SqlException handler must stay before the general one, since SqlException
                 // derives from Exception and the compiler rejects an unreachable catch. Error
                 // entries set no SL_CODEMESSAGE, only FALSE and the exception text.
+                objetRetour.OR_BOOLEEN = false;
+                listeReponse.Clear();
                 clsExercice reponseTemp = new clsExercice();
                 reponseTemp.clsResultat = new clsResultat();
                 reponseTemp.clsResultat.SL_RESULTAT = "FALSE";
@@ -291,6 +292,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                objetRetour.OR_BOOLEEN = false;
+                listeReponse.Clear();
                 clsExercice reponseTemp = new clsExercice();
                 reponseTemp.clsResultat = new clsResultat();
                 reponseTemp.clsResultat.SL_RESULTAT = "FALSE";
@@ -304,8 +307,8 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!objetRetour.OR_BOOLEEN);
             }
             // The caller receives only the first entry of listeReponse, however many items were
-            // processed.
-            return listeReponse[0];
+            // processed: after an error, the error entry alone; null for an empty request.
+            return listeReponse.Count > 0 ? listeReponse[0] : null;
         }
         #endregion
 

@@ -93,7 +93,7 @@ namespace Galdator.WCF
                                 clsCompteutilisateur1.CU_DATECLOTURE = ClasseDate.pvgFormaterDate(dr["CU_DATECLOTURE"].ToString());
                                 clsCompteutilisateur1.CU_DATECREATION = ClasseDate.pvgFormaterDate(dr["CU_DATECREATION"].ToString());
                                 clsCompteutilisateur1.CU_LOGIN = dr["CU_LOGIN"].ToString();
-                                clsCompteutilisateur1.CU_MOTDEPASSE = dr["CU_MOTDEPASSE"].ToString();
+                                clsCompteutilisateur1.CU_MOTDEPASSE = "";
                                 clsCompteutilisateur1.TU_CODETYPEUTILISATEUR = dr["TU_CODETYPEUTILISATEUR"].ToString();
                                 clsCompteutilisateur1.SE_CODESERVICE = dr["SE_CODESERVICE"].ToString();
                                 clsCompteutilisateur1.PO_CODEPROFIL = dr["PO_CODEPROFIL"].ToString();
@@ -379,9 +379,9 @@ namespace Galdator.WCF
                     clsAgent1.AG_NOMAGENT = item.AG_NOMAGENT;
                     clsAgent1.AG_CONTACTAGENT = item.AG_CONTACTAGENT;
                     clsAgent1.AG_EMAILAGENT = item.AG_EMAILAGENT;
-                    clsAgent1.AG_DATESAISIE = DateTime.Parse(item.AG_DATESAISIE);
+                    clsAgent1.AG_DATESAISIE = string.IsNullOrEmpty(item.AG_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(item.AG_DATESAISIE);
                     clsAgent1.CO_CODECOMPTE = item.CO_CODECOMPTE;
-                    clsAgent1.AG_DATECLOTURE = DateTime.Parse(item.AG_DATECLOTURE);
+                    clsAgent1.AG_DATECLOTURE = string.IsNullOrEmpty(item.AG_DATECLOTURE) ? DateTime.MinValue : DateTime.Parse(item.AG_DATECLOTURE);
                     clsAgent1.AG_ADRESSEGEOGRAPHIQUEAGENT = item.AG_ADRESSEGEOGRAPHIQUEAGENT;
                     clsAgent1.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
                     clsAgent1.CU_CODECOMPTEUTILISATEUR = item.CU_CODECOMPTEUTILISATEUR;
@@ -424,6 +424,8 @@ namespace Galdator.WCF
             }
             catch (SqlException SQLex)
             {
+                clsObjetRetour.OR_BOOLEEN = false;
+                listeClsAgent.Clear();
                 DTO.clsAgent clsAgent = new DTO.clsAgent();
                 clsAgent.clsResultat = new DTO.Common.clsResultat();
                 clsAgent.clsResultat.SL_RESULTAT = "FALSE";
@@ -432,6 +434,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                clsObjetRetour.OR_BOOLEEN = false;
+                listeClsAgent.Clear();
                 DTO.clsAgent clsAgent = new DTO.clsAgent();
                 clsAgent.clsResultat = new DTO.Common.clsResultat();
                 clsAgent.clsResultat.SL_RESULTAT = "FALSE";
@@ -446,7 +450,7 @@ namespace Galdator.WCF
 
             }
 
-            return listeClsAgent[0];
+            return listeClsAgent.Count > 0 ? listeClsAgent[0] : null;
         }
 
 
@@ -531,13 +535,13 @@ namespace Galdator.WCF
                                 clsAgent1.CU_CODECOMPTEUTILISATEUR = dr["CU_CODECOMPTEUTULISATEUR"].ToString();
                                 clsAgent1.TU_CODETYPECOMPTEUTILISATEUR = dr["TU_CODETYPEUTILISATEUR"].ToString();
                                 clsAgent1.CU_LOGIN = dr["CU_LOGIN"].ToString();
-                                clsAgent1.CU_PWD = dr["CU_MOTDEPASSE"].ToString();
+                                clsAgent1.CU_PWD = "";
                                 clsAgent1.PO_CODEPROFIL = dr["PO_CODEPROFIL"].ToString();
                                 clsAgent1.PO_LIBELLEPROFIL = dr["PO_LIBELLEPROFIL"].ToString();
                                 clsAgent1.SE_CODESERVICE = dr["SE_CODESERVICE"].ToString();
                                 clsAgent1.SE_LIBELLE = dr["SE_LIBELLE"].ToString();
                                 clsAgent1.NA_CODENATUREAGENT = dr["NA_CODENATUREAGENT"].ToString();
-                                clsAgent1.CU_TOKEN = dr["CU_TOKEN"].ToString();
+                                clsAgent1.CU_TOKEN = "";
 
                              
 

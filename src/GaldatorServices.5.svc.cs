@@ -178,8 +178,8 @@ namespace Galdator.WCF
                     objCompteutilisateur.AC_CODEACTEUR = objParam.AC_CODEACTEUR;
                     objCompteutilisateur.CU_LOGIN = objParam.CU_LOGIN;
                     objCompteutilisateur.CU_MOTDEPASSE = objParam.CU_MOTDEPASSE;
-                    objCompteutilisateur.CU_DATECREATION = DateTime.Parse(objParam.CU_DATECREATION);
-                    objCompteutilisateur.CU_DATECLOTURE = DateTime.Parse(objParam.CU_DATECLOTURE);
+                    objCompteutilisateur.CU_DATECREATION = String.IsNullOrEmpty(objParam.CU_DATECREATION) ? DateTime.MinValue : DateTime.Parse(objParam.CU_DATECREATION);
+                    objCompteutilisateur.CU_DATECLOTURE = String.IsNullOrEmpty(objParam.CU_DATECLOTURE) ? DateTime.MinValue : DateTime.Parse(objParam.CU_DATECLOTURE);
                     objCompteutilisateur.PO_CODEPROFIL = objParam.PO_CODEPROFIL;
                     objCompteutilisateur.TYPEOPERATION = objParam.clsObjetEnvoi.TYPEOPERATION;
 
@@ -210,6 +210,8 @@ namespace Galdator.WCF
             }
             catch (System.Data.SqlClient.SqlException sqlEx)
             {
+                OBJRES.OR_BOOLEEN = false;
+                objlst.Clear();
                 //on instancie l'objet de retour
                 clsCompteutilisateur objRetour = new clsCompteutilisateur();
                 objRetour.clsResultat = new DTO.Common.clsResultat();
@@ -219,6 +221,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                OBJRES.OR_BOOLEEN = false;
+                objlst.Clear();
                 //on instancie l'objet de retour
                 clsCompteutilisateur objRetour = new clsCompteutilisateur();
                 objRetour.clsResultat = new DTO.Common.clsResultat();
@@ -231,7 +235,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!OBJRES.OR_BOOLEEN);
             }
             //on retourne l'objet résultat
-            return objlst[0];
+            return objlst.Count > 0 ? objlst[0] : null;
         }
 
         public List<clsCompteutilisateur> pvgListeCompteUtilisateur(List<DTO.Common.clsObjetEnvoiListe> Objets)
@@ -317,7 +321,7 @@ namespace Galdator.WCF
                                 objRetour.AG_CODEAGENT = dtr["AG_CODEAGENT"].ToString();
                                 objRetour.AC_CODEACTEUR = dtr["AC_CODEACTEUR"].ToString();
                                 objRetour.CU_LOGIN = dtr["CU_LOGIN"].ToString();
-                                objRetour.CU_MOTDEPASSE = dtr["CU_MOTDEPASSE"].ToString();
+                                objRetour.CU_MOTDEPASSE = "";
                                 objRetour.PO_CODEPROFIL = dtr["PO_CODEPROFIL"].ToString();
                                 objRetour.CU_DATECREATION = ClasseDate.pvgFormaterDate(dtr["CU_DATECREATION"].ToString());
                                 objRetour.CU_DATECLOTURE = ClasseDate.pvgFormaterDate(dtr["CU_DATECLOTURE"].ToString());

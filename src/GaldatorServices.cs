@@ -185,8 +185,8 @@ namespace Galdator.WCF
                     _objetClsEtablissement.ET_EMAIL = Objets_.ET_EMAIL;
                     _objetClsEtablissement.ET_MOTDEPASSEEMAIL = Objets_.ET_MOTDEPASSEEMAIL;
                     _objetClsEtablissement.ET_ADRESSEGEOGRAPHIQUE = Objets_.ET_ADRESSEGEOGRAPHIQUE;
-                    _objetClsEtablissement.ET_DATECREATION = DateTime.Parse(Objets_.ET_DATECREATION);
-                    _objetClsEtablissement.ET_DATESAISIE = DateTime.Parse(Objets_.ET_DATESAISIE);
+                    _objetClsEtablissement.ET_DATECREATION = string.IsNullOrEmpty(Objets_.ET_DATECREATION) ? DateTime.MinValue : DateTime.Parse(Objets_.ET_DATECREATION);
+                    _objetClsEtablissement.ET_DATESAISIE = string.IsNullOrEmpty(Objets_.ET_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(Objets_.ET_DATESAISIE);
                     _objetClsEtablissement.TYPEOPERATION = Objets_.clsObjetEnvoi.TYPEOPERATION;
                     vReponse.SetValue(true, _clsEtablissementWSBLL.pvgMiseajour(_clsDonnee, _objetClsEtablissement, ObjetEnvoi), "Opération effectuée avec succès !!!");
 
@@ -204,6 +204,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                vReponse.OR_BOOLEEN = false;
+                clslist.Clear();
                 clsEtablissement str = new clsEtablissement();
                 str.clsResultat = new clsResultat();
                 str.clsResultat.SL_RESULTAT = "FALSE";
@@ -212,6 +214,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                vReponse.OR_BOOLEEN = false;
+                clslist.Clear();
                 clsEtablissement str = new clsEtablissement();
                 str.clsResultat = new clsResultat();
                 str.clsResultat.SL_RESULTAT = "FALSE";
@@ -222,7 +226,7 @@ namespace Galdator.WCF
             {
                 _clsDonnee.pvgTerminerTransaction(!vReponse.OR_BOOLEEN);
             }
-            return clslist[0];
+            return clslist.Count > 0 ? clslist[0] : null;
         }
 
         //def:liste
@@ -304,7 +308,7 @@ namespace Galdator.WCF
                             str.ET_LIBELLEETABLISSEMENT = item_["ET_LIBELLEETABLISSEMENT"].ToString();
                             str.ET_CONTACT = item_["ET_CONTACT"].ToString();
                             str.ET_EMAIL = item_["ET_EMAIL"].ToString();
-                            str.ET_MOTDEPASSEEMAIL = item_["ET_MOTDEPASSEEMAIL"].ToString();
+                            str.ET_MOTDEPASSEEMAIL = "";
                             str.ET_ADRESSEGEOGRAPHIQUE = item_["ET_ADRESSEGEOGRAPHIQUE"].ToString();
                             str.ET_DATECREATION = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(item_["ET_DATECREATION"].ToString());
                             str.ET_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(item_["ET_DATESAISIE"].ToString());

@@ -207,8 +207,8 @@ namespace Galdator.WCF
                     clsAntenne.AN_EMAIL = item.AN_EMAIL;
                     clsAntenne.AN_MOTDEPASSEEMAIL = item.AN_MOTDEPASSEEMAIL;
                     clsAntenne.AN_ADRESSEGEOGRAPHIQUE = item.AN_ADRESSEGEOGRAPHIQUE;
-                    clsAntenne.AN_DATECREATION = DateTime.Parse(item.AN_DATECREATION);
-                    clsAntenne.AN_DATESAISIE = DateTime.Parse(item.AN_DATESAISIE);
+                    clsAntenne.AN_DATECREATION = string.IsNullOrEmpty(item.AN_DATECREATION) ? DateTime.MinValue : DateTime.Parse(item.AN_DATECREATION);
+                    clsAntenne.AN_DATESAISIE = string.IsNullOrEmpty(item.AN_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(item.AN_DATESAISIE);
                     clsAntenne.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
 
                     clsRetour.SetValue(true, clsAntenneWSBLL.pvgMiseajour(clsDonnee, clsAntenne, clsEnvoi), "Opération effectuée avec succès !!!");
@@ -227,6 +227,8 @@ namespace Galdator.WCF
             }
             catch (SqlException sqlEx)
             {
+                clsRetour.OR_BOOLEEN = false;
+                listLogin.Clear();
                 clsAntenne login = new clsAntenne();
                 login.clsResultat = new Common.clsResultat();
                 login.clsResultat.SL_RESULTAT = "FALSE";
@@ -235,6 +237,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                clsRetour.OR_BOOLEEN = false;
+                listLogin.Clear();
                 clsAntenne login = new clsAntenne();
                 login.clsResultat = new Common.clsResultat();
                 login.clsResultat.SL_RESULTAT = "FALSE";
@@ -246,7 +250,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN);
             }
 
-            return listLogin[0];
+            return listLogin.Count > 0 ? listLogin[0] : null;
         }
 
         public List<clsAntenne> pvgListeAntenne(List<Common.clsObjetEnvoiListe> Objets)
@@ -321,7 +325,7 @@ namespace Galdator.WCF
                                 login.AN_LIBELLEANTENNE = ligne["AN_LIBELLEANTENNE"].ToString();
                                 login.AN_CONTACT = ligne["AN_CONTACT"].ToString();
                                 login.AN_EMAIL = ligne["AN_EMAIL"].ToString();
-                                login.AN_MOTDEPASSEEMAIL = ligne["AN_MOTDEPASSEEMAIL"].ToString();
+                                login.AN_MOTDEPASSEEMAIL = "";
                                 login.AN_ADRESSEGEOGRAPHIQUE = ligne["AN_ADRESSEGEOGRAPHIQUE"].ToString();
                                 login.AN_DATECREATION = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(ligne["AN_DATECREATION"].ToString());
                                 login.AN_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(ligne["AN_DATESAISIE"].ToString());

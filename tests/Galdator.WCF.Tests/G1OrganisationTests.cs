@@ -83,10 +83,12 @@ namespace Galdator.WCF.Tests
             Assert.Equal("Agence Bouake", vlListe[1].ET_LIBELLEETABLISSEMENT);
             Assert.Equal("05/03/2024", vlListe[0].ET_DATECREATION);
             Assert.Equal("06/03/2024", vlListe[0].ET_DATESAISIE);
+            Assert.Equal("", vlListe[0].ET_MOTDEPASSEEMAIL);
             Assert.Equal(new[] { "Agence Bouake", "Galdator Abidjan" }, Service.pvgListeEtablissementCombo(Parametres()).ConvertAll(e => e.ET_LIBELLEETABLISSEMENT));
 
             Succes(Service.pvgMajEtablissement(new List<clsEtablissement> { Etablissement("1", "1", "Galdator Siège") }).clsResultat);
-            Succes(Service.pvgMajEtablissement(new List<clsEtablissement> { Etablissement("2", "2", "Agence Bouake") }).clsResultat);
+            Succes(Service.pvgMajEtablissement(new List<clsEtablissement> { new clsEtablissement { clsObjetEnvoi = Operation("2"), ET_CODEETABLISSEMENT = "2" } }).clsResultat);
+            Assert.Null(Service.pvgMajEtablissement(new List<clsEtablissement>()));
             vlListe = Service.pvgListeEtablissement(Parametres());
             Assert.Single(vlListe);
             Assert.Equal("Galdator Siège", vlListe[0].ET_LIBELLEETABLISSEMENT);
@@ -95,16 +97,20 @@ namespace Galdator.WCF.Tests
         [Fact]
         public void Antennes()
         {
+            // The second item fails: the first one is not kept (the codes and the combo below show it).
+            Assert.Equal("FALSE", Service.pvgMajAntenne(new List<clsAntenne> { Antenne("0", null, "1", "Cocody"), Antenne("2", "99", "1", "Cocody") }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajAntenne(new List<clsAntenne> { Antenne("0", null, "1", "Cocody"), Antenne("0", null, "2", "Bouake centre") }).clsResultat);
             List<clsAntenne> vlListe = Service.pvgListeAntenne(Parametres("", "2"));
             Assert.Single(vlListe);
             Assert.Equal("2", vlListe[0].AN_CODEANTENNE);
             Assert.Equal("Bouake centre", vlListe[0].AN_LIBELLEANTENNE);
             Assert.Equal("01/02/2024", vlListe[0].AN_DATECREATION);
+            Assert.Equal("", vlListe[0].AN_MOTDEPASSEEMAIL);
             Assert.Equal(new[] { "Bouake centre", "Cocody" }, Service.pvgListeAntenneCombo(Parametres()).ConvertAll(a => a.AN_LIBELLEANTENNE));
 
             Succes(Service.pvgMajAntenne(new List<clsAntenne> { Antenne("1", "1", "2", "Cocody Riviera") }).clsResultat);
-            Succes(Service.pvgMajAntenne(new List<clsAntenne> { Antenne("2", "2", "2", "Bouake centre") }).clsResultat);
+            Succes(Service.pvgMajAntenne(new List<clsAntenne> { new clsAntenne { clsObjetEnvoi = Operation("2"), AN_CODEANTENNE = "2" } }).clsResultat);
+            Assert.Null(Service.pvgMajAntenne(new List<clsAntenne>()));
             vlListe = Service.pvgListeAntenne(Parametres("", "2"));
             Assert.Single(vlListe);
             Assert.Equal("Cocody Riviera", vlListe[0].AN_LIBELLEANTENNE);
@@ -113,6 +119,7 @@ namespace Galdator.WCF.Tests
         [Fact]
         public void Exercices()
         {
+            Assert.Equal("FALSE", Service.pvgMajExercice(new List<clsExercice> { Exercice("0", "2022", "Exercice 2022"), Exercice("2", "1999", "Exercice 1999") }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajExercice(new List<clsExercice> { Exercice("0", "2024", "Exercice 2024"), Exercice("0", "2023", "Exercice 2023") }).clsResultat);
             List<clsExercice> vlListe = Service.pvgListeExercice(Parametres("1"));
             Assert.Equal(new[] { "2023", "2024" }, vlListe.ConvertAll(e => e.EX_EXERCICE));
@@ -125,7 +132,8 @@ namespace Galdator.WCF.Tests
             Assert.StartsWith("01/01/2024", vlCombo[0].EX_DATEDEBUT);
 
             Succes(Service.pvgMajExercice(new List<clsExercice> { Exercice("1", "2024", "Exercice clos") }).clsResultat);
-            Succes(Service.pvgMajExercice(new List<clsExercice> { Exercice("2", "2023", "Exercice 2023") }).clsResultat);
+            Succes(Service.pvgMajExercice(new List<clsExercice> { new clsExercice { clsObjetEnvoi = Operation("2"), AN_CODEANTENNE = "1", EX_EXERCICE = "2023" } }).clsResultat);
+            Assert.Null(Service.pvgMajExercice(new List<clsExercice>()));
             vlListe = Service.pvgListeExercice(Parametres("1"));
             Assert.Single(vlListe);
             Assert.Equal("Exercice clos", vlListe[0].EX_DESCEXERCICE);
@@ -134,6 +142,7 @@ namespace Galdator.WCF.Tests
         [Fact]
         public void JourneesTravail()
         {
+            Assert.Equal("FALSE", Service.pvgMajJourneeTravail(new List<clsJourneetravail> { Journee("0", "06/03/2024", "O"), Journee("2", "01/01/1999", "O") }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajJourneeTravail(new List<clsJourneetravail> { Journee("0", "04/03/2024", "O"), Journee("0", "05/03/2024", "O") }).clsResultat);
             List<clsJourneetravail> vlListe = Service.pvgListeJourneeTravail(Parametres("1"));
             Assert.Equal(new[] { "04/03/2024", "05/03/2024" }, vlListe.ConvertAll(j => j.JT_DATEJOURNEETRAVAIL));
@@ -147,11 +156,13 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajJourneeTravail(new List<clsJourneetravail> { Journee("2", "05/03/2024", "O") }).clsResultat);
             vlListe = Service.pvgListeJourneeTravail(Parametres("1", "05/03/2024"));
             Assert.Equal("GNE0280", vlListe[0].clsResultat.SL_CODEMESSAGE);
+            Assert.Null(Service.pvgMajJourneeTravail(new List<clsJourneetravail>()));
         }
 
         [Fact]
         public void Agents()
         {
+            Assert.Equal("FALSE", Service.pvgMajAgent(new List<clsAgent> { Agent("0", null, "Yao Paul", "0404040404", "pyao", "pw0"), Agent("2", "99", "Yao Paul", "0404040404", "", "") }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajAgent(new List<clsAgent> { Agent("0", null, "Kouassi Jean", "0505050505", "jkouassi", "pw1"), Agent("0", null, "Adjoua Marie", "0606060606", "madjoua", "pw2") }).clsResultat);
             List<clsAgent> vlListe = Service.pvgListeAgent(Parametres());
             Assert.Equal(new[] { "1", "2" }, vlListe.ConvertAll(a => a.AG_CODEAGENT));
@@ -161,6 +172,7 @@ namespace Galdator.WCF.Tests
             Assert.Equal("31/12/2030", vlListe[1].AG_DATECLOTURE);
             Assert.Equal("2", vlListe[1].CU_CODECOMPTEUTILISATEUR);
             Assert.Equal("madjoua", vlListe[1].CU_LOGIN);
+            Assert.Equal("", vlListe[1].CU_PWD);
             Assert.Equal("Administrateur", vlListe[1].PO_LIBELLEPROFIL);
             Assert.Equal("Commercial", vlListe[1].SE_LIBELLE);
             Assert.Equal(new[] { "Adjoua Marie", "Kouassi Jean" }, Service.pvgListeAgentCombo(Parametres()).ConvertAll(a => a.AG_NOMAGENT));
@@ -175,7 +187,8 @@ namespace Galdator.WCF.Tests
             vlModification.PO_CODEPROFIL = "02";
             vlModification.SE_CODESERVICE = "03";
             Succes(Service.pvgMajAgent(new List<clsAgent> { vlModification }).clsResultat);
-            Succes(Service.pvgMajAgent(new List<clsAgent> { Agent("2", "2", "Adjoua Marie", "0606060606", "", "") }).clsResultat);
+            Succes(Service.pvgMajAgent(new List<clsAgent> { new clsAgent { clsObjetEnvoi = Operation("2"), AG_CODEAGENT = "2" } }).clsResultat);
+            Assert.Null(Service.pvgMajAgent(new List<clsAgent>()));
             Assert.Equal("GNE0280", Service.pvgListeToken(Parametres())[0].clsResultat.SL_CODEMESSAGE);
             vlListe = Service.pvgListeAgent(Parametres());
             Assert.Single(vlListe);
@@ -206,6 +219,7 @@ namespace Galdator.WCF.Tests
         [Fact]
         public void TypesCompteUtilisateur()
         {
+            Assert.Equal("FALSE", Service.pvgMajTypeCompteUtilisateur(new List<clsPartypecompteutilisateur> { new clsPartypecompteutilisateur { clsObjetEnvoi = Operation("0"), TU_LIBELLETYPEUTILISATEUR = "Stagiaire", TU_ACTIF = "O" }, new clsPartypecompteutilisateur { clsObjetEnvoi = Operation("2"), TU_CODETYPEUTILISATEUR = "99" } }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajTypeCompteUtilisateur(new List<clsPartypecompteutilisateur> { new clsPartypecompteutilisateur { clsObjetEnvoi = Operation("0"), TU_LIBELLETYPEUTILISATEUR = "Personnel", TU_ACTIF = "O" }, new clsPartypecompteutilisateur { clsObjetEnvoi = Operation("0"), TU_LIBELLETYPEUTILISATEUR = "Client", TU_ACTIF = "N" } }).clsResultat);
             List<clsPartypecompteutilisateur> vlListe = Service.pvgListeTypeCompteUtilisateur(Parametres());
             Assert.Equal(new[] { "1", "2" }, vlListe.ConvertAll(t => t.TU_CODETYPEUTILISATEUR));
@@ -215,6 +229,7 @@ namespace Galdator.WCF.Tests
 
             Succes(Service.pvgMajTypeCompteUtilisateur(new List<clsPartypecompteutilisateur> { new clsPartypecompteutilisateur { clsObjetEnvoi = Operation("1"), TU_CODETYPEUTILISATEUR = "2", TU_LIBELLETYPEUTILISATEUR = "Client final", TU_ACTIF = "O" } }).clsResultat);
             Succes(Service.pvgMajTypeCompteUtilisateur(new List<clsPartypecompteutilisateur> { new clsPartypecompteutilisateur { clsObjetEnvoi = Operation("2"), TU_CODETYPEUTILISATEUR = "1" } }).clsResultat);
+            Assert.Null(Service.pvgMajTypeCompteUtilisateur(new List<clsPartypecompteutilisateur>()));
             vlListe = Service.pvgListeTypeCompteUtilisateur(Parametres());
             Assert.Single(vlListe);
             Assert.Equal("Client final", vlListe[0].TU_LIBELLETYPEUTILISATEUR);
@@ -224,12 +239,14 @@ namespace Galdator.WCF.Tests
         [Fact]
         public void ComptesUtilisateur()
         {
+            Assert.Equal("FALSE", Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { Compte("0", null, "6", "ylogin", "y"), Compte("2", "99", "6", "ylogin", "y") }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { Compte("0", null, "7", "zlogin", "a"), Compte("0", null, "8", "blogin", "b") }).clsResultat);
             List<clsCompteutilisateur> vlListe = Service.pvgListeCompteUtilisateur(Parametres("", "1", "8"));
             Assert.Single(vlListe);
             Assert.Equal("2", vlListe[0].CU_CODECOMPTEUTULISATEUR);
             Assert.Equal("blogin", vlListe[0].CU_LOGIN);
-            Assert.Equal("b", vlListe[0].CU_MOTDEPASSE);
+            Assert.Equal("", vlListe[0].CU_MOTDEPASSE);
+            Assert.Equal("TRUE", Connexion("blogin", "b"));
             Assert.Equal("15/01/2024", vlListe[0].CU_DATECREATION);
             Assert.Equal("31/12/2026", vlListe[0].CU_DATECLOTURE);
             Assert.Equal("02", vlListe[0].PO_CODEPROFIL);
@@ -239,12 +256,14 @@ namespace Galdator.WCF.Tests
             clsToken vlJeton = Jeton("0", null, "TOK2", "01/03/2024");
             vlJeton.CU_CODECOMPTEUTULISATEUR = "2";
             Succes(Service.pvgMajToken(new List<clsToken> { vlJeton }).clsResultat);
-            Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { Compte("2", "2", "8", "blogin", "b") }).clsResultat);
+            Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { new clsCompteutilisateur { clsObjetEnvoi = Operation("2"), CU_CODECOMPTEUTULISATEUR = "2" } }).clsResultat);
+            Assert.Null(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur>()));
             Assert.Equal("GNE0280", Service.pvgListeToken(Parametres())[0].clsResultat.SL_CODEMESSAGE);
             vlListe = Service.pvgListeCompteUtilisateur(Parametres());
             Assert.Single(vlListe);
             Assert.Equal("alogin", vlListe[0].CU_LOGIN);
-            Assert.Equal("c", vlListe[0].CU_MOTDEPASSE);
+            Assert.Equal("", vlListe[0].CU_MOTDEPASSE);
+            Assert.Equal("TRUE", Connexion("alogin", "c"));
         }
 
         /// <summary>The joined row: agent, branch, establishment, profile, service, latest open day and the year covering it.</summary>
@@ -262,6 +281,7 @@ namespace Galdator.WCF.Tests
             clsCompteutilisateur vlLigne = vlListe[0];
             Succes(vlLigne.clsResultat);
             Assert.Equal("1", vlLigne.CU_CODECOMPTEUTULISATEUR);
+            Assert.Equal("", vlLigne.CU_MOTDEPASSE);
             Assert.Equal("Kouassi Jean", vlLigne.AG_NOMAGENT);
             Assert.Equal("0505050505", vlLigne.AG_CONTACTAGENT);
             Assert.Equal("Cocody", vlLigne.AN_LIBELLEANTENNE);
@@ -321,6 +341,7 @@ namespace Galdator.WCF.Tests
         public void Jetons()
         {
             Succes(Service.pvgMajAgent(new List<clsAgent> { Agent("0", null, "Kouassi Jean", "0505050505", "jkouassi", "pw") }).clsResultat);
+            Assert.Equal("FALSE", Service.pvgMajToken(new List<clsToken> { Jeton("0", null, "ZZZ000", "01/03/2024"), Jeton("2", "99", "ZZZ000", "01/03/2024") }).clsResultat.SL_RESULTAT);
             Succes(Service.pvgMajToken(new List<clsToken> { Jeton("0", null, "AAA111", "01/03/2024"), Jeton("0", null, "BBB222", "02/03/2024") }).clsResultat);
             List<clsToken> vlListe = Service.pvgListeToken(Parametres("", "1"));
             Assert.Equal(new[] { "1", "2" }, vlListe.ConvertAll(t => t.TK_CODETOKEN));
@@ -329,10 +350,11 @@ namespace Galdator.WCF.Tests
             Assert.Equal("31/12/2024", vlListe[1].TK_DATECLOTURE);
             Assert.Equal("3600", vlListe[1].TK_DUREETOKEN);
             Assert.Equal("AAA111", Service.pvgListeTokenCombo(Parametres("1"))[0].TK_TOKEN);
-            Assert.Equal("BBB222", Service.pvgListeAgent(Parametres("1"))[0].CU_TOKEN);
+            Assert.Equal("", Service.pvgListeAgent(Parametres("1"))[0].CU_TOKEN);
 
             Succes(Service.pvgMajToken(new List<clsToken> { Jeton("1", "1", "CCC333", "03/03/2024") }).clsResultat);
-            Succes(Service.pvgMajToken(new List<clsToken> { Jeton("2", "2", "BBB222", "02/03/2024") }).clsResultat);
+            Succes(Service.pvgMajToken(new List<clsToken> { new clsToken { clsObjetEnvoi = Operation("2"), TK_CODETOKEN = "2" } }).clsResultat);
+            Assert.Null(Service.pvgMajToken(new List<clsToken>()));
             vlListe = Service.pvgListeToken(Parametres());
             Assert.Single(vlListe);
             Assert.Equal("CCC333", vlListe[0].TK_TOKEN);
