@@ -495,6 +495,8 @@ namespace Galdator.WCF
             }
             catch (SqlException fe)
             {
+                OBJ_RETOUR.OR_BOOLEEN = false;
+                Result.Clear();
                 clsParmodereglement clsParmodereglement = new clsParmodereglement();
                 clsParmodereglement.clsResultat = new clsResultat();
                 clsParmodereglement.clsResultat.SL_RESULTAT = "FALSE";
@@ -503,6 +505,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                OBJ_RETOUR.OR_BOOLEEN = false;
+                Result.Clear();
                 clsParmodereglement clsParmodereglement = new clsParmodereglement();
                 clsParmodereglement.clsResultat = new clsResultat();
                 clsParmodereglement.clsResultat.SL_RESULTAT = "FALSE";
@@ -513,7 +517,7 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgTerminerTransaction(!OBJ_RETOUR.OR_BOOLEEN);
             }
-            return Result[0];
+            return Result.Count > 0 ? Result[0] : null;
         }
 
         #endregion PARAMODEREGLEMENT

@@ -300,13 +300,12 @@ namespace Galdator.WCF
                     // created for each template and carries no per-item data here.
                     _BOJ_clsParschamacomptable.TYPEOPERATION = o.clsObjetEnvoi.TYPEOPERATION;
 
-                    // Each SetValue overwrites the shared clsObjetRetour, so after the loop it
-                    // reflects only the last template, and that is what the finally block uses to
-                    // end the transaction.
+                    // Each SetValue overwrites the shared clsObjetRetour; an exception sets it to
+                    // false in the catches, and that is what the finally block uses to end the
+                    // transaction.
                     clsObjetRetour.SetValue(true, _ClsParschamacomptableWSBLL.pvgMiseajour(clsDonnee, _BOJ_clsParschamacomptable, clsObjetEnvoi), "Opération effectuée avec succès !!!");
                     // Nothing is added when a save reports false, so the result list can hold
-                    // fewer entries than Objets; if no entry is added at all, indexing the list at
-                    // zero on return throws.
+                    // fewer entries than Objets; if no entry is added at all, null is returned.
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
                         clsParschamacomptable a = new clsParschamacomptable();
@@ -320,6 +319,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                clsObjetRetour.OR_BOOLEEN = false;
+                _TAB_clsParschamacomptable.Clear();
                 clsParschamacomptable a = new clsParschamacomptable();
                 a.clsResultat = new clsResultat();
                 a.clsResultat.SL_RESULTAT = "FALSE";
@@ -328,6 +329,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                clsObjetRetour.OR_BOOLEEN = false;
+                _TAB_clsParschamacomptable.Clear();
                 clsParschamacomptable a = new clsParschamacomptable();
                 a.clsResultat = new clsResultat();
                 a.clsResultat.SL_RESULTAT = "FALSE";
@@ -336,15 +339,14 @@ namespace Galdator.WCF
             }
             finally
             {
-                // Commit or rollback depends on OR_BOOLEEN from the last processed template, so
-                // one transaction covers every template in the request and ends once, after the
-                // loop.
+                // Commit or rollback depends on OR_BOOLEEN, false after any exception, so one
+                // transaction covers every template in the request and ends once, after the loop.
                 clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
             // Only the first entry is returned, even when several templates were saved; if an
-            // exception happened after earlier successes, the error entry sits later in the list
-            // and is not returned, so the caller sees the first success.
-            return _TAB_clsParschamacomptable[0];
+            // exception happened after earlier successes, the catches dropped them, so the caller
+            // sees the error; an empty request gets null.
+            return _TAB_clsParschamacomptable.Count > 0 ? _TAB_clsParschamacomptable[0] : null;
         }
 
         /// <summary>

@@ -298,8 +298,8 @@ namespace Galdator.WCF
         /// <summary>
         /// Creates, updates or deletes accounting-scheme types. Every entry is applied in one
         /// transaction, but only the first item of the internal list is returned. With several
-        /// entries, the caller sees the first entry's result, or the first error item if validation
-        /// fails.
+        /// entries, the caller sees the first entry's result, or the error item if validation
+        /// fails or an entry throws.
         /// </summary>
         public GaldatorDTO.clsPartypeschamacomptable pvgMajTypeSchemaComptable(List<GaldatorDTO.clsPartypeschamacomptable> Objets)
         {
@@ -403,7 +403,8 @@ namespace Galdator.WCF
             }
 
             // Each entry is copied into a Galdator.BOJ object and passed to pvgMiseajour under the
-            // same transaction. The finally block decides on the last OR_BOOLEEN value.
+            // same transaction. The finally block decides on the last OR_BOOLEEN value, which the
+            // catches set to false.
             try
             {
 
@@ -441,6 +442,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                objetRetour.OR_BOOLEEN = false;
+                vValeurRetour.Clear();
                 GaldatorDTO.clsPartypeschamacomptable vPartypeschamacomptable = new GaldatorDTO.clsPartypeschamacomptable();
                 vPartypeschamacomptable.clsResultat = new GaldatorDTO.Common.clsResultat();
                 vPartypeschamacomptable.clsResultat.SL_RESULTAT = "FALSE";
@@ -449,6 +452,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                objetRetour.OR_BOOLEEN = false;
+                vValeurRetour.Clear();
                 GaldatorDTO.clsPartypeschamacomptable vPartypeschamacomptable = new GaldatorDTO.clsPartypeschamacomptable();
                 vPartypeschamacomptable.clsResultat = new GaldatorDTO.Common.clsResultat();
                 vPartypeschamacomptable.clsResultat.SL_RESULTAT = "FALSE";
@@ -457,12 +462,12 @@ namespace Galdator.WCF
             }
             finally
             {
-                // The argument is true when the last OR_BOOLEEN is false. This covers every entry
-                // written in this call.
+                // The argument is true when the last OR_BOOLEEN is false, as after any exception.
+                // This covers every entry written in this call.
                 clsDonnee.pvgTerminerTransaction(!objetRetour.OR_BOOLEEN);
             }
 
-            return vValeurRetour[0];
+            return vValeurRetour.Count > 0 ? vValeurRetour[0] : null;
 
         }
 

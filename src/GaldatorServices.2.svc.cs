@@ -471,8 +471,7 @@ namespace Galdator.WCF
 
         /// <summary>
         /// Saves collective accounts and, like pvgMajJourneeTravail, returns one result: the
-        /// validation error or the first entry added. The request must hold at least one item for
-        /// objRetour[0] to exist.
+        /// validation error or the first entry added, or null for an empty request.
         /// </summary>
         public clsComptecollectif pvgMajCompteCollectif(List<clsComptecollectif> Objets)
         {
@@ -597,6 +596,8 @@ namespace Galdator.WCF
             }
             catch (SqlException sqlEx)
             {
+                varObjetRetour.OR_BOOLEEN = false;
+                objRetour.Clear();
                 var varClsComptecollectif = new clsComptecollectif();
                 varClsComptecollectif.clsResultat = new clsResultat();
                 varClsComptecollectif.clsResultat.SL_RESULTAT = "FALSE";
@@ -605,6 +606,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                varObjetRetour.OR_BOOLEEN = false;
+                objRetour.Clear();
                 var varClsComptecollectif = new clsComptecollectif();
                 varClsComptecollectif.clsResultat = new clsResultat();
                 varClsComptecollectif.clsResultat.SL_RESULTAT = "FALSE";
@@ -613,12 +616,12 @@ namespace Galdator.WCF
             }
             finally
             {
-                // Same flag rule as in pvgMajJourneeTravail: only the last item's call outcome
-                // decides, and an exception inside a call leaves the previous value in place.
+                // The catches set the flag to false, so an exception on any item rolls back the
+                // whole batch.
                 clsDonnee.pvgTerminerTransaction(!varObjetRetour.OR_BOOLEEN);
             }
            
-            return objRetour[0];
+            return objRetour.Count > 0 ? objRetour[0] : null;
         }
         #endregion
         #endregion PUBLIC

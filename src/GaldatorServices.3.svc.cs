@@ -431,6 +431,8 @@ namespace Galdator.WCF
             }
             catch (System.Data.SqlClient.SqlException ex)
             {
+                objObjetResultat.OR_BOOLEEN = false;
+                lsClsTypedocument.Clear();
                 clsCompte clsCompte = new clsCompte();
                 clsCompte.clsResultat = new clsResultat();
                 clsCompte.clsResultat.SL_RESULTAT = "FALSE";
@@ -439,6 +441,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                objObjetResultat.OR_BOOLEEN = false;
+                lsClsTypedocument.Clear();
                 clsCompte clsCompte = new clsCompte();
                 clsCompte.clsResultat = new clsResultat();
                 clsCompte.clsResultat.SL_RESULTAT = "FALSE";
@@ -448,14 +452,14 @@ namespace Galdator.WCF
             finally
             {
                 // As in the listing methods, one call closes the single transaction opened for the
-                // whole batch. Its flag comes from the last item's SetValue result, so all items
-                // of the request are ended together.
+                // whole batch. The catches set its flag to false, so an exception on any item rolls
+                // back all items of the request together.
                 clsDonnee.pvgTerminerTransaction(!objObjetResultat.OR_BOOLEEN);
             }
 
-            // With several items, outcomes and any exception entry appended after the first entry
-            // are not returned.
-            return lsClsTypedocument[0];
+            // With several items, only the first entry is returned: after an exception the catches
+            // have dropped the rolled-back successes, so it is the error; an empty request gets null.
+            return lsClsTypedocument.Count > 0 ? lsClsTypedocument[0] : null;
         }
 
         /// <summary>

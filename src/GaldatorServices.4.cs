@@ -157,7 +157,7 @@ namespace Galdator.WCF
                     vlp_Objs.NA_CODENATURE = ObjetsPartypeacteur.NA_CODENATURE;
                     // Parsed with the fr-FR culture set above. A text that does not parse throws
                     // here and is reported through the generic catch.
-                    vlp_Objs.TA_DATESAISIE = System.DateTime.Parse(ObjetsPartypeacteur.TA_DATESAISIE);
+                    vlp_Objs.TA_DATESAISIE = string.IsNullOrEmpty(ObjetsPartypeacteur.TA_DATESAISIE) ? System.DateTime.MinValue : System.DateTime.Parse(ObjetsPartypeacteur.TA_DATESAISIE);
                     vlp_Objs.TA_ACTIF = ObjetsPartypeacteur.TA_ACTIF;
                     vlp_Objs.TA_LIBELLETYPEACTEUR = ObjetsPartypeacteur.TA_LIBELLETYPEACTEUR;
                     // TYPEOPERATION is copied onto the business object so that pvgMiseajour can
@@ -189,6 +189,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                vlpObjetRetour.OR_BOOLEEN = false;
+                vgaPartypeacteur.Clear();
 
                 // Error entries from the catches carry no SL_CODEMESSAGE, only SL_RESULTAT and the
                 // exception text. Callers can tell them from validation errors, which use GNE0001.
@@ -200,6 +202,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                vlpObjetRetour.OR_BOOLEEN = false;
+                vgaPartypeacteur.Clear();
                 clsPartypeacteur vll_Partypeacteur = new clsPartypeacteur();
                 vll_Partypeacteur.clsResultat = new clsResultat();
                 vll_Partypeacteur.clsResultat.SL_RESULTAT = "FALSE";
@@ -208,14 +212,15 @@ namespace Galdator.WCF
             }
             finally
             {
-                // The flag passed is the opposite of the last outcome stored in vlpObjetRetour. An
-                // exception leaves that object as the last successful SetValue left it.
+                // The flag passed is the opposite of the last outcome stored in vlpObjetRetour. The
+                // catches set it to false, so an exception on any item rolls back the whole batch.
                 clsDonnee.pvgTerminerTransaction(!vlpObjetRetour.OR_BOOLEEN);
             }
 
-            // Success entries and the error entry are added in processing order. Index 0 is
-            // therefore the first item's success, or the error if the first item failed.
-            return vgaPartypeacteur[0];
+            // Success entries are added in processing order, and the catches drop them before adding
+            // the error entry. Index 0 is therefore the first item's success, or the error if any
+            // item failed; an empty request gets null.
+            return vgaPartypeacteur.Count > 0 ? vgaPartypeacteur[0] : null;
         }
 
 

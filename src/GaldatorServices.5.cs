@@ -276,8 +276,8 @@ namespace Galdator.WCF
                     clsActeur.AC_NOMACTEUR = objet.AC_NOMACTEUR;
                     clsActeur.AC_CONTACT = objet.AC_CONTACT;
                     clsActeur.AC_EMAIL = objet.AC_EMAIL;
-                    clsActeur.AC_DATESAISIE = DateTime.Parse(objet.AC_DATESAISIE);
-                    clsActeur.AC_DATECLOTURE = DateTime.Parse(objet.AC_DATECLOTURE);
+                    clsActeur.AC_DATESAISIE = string.IsNullOrEmpty(objet.AC_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(objet.AC_DATESAISIE);
+                    clsActeur.AC_DATECLOTURE = string.IsNullOrEmpty(objet.AC_DATECLOTURE) ? DateTime.MinValue : DateTime.Parse(objet.AC_DATECLOTURE);
                     clsActeur.AC_ADRESSEGEOGRAPHIQUEACTEUR = objet.AC_ADRESSEGEOGRAPHIQUEACTEUR;
                     clsActeur.TYPEOPERATION = objet.clsObjetEnvoi.TYPEOPERATION;
                     clsActeur.CU_CODECOMPTEUTILISATEUR = objet.CU_CODECOMPTEUTILISATEUR;
@@ -309,6 +309,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                objRetour.OR_BOOLEEN = false;
+                lstActeur.Clear();
                 lstActeur.Add(new clsActeur());
                 lstActeur[lstActeur.Count - 1].clsResultat = new clsResultat();
                 lstActeur[lstActeur.Count - 1].clsResultat.SL_RESULTAT = "FALSE";
@@ -316,6 +318,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                objRetour.OR_BOOLEEN = false;
+                lstActeur.Clear();
                 lstActeur.Add(new clsActeur());
                 lstActeur[lstActeur.Count - 1].clsResultat = new clsResultat();
                 lstActeur[lstActeur.Count - 1].clsResultat.SL_RESULTAT = "FALSE";
@@ -328,7 +332,7 @@ namespace Galdator.WCF
 
                        
                         
-            return lstActeur[0];
+            return lstActeur.Count > 0 ? lstActeur[0] : null;
         }
         #endregion
 
@@ -447,14 +451,14 @@ namespace Galdator.WCF
                                 clsActeur.CU_CODECOMPTEUTILISATEUR = row["CU_CODECOMPTEUTULISATEUR"].ToString();
                                 clsActeur.TU_CODETYPECOMPTEUTILISATEUR = row["TU_CODETYPEUTILISATEUR"].ToString();
                                 clsActeur.CU_LOGIN = row["CU_LOGIN"].ToString();
-                                clsActeur.CU_PWD = row["CU_MOTDEPASSE"].ToString();
+                                clsActeur.CU_PWD = "";
                                 clsActeur.TA_LIBELLETYPEACTEUR = row["TA_LIBELLETYPEACTEUR"].ToString();
                                 clsActeur.NA_CODENATURE = row["NA_CODENATURE"].ToString();
                                 clsActeur.NA_LIBELLENATURE = row["NA_LIBELLENATURE"].ToString();
                                 clsActeur.PO_CODEPROFIL= row["PO_CODEPROFIL"].ToString();
                                 clsActeur.PO_LIBELLEPROFIL = row["PO_LIBELLEPROFIL"].ToString();
  
-                                clsActeur.CU_TOKEN = row["CU_TOKEN"].ToString();
+                                clsActeur.CU_TOKEN = "";
 
 
                                 clsActeur.clsResultat.SL_CODEMESSAGE = "SUCCESS";

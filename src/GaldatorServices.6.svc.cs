@@ -144,13 +144,13 @@ namespace Galdator.WCF
                                 objResultat.CU_CODECOMPTEUTILISATEUR = row["CU_CODECOMPTEUTULISATEUR"].ToString();
                                 objResultat.TU_CODETYPECOMPTEUTILISATEUR = row["TU_CODETYPEUTILISATEUR"].ToString();
                                 objResultat.CU_LOGIN = row["CU_LOGIN"].ToString();
-                                objResultat.CU_PWD = row["CU_MOTDEPASSE"].ToString();
+                                objResultat.CU_PWD = "";
                                 objResultat.PO_CODEPROFIL = row["PO_CODEPROFIL"].ToString();
                                 objResultat.PO_LIBELLEPROFIL = row["PO_LIBELLEPROFIL"].ToString();
                                 objResultat.TA_LIBELLETYPEACTEUR = row["TA_LIBELLETYPEACTEUR"].ToString();
                                 objResultat.NA_CODENATURE = row["NA_CODENATURE"].ToString();
                                 objResultat.NA_LIBELLENATURE = row["NA_LIBELLENATURE"].ToString();
-                                objResultat.CU_TOKEN = row["CU_TOKEN"].ToString();
+                                objResultat.CU_TOKEN = "";
 
                                 objResultat.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 objResultat.clsResultat.SL_RESULTAT = "TRUE";

@@ -299,6 +299,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                clsObjetRetour.OR_BOOLEEN = false;
+                test.Clear();
                 var retour = new clsParnatureacteur();
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
@@ -307,6 +309,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                clsObjetRetour.OR_BOOLEEN = false;
+                test.Clear();
                 var retour = new clsParnatureacteur();
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
@@ -315,15 +319,14 @@ namespace Galdator.WCF
             }
             finally
             {
-                // The argument is the negation of OR_BOOLEEN as last set, so it reflects only the
-                // final item's outcome, or the value before any SetValue when the first call
-                // threw.
+                // The argument is the negation of OR_BOOLEEN. The catches set it to false, so an
+                // exception on any item rolls back the whole batch.
                 clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
 
-            // Only the first result goes back to the caller. After a success on the first item, a
-            // later exception still adds its result, but that result is not returned.
-            return test[0];
+            // Only the first result goes back to the caller. After an exception the catches have
+            // dropped the rolled-back successes, so it is the error; an empty request gets null.
+            return test.Count > 0 ? test[0] : null;
         }
 
         /// <summary>

@@ -74,6 +74,10 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajNatureActeur(new List<clsParnatureacteur> { new clsParnatureacteur { clsObjetEnvoi = Operation("1"), NA_CODENATURE = "2", NA_LIBELLENATURE = "Client particulier", NA_ACTIF = "N" } }).clsResultat);
             Succes(Service.pvgMajNatureActeur(new List<clsParnatureacteur> { new clsParnatureacteur { clsObjetEnvoi = Operation("2"), NA_CODENATURE = "1" } }).clsResultat);
             Assert.Equal("2:Client particulier:N", pvpCodes(Service.pvgListeNatureActeur(Parametres()), n => n.NA_CODENATURE + ":" + n.NA_LIBELLENATURE + ":" + n.NA_ACTIF));
+            // A batch whose second item fails keeps nothing and answers the error; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajNatureActeur(new List<clsParnatureacteur> { new clsParnatureacteur { clsObjetEnvoi = Operation("0"), NA_LIBELLENATURE = "Prestataire", NA_ACTIF = "O" }, new clsParnatureacteur { clsObjetEnvoi = Operation("2"), NA_CODENATURE = "99" } }).clsResultat.SL_RESULTAT);
+            Assert.Equal("2", pvpCodes(Service.pvgListeNatureActeur(Parametres()), n => n.NA_CODENATURE));
+            Assert.Null(Service.pvgMajNatureActeur(new List<clsParnatureacteur>()));
         }
 
         [Fact]
@@ -89,6 +93,11 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajTypeActeur(new List<clsPartypeacteur> { vlListe[1] }).clsResultat);
             Assert.Equal("1:2:Société:15/04/2024:N", pvpCodes(Service.pvgListeTypeActeur(Parametres("1")), t => t.TA_TYPEACTEUR + ":" + t.NA_CODENATURE + ":" + t.TA_LIBELLETYPEACTEUR + ":" + t.TA_DATESAISIE + ":" + t.TA_ACTIF));
             Assert.Equal("GNE0280", Service.pvgListeTypeActeur(Parametres("2"))[0].clsResultat.SL_CODEMESSAGE);
+            // A batch whose second item fails keeps nothing and answers the error; a delete needs only the code; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajTypeActeur(new List<clsPartypeacteur> { new clsPartypeacteur { clsObjetEnvoi = Operation("0"), NA_CODENATURE = "1", TA_LIBELLETYPEACTEUR = "Grossiste", TA_DATESAISIE = "01/03/2024", TA_ACTIF = "O" }, new clsPartypeacteur { clsObjetEnvoi = Operation("2"), TA_TYPEACTEUR = "99", TA_DATESAISIE = "01/03/2024" } }).clsResultat.SL_RESULTAT);
+            Succes(Service.pvgMajTypeActeur(new List<clsPartypeacteur> { new clsPartypeacteur { clsObjetEnvoi = Operation("2"), TA_TYPEACTEUR = "1" } }).clsResultat);
+            Assert.Equal("GNE0280", Service.pvgListeTypeActeur(Parametres())[0].clsResultat.SL_CODEMESSAGE);
+            Assert.Null(Service.pvgMajTypeActeur(new List<clsPartypeacteur>()));
         }
 
         [Fact]
@@ -118,6 +127,11 @@ namespace Galdator.WCF.Tests
             vlCompte.clsObjetEnvoi = Operation("1");
             Succes(Service.pvgMajCompteUtilisateur(new List<clsCompteutilisateur> { vlCompte }).clsResultat);
             Succes(Service.pvgMajToken(new List<clsToken> { new clsToken { clsObjetEnvoi = Operation("0"), CU_CODECOMPTEUTULISATEUR = vlCompte.CU_CODECOMPTEUTULISATEUR, TK_TOKEN = "TOK2", TK_DATESAISIE = "06/03/2024", TK_DATECLOTURE = "31/12/2024", TK_DUREETOKEN = "3600" } }).clsResultat);
+            // The actor lists send neither the account's password nor its token.
+            clsActeur vlAvecJeton = Service.pvgListeActeur(Parametres("2")).Single();
+            Assert.Equal("bamba||", vlAvecJeton.CU_LOGIN + "|" + vlAvecJeton.CU_PWD + "|" + vlAvecJeton.CU_TOKEN);
+            vlAvecJeton = Service.pvgListeActeurSelonNatureTiers(new List<clsActeur> { new clsActeur { clsObjetEnvoi = new Galdator.BOJ.clsObjetEnvoi { TYPEOPERATION = "0", DATEDEBUT = "01/03/2024", DATEFIN = "31/03/2024" }, AG_CODEAGENT = "1", AN_CODEANTENNE = "1", NA_CODENATURE = "1", AC_NOMACTEUR = "Bamba" } }).Single();
+            Assert.Equal("bamba||", vlAvecJeton.CU_LOGIN + "|" + vlAvecJeton.CU_PWD + "|" + vlAvecJeton.CU_TOKEN);
             vlListe[1].clsObjetEnvoi = Operation("2");
             Succes(Service.pvgMajActeur(new List<clsActeur> { vlListe[1] }).clsResultat);
 
@@ -126,6 +140,11 @@ namespace Galdator.WCF.Tests
             // The delete took the actor's user account and its token with it.
             Assert.Equal("GNE0280", Service.pvgListeCompteUtilisateur(Parametres("", "", "", "2"))[0].clsResultat.SL_CODEMESSAGE);
             Assert.Equal("GNE0280", Service.pvgListeToken(Parametres())[0].clsResultat.SL_CODEMESSAGE);
+            // A batch whose second item fails keeps nothing and answers the error; a delete needs only the code; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajActeur(new List<clsActeur> { pvpActeur("Bamba Issa", "1", "1", "06/03/2024", "8"), new clsActeur { clsObjetEnvoi = Operation("2"), AC_CODEACTEUR = "99", AC_DATESAISIE = "06/03/2024", AC_DATECLOTURE = "31/12/2030" } }).clsResultat.SL_RESULTAT);
+            Succes(Service.pvgMajActeur(new List<clsActeur> { new clsActeur { clsObjetEnvoi = Operation("2"), AC_CODEACTEUR = "1" } }).clsResultat);
+            Assert.Equal("GNE0280", Service.pvgListeActeur(Parametres())[0].clsResultat.SL_CODEMESSAGE);
+            Assert.Null(Service.pvgMajActeur(new List<clsActeur>()));
         }
 
         [Fact]
@@ -142,6 +161,10 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajCompteCollectif(new List<clsComptecollectif> { new clsComptecollectif { clsObjetEnvoi = Operation("1"), CL_CODECOMPTECOLLECTIF = "1", ET_CODEETABLISSEMENT = "2", CL_LIBELLECOMPTECOLLECTIF = "Clients divers", CL_NUMEROCOMPTECOLLECTIF = "4118" } }).clsResultat);
             Succes(Service.pvgMajCompteCollectif(new List<clsComptecollectif> { new clsComptecollectif { clsObjetEnvoi = Operation("2"), CL_CODECOMPTECOLLECTIF = "2" } }).clsResultat);
             Assert.Equal("1:2:Clients divers:4118", pvpCodes(Service.pvgListeCompteCollectif(Parametres()), c => c.CL_CODECOMPTECOLLECTIF + ":" + c.ET_CODEETABLISSEMENT + ":" + c.CL_LIBELLECOMPTECOLLECTIF + ":" + c.CL_NUMEROCOMPTECOLLECTIF));
+            // A batch whose second item fails keeps nothing and answers the error; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajCompteCollectif(new List<clsComptecollectif> { new clsComptecollectif { clsObjetEnvoi = Operation("0"), ET_CODEETABLISSEMENT = "1", CL_LIBELLECOMPTECOLLECTIF = "Banques", CL_NUMEROCOMPTECOLLECTIF = "521" }, new clsComptecollectif { clsObjetEnvoi = Operation("2"), CL_CODECOMPTECOLLECTIF = "99" } }).clsResultat.SL_RESULTAT);
+            Assert.Equal("1", pvpCodes(Service.pvgListeCompteCollectif(Parametres()), c => c.CL_CODECOMPTECOLLECTIF));
+            Assert.Null(Service.pvgMajCompteCollectif(new List<clsComptecollectif>()));
         }
 
         [Fact]
@@ -158,6 +181,10 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajCompte(new List<clsCompte> { new clsCompte { clsObjetEnvoi = Operation("1"), CO_CODECOMPTE = "1", CL_CODECOMPTECOLLECTIF = "3", CO_LIBELLECOMPTE = "Caisse", CO_NUMEROCOMPTE = "571" } }).clsResultat);
             Succes(Service.pvgMajCompte(new List<clsCompte> { new clsCompte { clsObjetEnvoi = Operation("2"), CO_CODECOMPTE = "2" } }).clsResultat);
             Assert.Equal("1:3:Caisse:571", pvpCodes(Service.pvgListeCompte(Parametres()), c => c.CO_CODECOMPTE + ":" + c.CL_CODECOMPTECOLLECTIF + ":" + c.CO_LIBELLECOMPTE + ":" + c.CO_NUMEROCOMPTE));
+            // A batch whose second item fails keeps nothing and answers the error; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajCompte(new List<clsCompte> { new clsCompte { clsObjetEnvoi = Operation("0"), CL_CODECOMPTECOLLECTIF = "1", CO_LIBELLECOMPTE = "Banque", CO_NUMEROCOMPTE = "521" }, new clsCompte { clsObjetEnvoi = Operation("2"), CO_CODECOMPTE = "99" } }).clsResultat.SL_RESULTAT);
+            Assert.Equal("1", pvpCodes(Service.pvgListeCompte(Parametres()), c => c.CO_CODECOMPTE));
+            Assert.Null(Service.pvgMajCompte(new List<clsCompte>()));
         }
 
         [Fact]
@@ -174,6 +201,10 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajModeReglement(new List<clsParmodereglement> { new clsParmodereglement { clsObjetEnvoi = Operation("1"), MR_CODEMODEREGLEMENT = "2", MR_LIBELLEMODEREGLEMENT = "Virement", MR_ACTIF = "N" } }).clsResultat);
             Succes(Service.pvgMajModeReglement(new List<clsParmodereglement> { new clsParmodereglement { clsObjetEnvoi = Operation("2"), MR_CODEMODEREGLEMENT = "1" } }).clsResultat);
             Assert.Equal("2:Virement:N", pvpCodes(Service.pvgListeModeReglement(Parametres()), m => m.MR_CODEMODEREGLEMENT + ":" + m.MR_LIBELLEMODEREGLEMENT + ":" + m.MR_ACTIF));
+            // A batch whose second item fails keeps nothing and answers the error; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajModeReglement(new List<clsParmodereglement> { new clsParmodereglement { clsObjetEnvoi = Operation("0"), MR_LIBELLEMODEREGLEMENT = "Mobile money", MR_ACTIF = "O" }, new clsParmodereglement { clsObjetEnvoi = Operation("2"), MR_CODEMODEREGLEMENT = "99" } }).clsResultat.SL_RESULTAT);
+            Assert.Equal("2", pvpCodes(Service.pvgListeModeReglement(Parametres()), m => m.MR_CODEMODEREGLEMENT));
+            Assert.Null(Service.pvgMajModeReglement(new List<clsParmodereglement>()));
         }
 
         [Fact]
@@ -190,6 +221,10 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajTypeSchemaComptable(new List<clsPartypeschamacomptable> { new clsPartypeschamacomptable { clsObjetEnvoi = Operation("1"), TO_CODETYPESCHEMACOMPTABLE = "2", TO_LIBELLETYPEOPERATION = "Règlement", TO_ABREVIATION = "REG", TO_ACTIF = "N" } }).clsResultat);
             Succes(Service.pvgMajTypeSchemaComptable(new List<clsPartypeschamacomptable> { new clsPartypeschamacomptable { clsObjetEnvoi = Operation("2"), TO_CODETYPESCHEMACOMPTABLE = "1" } }).clsResultat);
             Assert.Equal("2:Règlement:REG:N", pvpCodes(Service.pvgListeTypeSchemaComptable(Parametres()), t => t.TO_CODETYPESCHEMACOMPTABLE + ":" + t.TO_LIBELLETYPEOPERATION + ":" + t.TO_ABREVIATION + ":" + t.TO_ACTIF));
+            // A batch whose second item fails keeps nothing and answers the error; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajTypeSchemaComptable(new List<clsPartypeschamacomptable> { new clsPartypeschamacomptable { clsObjetEnvoi = Operation("0"), TO_LIBELLETYPEOPERATION = "Achat", TO_ABREVIATION = "ACH", TO_ACTIF = "O" }, new clsPartypeschamacomptable { clsObjetEnvoi = Operation("2"), TO_CODETYPESCHEMACOMPTABLE = "99" } }).clsResultat.SL_RESULTAT);
+            Assert.Equal("2", pvpCodes(Service.pvgListeTypeSchemaComptable(Parametres()), t => t.TO_CODETYPESCHEMACOMPTABLE));
+            Assert.Null(Service.pvgMajTypeSchemaComptable(new List<clsPartypeschamacomptable>()));
         }
 
         [Fact]
@@ -217,6 +252,10 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajSchemaComptable(new List<clsParschamacomptable> { new clsParschamacomptable { clsObjetEnvoi = Operation("1"), TY_CODETYPEOPERATIONDETAIL = "1", CO_CODECOMPTE = "7", TO_CODETYPESCHEMACOMPTABLE = "2", TY_LIBELLEOPERATIONDETAIL = "Banque", TY_SENS = "D", TY_NUMEROORDRE = "3" } }).clsResultat);
             Succes(Service.pvgMajSchemaComptable(new List<clsParschamacomptable> { new clsParschamacomptable { clsObjetEnvoi = Operation("2"), TY_CODETYPEOPERATIONDETAIL = "2" } }).clsResultat);
             Assert.Equal("1:7:2:Banque:D:3", pvpCodes(Service.pvgListeSchemaComptable(Parametres()), s => s.TY_CODETYPEOPERATIONDETAIL + ":" + s.CO_CODECOMPTE + ":" + s.TO_CODETYPESCHEMACOMPTABLE + ":" + s.TY_LIBELLEOPERATIONDETAIL + ":" + s.TY_SENS + ":" + s.TY_NUMEROORDRE));
+            // A batch whose second item fails keeps nothing and answers the error; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajSchemaComptable(new List<clsParschamacomptable> { new clsParschamacomptable { clsObjetEnvoi = Operation("0"), CO_CODECOMPTE = "8", TO_CODETYPESCHEMACOMPTABLE = "1", TY_LIBELLEOPERATIONDETAIL = "Vente", TY_SENS = "C", TY_NUMEROORDRE = "1" }, new clsParschamacomptable { clsObjetEnvoi = Operation("2"), TY_CODETYPEOPERATIONDETAIL = "99" } }).clsResultat.SL_RESULTAT);
+            Assert.Equal("1", pvpCodes(Service.pvgListeSchemaComptable(Parametres()), s => s.TY_CODETYPEOPERATIONDETAIL));
+            Assert.Null(Service.pvgMajSchemaComptable(new List<clsParschamacomptable>()));
         }
 
         #endregion
@@ -257,9 +296,9 @@ namespace Galdator.WCF.Tests
             pvpActeurs(pvpActeur("Bamba Issa", "1", "1", "05/03/2024", "2"), vlNouveau);
 
             clsActeur vlActeur = Service.pvgListeActeur(Parametres("2")).Single();
-            Assert.Equal("2|1|ama|secret", string.Join("|", vlActeur.CU_CODECOMPTEUTILISATEUR, vlActeur.TU_CODETYPECOMPTEUTILISATEUR, vlActeur.CU_LOGIN, vlActeur.CU_PWD));
+            Assert.Equal("2|1|ama|", string.Join("|", vlActeur.CU_CODECOMPTEUTILISATEUR, vlActeur.TU_CODETYPECOMPTEUTILISATEUR, vlActeur.CU_LOGIN, vlActeur.CU_PWD));
             clsActeur vlSelonNature = Service.pvgListeActeurSelonNatureTiers(new List<clsActeur> { new clsActeur { clsObjetEnvoi = new Galdator.BOJ.clsObjetEnvoi { TYPEOPERATION = "0", DATEDEBUT = "01/03/2024", DATEFIN = "31/03/2024" }, AG_CODEAGENT = "1", AN_CODEANTENNE = "1", NA_CODENATURE = "1", AC_NOMACTEUR = "Kouassi" } }).Single();
-            Assert.Equal("2|2|1|ama|secret", string.Join("|", vlSelonNature.AC_NUMEROACTEUR, vlSelonNature.CU_CODECOMPTEUTILISATEUR, vlSelonNature.TU_CODETYPECOMPTEUTILISATEUR, vlSelonNature.CU_LOGIN, vlSelonNature.CU_PWD));
+            Assert.Equal("2|2|1|ama|", string.Join("|", vlSelonNature.AC_NUMEROACTEUR, vlSelonNature.CU_CODECOMPTEUTILISATEUR, vlSelonNature.TU_CODETYPECOMPTEUTILISATEUR, vlSelonNature.CU_LOGIN, vlSelonNature.CU_PWD));
 
             List<clsCompteutilisateur> vlConnexion = Service.pvgLogin(Parametres("ama", "secret"));
             Assert.Equal("2:ama:1:03:Client", vlConnexion.Single().CU_CODECOMPTEUTULISATEUR + ":" + vlConnexion[0].CU_LOGIN + ":" + vlConnexion[0].TU_CODETYPEUTILISATEUR + ":" + vlConnexion[0].PO_CODEPROFIL + ":" + vlConnexion[0].PO_LIBELLEPROFIL);
