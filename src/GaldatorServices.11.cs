@@ -499,6 +499,8 @@ namespace Galdator.WCF
             }
             catch (SqlException fe)
             {
+                OBJ_RETOUR.OR_BOOLEEN = false;
+                Result.Clear();
                 clsParmodereglement clsParmodereglement = new clsParmodereglement();
                 clsParmodereglement.clsResultat = new clsResultat();
                 clsParmodereglement.clsResultat.SL_RESULTAT = "FALSE";
@@ -507,6 +509,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                OBJ_RETOUR.OR_BOOLEEN = false;
+                Result.Clear();
                 clsParmodereglement clsParmodereglement = new clsParmodereglement();
                 clsParmodereglement.clsResultat = new clsResultat();
                 clsParmodereglement.clsResultat.SL_RESULTAT = "FALSE";
@@ -517,7 +521,7 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgTerminerTransaction(!OBJ_RETOUR.OR_BOOLEEN);
             }
-            return Result[0];
+            return Result.Count > 0 ? Result[0] : null;
         }
 
         #endregion PARAMODEREGLEMENT
