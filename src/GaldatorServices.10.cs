@@ -482,6 +482,8 @@ DECLARATION DES VARIABLES
             }
             catch (SqlException ex)
             {
+                dtoResultat.OR_BOOLEEN = false;
+                lstResultat.Clear();
                 var Resultat = new clsPartypedocument();
                 Resultat.clsResultat = new clsResultat();
                 Resultat.clsResultat.SL_RESULTAT = "FALSE";
@@ -490,6 +492,8 @@ DECLARATION DES VARIABLES
             }
             catch (Exception exc)
             {
+                dtoResultat.OR_BOOLEEN = false;
+                lstResultat.Clear();
                 var Resultat = new clsPartypedocument();
                 Resultat.clsResultat = new clsResultat();
                 Resultat.clsResultat.SL_RESULTAT = "FALSE";
@@ -500,7 +504,7 @@ DECLARATION DES VARIABLES
             {
                 clsDonnee.pvgTerminerTransaction(!dtoResultat.OR_BOOLEEN);
             }
-            return lstResultat[0];
+            return lstResultat.Count > 0 ? lstResultat[0] : null;
         }
 
         /// <summary>

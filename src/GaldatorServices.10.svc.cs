@@ -282,8 +282,8 @@ namespace Galdator.WCF
                     Utilisateur.DO_ACTIF = oi.DO_ACTIF;
                     Utilisateur.TYPEOPERATION = oi.clsObjetEnvoi.TYPEOPERATION;
                     // A success item is added only when OR_BOOLEEN is true after the call. Because
-                    // the caller receives List[0], it sees the status of the first entry that was
-                    // added, not a summary of all entries.
+                    // the caller receives List[0], it sees the status of the first entry, or the
+                    // error once a catch has cleared the list, not a summary of all entries.
                     retour.SetValue(true, Utilisateurs.pvgMiseajour(clsDonnee, Utilisateur, Envoi), "Opération effectuée avec succès !!!");
                     if (retour.OR_BOOLEEN)
                     {
@@ -299,6 +299,8 @@ namespace Galdator.WCF
             }
             catch (System.Data.SqlClient.SqlException ex)
             {
+                retour.OR_BOOLEEN = false;
+                List.Clear();
                 clsPardocument Ut = new clsPardocument();
                 Ut.clsResultat = new clsResultat();
                 Ut.clsResultat.SL_RESULTAT = "FALSE";
@@ -308,6 +310,8 @@ namespace Galdator.WCF
             }
             catch (System.Exception ex)
             {
+                retour.OR_BOOLEEN = false;
+                List.Clear();
                 clsPardocument Ut = new clsPardocument();
                 Ut.clsResultat = new clsResultat();
                 Ut.clsResultat.SL_RESULTAT = "FALSE";
@@ -316,13 +320,12 @@ namespace Galdator.WCF
             }
             finally
             {
-                // Whether changes are committed depends on OR_BOOLEEN as last set by SetValue.
+                // Whether changes are committed depends on OR_BOOLEEN as last set by SetValue, or
+                // false after a caught error.
                 clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
             }
-            // Indexing assumes at least one item was added. An empty Objets list, or a run where
-            // no entry added an item, makes this throw ArgumentOutOfRangeException outside the try
-            // block.
-            return List[0];
+            // An empty Objets list adds no item, so the answer is then null.
+            return List.Count > 0 ? List[0] : null;
         }
         /// <summary>
         /// Lists full document records for each entry's OE_PARAM. The validation, transaction and

@@ -339,9 +339,8 @@ namespace Galdator.WCF
                     vpESitedocument.AG_CODEAGENT = objRequest.AG_CODEAGENT;
                     // Parsing uses the fr-FR culture set above, so a value such as "03/04/2020" is
                     // read day first, as the 3rd of April. For type "2" an empty date passes
-                    // validation, but Parse throws on it, and the error message becomes the
-                    // result.
-                    vpESitedocument.SD_DATESAISIE = DateTime.Parse(objRequest.SD_DATESAISIE);
+                    // validation and is not parsed.
+                    vpESitedocument.SD_DATESAISIE = string.IsNullOrEmpty(objRequest.SD_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(objRequest.SD_DATESAISIE);
                     vpESitedocument.SD_NOMDOCUMENT = objRequest.SD_NOMDOCUMENT;
                     vpESitedocument.SD_OBSERVATION = objRequest.SD_OBSERVATION;
                     // The operation type travels on the entity itself, not on vlObjetEnvoi.
@@ -367,6 +366,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                vlObjetRetour.OR_BOOLEEN = false;
+                vlstSitedocument.Clear();
                 clsSitedocument vpSitedocument = new clsSitedocument();
                 vpSitedocument.clsResultat = new Common.clsResultat();
                 vpSitedocument.clsResultat.SL_RESULTAT = "FALSE";
@@ -375,6 +376,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                vlObjetRetour.OR_BOOLEEN = false;
+                vlstSitedocument.Clear();
                 clsSitedocument vpSitedocument = new clsSitedocument();
                 vpSitedocument.clsResultat = new Common.clsResultat();
                 vpSitedocument.clsResultat.SL_RESULTAT = "FALSE";
@@ -386,9 +389,8 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!vlObjetRetour.OR_BOOLEEN);
             }
 
-            // The list needs at least one item at this point. An empty Objets list reaches here
-            // with no items, and indexing [0] throws ArgumentOutOfRangeException outside the try.
-            return vlstSitedocument[0];
+            // An empty Objets list reaches here with no items, and the answer is then null.
+            return vlstSitedocument.Count > 0 ? vlstSitedocument[0] : null;
         }
         /// <summary>
         /// Permet de liste de clsSitedocument

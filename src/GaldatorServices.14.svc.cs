@@ -154,12 +154,12 @@ namespace Galdator.WCF
                     vEtapewizaredetail.ET_CODEWIZARE = vclsetaredetail.ET_CODEWIZARE;
                     vEtapewizaredetail.ED_URLDOCUMENT = vclsetaredetail.ED_URLDOCUMENT;
                     vEtapewizaredetail.AG_CODEAGENT = vclsetaredetail.AG_CODEAGENT;
-                    // The date and amount strings were only checked for non-emptiness. A value
-                    // that does not parse under fr-FR throws here, inside the transaction, and
-                    // lands in the catch.
-                    vEtapewizaredetail.ED_DATESAISIE = DateTime.Parse(vclsetaredetail.ED_DATESAISIE);
+                    // The date and amount strings were only checked for non-emptiness, for "0" and
+                    // "1"; a delete may leave them empty. A value that does not parse under fr-FR
+                    // throws here, inside the transaction, and lands in the catch.
+                    vEtapewizaredetail.ED_DATESAISIE = string.IsNullOrEmpty(vclsetaredetail.ED_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(vclsetaredetail.ED_DATESAISIE);
                     vEtapewizaredetail.ED_AVIS = vclsetaredetail.ED_AVIS;
-                    vEtapewizaredetail.ED_MONTANT = double.Parse(vclsetaredetail.ED_MONTANT);
+                    vEtapewizaredetail.ED_MONTANT = string.IsNullOrEmpty(vclsetaredetail.ED_MONTANT) ? 0 : double.Parse(vclsetaredetail.ED_MONTANT);
 
                     vEtapewizaredetail.TYPEOPERATION = vclsetaredetail.clsObjetEnvoi.TYPEOPERATION;
                     // SetValue is called per item, so OR_BOOLEEN reflects only the latest item.
@@ -182,6 +182,8 @@ namespace Galdator.WCF
             }
             catch (SqlException vexec)
             {
+                vclsObjetRetour.OR_BOOLEEN = false;
+                vListclsresultat.Clear();
                 clsEtapewizaredetail vclsetaredetail = new Galdator.DTO.clsEtapewizaredetail();
                 vclsetaredetail.clsResultat = new clsResultat();
                 vclsetaredetail.clsResultat.SL_RESULTAT = "FALSE";
@@ -190,6 +192,8 @@ namespace Galdator.WCF
             }
             catch (Exception vexec)
             {
+                vclsObjetRetour.OR_BOOLEEN = false;
+                vListclsresultat.Clear();
                 clsEtapewizaredetail vclsetaredetail = new Galdator.DTO.clsEtapewizaredetail();
                 vclsetaredetail.clsResultat = new clsResultat();
                 vclsetaredetail.clsResultat.SL_RESULTAT = "FALSE";
@@ -202,9 +206,9 @@ namespace Galdator.WCF
                 // undoing it.
                 clsDonnee.pvgTerminerTransaction(!vclsObjetRetour.OR_BOOLEEN);
             }
-            // An empty Objets list skips validation and the loop and adds nothing, so the [0]
-            // index here throws ArgumentOutOfRangeException outside any catch.
-            return vListclsresultat[0];
+            // An empty Objets list skips validation and the loop and adds nothing, so the answer
+            // is then null.
+            return vListclsresultat.Count > 0 ? vListclsresultat[0] : null;
         }
         /// <summary>
         /// Lists step details for each parameter set in Objets, appending all rows from every query
@@ -437,8 +441,7 @@ namespace Galdator.WCF
         }
 
         /// <summary>
-        /// Every exception from the upload is swallowed, so the method gives no indication of
-        /// success or failure.
+        /// An exception from the upload is thrown on to the caller, which gets it as a fault.
         /// </summary>
         public void pvgUPloadFile(string NOMFICHIER)
         {
@@ -454,7 +457,7 @@ namespace Galdator.WCF
             }
             catch (Exception vex)
             {
-
+                throw;
             }
         }
         /// <summary>
@@ -482,10 +485,10 @@ namespace Galdator.WCF
                 // absent leaves the property at its default rather than failing.
                 if (clsDeclaration.SI_CODESITE != null) vclsetaredetail.SI_CODESITE = clsDeclaration.SI_CODESITE[0];
                 if (clsDeclaration.ET_CODEWIZARE != null) vclsetaredetail.ET_CODEWIZARE = clsDeclaration.ET_CODEWIZARE[0];
-                // Spaces are stripped from the stored document name, so "plan site.pdf" is
-                // recorded as "plansite.pdf". Any link built later from this value must use the
-                // stripped name.
-                if (clsDeclaration.DOCUMENT_FICHIER != null) vclsetaredetail.ED_URLDOCUMENT = clsDeclaration.DOCUMENT_FICHIER.FileName.Replace(" ", "");
+                // The document name is stored as posted, spaces included, which is the name
+                // pvgUPloadFile1 and pvgUPloadFile2 save the file under, so the links built from it
+                // lead to that file.
+                if (clsDeclaration.DOCUMENT_FICHIER != null) vclsetaredetail.ED_URLDOCUMENT = clsDeclaration.DOCUMENT_FICHIER.FileName;
                 if (clsDeclaration.AG_CODEAGENT != null) vclsetaredetail.AG_CODEAGENT = clsDeclaration.AG_CODEAGENT[0];
                 // The date is parsed with the fr-FR culture set above, so "03/04/2024" means 3
                 // April. A text that does not parse throws and is reported through the catch as a
@@ -552,7 +555,7 @@ namespace Galdator.WCF
 
         /// <summary>
         /// Builds a download link by joining a fixed base with the given name. The name is used
-        /// exactly as passed, so it must match the stored name, with spaces removed as on upload.
+        /// exactly as passed, so it must match the stored name, the uploaded file's own name.
         /// </summary>
         public string pvgDownloadFile1(string FileName)
         {
@@ -574,8 +577,8 @@ namespace Galdator.WCF
             return DownloadedFileName;
         }
         /// <summary>
-        /// Saves the current request's uploaded document into ROOT_FOLDER. All errors are
-        /// swallowed, so the caller gets no signal of failure.
+        /// Saves the current request's uploaded document into ROOT_FOLDER. An error while saving
+        /// is thrown on to the caller, which gets it as a fault.
         /// </summary>
         public void pvgUPloadFile1()
         {
@@ -604,7 +607,7 @@ namespace Galdator.WCF
             }
             catch (Exception vex)
             {
-
+                throw;
             }
         }
         /// <summary>
@@ -636,7 +639,7 @@ namespace Galdator.WCF
             }
             catch (Exception vex)
             {
-
+                throw;
             }
         }
 

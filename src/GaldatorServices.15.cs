@@ -171,9 +171,9 @@ namespace Galdator.WCF
                         BS_CODEBALANCESTOCK = objet.BS_CODEBALANCESTOCK,
                         AG_CODEAGENT = objet.AG_CODEAGENT,
                         PR_CODEPRODUIT = objet.PR_CODEPRODUIT,
-                        BS_QUANTITEENTREE = int.Parse(objet.BS_QUANTITEENTREE),
-                        BS_QUANTITESORTIE = int.Parse(objet.BS_QUANTITESORTIE),
-                        BS_DATESAISIE = DateTime.Parse(objet.BS_DATESAISIE),
+                        BS_QUANTITEENTREE = string.IsNullOrEmpty(objet.BS_QUANTITEENTREE) ? 0 : int.Parse(objet.BS_QUANTITEENTREE),
+                        BS_QUANTITESORTIE = string.IsNullOrEmpty(objet.BS_QUANTITESORTIE) ? 0 : int.Parse(objet.BS_QUANTITESORTIE),
+                        BS_DATESAISIE = string.IsNullOrEmpty(objet.BS_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(objet.BS_DATESAISIE),
                         TYPEOPERATION = objet.clsObjetEnvoi.TYPEOPERATION
 
                     };
@@ -196,6 +196,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                lvrRetour.OR_BOOLEEN = false;
+                Liste.Clear();
                 clsBalancestock clsBalancestockWSBLL1 = new clsBalancestock();
                 clsBalancestockWSBLL1.clsResultat = new clsResultat();
                 clsBalancestockWSBLL1.clsResultat.SL_RESULTAT = "FALSE";
@@ -204,6 +206,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                lvrRetour.OR_BOOLEEN = false;
+                Liste.Clear();
                 clsBalancestock clsBalancestockWSBLL1 = new clsBalancestock();
                 clsBalancestockWSBLL1.clsResultat = new clsResultat();
                 clsBalancestockWSBLL1.clsResultat.SL_RESULTAT = "FALSE";
@@ -212,13 +216,12 @@ namespace Galdator.WCF
             }
             finally
             {
-                // The argument is the negation of OR_BOOLEEN as left by the last SetValue call. If
-                // an exception is thrown before any SetValue, it is still the value OR_BOOLEEN has
-                // on a new clsObjetRetour.
+                // The argument is the negation of OR_BOOLEEN as left by the last SetValue call, or
+                // by a catch, which sets it to false.
                 clsDonnee.pvgTerminerTransaction(!lvrRetour.OR_BOOLEEN);
             }
 
-            return Liste[0];
+            return Liste.Count > 0 ? Liste[0] : null;
         }
 
         /// <summary>

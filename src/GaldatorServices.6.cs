@@ -263,8 +263,10 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
-                // If an earlier item already succeeded, its entry stays at index 0, and the caller
-                // receives that success entry rather than this error.
+                pclsObjetRetour.OR_BOOLEEN = false;
+                v_List.Clear();
+                // The entries of earlier items, rolled back, were cleared above, so the caller
+                // receives this error at index 0.
                 var v_clsObjetEnvoi = new clsParlocalite();
                 v_clsObjetEnvoi.clsResultat = new clsResultat();
                 v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
@@ -273,6 +275,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                pclsObjetRetour.OR_BOOLEEN = false;
+                v_List.Clear();
                 var v_clsObjetEnvoi = new clsParlocalite();
                 v_clsObjetEnvoi.clsResultat = new clsResultat();
                 v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
@@ -286,7 +290,7 @@ namespace Galdator.WCF
 
             // With several items only the first entry reaches the caller; results of later items
             // are dropped.
-            return v_List[0];
+            return v_List.Count > 0 ? v_List[0] : null;
         }
 
 
@@ -635,8 +639,10 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
-                // An earlier success stays at index 0, so the caller receives that entry rather
-                // than this error.
+                pclsObjetRetour.OR_BOOLEEN = false;
+                v_List.Clear();
+                // The entries of earlier items, rolled back, were cleared above, so the caller
+                // receives this error at index 0.
                 var v_clsObjetEnvoi = new clsParnatureproduit();
                 v_clsObjetEnvoi.clsResultat = new clsResultat();
                 v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
@@ -645,6 +651,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                pclsObjetRetour.OR_BOOLEEN = false;
+                v_List.Clear();
                 var v_clsObjetEnvoi = new clsParnatureproduit();
                 v_clsObjetEnvoi.clsResultat = new clsResultat();
                 v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
@@ -653,12 +661,13 @@ namespace Galdator.WCF
             }
             finally
             {
-                // Commit or rollback follows the flag from the last SetValue call.
+                // Commit or rollback follows the flag from the last SetValue call, or false after
+                // a caught error.
                 clsDonnee.pvgTerminerTransaction(!pclsObjetRetour.OR_BOOLEEN);
             }
 
             // Only the first entry is returned, whatever the number of items sent.
-            return v_List[0];
+            return v_List.Count > 0 ? v_List[0] : null;
         }	
     }
 }

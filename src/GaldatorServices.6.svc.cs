@@ -417,6 +417,8 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                objReturn.OR_BOOLEEN = false;
+                Liste.Clear();
                 DTO.clsParstatutdocuments objResultat = new DTO.clsParstatutdocuments();
                 objResultat.clsResultat = new DTO.Common.clsResultat();
                 objResultat.clsResultat.SL_RESULTAT = "FALSE";
@@ -425,6 +427,8 @@ namespace Galdator.WCF
             }
             catch (Exception ex)
             {
+                objReturn.OR_BOOLEEN = false;
+                Liste.Clear();
                 DTO.clsParstatutdocuments objResultat = new DTO.clsParstatutdocuments();
                 objResultat.clsResultat = new DTO.Common.clsResultat();
                 objResultat.clsResultat.SL_RESULTAT = "FALSE";
@@ -435,7 +439,7 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgTerminerTransaction(!objReturn.OR_BOOLEEN);
             }
-            return Liste[0];
+            return Liste.Count > 0 ? Liste[0] : null;
         }
         public List<DTO.clsParstatutdocuments> pvgListeStatutDocument(List<DTO.Common.clsObjetEnvoiListe> Objets)
         {

@@ -149,6 +149,8 @@ namespace Galdator.WCF
             }
             catch (SqlException e)
             {
+                myClsObjetRetour.OR_BOOLEEN = false;
+                ListObj.Clear();
                 // SQL errors and all other exceptions build the same FALSE result from the
                 // exception message, with no SL_CODEMESSAGE.
                 clsPartypeproduit myClsDepartOperation = new clsPartypeproduit();
@@ -159,6 +161,8 @@ namespace Galdator.WCF
             }
             catch (Exception e)
             {
+                myClsObjetRetour.OR_BOOLEEN = false;
+                ListObj.Clear();
                 clsPartypeproduit myClsDepartOperation = new clsPartypeproduit();
                 myClsDepartOperation.clsResultat = new clsResultat();
                 myClsDepartOperation.clsResultat.SL_RESULTAT = "FALSE";
@@ -169,14 +173,13 @@ namespace Galdator.WCF
             {
                 // Both the success path and the exception paths end the transaction here. The
                 // value passed is the inverse of the last OR_BOOLEEN, so the outcome of the final
-                // SetValue call decides it.
+                // SetValue call decides it, unless a catch has set it to false.
                 clsDonnee.pvgTerminerTransaction(!myClsObjetRetour.OR_BOOLEEN);
             }
 
             // Only the first result is returned, whatever the number of items sent. After an
-            // exception that is the FALSE entry, or the first success entry if earlier items had
-            // already been added.
-            return ListObj[0];
+            // exception that is the FALSE entry, as the catch clears the earlier success entries.
+            return ListObj.Count > 0 ? ListObj[0] : null;
         }
 
         /// <summary>
@@ -575,8 +578,8 @@ namespace Galdator.WCF
                     // Parsing uses the fr-FR culture set above, so the day comes before the month.
                     // A string that does not match that culture raises a FormatException, and the
                     // general catch reports it.
-                    myClsTypeproduit.PR_DATESAISIE = DateTime.Parse(item.PR_DATESAISIE);
-                    myClsTypeproduit.PR_DATECLOTURE = DateTime.Parse(item.PR_DATECLOTURE);
+                    myClsTypeproduit.PR_DATESAISIE = string.IsNullOrEmpty(item.PR_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(item.PR_DATESAISIE);
+                    myClsTypeproduit.PR_DATECLOTURE = string.IsNullOrEmpty(item.PR_DATECLOTURE) ? DateTime.MinValue : DateTime.Parse(item.PR_DATECLOTURE);
                     myClsTypeproduit.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
                     // Each item is written inside the same open transaction. A SqlException or any
                     // other exception on one item stops the loop, and the catch adds a FALSE
@@ -597,6 +600,8 @@ namespace Galdator.WCF
             }
             catch (SqlException e)
             {
+                myClsObjetRetour.OR_BOOLEEN = false;
+                ListObj.Clear();
                 // Exception results carry no SL_CODEMESSAGE, unlike the validation results.
                 // Callers should check SL_RESULTAT rather than the code.
                 clsProduits myClsDepartOperation = new clsProduits();
@@ -607,6 +612,8 @@ namespace Galdator.WCF
             }
             catch (Exception e)
             {
+                myClsObjetRetour.OR_BOOLEEN = false;
+                ListObj.Clear();
                 clsProduits myClsDepartOperation = new clsProduits();
                 myClsDepartOperation.clsResultat = new clsResultat();
                 myClsDepartOperation.clsResultat.SL_RESULTAT = "FALSE";
@@ -624,8 +631,8 @@ namespace Galdator.WCF
 
             // Only the first result in the list goes back to the caller, even when several items
             // were processed. On success that is the first item's SUCCESS entry, and after an
-            // exception it is the first entry added.
-            return ListObj[0];
+            // exception it is the FALSE entry, the only one left.
+            return ListObj.Count > 0 ? ListObj[0] : null;
         }
 
     }

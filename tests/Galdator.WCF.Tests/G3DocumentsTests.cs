@@ -65,6 +65,13 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajTypeDocument(Liste(new clsPartypedocument { clsObjetEnvoi = Operation("2"), TD_CODETYEDOCUMENT = "2" })).clsResultat);
             vlListe = Service.pvgListeTypeDocument(Parametres());
             Assert.Equal("1|Plan cadastral|N", Assert.Single(vlListe).TD_CODETYEDOCUMENT + "|" + vlListe[0].TD_LIBELLEDOCUMENT + "|" + vlListe[0].TD_ACTIF);
+
+            // A batch whose second item fails answers the error and keeps nothing; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajTypeDocument(Liste(
+                new clsPartypedocument { clsObjetEnvoi = Operation("0"), TD_LIBELLEDOCUMENT = "Bornage", TD_ACTIF = "O" },
+                new clsPartypedocument { clsObjetEnvoi = Operation("2"), TD_CODETYEDOCUMENT = "99" })).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeTypeDocument(Parametres()));
+            Assert.Null(Service.pvgMajTypeDocument(Liste<clsPartypedocument>()));
         }
 
         [Fact]
@@ -81,6 +88,13 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajDocument(Liste(new clsPardocument { clsObjetEnvoi = Operation("2"), DO_CODEDOCUMENT = "1" })).clsResultat);
             Assert.Equal(new[] { "2|1|Attestation villageoise|N" },
                 Service.pvgListeDocument(Parametres()).Select(d => d.DO_CODEDOCUMENT + "|" + d.TD_CODETYEDOCUMENT + "|" + d.DO_LIBELLEDOCUMENT + "|" + d.DO_ACTIF));
+
+            // A batch whose second item fails answers the error and keeps nothing; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajDocument(Liste(
+                new clsPardocument { clsObjetEnvoi = Operation("0"), TD_CODETYEDOCUMENT = "1", DO_LIBELLEDOCUMENT = "Plan", DO_ACTIF = "O" },
+                new clsPardocument { clsObjetEnvoi = Operation("2"), DO_CODEDOCUMENT = "99" })).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeDocument(Parametres()));
+            Assert.Null(Service.pvgMajDocument(Liste<clsPardocument>()));
         }
 
         [Fact]
@@ -95,6 +109,13 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajStatutDocument(Liste(new clsParstatutdocuments { clsObjetEnvoi = Operation("1"), ST_CODESTATUTDOCUMENT = "1", ST_LIBELLESTATUTDOCUMENT = "Validé" })).clsResultat);
             Succes(Service.pvgMajStatutDocument(Liste(new clsParstatutdocuments { clsObjetEnvoi = Operation("2"), ST_CODESTATUTDOCUMENT = "2" })).clsResultat);
             Assert.Equal(new[] { "1|Validé" }, Service.pvgListeStatutDocument(Parametres()).Select(s => s.ST_CODESTATUTDOCUMENT + "|" + s.ST_LIBELLESTATUTDOCUMENT));
+
+            // A batch whose second item fails answers the error and keeps nothing; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajStatutDocument(Liste(
+                new clsParstatutdocuments { clsObjetEnvoi = Operation("0"), ST_LIBELLESTATUTDOCUMENT = "Rejeté" },
+                new clsParstatutdocuments { clsObjetEnvoi = Operation("2"), ST_CODESTATUTDOCUMENT = "99" })).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeStatutDocument(Parametres()));
+            Assert.Null(Service.pvgMajStatutDocument(Liste<clsParstatutdocuments>()));
         }
 
         [Fact]
@@ -110,6 +131,13 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajLocalite(Liste(new clsParlocalite { clsObjetEnvoi = Operation("1"), LO_CODELOCALITE = "1", ET_CODEETABLISSEMENT = "2", LO_LIBELLELOCALITE = "Abobo" })).clsResultat);
             Succes(Service.pvgMajLocalite(Liste(new clsParlocalite { clsObjetEnvoi = Operation("2"), LO_CODELOCALITE = "2" })).clsResultat);
             Assert.Equal(new[] { "1|2|Abobo" }, Service.pvgListeLocalite(Parametres()).Select(l => l.LO_CODELOCALITE + "|" + l.ET_CODEETABLISSEMENT + "|" + l.LO_LIBELLELOCALITE));
+
+            // A batch whose second item fails answers the error and keeps nothing; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajLocalite(Liste(
+                new clsParlocalite { clsObjetEnvoi = Operation("0"), ET_CODEETABLISSEMENT = "1", LO_LIBELLELOCALITE = "Cocody" },
+                new clsParlocalite { clsObjetEnvoi = Operation("2"), LO_CODELOCALITE = "99" })).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeLocalite(Parametres()));
+            Assert.Null(Service.pvgMajLocalite(Liste<clsParlocalite>()));
         }
 
         [Fact]
@@ -124,6 +152,13 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajNatureProduit(Liste(new clsParnatureproduit { clsObjetEnvoi = Operation("1"), NP_CODENATUREPRODUIT = "2", NP_LIBELLENATUREPRODUIT = "Villa", NP_ACTIF = "O" })).clsResultat);
             Succes(Service.pvgMajNatureProduit(Liste(new clsParnatureproduit { clsObjetEnvoi = Operation("2"), NP_CODENATUREPRODUIT = "1" })).clsResultat);
             Assert.Equal(new[] { "2|Villa|O" }, Service.pvgListeNatureProduit(Parametres()).Select(n => n.NP_CODENATUREPRODUIT + "|" + n.NP_LIBELLENATUREPRODUIT + "|" + n.NP_ACTIF));
+
+            // A batch whose second item fails answers the error and keeps nothing; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajNatureProduit(Liste(
+                new clsParnatureproduit { clsObjetEnvoi = Operation("0"), NP_LIBELLENATUREPRODUIT = "Magasin", NP_ACTIF = "O" },
+                new clsParnatureproduit { clsObjetEnvoi = Operation("2"), NP_CODENATUREPRODUIT = "99" })).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeNatureProduit(Parametres()));
+            Assert.Null(Service.pvgMajNatureProduit(Liste<clsParnatureproduit>()));
         }
 
         [Fact]
@@ -140,6 +175,13 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajTypeProduit(Liste(new clsPartypeproduit { clsObjetEnvoi = Operation("2"), TP_CODETYPEPRODUIT = "2" })).clsResultat);
             Assert.Equal(new[] { "1|2|Lot nu|N" },
                 Service.pvgListeTypeProduit(Parametres()).Select(t => t.TP_CODETYPEPRODUIT + "|" + t.NP_CODENATUREPRODUIT + "|" + t.TP_LIBELLETYPEPRODUIT + "|" + t.TP_ACTIF));
+
+            // A batch whose second item fails answers the error and keeps nothing; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajTypeProduit(Liste(
+                new clsPartypeproduit { clsObjetEnvoi = Operation("0"), NP_CODENATUREPRODUIT = "1", TP_LIBELLETYPEPRODUIT = "Villa basse", TP_ACTIF = "O" },
+                new clsPartypeproduit { clsObjetEnvoi = Operation("2"), TP_CODETYPEPRODUIT = "99" })).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeTypeProduit(Parametres()));
+            Assert.Null(Service.pvgMajTypeProduit(Liste<clsPartypeproduit>()));
         }
 
         private static clsProduits Produit(string vppOperation, string vppCode, string vppType, string vppLibelle)
@@ -165,6 +207,13 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajProduit(Liste(vlModifie)).clsResultat);
             Succes(Service.pvgMajProduit(Liste(Produit("2", "2", "2", "Duplex B3"))).clsResultat);
             Assert.Equal(new[] { "1|2|1|Lot A12 bis|05/03/2024|30/06/2025" }, Service.pvgListeProduit(Parametres()).Select(TexteProduit));
+
+            // A batch whose second item fails answers the error and keeps nothing; a delete needs only the code; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajProduit(Liste(Produit("0", "", "1", "Lot C7"), new clsProduits { clsObjetEnvoi = Operation("2"), PR_CODEPRODUIT = "99" })).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeProduit(Parametres()));
+            Succes(Service.pvgMajProduit(Liste(new clsProduits { clsObjetEnvoi = Operation("2"), PR_CODEPRODUIT = "1" })).clsResultat);
+            Assert.Equal("GNE0280", Service.pvgListeProduit(Parametres())[0].clsResultat.SL_CODEMESSAGE);
+            Assert.Null(Service.pvgMajProduit(Liste<clsProduits>()));
         }
 
         private static clsBalancestock Balance(string vppOperation, string vppCode, string vppProduit, string vppEntree, string vppSortie)
@@ -189,6 +238,13 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajBalanceStock(Liste(Balance("1", "1", "1", "150", "45"))).clsResultat);
             Succes(Service.pvgMajBalanceStock(Liste(Balance("2", "2", "2", "12", "0"))).clsResultat);
             Assert.Equal(new[] { "1|1|1|150|45|05/03/2024" }, Service.pvgListeBalanceStock(Parametres()).Select(TexteBalance));
+
+            // A batch whose second quantity is not a number answers the error and keeps nothing; a delete needs only the code; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajBalanceStock(Liste(Balance("0", "", "2", "5", "0"), Balance("0", "", "2", "douze", "0"))).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeBalanceStock(Parametres()));
+            Succes(Service.pvgMajBalanceStock(Liste(new clsBalancestock { clsObjetEnvoi = Operation("2"), BS_CODEBALANCESTOCK = "1" })).clsResultat);
+            Assert.Equal("GNE0280", Service.pvgListeBalanceStock(Parametres())[0].clsResultat.SL_CODEMESSAGE);
+            Assert.Null(Service.pvgMajBalanceStock(Liste<clsBalancestock>()));
         }
 
         [Fact]
@@ -204,6 +260,15 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajSiteDocument(Liste(new clsSitedocument { clsObjetEnvoi = Operation("1"), SI_CODESITE = "1", DO_CODEDOCUMENT = "1", ST_CODESTATUTDOCUMENT = "3", AG_CODEAGENT = "2", SD_DATESAISIE = "10/04/2024", SD_NOMDOCUMENT = "titre-v2.pdf", SD_OBSERVATION = "Validé" })).clsResultat);
             Succes(Service.pvgMajSiteDocument(Liste(new clsSitedocument { clsObjetEnvoi = Operation("2"), SI_CODESITE = "1", DO_CODEDOCUMENT = "2", ST_CODESTATUTDOCUMENT = "2", AG_CODEAGENT = "1", SD_DATESAISIE = "06/03/2024", SD_NOMDOCUMENT = "attestation.pdf", SD_OBSERVATION = "Copie" })).clsResultat);
             Assert.Equal(new[] { "1|1|3|2|10/04/2024|titre-v2.pdf|Validé" }, Service.pvgListeSiteDocument(Parametres()).Select(vlTexte));
+
+            // A batch whose second item fails answers the error and keeps nothing; a delete needs only the site; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajSiteDocument(Liste(
+                new clsSitedocument { clsObjetEnvoi = Operation("0"), SI_CODESITE = "2", DO_CODEDOCUMENT = "1", ST_CODESTATUTDOCUMENT = "1", AG_CODEAGENT = "1", SD_DATESAISIE = "05/03/2024", SD_NOMDOCUMENT = "plan.pdf", SD_OBSERVATION = "Copie" },
+                new clsSitedocument { clsObjetEnvoi = Operation("2"), SI_CODESITE = "99" })).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeSiteDocument(Parametres()));
+            Succes(Service.pvgMajSiteDocument(Liste(new clsSitedocument { clsObjetEnvoi = Operation("2"), SI_CODESITE = "1" })).clsResultat);
+            Assert.Equal("GNE0280", Service.pvgListeSiteDocument(Parametres())[0].clsResultat.SL_CODEMESSAGE);
+            Assert.Null(Service.pvgMajSiteDocument(Liste<clsSitedocument>()));
         }
 
         private static clsEtapewizaredetail Etape(string vppOperation, string vppEtape, string vppDocument, string vppAvis, string vppMontant)
@@ -227,6 +292,13 @@ namespace Galdator.WCF.Tests
             Succes(Service.pvgMajWizare(Liste(Etape("1", "1", "plan-v2.pdf", "Défavorable", "1750,25"))).clsResultat);
             Succes(Service.pvgMajWizare(Liste(Etape("2", "2", "bornage.pdf", "Réservé", "250"))).clsResultat);
             Assert.Equal(new[] { "1|1|http://127.0.0.1:8080/FICHIERS/plan-v2.pdf|1|05/03/2024|Défavorable|1750,25" }, Service.pvgListeWizare(Parametres()).Select(TexteEtape));
+
+            // A batch whose second item fails answers the error and keeps nothing; a delete needs only the site; an empty batch answers null.
+            Assert.Equal("FALSE", Service.pvgMajWizare(Liste(Etape("0", "3", "acte.pdf", "Favorable", "90"), new clsEtapewizaredetail { clsObjetEnvoi = Operation("2"), SI_CODESITE = "99" })).clsResultat.SL_RESULTAT);
+            Assert.Single(Service.pvgListeWizare(Parametres()));
+            Succes(Service.pvgMajWizare(Liste(new clsEtapewizaredetail { clsObjetEnvoi = Operation("2"), SI_CODESITE = "1" })).clsResultat);
+            Assert.Equal("GNE0280", Service.pvgListeWizare(Parametres())[0].clsResultat.SL_CODEMESSAGE);
+            Assert.Null(Service.pvgMajWizare(Liste<clsEtapewizaredetail>()));
         }
 
         [Fact]
@@ -248,6 +320,7 @@ namespace Galdator.WCF.Tests
             bool vlDossierExistait = Directory.Exists(vlDossier);
             string vlFichier1 = Path.Combine(vlDossier, "g3-plan.pdf");
             string vlFichier2 = Path.Combine(vlDossier, "g3-bornage.pdf");
+            string vlFichier3 = Path.Combine(vlDossier, "g3-echec.pdf");
             try
             {
                 Service.pvgUPloadFile1();
@@ -262,11 +335,18 @@ namespace Galdator.WCF.Tests
                 clsDeclaration.DOCUMENT_FICHIER = new clsFichierPoste("g3-bornage.pdf", "autre");
                 Service.pvgUPloadFile2(null);
                 Assert.Equal("bornage", File.ReadAllText(vlFichier2));
+
+                // A file that cannot be written (a folder holds its name) reaches the caller as an error.
+                Directory.CreateDirectory(vlFichier3);
+                clsDeclaration.DOCUMENT_FICHIER = new clsFichierPoste("g3-echec.pdf", "echec");
+                Assert.ThrowsAny<Exception>(() => Service.pvgUPloadFile1());
+                Assert.ThrowsAny<Exception>(() => Service.pvgUPloadFile2(null));
             }
             finally
             {
                 File.Delete(vlFichier1);
                 File.Delete(vlFichier2);
+                if (Directory.Exists(vlFichier3)) Directory.Delete(vlFichier3);
                 if (!vlDossierExistait && Directory.Exists(vlDossier) && !Directory.EnumerateFileSystemEntries(vlDossier).Any()) Directory.Delete(vlDossier);
             }
 
@@ -275,15 +355,15 @@ namespace Galdator.WCF.Tests
         }
 
         [Fact]
-        public void UploadFichier3_NomSansEspacesEtChampsAbsents()
+        public void UploadFichier3_NomAvecEspacesEtChampsAbsents()
         {
             clsDeclaration.SI_CODESITE = new[] { "5" };
             clsDeclaration.ET_CODEWIZARE = new[] { "3" };
             clsDeclaration.DOCUMENT_FICHIER = new clsFichierPoste("plan du site  final.pdf", "x");
             Succes(Service.pvgUPloadFile3().clsResultat);
 
-            // The name loses its spaces; the fields the form did not carry stay empty (amount 0).
-            Assert.Equal(new[] { "5|3|http://127.0.0.1:8080/FICHIERS/plandusitefinal.pdf||||0" }, Service.pvgListeWizare(Parametres("5", "3")).Select(TexteEtape));
+            // The name keeps its spaces, as the file is saved under it; the fields the form did not carry stay empty (amount 0).
+            Assert.Equal(new[] { "5|3|http://127.0.0.1:8080/FICHIERS/plan du site  final.pdf||||0" }, Service.pvgListeWizare(Parametres("5", "3")).Select(TexteEtape));
         }
     }
 }
