@@ -485,10 +485,10 @@ namespace Galdator.WCF
                 // absent leaves the property at its default rather than failing.
                 if (clsDeclaration.SI_CODESITE != null) vclsetaredetail.SI_CODESITE = clsDeclaration.SI_CODESITE[0];
                 if (clsDeclaration.ET_CODEWIZARE != null) vclsetaredetail.ET_CODEWIZARE = clsDeclaration.ET_CODEWIZARE[0];
-                // The document name is stored as posted, spaces included, which is the name
-                // pvgUPloadFile1 and pvgUPloadFile2 save the file under, so the links built from it
-                // lead to that file.
-                if (clsDeclaration.DOCUMENT_FICHIER != null) vclsetaredetail.ED_URLDOCUMENT = clsDeclaration.DOCUMENT_FICHIER.FileName;
+                // Spaces are stripped from the stored document name, so "plan site.pdf" is
+                // recorded as "plansite.pdf", the name pvgUPloadFile1 and pvgUPloadFile2 save the
+                // file under.
+                if (clsDeclaration.DOCUMENT_FICHIER != null) vclsetaredetail.ED_URLDOCUMENT = clsDeclaration.DOCUMENT_FICHIER.FileName.Replace(" ", "");
                 if (clsDeclaration.AG_CODEAGENT != null) vclsetaredetail.AG_CODEAGENT = clsDeclaration.AG_CODEAGENT[0];
                 // The date is parsed with the fr-FR culture set above, so "03/04/2024" means 3
                 // April. A text that does not parse throws and is reported through the catch as a
@@ -555,7 +555,7 @@ namespace Galdator.WCF
 
         /// <summary>
         /// Builds a download link by joining a fixed base with the given name. The name is used
-        /// exactly as passed, so it must match the stored name, the uploaded file's own name.
+        /// exactly as passed, so it must match the stored name, with spaces removed as on upload.
         /// </summary>
         public string pvgDownloadFile1(string FileName)
         {
@@ -650,10 +650,10 @@ namespace Galdator.WCF
         /// </summary>
         private static string pvpCheminDansDossier(string vDossier, string vNomFichier)
         {
-            // Path.GetFileName drops any directory part, so "a/b/report.pdf" becomes "report.pdf".
-            // A null name is turned into "" so it falls into the rejection below instead of
-            // throwing.
-            string vNom = Path.GetFileName(vNomFichier ?? "");
+            // Path.GetFileName drops any directory part, so "a/b/report.pdf" becomes "report.pdf",
+            // and spaces are stripped as pvgUPloadFile3 records the name. A null name is turned
+            // into "" so it falls into the rejection below instead of throwing.
+            string vNom = Path.GetFileName(vNomFichier ?? "").Replace(" ", "");
             if (string.IsNullOrEmpty(vNom) || vNom == "." || vNom == "..") return null;
             string vBase = Path.GetFullPath(vDossier).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
             string vChemin = Path.GetFullPath(Path.Combine(vBase, vNom));

@@ -311,21 +311,21 @@ namespace Galdator.WCF.Tests
             clsDeclaration.ED_DATESAISIE = new[] { "05/03/2024" };
             clsDeclaration.ED_AVIS = new[] { "Favorable" };
             clsDeclaration.ED_MONTANT = new[] { "1500,5" };
-            clsDeclaration.DOCUMENT_FICHIER = new clsFichierPoste("g3-plan.pdf", "premier");
+            clsDeclaration.DOCUMENT_FICHIER = new clsFichierPoste("g3 plan.pdf", "premier");
             Succes(Service.pvgUPloadFile3().clsResultat);
-            Assert.Equal(new[] { "4|2|http://127.0.0.1:8080/FICHIERS/g3-plan.pdf|1|05/03/2024|Favorable|1500,5" }, Service.pvgListeWizare(Parametres("4")).Select(TexteEtape));
+            Assert.Equal(new[] { "4|2|http://127.0.0.1:8080/FICHIERS/g3plan.pdf|1|05/03/2024|Favorable|1500,5" }, Service.pvgListeWizare(Parametres("4")).Select(TexteEtape));
 
-            // pvgUPloadFile1 and pvgUPloadFile2 save the posted file under its name; the first file stays.
+            // pvgUPloadFile1 and pvgUPloadFile2 save the posted file under the name the link holds; the first file stays.
             string vlDossier = Path.GetFullPath(DOSSIER_UPLOADS);
             bool vlDossierExistait = Directory.Exists(vlDossier);
-            string vlFichier1 = Path.Combine(vlDossier, "g3-plan.pdf");
+            string vlFichier1 = Path.Combine(vlDossier, "g3plan.pdf");
             string vlFichier2 = Path.Combine(vlDossier, "g3-bornage.pdf");
             string vlFichier3 = Path.Combine(vlDossier, "g3-echec.pdf");
             try
             {
                 Service.pvgUPloadFile1();
                 Assert.Equal("premier", File.ReadAllText(vlFichier1));
-                clsDeclaration.DOCUMENT_FICHIER = new clsFichierPoste("g3-plan.pdf", "second");
+                clsDeclaration.DOCUMENT_FICHIER = new clsFichierPoste("g3 plan.pdf", "second");
                 Service.pvgUPloadFile1();
                 Assert.Equal("premier", File.ReadAllText(vlFichier1));
 
@@ -355,15 +355,15 @@ namespace Galdator.WCF.Tests
         }
 
         [Fact]
-        public void UploadFichier3_NomAvecEspacesEtChampsAbsents()
+        public void UploadFichier3_NomSansEspacesEtChampsAbsents()
         {
             clsDeclaration.SI_CODESITE = new[] { "5" };
             clsDeclaration.ET_CODEWIZARE = new[] { "3" };
             clsDeclaration.DOCUMENT_FICHIER = new clsFichierPoste("plan du site  final.pdf", "x");
             Succes(Service.pvgUPloadFile3().clsResultat);
 
-            // The name keeps its spaces, as the file is saved under it; the fields the form did not carry stay empty (amount 0).
-            Assert.Equal(new[] { "5|3|http://127.0.0.1:8080/FICHIERS/plan du site  final.pdf||||0" }, Service.pvgListeWizare(Parametres("5", "3")).Select(TexteEtape));
+            // The name loses its spaces; the fields the form did not carry stay empty (amount 0).
+            Assert.Equal(new[] { "5|3|http://127.0.0.1:8080/FICHIERS/plandusitefinal.pdf||||0" }, Service.pvgListeWizare(Parametres("5", "3")).Select(TexteEtape));
         }
     }
 }
