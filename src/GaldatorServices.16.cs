@@ -368,14 +368,14 @@ namespace Galdator.WCF
             }
             finally
             {
-                if (listeResultat[0].clsResultat.SL_RESULTAT == "FALSE")
+                if (listeResultat.Count > 0 && listeResultat[0].clsResultat.SL_RESULTAT == "FALSE")
                 {
                     clsObjetRetour.OR_BOOLEEN = false;
                 }
                 clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
 
-            return listeResultat[0];
+            return listeResultat.Count > 0 ? listeResultat[0] : null;
         }
 
         public List<clsFacturation> pvgListeFacturation(List<clsObjetEnvoiListe> Objets)

@@ -119,6 +119,7 @@ namespace Galdator.WCF.Tests
             List<clsFacturation> vlListe = Service.pvgFacturatipnListe(Parametres("1"));
             Assert.Equal(new[] { "800,5", "0" }, vlListe.Select(f => f.TOTALVERSEMENT));
             Assert.Equal(new[] { "1199,5", "400" }, vlListe.Select(f => f.TOTALVERSER));
+            Assert.Null(Service.pvgReglementFacture(new List<clsFacturationreglementdetail>()));
         }
 
         [Fact]
