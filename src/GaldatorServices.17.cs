@@ -471,7 +471,8 @@ namespace Galdator.WCF
             }
             catch (SqlException regE)
             {
-
+                vvMsgRetour.OR_BOOLEEN = false;
+                RetourListe.Clear();
                 // Database errors get code GNE0001 here. The list methods leave the code empty for
                 // exceptions.
                 obj = new Galdator.DTO.clsFacturationreglementdetail();
@@ -483,6 +484,8 @@ namespace Galdator.WCF
             }
             catch (Exception paramE)
             {
+                vvMsgRetour.OR_BOOLEEN = false;
+                RetourListe.Clear();
                 obj = new Galdator.DTO.clsFacturationreglementdetail();
                 obj.clsResultat = new Galdator.DTO.Common.clsResultat();
                 obj.clsResultat.SL_CODEMESSAGE = "GNE0001";
@@ -492,15 +495,15 @@ namespace Galdator.WCF
             }
             finally
             {
-                // The whole batch is closed according to the first entry of the list, which is the
-                // first result added: the first failure, or the first success if none failed. A
+                // The whole batch is closed according to the first entry of the list: the failure,
+                // which the catch leaves alone in the list, or the first success if none failed. A
                 // FALSE there forces OR_BOOLEEN to false before the transaction is closed.
-                if (RetourListe[0].clsResultat.SL_RESULTAT == "FALSE") vvMsgRetour.OR_BOOLEEN = false;
+                if (RetourListe.Count > 0 && RetourListe[0].clsResultat.SL_RESULTAT == "FALSE") vvMsgRetour.OR_BOOLEEN = false;
                 // The flag passed is the negation of OR_BOOLEEN. It is true when the first result
                 // or the last BLL call did not succeed.
                 clsDonnee.pvgTerminerTransaction(!vvMsgRetour.OR_BOOLEEN);
             }
-            return RetourListe[0];
+            return RetourListe.Count > 0 ? RetourListe[0] : null;
         }
         
         /// <summary>

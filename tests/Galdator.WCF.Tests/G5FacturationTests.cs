@@ -139,6 +139,13 @@ namespace Galdator.WCF.Tests
             clsFacturation vlFacture = Assert.Single(Service.pvgFacturatipnListe(Parametres()));
             Assert.Equal("250", vlFacture.TOTALVERSEMENT);
             Assert.Equal("1750", vlFacture.TOTALVERSER);
+
+            // A batch whose second item cannot be read reverses nothing; an empty request answers nothing.
+            clsFacturationreglementdetail vlDateIllisible = DemandeExtourne("2");
+            vlDateIllisible.FR_DATEPIECE = "32/13/2024";
+            Assert.Equal("FALSE", Service.pvgExtourne(new List<clsFacturationreglementdetail> { DemandeExtourne("2"), vlDateIllisible }).clsResultat.SL_RESULTAT);
+            Assert.Equal("5|N", Valeur("SELECT COUNT(*), (SELECT FR_ANNULER FROM FACTURATIONREGLEMENTDETAIL WHERE FR_NUMEROPIECE = '2') FROM FACTURATIONREGLEMENTDETAIL"));
+            Assert.Null(Service.pvgExtourne(new List<clsFacturationreglementdetail>()));
         }
 
         #endregion Jobs
