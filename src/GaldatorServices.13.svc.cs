@@ -20,10 +20,9 @@ namespace Galdator.WCF
             clsObjetRetour clsObjetRetour = new clsObjetRetour();
 
             // Declared outside the loops because the down-payment step after the payment loop
-            // reuses the last instance filled.
+            // reuses the last instance filled; each invoice starts it again from its own header.
             clsFacturationreglementdetail clsFacturationreglementdetail = new clsFacturationreglementdetail();
-            // Starts empty so that an invoice with no payment lines still reports a defined value
-            // instead of null.
+            // The result of the last payment booking; the client is answered the invoice number.
             string strResultat = "";
             //Objet d'envoi du constructeur NameValueCollection
             clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
@@ -189,9 +188,10 @@ namespace Galdator.WCF
                     clsFacturation.NF_CODENATUREFACTURATION = Objet.NF_CODENATUREFACTURATION;
                     clsFacturation.AC_CODEACTEUR = Objet.AC_CODEACTEUR;
                     clsFacturation.SI_CODESITE = Objet.SI_CODESITE;
-                    // Validation only guarantees that the field is non-empty. A value the fr-FR
-                    // parser cannot read throws here and lands in the generic catch.
-                    clsFacturation.FA_DATEFACTURATION = DateTime.Parse(Objet.FA_DATEFACTURATION);
+                    // Validation requires the field for "0" and "1" only, so a delete may leave it
+                    // empty. A value the fr-FR parser cannot read throws here and lands in the
+                    // generic catch.
+                    clsFacturation.FA_DATEFACTURATION = string.IsNullOrEmpty(Objet.FA_DATEFACTURATION) ? DateTime.MinValue : DateTime.Parse(Objet.FA_DATEFACTURATION);
                     clsFacturation.FA_REFERENCEFACTURE = Objet.FA_REFERENCEFACTURE;
                     clsFacturation.FA_STATUT = Objet.FA_STATUT;
                     // The operation type drives which header fields were required: "0" and "1"
@@ -216,7 +216,9 @@ namespace Galdator.WCF
                             foreach (var lstFacturationdetailstock in Objet.clsFacturationdetailstocks)
                             {
                                 // Each detail must carry its own send object. A missing one aborts
-                                // the whole request even if earlier lines were valid.
+                                // the whole request even if earlier lines were valid: its entry goes
+                                // ahead of the earlier invoices' successes, so it is returned and the
+                                // finally rolls back.
                                 if (lstFacturationdetailstock.clsObjetEnvoi == null)
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
@@ -224,7 +226,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationdetailstock.AN_CODEANTENNE))
@@ -234,7 +236,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationdetailstock.clsObjetEnvoi.TYPEOPERATION))
@@ -244,7 +246,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationdetailstock.PR_CODEPRODUIT) && string.IsNullOrEmpty(lstFacturationdetailstock.LT_CODELOT))
@@ -254,7 +256,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! PR_CODEPRODUIT ou LT_CODELOT";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_QUANTITEENTREE))
@@ -264,7 +266,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_QUANTITEENTREE";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_QUANTITESORTIE))
@@ -274,7 +276,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_QUANTITESORTIE";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_PRIXUNITAIREACHAT))
@@ -284,7 +286,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_PRIXUNITAIREACHAT";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_PRIXUNITAIREAVENTE))
@@ -294,7 +296,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_PRIXUNITAIREAVENTE";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_STATUT))
@@ -304,7 +306,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_STATUT";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_DATESAISIE))
@@ -314,7 +316,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_DATESAISIE";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
 
@@ -362,6 +364,14 @@ namespace Galdator.WCF
                             // Reset for each invoice, so two invoices in one request never share a
                             // piece number.
                             string strFRNUMEROPIECE = "";//Stocker le FR_NUMEROPIECE une seule fois au debut du premier item
+                            // A down payment with no payment line before it is booked from this
+                            // invoice's header.
+                            clsFacturationreglementdetail = new clsFacturationreglementdetail();
+                            clsFacturationreglementdetail.FA_CODEFACTURATION = NumeroFacture;
+                            clsFacturationreglementdetail.AN_CODEANTENNE = Objet.AN_CODEANTENNE;
+                            clsFacturationreglementdetail.AG_CODEAGENT = Objet.AG_CODEAGENT;
+                            clsFacturationreglementdetail.FR_DATEPIECE = clsFacturation.FA_DATEFACTURATION;
+                            clsFacturationreglementdetail.FR_DATESAISIE = clsFacturation.FA_DATEFACTURATION;
                             foreach (var lstFacturationReglementDetail in Objet.clsFacturationreglementdetails)
                             {
                                 // The same rule applies here: each payment line carries its own
@@ -374,7 +384,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.AN_CODEANTENNE))
@@ -384,7 +394,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.clsObjetEnvoi.TYPEOPERATION))
@@ -394,7 +404,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.AG_CODEAGENT))
@@ -404,7 +414,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AG_CODEAGENT";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.TO_CODETYPESCHEMACOMPTABLE))
@@ -414,7 +424,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TO_CODETYPESCHEMACOMPTABLE";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_NUMEROPIECE))
@@ -424,7 +434,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_NUMEROPIECE";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_NUMEROSEQUENCE))
@@ -434,7 +444,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_NUMEROSEQUENCE";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_DATEPIECE))
@@ -444,7 +454,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_DATEPIECE";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_DATESAISIE))
@@ -454,7 +464,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_DATESAISIE";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL))
@@ -464,7 +474,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_LIBELLEFACTURATIONREGLEMENTDETAIL";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_ANNULER))
@@ -474,7 +484,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_ANNULER";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_MONTANTCREDIT))
@@ -484,7 +494,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_MONTANTCREDIT";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_MONTANTDEBIT))
@@ -494,7 +504,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_MONTANTDEBIT";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 else if (string.IsNullOrEmpty(lstFacturationReglementDetail.CO_CODECOMPTE))
@@ -504,7 +514,7 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! CO_CODECOMPTE";
-                                    Lienservice.Add(clsFacturation1);
+                                    Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
                                 
@@ -556,17 +566,16 @@ namespace Galdator.WCF
                                 strResultat = clsFacturationreglementdetailWSBLL.pvgMiseajour(clsDonnee, clsFacturationreglementdetail, clsObjetEnvoi);                                  
                             }
 
-                            // The down payment is read from the first object of the request, not
-                            // the current one. It is booked only when that invoice also carries a
-                            // non-null payment-detail list. Parsing uses fr-FR: "0" books nothing,
-                            // and "150,5" books a credit of 150.5.
-                            if (double.Parse( Objets[0].MONTANTVERSEMENT) > 0)
+                            // The down payment is read from the current invoice. It is booked only
+                            // when that invoice also carries a non-null payment-detail list.
+                            // Parsing uses fr-FR: "0" books nothing, and "150,5" books a credit of
+                            // 150.5.
+                            if (double.Parse( Objet.MONTANTVERSEMENT) > 0)
                             {
                                 // This entry reuses the object filled for the last payment line of
                                 // the loop. Every field not overwritten below (antenna, agent,
                                 // account, dates, label) comes from that last line. If the list
-                                // was empty, it is the bare object created at the top of the
-                                // method.
+                                // was empty, it is the object filled from the invoice's header.
                                 Galdator.WSBLL.clsFacturationreglementdetailWSBLL clsFacturationreglementdetailWSBLL1 = new Galdator.WSBLL.clsFacturationreglementdetailWSBLL();
                                 // The down payment gets its own freshly incremented piece number,
                                 // separate from the one shared by the loop lines. If there were
@@ -575,16 +584,14 @@ namespace Galdator.WCF
                                 strFRNUMEROPIECE = clsFacturationreglementdetailWSBLL1.pvgIncrementmvts(clsDonnee, clsFacturationreglementdetail);
                                 IntTrouverPourFRNUMEROPIECE = 1;
                                 clsFacturationreglementdetail.FR_NUMEROPIECE = strFRNUMEROPIECE;
-                                // The payment mode comes from the first object of the request, not
-                                // from the last payment line.
-                                clsFacturationreglementdetail.MR_CODEMODEREGLEMENT = Objets[0].MR_CODEMODEREGLEMENT;
-                                clsFacturationreglementdetail.FR_MONTANTCREDIT = double.Parse(Objets[0].MONTANTVERSEMENT);
+                                // The payment mode comes from the current invoice, not from the
+                                // last payment line.
+                                clsFacturationreglementdetail.MR_CODEMODEREGLEMENT = Objet.MR_CODEMODEREGLEMENT;
+                                clsFacturationreglementdetail.FR_MONTANTCREDIT = double.Parse(Objet.MONTANTVERSEMENT);
                                 // A down payment is always booked as a pure credit, whatever the
                                 // last line's debit was.
                                 clsFacturationreglementdetail.FR_MONTANTDEBIT = 0;
-                                // This call replaces the result of the last pvgMiseajour. The code
-                                // returned to the client therefore comes from the down-payment
-                                // booking whenever one is made.
+                                // This call replaces the result of the last pvgMiseajour.
                                 strResultat = clsFacturationreglementdetailWSBLL1.pvgMiseajourVersement(clsDonnee, clsFacturationreglementdetail, clsObjetEnvoi);
 
                             }
@@ -595,10 +602,9 @@ namespace Galdator.WCF
                         //RESULTAT FINAL POUR L'APPLIC
                         Galdator.DTO.clsFacturation clsFacturation2 = new Galdator.DTO.clsFacturation();
                         clsFacturation2.clsResultat = new Galdator.DTO.Common.clsResultat();
-                        // The code reported to the client is the last payment result, not
-                        // NumeroFacture. An invoice sent without payment lines therefore reports
-                        // an empty string here.
-                        clsFacturation2.FA_CODEFACTURATION = strResultat;
+                        // The code reported to the client is the invoice number, with or without
+                        // payment lines.
+                        clsFacturation2.FA_CODEFACTURATION = NumeroFacture;
                         // SUCCESS is set only here. Failures carry either GNE0001 or no code.
                         clsFacturation2.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                         clsFacturation2.clsResultat.SL_RESULTAT = "TRUE";
@@ -615,19 +621,23 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
+                clsObjetRetour.OR_BOOLEEN = false;
+                Lienservice.Clear();
                 // The more specific SqlException is caught first. Both handlers build the same
                 // result, with the database message passed through and no SL_CODEMESSAGE set.
                 Galdator.DTO.clsFacturation clsFacturation = new Galdator.DTO.clsFacturation();
                 clsFacturation.clsResultat = new Galdator.DTO.Common.clsResultat();
                 clsFacturation.clsResultat.SL_RESULTAT = "FALSE";
                 clsFacturation.clsResultat.SL_MESSAGE = ex.Message;
-                // Appended after any success entries already built, so this entry is first only
-                // when the failure occurs on the first invoice.
+                // The success entries of the invoices before were cleared with their rollback, so
+                // this entry is first.
                 Lienservice.Add(clsFacturation);
                 
             }
             catch (Exception ex)
             {
+                clsObjetRetour.OR_BOOLEEN = false;
+                Lienservice.Clear();
                 // Catches parse failures such as a quantity or date the fr-FR culture cannot read.
                 Galdator.DTO.clsFacturation clsFacturation = new Galdator.DTO.clsFacturation();
                 clsFacturation.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -642,11 +652,10 @@ namespace Galdator.WCF
                 // because finally executes on return. Those returns put a FALSE entry first, so
                 // everything already written in this call goes through the failure path below,
                 // including an invoice header whose detail lines failed validation.
-                if (Lienservice[0].clsResultat.SL_RESULTAT == "FALSE")
+                if (Lienservice.Count > 0 && Lienservice[0].clsResultat.SL_RESULTAT == "FALSE")
                 {
-                    // Only the first entry in the list decides the outcome. Success entries for
-                    // later invoices and an error appended after them do not change what is
-                    // decided here.
+                    // Only the first entry in the list decides the outcome. An error always goes
+                    // first, ahead of the success entries of the invoices before it.
                     clsObjetRetour.OR_BOOLEEN = false;
                 }
                 // The flag passed is the negation of the success flag. A failed first result
@@ -655,9 +664,10 @@ namespace Galdator.WCF
             }
             
 
-            // The caller always receives only the first entry. With several invoices in one
-            // request, the results of the second and later ones are built but never returned.
-            return Lienservice[0];
+            // The caller always receives only the first entry (none for an empty request). With
+            // several invoices in one request, the results of the second and later ones are built
+            // but never returned.
+            return Lienservice.Count > 0 ? Lienservice[0] : null;
 
         }
 

@@ -71,6 +71,28 @@ namespace Galdator.WCF.Tests
             Assert.Equal("Facture lot B corrigée", vlReste.FA_LIBELLEFACTURATION);
             Assert.Equal("0", Valeur("SELECT COUNT(*) FROM FACTURATIONDETAILSTOCK WHERE FA_CODEFACTURATION = '1'"));
             Assert.Equal("0", Valeur("SELECT COUNT(*) FROM FACTURATIONREGLEMENTDETAIL WHERE FA_CODEFACTURATION = '1'"));
+
+            // A batch whose second invoice fails keeps nothing and answers the error.
+            clsFacturationdetailstock vlSansQuantite = LigneStock("2", "1000");
+            vlSansQuantite.FS_QUANTITESORTIE = null;
+            foreach (clsFacturation vlEchec in new[] { new clsFacturation { clsObjetEnvoi = Operation("2"), FA_CODEFACTURATION = "99" }, Facture("0", "1", "0", Stocks(vlSansQuantite), null) })
+            {
+                Assert.Equal("FALSE", Service.pvgMajFacturation(new List<clsFacturation> { Facture("0", "1", "0", null, null), vlEchec }).clsResultat.SL_RESULTAT);
+                Assert.Single(Service.pvgListeFacturation(Parametres()));
+            }
+
+            // Each invoice answers its own number and books its own down payment and mode on itself, even with no payment line.
+            Assert.Equal("3", Service.pvgMajFacturation(new List<clsFacturation> { Facture("0", "1", "0", null, null) }).FA_CODEFACTURATION);
+            clsFacturation vlSansReglement = Facture("0", "1", "400", null, Reglements());
+            vlSansReglement.MR_CODEMODEREGLEMENT = "2";
+            Succes(Service.pvgMajFacturation(new List<clsFacturation> { Facture("0", "1", "150", null, Reglements(LigneReglement("1000", "0"))), vlSansReglement }).clsResultat);
+            Assert.Equal(new[] { "4|1|1|1000|1|2024-03-06", "4|1|1|150|1|2024-03-06", "5|1|1|400|2|2024-03-05" },
+                Lignes("SELECT FA_CODEFACTURATION, AN_CODEANTENNE, AG_CODEAGENT, FR_MONTANTCREDIT, MR_CODEMODEREGLEMENT, date(FR_DATEPIECE) FROM FACTURATIONREGLEMENTDETAIL ORDER BY CAST(FR_CODEFACTURATIONREGLEMENTDETAIL AS INTEGER)"));
+
+            // A delete needs only the invoice number; an empty request answers nothing.
+            Succes(Service.pvgMajFacturation(new List<clsFacturation> { new clsFacturation { clsObjetEnvoi = Operation("2"), FA_CODEFACTURATION = "5" } }).clsResultat);
+            Assert.Equal("0", Valeur("SELECT COUNT(*) FROM FACTURATION WHERE FA_CODEFACTURATION = '5'"));
+            Assert.Null(Service.pvgMajFacturation(new List<clsFacturation>()));
         }
 
         [Fact]
