@@ -3,7 +3,7 @@
 -- Dates DATETIME, amounts DOUBLE (REAL affinity; Mono.Data.Sqlite reads a column declared REAL
 -- back as a 4-byte float), quantities INTEGER, codes and text TEXT.
 
--- G1 organisation and users
+-- Organisation and users
 
 CREATE TABLE ETABLISSEMENT (
     ET_CODEETABLISSEMENT TEXT PRIMARY KEY,
@@ -130,7 +130,7 @@ INSERT INTO PROFILUTILISATEUR (PO_CODEPROFIL, PO_LIBELLEPROFIL) VALUES
     ('02', 'Agent'),
     ('03', 'Client');
 
--- G2 actors and accounting
+-- Actors and accounting
 
 CREATE TABLE PARNATUREACTEUR (
     NA_CODENATURE TEXT PRIMARY KEY,
@@ -221,7 +221,7 @@ INSERT INTO PARSCHAMACOMPTABLEFAMILLE (FO_CODEFAMILLESCHEMACOMPTABLE, NF_CODENAT
     ('03', '02', 'Règlement des factures', 'O', 1),
     ('04', '02', 'Versement initial', 'O', 2);
 
--- G3 documents, products, stock, wizard and files
+-- Documents, products, stock, wizard and files
 
 CREATE TABLE PARTYPEDOCUMENT (
     TD_CODETYEDOCUMENT TEXT PRIMARY KEY,
@@ -301,7 +301,7 @@ CREATE TABLE ETAPEWIZAREDETAIL (
     PRIMARY KEY (SI_CODESITE, ET_CODEWIZARE)
 );
 
--- G4 sites, blocks, lots and client files
+-- Sites, blocks, lots and client files
 
 CREATE TABLE PARSITE (
     SI_CODESITE TEXT PRIMARY KEY,
@@ -386,7 +386,7 @@ INSERT INTO PARDOCUMENTOUVERTUREDOSSIER (OP_CODEDOCUMENT, OP_LIBELLEDOCUMENT, OP
     ('03', 'Justificatif de domicile', 1),
     ('04', 'Fiche de souscription signée', 1);
 
--- G5 invoicing
+-- Invoicing
 
 CREATE TABLE FACTURATION (
     FA_CODEFACTURATION TEXT PRIMARY KEY,

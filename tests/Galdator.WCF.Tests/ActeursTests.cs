@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Galdator.WCF.Tests
 {
-    /// <summary>G2: actor natures and types, actors, accounts, payment modes and accounting schemes.</summary>
-    public class G2ActeursTests : clsBaseDeTest
+    /// <summary>Actor natures and types, actors, accounts, payment modes and accounting schemes.</summary>
+    public class ActeursTests : clsBaseDeTest
     {
         #region OUTILS
 

@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Galdator.WCF.Tests
 {
-    /// <summary>G1: establishments, branches, fiscal years, working days, agents, users, login, forgotten password, tokens.</summary>
-    public class G1OrganisationTests : clsBaseDeTest
+    /// <summary>Establishments, branches, fiscal years, working days, agents, users, login, forgotten password, tokens.</summary>
+    public class OrganisationTests : clsBaseDeTest
     {
         #region outils
 

@@ -8,8 +8,8 @@ using Xunit;
 
 namespace Galdator.WCF.Tests
 {
-    /// <summary>G4: sites, lot types, blocks, lots, client files and their documents (jobs 33-38).</summary>
-    public class G4SitesTests : clsBaseDeTest
+    /// <summary>Sites, lot types, blocks, lots, client files and their documents.</summary>
+    public class SitesTests : clsBaseDeTest
     {
         #region OUTILS
         /// <summary>Reference rows of other groups (localities, actors) written straight into the test database.</summary>

@@ -9,10 +9,10 @@ using Xunit;
 namespace Galdator.WCF.Tests
 {
     /// <summary>
-    /// G3: document types, documents, statuses, localities, product natures and types, products,
-    /// stock balance, site documents, wizard steps and files (jobs 22 to 32).
+    /// Document types, documents, statuses, localities, product natures and types, products,
+    /// stock balance, site documents, wizard steps and files.
     /// </summary>
-    public class G3DocumentsTests : clsBaseDeTest, IDisposable
+    public class DocumentsTests : clsBaseDeTest, IDisposable
     {
         /// <summary>The upload folder as the service names it; a relative folder under Linux.</summary>
         private const string DOSSIER_UPLOADS = "C:\\temp\\uploads";

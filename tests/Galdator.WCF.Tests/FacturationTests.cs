@@ -10,13 +10,13 @@ using Xunit;
 namespace Galdator.WCF.Tests
 {
     /// <summary>
-    /// G5 invoicing: invoices with their stock and payment lines, the situation by site, the payment
+    /// Invoicing: invoices with their stock and payment lines, the situation by site, the payment
     /// of an invoice and the reversal of a piece. The lines have no list operation: they are read
     /// from the test database.
     /// </summary>
-    public class G5FacturationTests : clsBaseDeTest
+    public class FacturationTests : clsBaseDeTest
     {
-        public G5FacturationTests()
+        public FacturationTests()
         {
             Executer("INSERT INTO ACTEUR (AC_CODEACTEUR, AC_NUMEROACTEUR, AN_CODEANTENNE, AC_NOMACTEUR) VALUES ('1', 'AC0001', '1', 'Kouassi Jean')");
             Executer("INSERT INTO PARSITE (SI_CODESITE, SI_LIBELLESITE) VALUES ('1', 'Cité Les Palmiers'), ('2', 'Résidence Azur')");
