@@ -27,7 +27,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsEnvoi.OE_X;
 
-            List<clsAntenne> listLogin = new List<clsAntenne>();
+            List<clsAntenne> vlstAntenne = new List<clsAntenne>();
             System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = ci;
 
@@ -35,154 +35,154 @@ namespace Galdator.WCF
             {
                 if (item.clsObjetEnvoi == null)
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin[0];
+                    return vlstAntenne[0];
                 }
                
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin[0];
+                    return vlstAntenne[0];
                 }
 
                 if (string.IsNullOrEmpty(item.AN_CODEANTENNE)
                     && (item.clsObjetEnvoi.TYPEOPERATION == "1" || item.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin[0];
+                    return vlstAntenne[0];
                 }
 
                 if (string.IsNullOrEmpty(item.ET_CODEETABLISSEMENT)
                     && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! ET_CODEETABLISSEMENT";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! ET_CODEETABLISSEMENT";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin[0];
+                    return vlstAntenne[0];
                 }
 
                 if (string.IsNullOrEmpty(item.AN_LIBELLEANTENNE)
                     && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_LIBELLEANTENNE";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_LIBELLEANTENNE";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin[0];
+                    return vlstAntenne[0];
                 }
 
                 if (string.IsNullOrEmpty(item.AN_CONTACT)
                     && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CONTACT";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CONTACT";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin[0];
+                    return vlstAntenne[0];
                 }
 
                 if (string.IsNullOrEmpty(item.AN_EMAIL)
                     && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_EMAIL";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_EMAIL";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin[0];
+                    return vlstAntenne[0];
                 }
 
                 if (string.IsNullOrEmpty(item.AN_MOTDEPASSEEMAIL)
                     && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_MOTDEPASSEEMAIL";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_MOTDEPASSEEMAIL";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin[0];
+                    return vlstAntenne[0];
                 }
 
                 if (string.IsNullOrEmpty(item.AN_ADRESSEGEOGRAPHIQUE)
                     && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_ADRESSEGEOGRAPHIQUE";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_ADRESSEGEOGRAPHIQUE";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin[0];
+                    return vlstAntenne[0];
                 }
 
                 if (string.IsNullOrEmpty(item.AN_DATECREATION)
                     && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_DATECREATION";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_DATECREATION";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin[0];
+                    return vlstAntenne[0];
                 }
 
                 if (string.IsNullOrEmpty(item.AN_DATESAISIE)
                     && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_DATESAISIE";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_DATESAISIE";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin[0];
+                    return vlstAntenne[0];
                 }
              
             }
@@ -215,42 +215,42 @@ namespace Galdator.WCF
 
                     if (clsRetour.OR_BOOLEEN)
                     {
-                        clsAntenne login = new clsAntenne();
-                        login.clsResultat = new Common.clsResultat();
-                        login.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        login.clsResultat.SL_RESULTAT = "TRUE";
-                        login.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        clsAntenne vlAntenne = new clsAntenne();
+                        vlAntenne.clsResultat = new Common.clsResultat();
+                        vlAntenne.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        vlAntenne.clsResultat.SL_RESULTAT = "TRUE";
+                        vlAntenne.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
 
-                        listLogin.Add(login);
+                        vlstAntenne.Add(vlAntenne);
                     }
                 }
             }
             catch (SqlException sqlEx)
             {
                 clsRetour.OR_BOOLEEN = false;
-                listLogin.Clear();
-                clsAntenne login = new clsAntenne();
-                login.clsResultat = new Common.clsResultat();
-                login.clsResultat.SL_RESULTAT = "FALSE";
-                login.clsResultat.SL_MESSAGE = sqlEx.Message;
-                listLogin.Add(login);
+                vlstAntenne.Clear();
+                clsAntenne vlAntenne = new clsAntenne();
+                vlAntenne.clsResultat = new Common.clsResultat();
+                vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                vlAntenne.clsResultat.SL_MESSAGE = sqlEx.Message;
+                vlstAntenne.Add(vlAntenne);
             }
             catch (Exception ex)
             {
                 clsRetour.OR_BOOLEEN = false;
-                listLogin.Clear();
-                clsAntenne login = new clsAntenne();
-                login.clsResultat = new Common.clsResultat();
-                login.clsResultat.SL_RESULTAT = "FALSE";
-                login.clsResultat.SL_MESSAGE = ex.Message;
-                listLogin.Add(login);
+                vlstAntenne.Clear();
+                clsAntenne vlAntenne = new clsAntenne();
+                vlAntenne.clsResultat = new Common.clsResultat();
+                vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                vlAntenne.clsResultat.SL_MESSAGE = ex.Message;
+                vlstAntenne.Add(vlAntenne);
             }
             finally
             {
                 clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN);
             }
 
-            return listLogin.Count > 0 ? listLogin[0] : null;
+            return vlstAntenne.Count > 0 ? vlstAntenne[0] : null;
         }
 
         public List<clsAntenne> pvgListeAntenne(List<Common.clsObjetEnvoiListe> Objets)
@@ -264,7 +264,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsEnvoi.OE_X;
 
-            List<clsAntenne> listLogin = new List<clsAntenne>();
+            List<clsAntenne> vlstAntenne = new List<clsAntenne>();
             System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = ci;
 
@@ -272,28 +272,28 @@ namespace Galdator.WCF
             {
                 if (item.clsObjetEnvoi == null)
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin;
+                    return vlstAntenne;
                 }
 
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin;
+                    return vlstAntenne;
                 }
             }
 
@@ -317,71 +317,71 @@ namespace Galdator.WCF
                         {
                             foreach (DataRow ligne in clsRetour.OR_DATASET.Tables[0].Rows)
                             {
-                                clsAntenne login = new clsAntenne();
-                                login.clsResultat = new Common.clsResultat();
-                                login.AN_CODEANTENNE = ligne["AN_CODEANTENNE"].ToString();
-                                login.AG_CODEAGENT = ligne["AG_CODEAGENT"].ToString();
-                                login.ET_CODEETABLISSEMENT = ligne["ET_CODEETABLISSEMENT"].ToString();
-                                login.AN_LIBELLEANTENNE = ligne["AN_LIBELLEANTENNE"].ToString();
-                                login.AN_CONTACT = ligne["AN_CONTACT"].ToString();
-                                login.AN_EMAIL = ligne["AN_EMAIL"].ToString();
-                                login.AN_MOTDEPASSEEMAIL = "";
-                                login.AN_ADRESSEGEOGRAPHIQUE = ligne["AN_ADRESSEGEOGRAPHIQUE"].ToString();
-                                login.AN_DATECREATION = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(ligne["AN_DATECREATION"].ToString());
-                                login.AN_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(ligne["AN_DATESAISIE"].ToString());
+                                clsAntenne vlAntenne = new clsAntenne();
+                                vlAntenne.clsResultat = new Common.clsResultat();
+                                vlAntenne.AN_CODEANTENNE = ligne["AN_CODEANTENNE"].ToString();
+                                vlAntenne.AG_CODEAGENT = ligne["AG_CODEAGENT"].ToString();
+                                vlAntenne.ET_CODEETABLISSEMENT = ligne["ET_CODEETABLISSEMENT"].ToString();
+                                vlAntenne.AN_LIBELLEANTENNE = ligne["AN_LIBELLEANTENNE"].ToString();
+                                vlAntenne.AN_CONTACT = ligne["AN_CONTACT"].ToString();
+                                vlAntenne.AN_EMAIL = ligne["AN_EMAIL"].ToString();
+                                vlAntenne.AN_MOTDEPASSEEMAIL = "";
+                                vlAntenne.AN_ADRESSEGEOGRAPHIQUE = ligne["AN_ADRESSEGEOGRAPHIQUE"].ToString();
+                                vlAntenne.AN_DATECREATION = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(ligne["AN_DATECREATION"].ToString());
+                                vlAntenne.AN_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(ligne["AN_DATESAISIE"].ToString());
 
-                                login.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                login.clsResultat.SL_RESULTAT = "TRUE";
-                                login.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                vlAntenne.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                vlAntenne.clsResultat.SL_RESULTAT = "TRUE";
+                                vlAntenne.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
 
-                                listLogin.Add(login);
+                                vlstAntenne.Add(vlAntenne);
                             }
                         }
                         else
                         {
-                            clsAntenne login = new clsAntenne();
-                            login.clsResultat = new Common.clsResultat();
-                            login.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            login.clsResultat.SL_RESULTAT = "FALSE";
-                            login.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            clsAntenne vlAntenne = new clsAntenne();
+                            vlAntenne.clsResultat = new Common.clsResultat();
+                            vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                            vlAntenne.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
 
-                            listLogin.Add(login);
+                            vlstAntenne.Add(vlAntenne);
                         }
                     }
                     else
                     {
-                        clsAntenne login = new clsAntenne();
-                        login.clsResultat = new Common.clsResultat();
-                        login.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        login.clsResultat.SL_RESULTAT = "FALSE";
-                        login.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        clsAntenne vlAntenne = new clsAntenne();
+                        vlAntenne.clsResultat = new Common.clsResultat();
+                        vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                        vlAntenne.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
 
-                        listLogin.Add(login);
+                        vlstAntenne.Add(vlAntenne);
                     }
                 }
             }
             catch (SqlException sqlEx)
             {
-                clsAntenne login = new clsAntenne();
-                login.clsResultat = new Common.clsResultat();
-                login.clsResultat.SL_RESULTAT = "FALSE";
-                login.clsResultat.SL_MESSAGE = sqlEx.Message;
-                listLogin.Add(login);
+                clsAntenne vlAntenne = new clsAntenne();
+                vlAntenne.clsResultat = new Common.clsResultat();
+                vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                vlAntenne.clsResultat.SL_MESSAGE = sqlEx.Message;
+                vlstAntenne.Add(vlAntenne);
             }
             catch (Exception ex)
             {
-                clsAntenne login = new clsAntenne();
-                login.clsResultat = new Common.clsResultat();
-                login.clsResultat.SL_RESULTAT = "FALSE";
-                login.clsResultat.SL_MESSAGE = ex.Message;
-                listLogin.Add(login);
+                clsAntenne vlAntenne = new clsAntenne();
+                vlAntenne.clsResultat = new Common.clsResultat();
+                vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                vlAntenne.clsResultat.SL_MESSAGE = ex.Message;
+                vlstAntenne.Add(vlAntenne);
             }
             finally
             {
                 clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN);
             }
 
-            return listLogin;
+            return vlstAntenne;
         }
 
         public List<clsAntenne> pvgListeAntenneCombo(List<Common.clsObjetEnvoiListe> Objets)
@@ -395,7 +395,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsEnvoi.OE_X;
 
-            List<clsAntenne> listLogin = new List<clsAntenne>();
+            List<clsAntenne> vlstAntenne = new List<clsAntenne>();
             System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = ci;
 
@@ -403,28 +403,28 @@ namespace Galdator.WCF
             {
                 if (item.clsObjetEnvoi == null)
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin;
+                    return vlstAntenne;
                 }
 
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
-                    clsAntenne login = new clsAntenne();
-                    login.clsResultat = new Common.clsResultat();
-                    login.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    login.clsResultat.SL_RESULTAT = "FALSE";
-                    login.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    clsAntenne vlAntenne = new clsAntenne();
+                    vlAntenne.clsResultat = new Common.clsResultat();
+                    vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                    vlAntenne.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
 
-                    listLogin.Add(login);
+                    vlstAntenne.Add(vlAntenne);
 
-                    return listLogin;
+                    return vlstAntenne;
                 }
             }
 
@@ -448,64 +448,64 @@ namespace Galdator.WCF
                         {
                             foreach (DataRow ligne in clsRetour.OR_DATASET.Tables[0].Rows)
                             {
-                                clsAntenne login = new clsAntenne();
-                                login.clsResultat = new Common.clsResultat();
-                                login.AN_CODEANTENNE = ligne["AN_CODEANTENNE"].ToString();
-                                login.AN_LIBELLEANTENNE = ligne["AN_LIBELLEANTENNE"].ToString();
+                                clsAntenne vlAntenne = new clsAntenne();
+                                vlAntenne.clsResultat = new Common.clsResultat();
+                                vlAntenne.AN_CODEANTENNE = ligne["AN_CODEANTENNE"].ToString();
+                                vlAntenne.AN_LIBELLEANTENNE = ligne["AN_LIBELLEANTENNE"].ToString();
 
 
-                                login.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                login.clsResultat.SL_RESULTAT = "TRUE";
-                                login.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                vlAntenne.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                vlAntenne.clsResultat.SL_RESULTAT = "TRUE";
+                                vlAntenne.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
 
-                                listLogin.Add(login);
+                                vlstAntenne.Add(vlAntenne);
                             }
                         }
                         else
                         {
-                            clsAntenne login = new clsAntenne();
-                            login.clsResultat = new Common.clsResultat();
-                            login.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            login.clsResultat.SL_RESULTAT = "FALSE";
-                            login.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            clsAntenne vlAntenne = new clsAntenne();
+                            vlAntenne.clsResultat = new Common.clsResultat();
+                            vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                            vlAntenne.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
 
-                            listLogin.Add(login);
+                            vlstAntenne.Add(vlAntenne);
                         }
                     }
                     else
                     {
-                        clsAntenne login = new clsAntenne();
-                        login.clsResultat = new Common.clsResultat();
-                        login.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        login.clsResultat.SL_RESULTAT = "FALSE";
-                        login.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        clsAntenne vlAntenne = new clsAntenne();
+                        vlAntenne.clsResultat = new Common.clsResultat();
+                        vlAntenne.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                        vlAntenne.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
 
-                        listLogin.Add(login);
+                        vlstAntenne.Add(vlAntenne);
                     }
                 }
             }
             catch (SqlException sqlEx)
             {
-                clsAntenne login = new clsAntenne();
-                login.clsResultat = new Common.clsResultat();
-                login.clsResultat.SL_RESULTAT = "FALSE";
-                login.clsResultat.SL_MESSAGE = sqlEx.Message;
-                listLogin.Add(login);
+                clsAntenne vlAntenne = new clsAntenne();
+                vlAntenne.clsResultat = new Common.clsResultat();
+                vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                vlAntenne.clsResultat.SL_MESSAGE = sqlEx.Message;
+                vlstAntenne.Add(vlAntenne);
             }
             catch (Exception ex)
             {
-                clsAntenne login = new clsAntenne();
-                login.clsResultat = new Common.clsResultat();
-                login.clsResultat.SL_RESULTAT = "FALSE";
-                login.clsResultat.SL_MESSAGE = ex.Message;
-                listLogin.Add(login);
+                clsAntenne vlAntenne = new clsAntenne();
+                vlAntenne.clsResultat = new Common.clsResultat();
+                vlAntenne.clsResultat.SL_RESULTAT = "FALSE";
+                vlAntenne.clsResultat.SL_MESSAGE = ex.Message;
+                vlstAntenne.Add(vlAntenne);
             }
             finally
             {
                 clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN);
             }
 
-            return listLogin;
+            return vlstAntenne;
         }
         #endregion
     }
