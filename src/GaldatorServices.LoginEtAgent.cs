@@ -63,10 +63,10 @@ namespace Galdator.WCF
                 foreach (Galdator.DTO.Common.clsObjetEnvoiListe item in Objets)
                 {
                     clsObjetEnvoi = new Galdator.BOJ.clsObjetEnvoi();
-                    Galdator.WSBLL.clsCompteutilisateurWSBLL clsCompteutilisateur = new Galdator.WSBLL.clsCompteutilisateurWSBLL();
+                    Galdator.WSBLL.clsCompteutilisateurWSBLL clsCompteutilisateurWSBLL = new Galdator.WSBLL.clsCompteutilisateurWSBLL();
                     clsObjetEnvoi.OE_PARAM = item.OE_PARAM;
 
-                    clsObjetRetour.SetValue(true, clsCompteutilisateur.pvgLogin(clsDonnee, clsObjetEnvoi), "Opération effectuée avec succès !!!");
+                    clsObjetRetour.SetValue(true, clsCompteutilisateurWSBLL.pvgLogin(clsDonnee, clsObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
@@ -371,7 +371,7 @@ namespace Galdator.WCF
                 foreach (DTO.clsAgent item in Objets)
                 {
                     clsObjetEnvoi = new Galdator.BOJ.clsObjetEnvoi();
-                    Galdator.WSBLL.clsAgentWSBLL clsAgent = new Galdator.WSBLL.clsAgentWSBLL();
+                    Galdator.WSBLL.clsAgentWSBLL clsAgentWSBLL = new Galdator.WSBLL.clsAgentWSBLL();
 
                     Galdator.BOJ.clsAgent clsAgent1 = new Galdator.BOJ.clsAgent();
                     clsAgent1.AG_CODEAGENT = item.AG_CODEAGENT;
@@ -397,18 +397,18 @@ namespace Galdator.WCF
 
 
 
-                    clsObjetRetour.SetValue(true, clsAgent.pvgMiseajour(clsDonnee, clsAgent1, clsObjetEnvoi), "Opération effectuée avec succès !!!");
+                    clsObjetRetour.SetValue(true, clsAgentWSBLL.pvgMiseajour(clsDonnee, clsAgent1, clsObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
-                        DTO.clsAgent dr = new DTO.clsAgent();
-                        dr.clsResultat = new DTO.Common.clsResultat();
+                        DTO.clsAgent clsAgent = new DTO.clsAgent();
+                        clsAgent.clsResultat = new DTO.Common.clsResultat();
 
 
-                        dr.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        dr.clsResultat.SL_RESULTAT = "TRUE";
-                        dr.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        listeClsAgent.Add(dr);
+                        clsAgent.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        clsAgent.clsResultat.SL_RESULTAT = "TRUE";
+                        clsAgent.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        listeClsAgent.Add(clsAgent);
 
 
 
@@ -506,10 +506,10 @@ namespace Galdator.WCF
                 foreach (Galdator.DTO.Common.clsObjetEnvoiListe item in Objets)
                 {
                     clsObjetEnvoi = new Galdator.BOJ.clsObjetEnvoi();
-                    Galdator.WSBLL.clsAgentWSBLL clsAgent = new Galdator.WSBLL.clsAgentWSBLL();
+                    Galdator.WSBLL.clsAgentWSBLL clsAgentWSBLL = new Galdator.WSBLL.clsAgentWSBLL();
                     clsObjetEnvoi.OE_PARAM = item.OE_PARAM;
 
-                    clsObjetRetour.SetValue(true, clsAgent.pvgChargerDansDataSet(clsDonnee, clsObjetEnvoi), "Opération effectuée avec succès !!!");
+                    clsObjetRetour.SetValue(true, clsAgentWSBLL.pvgChargerDansDataSet(clsDonnee, clsObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
