@@ -17,7 +17,7 @@ namespace Galdator.WCF
 {
     public partial class GaldatorServices : IGaldatorServices
     {
-        #region TOKEN DU COMPTEUR UTILISATEUR
+        #region TOKEN DU COMPTE UTILISATEUR
 
         public clsToken pvgMajToken(List<clsToken> Objets)
         {
@@ -396,7 +396,7 @@ namespace Galdator.WCF
             return Result;
         }
 
-        #endregion TOKEN DU COMPTEUR UTILISATEUR
+        #endregion TOKEN DU COMPTE UTILISATEUR
 
         #region PARAMODEREGLEMENT
 
