@@ -126,7 +126,7 @@ namespace Galdator.WCF
                 {
                     OE = new clsObjetEnvoi();
                     clsTokenWSBLL BLL = new clsTokenWSBLL();
-                    Galdator.BOJ.clsToken CLASSE = new Galdator.BOJ.clsToken()
+                    Galdator.BOJ.clsToken OBJ_TOKEN = new Galdator.BOJ.clsToken()
                     {
                         TK_CODETOKEN = Item.TK_CODETOKEN,
                         CU_CODECOMPTEUTULISATEUR = Item.CU_CODECOMPTEUTULISATEUR,
@@ -136,7 +136,7 @@ namespace Galdator.WCF
                         TK_DUREETOKEN = Item.TK_DUREETOKEN,
                         TYPEOPERATION = Item.clsObjetEnvoi.TYPEOPERATION,
                     };
-                    OBJ_RETOUR.SetValue(true, BLL.pvgMiseajour(clsDonnee, CLASSE, OE), "Opération effectuée avec succès !!!");
+                    OBJ_RETOUR.SetValue(true, BLL.pvgMiseajour(clsDonnee, OBJ_TOKEN, OE), "Opération effectuée avec succès !!!");
 
                     if (OBJ_RETOUR.OR_BOOLEEN)
                     {
@@ -149,14 +149,14 @@ namespace Galdator.WCF
                     }
                 }
             }
-            catch (SqlException fe)
+            catch (SqlException sqlEx)
             {
                 OBJ_RETOUR.OR_BOOLEEN = false;
                 Result.Clear();
                 clsToken clsToken = new clsToken();
                 clsToken.clsResultat = new clsResultat();
                 clsToken.clsResultat.SL_RESULTAT = "FALSE";
-                clsToken.clsResultat.SL_MESSAGE = fe.Message;
+                clsToken.clsResultat.SL_MESSAGE = sqlEx.Message;
                 Result.Add(clsToken);
             }
             catch (Exception ex)
@@ -265,12 +265,12 @@ namespace Galdator.WCF
                     }
                 }
             }
-            catch (SqlException fe)
+            catch (SqlException sqlEx)
             {
                 clsToken clsToken = new clsToken();
                 clsToken.clsResultat = new clsResultat();
                 clsToken.clsResultat.SL_RESULTAT = "FALSE";
-                clsToken.clsResultat.SL_MESSAGE = fe.Message;
+                clsToken.clsResultat.SL_MESSAGE = sqlEx.Message;
                 Result.Add(clsToken);
             }
             catch (Exception ex)
@@ -373,12 +373,12 @@ namespace Galdator.WCF
                     }
                 }
             }
-            catch (SqlException fe)
+            catch (SqlException sqlEx)
             {
                 clsToken clsToken = new clsToken();
                 clsToken.clsResultat = new clsResultat();
                 clsToken.clsResultat.SL_RESULTAT = "FALSE";
-                clsToken.clsResultat.SL_MESSAGE = fe.Message;
+                clsToken.clsResultat.SL_MESSAGE = sqlEx.Message;
                 Result.Add(clsToken);
             }
             catch (Exception ex)
@@ -477,14 +477,14 @@ namespace Galdator.WCF
                 {
                     OE = new clsObjetEnvoi();
                     clsParmodereglementWSBLL BLL = new clsParmodereglementWSBLL();
-                    Galdator.BOJ.clsParmodereglement CLASSE = new Galdator.BOJ.clsParmodereglement()
+                    Galdator.BOJ.clsParmodereglement OBJ_MODEREGLEMENT = new Galdator.BOJ.clsParmodereglement()
                     {
                         MR_CODEMODEREGLEMENT = Item.MR_CODEMODEREGLEMENT,
                         MR_LIBELLEMODEREGLEMENT = Item.MR_LIBELLEMODEREGLEMENT,
                         MR_ACTIF = Item.MR_ACTIF,
                         TYPEOPERATION = Item.clsObjetEnvoi.TYPEOPERATION,
                     };
-                    OBJ_RETOUR.SetValue(true, BLL.pvgMiseajour(clsDonnee, CLASSE, OE), "Opération effectuée avec succès !!!");
+                    OBJ_RETOUR.SetValue(true, BLL.pvgMiseajour(clsDonnee, OBJ_MODEREGLEMENT, OE), "Opération effectuée avec succès !!!");
 
                     if (OBJ_RETOUR.OR_BOOLEEN)
                     {
@@ -497,14 +497,14 @@ namespace Galdator.WCF
                     }
                 }
             }
-            catch (SqlException fe)
+            catch (SqlException sqlEx)
             {
                 OBJ_RETOUR.OR_BOOLEEN = false;
                 Result.Clear();
                 clsParmodereglement clsParmodereglement = new clsParmodereglement();
                 clsParmodereglement.clsResultat = new clsResultat();
                 clsParmodereglement.clsResultat.SL_RESULTAT = "FALSE";
-                clsParmodereglement.clsResultat.SL_MESSAGE = fe.Message;
+                clsParmodereglement.clsResultat.SL_MESSAGE = sqlEx.Message;
                 Result.Add(clsParmodereglement);
             }
             catch (Exception ex)
