@@ -85,17 +85,17 @@ namespace Galdator.WCF
                         {
                             foreach (DataRow ligne in returnObj.OR_DATASET.Tables[0].Rows)
                             {
-                                clsCompte objTir = new clsCompte();
-                                objTir.clsResultat = new clsResultat();
+                                clsCompte objRetour = new clsCompte();
+                                objRetour.clsResultat = new clsResultat();
 
-                                objTir.CO_CODECOMPTE = ligne["CO_CODECOMPTE"].ToString();
-                                objTir.CO_LIBELLECOMPTE = ligne["CO_LIBELLECOMPTE"].ToString();
-                                objTir.CO_NUMEROCOMPTE = ligne["CO_NUMEROCOMPTE"].ToString();
+                                objRetour.CO_CODECOMPTE = ligne["CO_CODECOMPTE"].ToString();
+                                objRetour.CO_LIBELLECOMPTE = ligne["CO_LIBELLECOMPTE"].ToString();
+                                objRetour.CO_NUMEROCOMPTE = ligne["CO_NUMEROCOMPTE"].ToString();
 
-                                objTir.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                objTir.clsResultat.SL_RESULTAT = "TRUE";
-                                objTir.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                listRet.Add(objTir);
+                                objRetour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                objRetour.clsResultat.SL_RESULTAT = "TRUE";
+                                objRetour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                listRet.Add(objRetour);
                             }
                         }
                         else
@@ -246,12 +246,12 @@ namespace Galdator.WCF
 
                     if (returnObj.OR_BOOLEEN)
                     {
-                        clsPartypecompteutilisateur objTir = new clsPartypecompteutilisateur();
-                        objTir.clsResultat = new clsResultat();
-                        objTir.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        objTir.clsResultat.SL_RESULTAT = "TRUE";
-                        objTir.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        listRet.Add(objTir);
+                        clsPartypecompteutilisateur objRetour = new clsPartypecompteutilisateur();
+                        objRetour.clsResultat = new clsResultat();
+                        objRetour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        objRetour.clsResultat.SL_RESULTAT = "TRUE";
+                        objRetour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        listRet.Add(objRetour);
 
                     }
                 }
@@ -350,17 +350,17 @@ namespace Galdator.WCF
                         {
                             foreach (DataRow ligne in returnObj.OR_DATASET.Tables[0].Rows)
                             {
-                                clsPartypecompteutilisateur objTir = new clsPartypecompteutilisateur();
-                                objTir.clsResultat = new clsResultat();
+                                clsPartypecompteutilisateur objRetour = new clsPartypecompteutilisateur();
+                                objRetour.clsResultat = new clsResultat();
 
-                                objTir.TU_CODETYPEUTILISATEUR = ligne["TU_CODETYPEUTILISATEUR"].ToString();
-                                objTir.TU_LIBELLETYPEUTILISATEUR = ligne["TU_LIBELLETYPEUTILISATEUR"].ToString();
-                                objTir.TU_ACTIF = ligne["TU_ACTIF"].ToString();
+                                objRetour.TU_CODETYPEUTILISATEUR = ligne["TU_CODETYPEUTILISATEUR"].ToString();
+                                objRetour.TU_LIBELLETYPEUTILISATEUR = ligne["TU_LIBELLETYPEUTILISATEUR"].ToString();
+                                objRetour.TU_ACTIF = ligne["TU_ACTIF"].ToString();
 
-                                objTir.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                objTir.clsResultat.SL_RESULTAT = "TRUE";
-                                objTir.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                listRet.Add(objTir);
+                                objRetour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                objRetour.clsResultat.SL_RESULTAT = "TRUE";
+                                objRetour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                listRet.Add(objRetour);
                             }
                         }
                         else
@@ -479,16 +479,16 @@ namespace Galdator.WCF
                         {
                             foreach (DataRow ligne in returnObj.OR_DATASET.Tables[0].Rows)
                             {
-                                clsPartypecompteutilisateur objTir = new clsPartypecompteutilisateur();
-                                objTir.clsResultat = new clsResultat();
+                                clsPartypecompteutilisateur objRetour = new clsPartypecompteutilisateur();
+                                objRetour.clsResultat = new clsResultat();
 
-                                objTir.TU_CODETYPEUTILISATEUR = ligne["TU_CODETYPEUTILISATEUR"].ToString();
-                                objTir.TU_LIBELLETYPEUTILISATEUR = ligne["TU_LIBELLETYPEUTILISATEUR"].ToString();
+                                objRetour.TU_CODETYPEUTILISATEUR = ligne["TU_CODETYPEUTILISATEUR"].ToString();
+                                objRetour.TU_LIBELLETYPEUTILISATEUR = ligne["TU_LIBELLETYPEUTILISATEUR"].ToString();
 
-                                objTir.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                objTir.clsResultat.SL_RESULTAT = "TRUE";
-                                objTir.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                listRet.Add(objTir);
+                                objRetour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                objRetour.clsResultat.SL_RESULTAT = "TRUE";
+                                objRetour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                listRet.Add(objRetour);
                             }
                         }
                         else
