@@ -75,9 +75,9 @@ namespace Galdator.WCF
                 foreach (clsObjetEnvoiListe objE in Objets)
                 {
                     objEnvoi = new clsObjetEnvoi();
-                    clsCompteWSBLL classe = new clsCompteWSBLL();
+                    clsCompteWSBLL objWSBLL = new clsCompteWSBLL();
                     objEnvoi.OE_PARAM = objE.OE_PARAM;
-                    returnObj.SetValue(true, classe.pvgChargerDansDataSetPourComboSelonNatureTiers(clsDonnee, objEnvoi), "Opération effectuée avec succès !!!");
+                    returnObj.SetValue(true, objWSBLL.pvgChargerDansDataSetPourComboSelonNatureTiers(clsDonnee, objEnvoi), "Opération effectuée avec succès !!!");
 
                     if (returnObj.OR_BOOLEEN)
                     {
@@ -234,14 +234,14 @@ namespace Galdator.WCF
                 {
 
                     objEnvoi = new clsObjetEnvoi();
-                    clsPartypecompteutilisateurWSBLL classe = new clsPartypecompteutilisateurWSBLL();
+                    clsPartypecompteutilisateurWSBLL objWSBLL = new clsPartypecompteutilisateurWSBLL();
                     Galdator.BOJ.clsPartypecompteutilisateur objAEnvoyer = new Galdator.BOJ.clsPartypecompteutilisateur();
 
                     objAEnvoyer.TU_CODETYPEUTILISATEUR = objE.TU_CODETYPEUTILISATEUR;
                     objAEnvoyer.TU_LIBELLETYPEUTILISATEUR = objE.TU_LIBELLETYPEUTILISATEUR;
                     objAEnvoyer.TU_ACTIF = objE.TU_ACTIF;
                     objAEnvoyer.TYPEOPERATION = objE.clsObjetEnvoi.TYPEOPERATION;
-                    returnObj.SetValue(true, classe.pvgMiseajour(clsDonnee, objAEnvoyer, objEnvoi), "Opération effectuée avec succès !!!");
+                    returnObj.SetValue(true, objWSBLL.pvgMiseajour(clsDonnee, objAEnvoyer, objEnvoi), "Opération effectuée avec succès !!!");
 
 
                     if (returnObj.OR_BOOLEEN)
@@ -340,9 +340,9 @@ namespace Galdator.WCF
                 foreach (clsObjetEnvoiListe objE in Objets)
                 {
                     objEnvoi = new clsObjetEnvoi();
-                    clsPartypecompteutilisateurWSBLL classe = new clsPartypecompteutilisateurWSBLL();
+                    clsPartypecompteutilisateurWSBLL objWSBLL = new clsPartypecompteutilisateurWSBLL();
                     objEnvoi.OE_PARAM = objE.OE_PARAM;
-                    returnObj.SetValue(true, classe.pvgChargerDansDataSet(clsDonnee, objEnvoi), "Opération effectuée avec succès !!!");
+                    returnObj.SetValue(true, objWSBLL.pvgChargerDansDataSet(clsDonnee, objEnvoi), "Opération effectuée avec succès !!!");
 
                     if (returnObj.OR_BOOLEEN)
                     {
@@ -469,9 +469,9 @@ namespace Galdator.WCF
                 foreach (clsObjetEnvoiListe objE in Objets)
                 {
                     objEnvoi = new clsObjetEnvoi();
-                    clsPartypecompteutilisateurWSBLL classe = new clsPartypecompteutilisateurWSBLL();
+                    clsPartypecompteutilisateurWSBLL objWSBLL = new clsPartypecompteutilisateurWSBLL();
                     objEnvoi.OE_PARAM = objE.OE_PARAM;
-                    returnObj.SetValue(true, classe.pvgChargerDansDataSetPourCombo(clsDonnee, objEnvoi), "Opération effectuée avec succès !!!");
+                    returnObj.SetValue(true, objWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, objEnvoi), "Opération effectuée avec succès !!!");
 
                     if (returnObj.OR_BOOLEEN)
                     {
