@@ -279,16 +279,16 @@ namespace Galdator.WCF
                         // is tested.
                         if (varObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow itemClsJourneetravail1 in varObjetRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow itemDataRow in varObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var varClsJourneetravail = new clsJourneetravail();
                                 #region OBJETRETOUR
                                 varClsJourneetravail.clsResultat = new clsResultat();
                                 // A NULL column reads as an empty string through ToString, never
                                 // as null.
-                                varClsJourneetravail.AN_CODEANTENNE = itemClsJourneetravail1["AN_CODEANTENNE"].ToString();
-                                varClsJourneetravail.JT_DATEJOURNEETRAVAIL = itemClsJourneetravail1["JT_DATEJOURNEETRAVAIL"].ToString().pvgFormaterDate();
-                                varClsJourneetravail.JT_STATUT = itemClsJourneetravail1["JT_STATUT"].ToString();
+                                varClsJourneetravail.AN_CODEANTENNE = itemDataRow["AN_CODEANTENNE"].ToString();
+                                varClsJourneetravail.JT_DATEJOURNEETRAVAIL = itemDataRow["JT_DATEJOURNEETRAVAIL"].ToString().pvgFormaterDate();
+                                varClsJourneetravail.JT_STATUT = itemDataRow["JT_STATUT"].ToString();
                                 varClsJourneetravail.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 varClsJourneetravail.clsResultat.SL_RESULTAT = "TRUE";
                                 varClsJourneetravail.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
@@ -403,7 +403,7 @@ namespace Galdator.WCF
                     {
                         if (varObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow itemClsJourneetravail1 in varObjetRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow itemDataRow in varObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var varClsJourneetravail = new clsJourneetravail();
                                 #region OBJETRETOUR
@@ -413,8 +413,8 @@ namespace Galdator.WCF
                                 // A NULL date gives an empty string that DateTime.Parse rejects;
                                 // the general catch then appends an error entry after the rows
                                 // already added.
-                                varClsJourneetravail.JT_DATEJOURNEETRAVAIL = DateTime.Parse(itemClsJourneetravail1["JT_DATEJOURNEETRAVAIL"].ToString()).ToShortDateString();
-                                varClsJourneetravail.JT_STATUT = itemClsJourneetravail1["JT_STATUT"].ToString();
+                                varClsJourneetravail.JT_DATEJOURNEETRAVAIL = DateTime.Parse(itemDataRow["JT_DATEJOURNEETRAVAIL"].ToString()).ToShortDateString();
+                                varClsJourneetravail.JT_STATUT = itemDataRow["JT_STATUT"].ToString();
                                 varClsJourneetravail.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 varClsJourneetravail.clsResultat.SL_RESULTAT = "TRUE";
                                 varClsJourneetravail.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
