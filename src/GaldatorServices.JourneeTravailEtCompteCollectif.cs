@@ -35,8 +35,7 @@ namespace Galdator.WCF
 
         /// <summary>
         /// Saves working days. Only one result comes back, objRetour[0]: either the validation
-        /// error or the first entry added below. The request must hold at least one item, since
-        /// objRetour[0] needs an entry.
+        /// error or the first entry added below, or null for an empty request.
         /// </summary>
         public clsJourneetravail pvgMajJourneeTravail(List<clsJourneetravail> Objets)
         {
