@@ -44,7 +44,7 @@ namespace Galdator.WCF
             var varObjetEnvoi = new clsObjetEnvoi();
             // A key missing from appSettings reads as null, and that null is what reaches
             // clsDonnee.
-            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"]; ;
+            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
             varObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = varObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = varObjetEnvoi.OE_X;
@@ -158,7 +158,7 @@ namespace Galdator.WCF
                         // When the call reports false, no entry is added for that item. objRetour
                         // can then hold fewer entries than there are items, and objRetour[0]
                         // belongs to a later item.
-                        if (varObjetRetour.OR_BOOLEEN == true)
+                        if (varObjetRetour.OR_BOOLEEN)
                         {
                             var varClsJourneetravail = new clsJourneetravail();
                             #region OBJETRETOUR
@@ -218,7 +218,7 @@ namespace Galdator.WCF
 
             var varObjetRetour = new clsObjetRetour();
             var varObjetEnvoi = new clsObjetEnvoi();
-            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"]; ;
+            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
             varObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = varObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = varObjetEnvoi.OE_X;
@@ -272,7 +272,7 @@ namespace Galdator.WCF
                     // Each request item runs its own load, so rows from several items are
                     // concatenated into one list in request order.
                     varObjetRetour.SetValue(true, varJourneetravailWSBLL.pvgChargerDansDataSet(clsDonnee, varObjetEnvoi), "Opération effectuée avec succès !!!");
-                    if (varObjetRetour.OR_BOOLEEN == true)
+                    if (varObjetRetour.OR_BOOLEEN)
                     {
                         // Tables[0] must exist whenever the call reports true; only its row count
                         // is tested.
@@ -352,7 +352,7 @@ namespace Galdator.WCF
 
             var varObjetRetour = new clsObjetRetour();
             var varObjetEnvoi = new clsObjetEnvoi();
-            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"]; ;
+            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
             varObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = varObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = varObjetEnvoi.OE_X;
@@ -398,7 +398,7 @@ namespace Galdator.WCF
                     var varJourneetravailWSBLL = new clsJourneetravailWSBLL();
                     varObjetEnvoi.OE_PARAM = itemClsJourneetravail.OE_PARAM;
                     varObjetRetour.SetValue(true, varJourneetravailWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, varObjetEnvoi), "Opération effectuée avec succès !!!");
-                    if (varObjetRetour.OR_BOOLEEN == true)
+                    if (varObjetRetour.OR_BOOLEEN)
                     {
                         if (varObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
@@ -480,7 +480,7 @@ namespace Galdator.WCF
 
             var varObjetRetour = new clsObjetRetour();
             var varObjetEnvoi = new clsObjetEnvoi();
-            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"]; ;
+            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
             varObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = varObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = varObjetEnvoi.OE_X;
@@ -581,7 +581,7 @@ namespace Galdator.WCF
                         varObjetRetour.SetValue(true, varComptecollectifWSBLL.pvgMiseajour(clsDonnee, varComptecollectif, varObjetEnvoi), "Opération effectuée avec succès !!!");
                         // An item whose call reports false adds no entry, so the returned
                         // objRetour[0] may belong to a later item.
-                        if (varObjetRetour.OR_BOOLEEN == true)
+                        if (varObjetRetour.OR_BOOLEEN)
                         {
                             var varClsComptecollectif = new clsComptecollectif();
                             #region OBJETRETOUR
