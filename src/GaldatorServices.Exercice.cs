@@ -334,9 +334,9 @@ namespace Galdator.WCF
 
             // All items are checked before the transaction starts. The first failure returns a
             // list holding only that error entry.
-            foreach (clsObjetEnvoiListe exerciceEntete in Objets)
+            foreach (clsObjetEnvoiListe objetEnvoiListe in Objets)
             {
-                if (exerciceEntete.clsObjetEnvoi == null)
+                if (objetEnvoiListe.clsObjetEnvoi == null)
                 {
                     clsExercice reponseTemp = new clsExercice();
                     reponseTemp.clsResultat = new clsResultat();
@@ -347,7 +347,7 @@ namespace Galdator.WCF
                     return listeReponse;
                 }
 
-                if (string.IsNullOrEmpty(exerciceEntete.clsObjetEnvoi.TYPEOPERATION))
+                if (string.IsNullOrEmpty(objetEnvoiListe.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsExercice reponseTemp = new clsExercice();
                     reponseTemp.clsResultat = new clsResultat();
@@ -364,14 +364,14 @@ namespace Galdator.WCF
                 // The load runs inside a transaction too, ended in finally by the same rule as the
                 // update.
                 clsDonnee.pvgDemarrerTransaction();
-                foreach (clsObjetEnvoiListe exerciceEntete in Objets)
+                foreach (clsObjetEnvoiListe objetEnvoiListe in Objets)
                 {
                     objetEnvoi = new clsObjetEnvoi();
                     clsExerciceWSBLL bllExercice = new clsExerciceWSBLL();
 
                     // The request's OE_PARAM is handed on unchanged, so its content and order come
                     // straight from the caller.
-                    objetEnvoi.OE_PARAM = exerciceEntete.OE_PARAM;
+                    objetEnvoi.OE_PARAM = objetEnvoiListe.OE_PARAM;
                     objetRetour.SetValue(true, bllExercice.pvgChargerDansDataSet(clsDonnee, objetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (objetRetour.OR_BOOLEEN)
@@ -476,9 +476,9 @@ namespace Galdator.WCF
 
             // All items are checked before the transaction starts. The first failure returns a
             // list holding only that error entry.
-            foreach (clsObjetEnvoiListe exerciceEntete in Objets)
+            foreach (clsObjetEnvoiListe objetEnvoiListe in Objets)
             {
-                if (exerciceEntete.clsObjetEnvoi == null)
+                if (objetEnvoiListe.clsObjetEnvoi == null)
                 {
                     clsExercice reponseTemp = new clsExercice();
                     reponseTemp.clsResultat = new clsResultat();
@@ -489,7 +489,7 @@ namespace Galdator.WCF
                     return listeReponse;
                 }
 
-                if (string.IsNullOrEmpty(exerciceEntete.clsObjetEnvoi.TYPEOPERATION))
+                if (string.IsNullOrEmpty(objetEnvoiListe.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsExercice reponseTemp = new clsExercice();
                     reponseTemp.clsResultat = new clsResultat();
@@ -504,13 +504,13 @@ namespace Galdator.WCF
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
-                foreach (clsObjetEnvoiListe exerciceEntete in Objets)
+                foreach (clsObjetEnvoiListe objetEnvoiListe in Objets)
                 {
                     objetEnvoi = new clsObjetEnvoi();
                     clsExerciceWSBLL bllExercice = new clsExerciceWSBLL();
 
                     // The request's OE_PARAM is passed through as is.
-                    objetEnvoi.OE_PARAM = exerciceEntete.OE_PARAM;
+                    objetEnvoi.OE_PARAM = objetEnvoiListe.OE_PARAM;
                     objetRetour.SetValue(true, bllExercice.pvgChargerDansDataSetPourCombo(clsDonnee, objetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (objetRetour.OR_BOOLEEN)
