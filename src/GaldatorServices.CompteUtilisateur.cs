@@ -88,7 +88,7 @@ namespace Galdator.WCF
                     objlst.Add(objRetour);
                     return objlst[0];
                 }
-                if (String.IsNullOrEmpty(objParam.AG_CODEAGENT) && String.IsNullOrEmpty(objParam.AG_CODEAGENT) && (objParam.clsObjetEnvoi.TYPEOPERATION == "0" || objParam.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(objParam.AG_CODEAGENT) && (objParam.clsObjetEnvoi.TYPEOPERATION == "0" || objParam.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     //on instancie l'objet de retour
                     clsCompteutilisateur objRetour = new clsCompteutilisateur();
