@@ -69,7 +69,7 @@ namespace Galdator.WCF
                     return clslist[0];
                 }
 
-                if ((string.IsNullOrEmpty(objets.ET_CODEETABLISSEMENT)) && (objets.clsObjetEnvoi.TYPEOPERATION == "1" || objets.clsObjetEnvoi.TYPEOPERATION == "2"))
+                if (string.IsNullOrEmpty(objets.ET_CODEETABLISSEMENT) && (objets.clsObjetEnvoi.TYPEOPERATION == "1" || objets.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
                     clsEtablissement str = new clsEtablissement();
                     str.clsResultat = new clsResultat();
@@ -81,7 +81,7 @@ namespace Galdator.WCF
                 }
 
 
-                if ((string.IsNullOrEmpty(objets.ET_LIBELLEETABLISSEMENT)) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(objets.ET_LIBELLEETABLISSEMENT) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsEtablissement str = new clsEtablissement();
                     str.clsResultat = new clsResultat();
@@ -93,7 +93,7 @@ namespace Galdator.WCF
                 }
 
 
-                if ((string.IsNullOrEmpty(objets.ET_CONTACT)) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(objets.ET_CONTACT) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsEtablissement str = new clsEtablissement();
                     str.clsResultat = new clsResultat();
@@ -105,7 +105,7 @@ namespace Galdator.WCF
                 }
 
 
-                if ((string.IsNullOrEmpty(objets.ET_EMAIL)) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(objets.ET_EMAIL) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsEtablissement str = new clsEtablissement();
                     str.clsResultat = new clsResultat();
@@ -117,7 +117,7 @@ namespace Galdator.WCF
                 }
 
 
-                if ((string.IsNullOrEmpty(objets.ET_MOTDEPASSEEMAIL)) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(objets.ET_MOTDEPASSEEMAIL) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsEtablissement str = new clsEtablissement();
                     str.clsResultat = new clsResultat();
@@ -129,7 +129,7 @@ namespace Galdator.WCF
                 }
 
 
-                if ((string.IsNullOrEmpty(objets.ET_ADRESSEGEOGRAPHIQUE)) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(objets.ET_ADRESSEGEOGRAPHIQUE) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsEtablissement str = new clsEtablissement();
                     str.clsResultat = new clsResultat();
@@ -141,7 +141,7 @@ namespace Galdator.WCF
                 }
 
 
-                if ((string.IsNullOrEmpty(objets.ET_DATECREATION)) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(objets.ET_DATECREATION) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsEtablissement str = new clsEtablissement();
                     str.clsResultat = new clsResultat();
@@ -153,7 +153,7 @@ namespace Galdator.WCF
                 }
 
 
-                if ((string.IsNullOrEmpty(objets.ET_DATESAISIE)) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(objets.ET_DATESAISIE) && (objets.clsObjetEnvoi.TYPEOPERATION == "0" || objets.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsEtablissement str = new clsEtablissement();
                     str.clsResultat = new clsResultat();
