@@ -35,8 +35,7 @@ namespace Galdator.WCF
 
         /// <summary>
         /// Saves working days. Only one result comes back, objRetour[0]: either the validation
-        /// error or the first entry added below. The request must hold at least one item, since
-        /// objRetour[0] needs an entry.
+        /// error or the first entry added below, or null for an empty request.
         /// </summary>
         public clsJourneetravail pvgMajJourneeTravail(List<clsJourneetravail> Objets)
         {
@@ -45,7 +44,7 @@ namespace Galdator.WCF
             var varObjetEnvoi = new clsObjetEnvoi();
             // A key missing from appSettings reads as null, and that null is what reaches
             // clsDonnee.
-            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"]; ;
+            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
             varObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = varObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = varObjetEnvoi.OE_X;
@@ -159,7 +158,7 @@ namespace Galdator.WCF
                         // When the call reports false, no entry is added for that item. objRetour
                         // can then hold fewer entries than there are items, and objRetour[0]
                         // belongs to a later item.
-                        if (varObjetRetour.OR_BOOLEEN == true)
+                        if (varObjetRetour.OR_BOOLEEN)
                         {
                             var varClsJourneetravail = new clsJourneetravail();
                             #region OBJETRETOUR
@@ -219,7 +218,7 @@ namespace Galdator.WCF
 
             var varObjetRetour = new clsObjetRetour();
             var varObjetEnvoi = new clsObjetEnvoi();
-            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"]; ;
+            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
             varObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = varObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = varObjetEnvoi.OE_X;
@@ -273,22 +272,22 @@ namespace Galdator.WCF
                     // Each request item runs its own load, so rows from several items are
                     // concatenated into one list in request order.
                     varObjetRetour.SetValue(true, varJourneetravailWSBLL.pvgChargerDansDataSet(clsDonnee, varObjetEnvoi), "Opération effectuée avec succès !!!");
-                    if (varObjetRetour.OR_BOOLEEN == true)
+                    if (varObjetRetour.OR_BOOLEEN)
                     {
                         // Tables[0] must exist whenever the call reports true; only its row count
                         // is tested.
                         if (varObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow itemClsJourneetravail1 in varObjetRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow itemDataRow in varObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var varClsJourneetravail = new clsJourneetravail();
                                 #region OBJETRETOUR
                                 varClsJourneetravail.clsResultat = new clsResultat();
                                 // A NULL column reads as an empty string through ToString, never
                                 // as null.
-                                varClsJourneetravail.AN_CODEANTENNE = itemClsJourneetravail1["AN_CODEANTENNE"].ToString();
-                                varClsJourneetravail.JT_DATEJOURNEETRAVAIL = itemClsJourneetravail1["JT_DATEJOURNEETRAVAIL"].ToString().pvgFormaterDate();
-                                varClsJourneetravail.JT_STATUT = itemClsJourneetravail1["JT_STATUT"].ToString();
+                                varClsJourneetravail.AN_CODEANTENNE = itemDataRow["AN_CODEANTENNE"].ToString();
+                                varClsJourneetravail.JT_DATEJOURNEETRAVAIL = itemDataRow["JT_DATEJOURNEETRAVAIL"].ToString().pvgFormaterDate();
+                                varClsJourneetravail.JT_STATUT = itemDataRow["JT_STATUT"].ToString();
                                 varClsJourneetravail.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 varClsJourneetravail.clsResultat.SL_RESULTAT = "TRUE";
                                 varClsJourneetravail.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
@@ -353,7 +352,7 @@ namespace Galdator.WCF
 
             var varObjetRetour = new clsObjetRetour();
             var varObjetEnvoi = new clsObjetEnvoi();
-            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"]; ;
+            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
             varObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = varObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = varObjetEnvoi.OE_X;
@@ -399,11 +398,11 @@ namespace Galdator.WCF
                     var varJourneetravailWSBLL = new clsJourneetravailWSBLL();
                     varObjetEnvoi.OE_PARAM = itemClsJourneetravail.OE_PARAM;
                     varObjetRetour.SetValue(true, varJourneetravailWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, varObjetEnvoi), "Opération effectuée avec succès !!!");
-                    if (varObjetRetour.OR_BOOLEEN == true)
+                    if (varObjetRetour.OR_BOOLEEN)
                     {
                         if (varObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow itemClsJourneetravail1 in varObjetRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow itemDataRow in varObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var varClsJourneetravail = new clsJourneetravail();
                                 #region OBJETRETOUR
@@ -413,8 +412,8 @@ namespace Galdator.WCF
                                 // A NULL date gives an empty string that DateTime.Parse rejects;
                                 // the general catch then appends an error entry after the rows
                                 // already added.
-                                varClsJourneetravail.JT_DATEJOURNEETRAVAIL = DateTime.Parse(itemClsJourneetravail1["JT_DATEJOURNEETRAVAIL"].ToString()).ToShortDateString();
-                                varClsJourneetravail.JT_STATUT = itemClsJourneetravail1["JT_STATUT"].ToString();
+                                varClsJourneetravail.JT_DATEJOURNEETRAVAIL = DateTime.Parse(itemDataRow["JT_DATEJOURNEETRAVAIL"].ToString()).ToShortDateString();
+                                varClsJourneetravail.JT_STATUT = itemDataRow["JT_STATUT"].ToString();
                                 varClsJourneetravail.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 varClsJourneetravail.clsResultat.SL_RESULTAT = "TRUE";
                                 varClsJourneetravail.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
@@ -481,7 +480,7 @@ namespace Galdator.WCF
 
             var varObjetRetour = new clsObjetRetour();
             var varObjetEnvoi = new clsObjetEnvoi();
-            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"]; ;
+            varObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
             varObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = varObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = varObjetEnvoi.OE_X;
@@ -582,7 +581,7 @@ namespace Galdator.WCF
                         varObjetRetour.SetValue(true, varComptecollectifWSBLL.pvgMiseajour(clsDonnee, varComptecollectif, varObjetEnvoi), "Opération effectuée avec succès !!!");
                         // An item whose call reports false adds no entry, so the returned
                         // objRetour[0] may belong to a later item.
-                        if (varObjetRetour.OR_BOOLEEN == true)
+                        if (varObjetRetour.OR_BOOLEEN)
                         {
                             var varClsComptecollectif = new clsComptecollectif();
                             #region OBJETRETOUR
