@@ -13,8 +13,6 @@ using clsParnatureacteur = Galdator.DTO.clsParnatureacteur;
 
 namespace Galdator.WCF
 {
-    // REMARQUE : vous pouvez utiliser la commande Renommer du menu Refactoriser pour changer le nom de classe "GaldatorServices" dans le code, le fichier svc et le fichier de configuration.
-    // REMARQUE : pour lancer le client test WCF afin de tester ce service, sélectionnez GaldatorServices.svc ou GaldatorServices.svc.cs dans l'Explorateur de solutions et démarrez le débogage.
     public partial class GaldatorServices : IGaldatorServices
     {
         #region AGENT
