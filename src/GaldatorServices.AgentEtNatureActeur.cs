@@ -33,7 +33,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
-            List<clsAgent> test = new List<clsAgent>();
+            List<clsAgent> lstAgent = new List<clsAgent>();
 
             System.Globalization.CultureInfo NewCulture = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = NewCulture;
@@ -50,8 +50,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    test.Add(retour);
-                    return test;
+                    lstAgent.Add(retour);
+                    return lstAgent;
                 }
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -60,8 +60,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    test.Add(retour);
-                    return test;
+                    lstAgent.Add(retour);
+                    return lstAgent;
                 }
 
             }
@@ -105,7 +105,7 @@ namespace Galdator.WCF
                                 retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 retour.clsResultat.SL_RESULTAT = "TRUE";
                                 retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                test.Add(retour);
+                                lstAgent.Add(retour);
                             }
                         }
                         else
@@ -115,7 +115,7 @@ namespace Galdator.WCF
                             retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             retour.clsResultat.SL_RESULTAT = "FALSE";
                             retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            test.Add(retour);
+                            lstAgent.Add(retour);
                         }
 
                     }
@@ -126,7 +126,7 @@ namespace Galdator.WCF
                         retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         retour.clsResultat.SL_RESULTAT = "FALSE";
                         retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        test.Add(retour);
+                        lstAgent.Add(retour);
                     }
                     #endregion
                 }
@@ -138,7 +138,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstAgent.Add(retour);
             }
             catch (Exception ex)
             {
@@ -146,7 +146,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstAgent.Add(retour);
             }
             finally
             {
@@ -157,7 +157,7 @@ namespace Galdator.WCF
 
             // After an exception, the list keeps the entries added before it, followed by the
             // error entry.
-            return test;
+            return lstAgent;
         }
 
         #endregion
@@ -180,7 +180,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
-            List<clsParnatureacteur> test = new List<clsParnatureacteur>();
+            List<clsParnatureacteur> lstNatureActeur = new List<clsParnatureacteur>();
 
             // The thread culture is set to fr-FR so that DataRow ToString conversions, and any
             // formatting done further down, follow French conventions for dates and decimals.
@@ -200,8 +200,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    test.Add(retour);
-                    return test[0];
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur[0];
                 }
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -210,8 +210,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    test.Add(retour);
-                    return test[0];
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur[0];
                 }
                 else if (string.IsNullOrEmpty(item.NA_CODENATURE) && (item.clsObjetEnvoi.TYPEOPERATION == "1" || item.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
@@ -220,8 +220,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NA_CODENATURE";
-                    test.Add(retour);
-                    return test[0];
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur[0];
                 }
                 else if (string.IsNullOrEmpty(item.NA_LIBELLENATURE) && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -230,8 +230,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NA_LIBELLENATURE";
-                    test.Add(retour);
-                    return test[0];
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur[0];
                 }
                 else if (string.IsNullOrEmpty(item.NA_ACTIF) && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -240,8 +240,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NA_ACTIF";
-                    test.Add(retour);
-                    return test[0];
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur[0];
                 }
             }
 
@@ -288,7 +288,7 @@ namespace Galdator.WCF
                         retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                         retour.clsResultat.SL_RESULTAT = "TRUE";
                         retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        test.Add(retour);
+                        lstNatureActeur.Add(retour);
                     }
 
                     #endregion
@@ -298,22 +298,22 @@ namespace Galdator.WCF
             catch (SqlException ex)
             {
                 clsObjetRetour.OR_BOOLEEN = false;
-                test.Clear();
+                lstNatureActeur.Clear();
                 var retour = new clsParnatureacteur();
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             catch (Exception ex)
             {
                 clsObjetRetour.OR_BOOLEEN = false;
-                test.Clear();
+                lstNatureActeur.Clear();
                 var retour = new clsParnatureacteur();
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             finally
             {
@@ -324,7 +324,7 @@ namespace Galdator.WCF
 
             // Only the first result goes back to the caller. After an exception the catches have
             // dropped the rolled-back successes, so it is the error; an empty request gets null.
-            return test.Count > 0 ? test[0] : null;
+            return lstNatureActeur.Count > 0 ? lstNatureActeur[0] : null;
         }
 
         /// <summary>
@@ -341,7 +341,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
-            List<clsParnatureacteur> test = new List<clsParnatureacteur>();
+            List<clsParnatureacteur> lstNatureActeur = new List<clsParnatureacteur>();
 
             System.Globalization.CultureInfo NewCulture = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = NewCulture;
@@ -358,8 +358,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    test.Add(retour);
-                    return test;
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur;
                 }
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -368,8 +368,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    test.Add(retour);
-                    return test;
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur;
                 }
 
             }
@@ -411,7 +411,7 @@ namespace Galdator.WCF
                                 retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 retour.clsResultat.SL_RESULTAT = "TRUE";
                                 retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                test.Add(retour);
+                                lstNatureActeur.Add(retour);
                             }
                         }
                         else
@@ -421,7 +421,7 @@ namespace Galdator.WCF
                             retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             retour.clsResultat.SL_RESULTAT = "FALSE";
                             retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            test.Add(retour);
+                            lstNatureActeur.Add(retour);
                         }
 
                     }
@@ -432,7 +432,7 @@ namespace Galdator.WCF
                         retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         retour.clsResultat.SL_RESULTAT = "FALSE";
                         retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        test.Add(retour);
+                        lstNatureActeur.Add(retour);
                     }
                     #endregion
                 }
@@ -444,7 +444,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             catch (Exception ex)
             {
@@ -452,7 +452,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             finally
             {
@@ -460,7 +460,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
 
-            return test;
+            return lstNatureActeur;
         }
 
         /// <summary>
@@ -477,7 +477,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
-            List<clsParnatureacteur> test = new List<clsParnatureacteur>();
+            List<clsParnatureacteur> lstNatureActeur = new List<clsParnatureacteur>();
 
             System.Globalization.CultureInfo NewCulture = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = NewCulture;
@@ -493,8 +493,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    test.Add(retour);
-                    return test;
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur;
                 }
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -503,8 +503,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    test.Add(retour);
-                    return test;
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur;
                 }
 
             }
@@ -543,7 +543,7 @@ namespace Galdator.WCF
                                 retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 retour.clsResultat.SL_RESULTAT = "TRUE";
                                 retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                test.Add(retour);
+                                lstNatureActeur.Add(retour);
                             }
                         }
                         else
@@ -553,7 +553,7 @@ namespace Galdator.WCF
                             retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             retour.clsResultat.SL_RESULTAT = "FALSE";
                             retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            test.Add(retour);
+                            lstNatureActeur.Add(retour);
                         }
 
                     }
@@ -564,7 +564,7 @@ namespace Galdator.WCF
                         retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         retour.clsResultat.SL_RESULTAT = "FALSE";
                         retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        test.Add(retour);
+                        lstNatureActeur.Add(retour);
                     }
                     #endregion
                 }
@@ -576,7 +576,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             catch (Exception ex)
             {
@@ -584,7 +584,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             finally
             {
@@ -592,7 +592,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
 
-            return test;
+            return lstNatureActeur;
         }
 
         /// <summary>
@@ -609,7 +609,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
-            List<clsParnatureacteur> test = new List<clsParnatureacteur>();
+            List<clsParnatureacteur> lstNatureActeur = new List<clsParnatureacteur>();
 
             System.Globalization.CultureInfo NewCulture = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = NewCulture;
@@ -625,8 +625,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    test.Add(retour);
-                    return test;
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur;
                 }
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -635,8 +635,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    test.Add(retour);
-                    return test;
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur;
                 }
 
             }
@@ -676,7 +676,7 @@ namespace Galdator.WCF
                                 retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 retour.clsResultat.SL_RESULTAT = "TRUE";
                                 retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                test.Add(retour);
+                                lstNatureActeur.Add(retour);
                             }
                         }
                         else
@@ -686,7 +686,7 @@ namespace Galdator.WCF
                             retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             retour.clsResultat.SL_RESULTAT = "FALSE";
                             retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            test.Add(retour);
+                            lstNatureActeur.Add(retour);
                         }
 
                     }
@@ -697,7 +697,7 @@ namespace Galdator.WCF
                         retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         retour.clsResultat.SL_RESULTAT = "FALSE";
                         retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        test.Add(retour);
+                        lstNatureActeur.Add(retour);
                     }
                     #endregion
                 }
@@ -709,7 +709,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             catch (Exception ex)
             {
@@ -717,7 +717,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             finally
             {
@@ -725,7 +725,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
 
-            return test;
+            return lstNatureActeur;
         }
 
         #endregion
