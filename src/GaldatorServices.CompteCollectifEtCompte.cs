@@ -310,7 +310,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = objObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = objObjetEnvoi.OE_X;
 
-            List<clsCompte> lsClsTypedocument = new List<clsCompte>();
+            List<clsCompte> lstCompte = new List<clsCompte>();
 
             //Pour les séparateur de decimal et de millier
             CultureInfo ci = new CultureInfo("fr-FR");
@@ -327,10 +327,10 @@ namespace Galdator.WCF
                     clsCompte.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     clsCompte.clsResultat.SL_RESULTAT = "FALSE";
                     clsCompte.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    lsClsTypedocument.Add(clsCompte);
+                    lstCompte.Add(clsCompte);
                     // Returns the single validation entry just added, before any transaction has
                     // been started.
-                    return lsClsTypedocument[0];
+                    return lstCompte[0];
                 }
                 if (string.IsNullOrEmpty(ObjetEnvoi.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -339,8 +339,8 @@ namespace Galdator.WCF
                     clsCompte.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     clsCompte.clsResultat.SL_RESULTAT = "FALSE";
                     clsCompte.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    lsClsTypedocument.Add(clsCompte);
-                    return lsClsTypedocument[0];
+                    lstCompte.Add(clsCompte);
+                    return lstCompte[0];
                 }
 
                 // Which fields are required depends on TYPEOPERATION. CO_CODECOMPTE is required
@@ -354,8 +354,8 @@ namespace Galdator.WCF
                     clsCompte.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     clsCompte.clsResultat.SL_RESULTAT = "FALSE";
                     clsCompte.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! CO_CODECOMPTE";
-                    lsClsTypedocument.Add(clsCompte);
-                    return lsClsTypedocument[0];
+                    lstCompte.Add(clsCompte);
+                    return lstCompte[0];
                 }
 
                 if (string.IsNullOrEmpty(ObjetEnvoi.CL_CODECOMPTECOLLECTIF) && (ObjetEnvoi.clsObjetEnvoi.TYPEOPERATION == "0" || ObjetEnvoi.clsObjetEnvoi.TYPEOPERATION == "1"))
@@ -365,8 +365,8 @@ namespace Galdator.WCF
                     clsCompte.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     clsCompte.clsResultat.SL_RESULTAT = "FALSE";
                     clsCompte.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! CL_CODECOMPTECOLLECTIF";
-                    lsClsTypedocument.Add(clsCompte);
-                    return lsClsTypedocument[0];
+                    lstCompte.Add(clsCompte);
+                    return lstCompte[0];
                 }
                 if (string.IsNullOrEmpty(ObjetEnvoi.CO_LIBELLECOMPTE) && (ObjetEnvoi.clsObjetEnvoi.TYPEOPERATION == "0" || ObjetEnvoi.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -375,8 +375,8 @@ namespace Galdator.WCF
                     clsCompte.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     clsCompte.clsResultat.SL_RESULTAT = "FALSE";
                     clsCompte.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! CO_LIBELLECOMPTE";
-                    lsClsTypedocument.Add(clsCompte);
-                    return lsClsTypedocument[0];
+                    lstCompte.Add(clsCompte);
+                    return lstCompte[0];
                 }
                 if (string.IsNullOrEmpty(ObjetEnvoi.CO_NUMEROCOMPTE) && (ObjetEnvoi.clsObjetEnvoi.TYPEOPERATION == "0" || ObjetEnvoi.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -385,8 +385,8 @@ namespace Galdator.WCF
                     clsCompte.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     clsCompte.clsResultat.SL_RESULTAT = "FALSE";
                     clsCompte.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! CO_NUMEROCOMPTE";
-                    lsClsTypedocument.Add(clsCompte);
-                    return lsClsTypedocument[0];
+                    lstCompte.Add(clsCompte);
+                    return lstCompte[0];
                 }
             }
             // début des l'opérations pour tous ce qui sont liste
@@ -424,7 +424,7 @@ namespace Galdator.WCF
                         clsOCompte.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                         clsOCompte.clsResultat.SL_RESULTAT = "TRUE";
                         clsOCompte.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        lsClsTypedocument.Add(clsOCompte);
+                        lstCompte.Add(clsOCompte);
                     }
                 }
 
@@ -432,22 +432,22 @@ namespace Galdator.WCF
             catch (System.Data.SqlClient.SqlException ex)
             {
                 objObjetResultat.OR_BOOLEEN = false;
-                lsClsTypedocument.Clear();
+                lstCompte.Clear();
                 clsCompte clsCompte = new clsCompte();
                 clsCompte.clsResultat = new clsResultat();
                 clsCompte.clsResultat.SL_RESULTAT = "FALSE";
                 clsCompte.clsResultat.SL_MESSAGE = ex.Message;
-                lsClsTypedocument.Add(clsCompte);
+                lstCompte.Add(clsCompte);
             }
             catch (Exception ex)
             {
                 objObjetResultat.OR_BOOLEEN = false;
-                lsClsTypedocument.Clear();
+                lstCompte.Clear();
                 clsCompte clsCompte = new clsCompte();
                 clsCompte.clsResultat = new clsResultat();
                 clsCompte.clsResultat.SL_RESULTAT = "FALSE";
                 clsCompte.clsResultat.SL_MESSAGE = ex.Message;
-                lsClsTypedocument.Add(clsCompte);
+                lstCompte.Add(clsCompte);
             }
             finally
             {
@@ -459,7 +459,7 @@ namespace Galdator.WCF
 
             // With several items, only the first entry is returned: after an exception the catches
             // have dropped the rolled-back successes, so it is the error; an empty request gets null.
-            return lsClsTypedocument.Count > 0 ? lsClsTypedocument[0] : null;
+            return lstCompte.Count > 0 ? lstCompte[0] : null;
         }
 
         /// <summary>
