@@ -393,7 +393,7 @@ namespace Galdator.WCF
 
             try
             {
-                #region INSTANTIATION DES OBJETS
+                #region DEMARRAGE DE LA TRANSACTION
 
                 clsDonnee.pvgDemarrerTransaction();
 
@@ -419,7 +419,7 @@ namespace Galdator.WCF
 
                     #endregion
 
-                    #region APPEL FONCTION MISE A JOUR
+                    #region APPEL FONCTION CHARGEMENT
 
                     objRetour.SetValue(true, clsActeurListWSBLL.pvgChargerDansDataSet(clsDonnee, clsObjetEnvoi),"Opération effectuée avec succès !!!");
 
