@@ -52,22 +52,22 @@ namespace Galdator.WCF
             {
                 if (o.clsObjetEnvoi == null)
                 {
-                    clsParschamacomptablefamille a = new clsParschamacomptablefamille();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    _clsParschamacomptablefamille.Add(a);
+                    clsParschamacomptablefamille oSchemaComptableFamille = new clsParschamacomptablefamille();
+                    oSchemaComptableFamille.clsResultat = new clsResultat();
+                    oSchemaComptableFamille.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptableFamille.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptableFamille.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    _clsParschamacomptablefamille.Add(oSchemaComptableFamille);
                     return _clsParschamacomptablefamille;
                 }
                 if (string.IsNullOrEmpty(o.clsObjetEnvoi.TYPEOPERATION))
                 {
-                    clsParschamacomptablefamille a = new clsParschamacomptablefamille();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    _clsParschamacomptablefamille.Add(a);
+                    clsParschamacomptablefamille oSchemaComptableFamille = new clsParschamacomptablefamille();
+                    oSchemaComptableFamille.clsResultat = new clsResultat();
+                    oSchemaComptableFamille.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptableFamille.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptableFamille.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    _clsParschamacomptablefamille.Add(oSchemaComptableFamille);
                     return _clsParschamacomptablefamille;
                 }
             }
@@ -100,57 +100,57 @@ namespace Galdator.WCF
                             // an empty string.
                             foreach (DataRow oRow in clsObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
-                                clsParschamacomptablefamille a = new clsParschamacomptablefamille();
-                                a.clsResultat = new clsResultat();
-                                a.NF_CODENATUREFAMILLESCHEMACOMPTABLE = oRow["NF_CODENATUREFAMILLESCHEMACOMPTABLE"].ToString();
-                                a.NF_LIBELLENATUREFAMILLESCHEMACOMPTABLE = oRow["NF_LIBELLENATUREFAMILLESCHEMACOMPTABLE"].ToString();
-                                a.FO_CODEFAMILLESCHEMACOMPTABLE = oRow["FO_CODEFAMILLESCHEMACOMPTABLE"].ToString();
-                                a.FO_LIBELLESCHEMACOMPTABLE = oRow["FO_LIBELLESCHEMACOMPTABLE"].ToString();
-                                a.FO_ACTIF = oRow["FO_ACTIF"].ToString();
-                                a.FO_NUMEROORDRE = oRow["FO_NUMEROORDRE"].ToString();
+                                clsParschamacomptablefamille oSchemaComptableFamille = new clsParschamacomptablefamille();
+                                oSchemaComptableFamille.clsResultat = new clsResultat();
+                                oSchemaComptableFamille.NF_CODENATUREFAMILLESCHEMACOMPTABLE = oRow["NF_CODENATUREFAMILLESCHEMACOMPTABLE"].ToString();
+                                oSchemaComptableFamille.NF_LIBELLENATUREFAMILLESCHEMACOMPTABLE = oRow["NF_LIBELLENATUREFAMILLESCHEMACOMPTABLE"].ToString();
+                                oSchemaComptableFamille.FO_CODEFAMILLESCHEMACOMPTABLE = oRow["FO_CODEFAMILLESCHEMACOMPTABLE"].ToString();
+                                oSchemaComptableFamille.FO_LIBELLESCHEMACOMPTABLE = oRow["FO_LIBELLESCHEMACOMPTABLE"].ToString();
+                                oSchemaComptableFamille.FO_ACTIF = oRow["FO_ACTIF"].ToString();
+                                oSchemaComptableFamille.FO_NUMEROORDRE = oRow["FO_NUMEROORDRE"].ToString();
 
-                                a.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                a.clsResultat.SL_RESULTAT = "TRUE";
-                                a.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                _clsParschamacomptablefamille.Add(a);
+                                oSchemaComptableFamille.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                oSchemaComptableFamille.clsResultat.SL_RESULTAT = "TRUE";
+                                oSchemaComptableFamille.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                _clsParschamacomptablefamille.Add(oSchemaComptableFamille);
                             }
                         }
                         else
                         {
-                            clsParschamacomptablefamille a = new clsParschamacomptablefamille();
-                            a.clsResultat = new clsResultat();
-                            a.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            a.clsResultat.SL_RESULTAT = "FALSE";
-                            a.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            _clsParschamacomptablefamille.Add(a);
+                            clsParschamacomptablefamille oSchemaComptableFamille = new clsParschamacomptablefamille();
+                            oSchemaComptableFamille.clsResultat = new clsResultat();
+                            oSchemaComptableFamille.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            oSchemaComptableFamille.clsResultat.SL_RESULTAT = "FALSE";
+                            oSchemaComptableFamille.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            _clsParschamacomptablefamille.Add(oSchemaComptableFamille);
                         }
                     }
                     else
                     {
-                        clsParschamacomptablefamille a = new clsParschamacomptablefamille();
-                        a.clsResultat = new clsResultat();
-                        a.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        a.clsResultat.SL_RESULTAT = "FALSE";
-                        a.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        _clsParschamacomptablefamille.Add(a);
+                        clsParschamacomptablefamille oSchemaComptableFamille = new clsParschamacomptablefamille();
+                        oSchemaComptableFamille.clsResultat = new clsResultat();
+                        oSchemaComptableFamille.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        oSchemaComptableFamille.clsResultat.SL_RESULTAT = "FALSE";
+                        oSchemaComptableFamille.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        _clsParschamacomptablefamille.Add(oSchemaComptableFamille);
                     }
                 }
             }
             catch (SqlException ex)
             {
-                clsParschamacomptablefamille a = new clsParschamacomptablefamille();
-                a.clsResultat = new clsResultat();
-                a.clsResultat.SL_RESULTAT = "FALSE";
-                a.clsResultat.SL_MESSAGE = ex.Message;
-                _clsParschamacomptablefamille.Add(a);
+                clsParschamacomptablefamille oSchemaComptableFamille = new clsParschamacomptablefamille();
+                oSchemaComptableFamille.clsResultat = new clsResultat();
+                oSchemaComptableFamille.clsResultat.SL_RESULTAT = "FALSE";
+                oSchemaComptableFamille.clsResultat.SL_MESSAGE = ex.Message;
+                _clsParschamacomptablefamille.Add(oSchemaComptableFamille);
             }
             catch (Exception ex)
             {
-                clsParschamacomptablefamille a = new clsParschamacomptablefamille();
-                a.clsResultat = new clsResultat();
-                a.clsResultat.SL_RESULTAT = "FALSE";
-                a.clsResultat.SL_MESSAGE = ex.Message;
-                _clsParschamacomptablefamille.Add(a);
+                clsParschamacomptablefamille oSchemaComptableFamille = new clsParschamacomptablefamille();
+                oSchemaComptableFamille.clsResultat = new clsResultat();
+                oSchemaComptableFamille.clsResultat.SL_RESULTAT = "FALSE";
+                oSchemaComptableFamille.clsResultat.SL_MESSAGE = ex.Message;
+                _clsParschamacomptablefamille.Add(oSchemaComptableFamille);
             }
             finally
             {
@@ -190,22 +190,22 @@ namespace Galdator.WCF
             {
                 if (o.clsObjetEnvoi == null)
                 {
-                    clsParschamacomptable a = new clsParschamacomptable();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    _TAB_clsParschamacomptable.Add(a);
+                    clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                    oSchemaComptable.clsResultat = new clsResultat();
+                    oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptable.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    _TAB_clsParschamacomptable.Add(oSchemaComptable);
                     return _TAB_clsParschamacomptable[0];
                 }
                 if (string.IsNullOrEmpty(o.clsObjetEnvoi.TYPEOPERATION))
                 {
-                    clsParschamacomptable a = new clsParschamacomptable();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    _TAB_clsParschamacomptable.Add(a);
+                    clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                    oSchemaComptable.clsResultat = new clsResultat();
+                    oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptable.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    _TAB_clsParschamacomptable.Add(oSchemaComptable);
                     return _TAB_clsParschamacomptable[0];
                 }
                 // TY_CODETYPEOPERATIONDETAIL is required for TYPEOPERATION "1" and "2", while the
@@ -213,64 +213,64 @@ namespace Galdator.WCF
                 // the code, and "0" needs everything except the code.
                 if (string.IsNullOrEmpty(o.TY_CODETYPEOPERATIONDETAIL) && (o.clsObjetEnvoi.TYPEOPERATION == "1" || o.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
-                    clsParschamacomptable a = new clsParschamacomptable();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TY_CODETYPEOPERATIONDETAIL";
-                    _TAB_clsParschamacomptable.Add(a);
+                    clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                    oSchemaComptable.clsResultat = new clsResultat();
+                    oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptable.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TY_CODETYPEOPERATIONDETAIL";
+                    _TAB_clsParschamacomptable.Add(oSchemaComptable);
                     return _TAB_clsParschamacomptable[0];
                 }
                 // This rule and the four after it share the same TYPEOPERATION condition, "0" or
                 // "1"; keep them aligned when adding a field.
                 if (string.IsNullOrEmpty(o.CO_CODECOMPTE) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsParschamacomptable a = new clsParschamacomptable();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! CO_CODECOMPTE ";
-                    _TAB_clsParschamacomptable.Add(a);
+                    clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                    oSchemaComptable.clsResultat = new clsResultat();
+                    oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptable.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! CO_CODECOMPTE ";
+                    _TAB_clsParschamacomptable.Add(oSchemaComptable);
                     return _TAB_clsParschamacomptable[0];
                 }
                 if (string.IsNullOrEmpty(o.TO_CODETYPESCHEMACOMPTABLE) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsParschamacomptable a = new clsParschamacomptable();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TO_CODETYPESCHEMACOMPTABLE";
-                    _TAB_clsParschamacomptable.Add(a);
+                    clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                    oSchemaComptable.clsResultat = new clsResultat();
+                    oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptable.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TO_CODETYPESCHEMACOMPTABLE";
+                    _TAB_clsParschamacomptable.Add(oSchemaComptable);
                     return _TAB_clsParschamacomptable[0];
                 }
                 if (string.IsNullOrEmpty(o.TY_LIBELLEOPERATIONDETAIL) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsParschamacomptable a = new clsParschamacomptable();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TY_LIBELLEOPERATIONDETAIL";
-                    _TAB_clsParschamacomptable.Add(a);
+                    clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                    oSchemaComptable.clsResultat = new clsResultat();
+                    oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptable.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TY_LIBELLEOPERATIONDETAIL";
+                    _TAB_clsParschamacomptable.Add(oSchemaComptable);
                     return _TAB_clsParschamacomptable[0];
                 }
                 if (string.IsNullOrEmpty(o.TY_SENS) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsParschamacomptable a = new clsParschamacomptable();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TY_SENS";
-                    _TAB_clsParschamacomptable.Add(a);
+                    clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                    oSchemaComptable.clsResultat = new clsResultat();
+                    oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptable.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TY_SENS";
+                    _TAB_clsParschamacomptable.Add(oSchemaComptable);
                     return _TAB_clsParschamacomptable[0];
                 }
                 if (string.IsNullOrEmpty(o.TY_NUMEROORDRE) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    clsParschamacomptable a = new clsParschamacomptable();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TY_NUMEROORDRE";
-                    _TAB_clsParschamacomptable.Add(a);
+                    clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                    oSchemaComptable.clsResultat = new clsResultat();
+                    oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptable.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TY_NUMEROORDRE";
+                    _TAB_clsParschamacomptable.Add(oSchemaComptable);
                     return _TAB_clsParschamacomptable[0];
                 }
             }
@@ -308,12 +308,12 @@ namespace Galdator.WCF
                     // fewer entries than Objets; if no entry is added at all, null is returned.
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
-                        clsParschamacomptable a = new clsParschamacomptable();
-                        a.clsResultat = new clsResultat();
-                        a.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        a.clsResultat.SL_RESULTAT = "TRUE";
-                        a.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        _TAB_clsParschamacomptable.Add(a);
+                        clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                        oSchemaComptable.clsResultat = new clsResultat();
+                        oSchemaComptable.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        oSchemaComptable.clsResultat.SL_RESULTAT = "TRUE";
+                        oSchemaComptable.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        _TAB_clsParschamacomptable.Add(oSchemaComptable);
                     }
                 }
             }
@@ -321,21 +321,21 @@ namespace Galdator.WCF
             {
                 clsObjetRetour.OR_BOOLEEN = false;
                 _TAB_clsParschamacomptable.Clear();
-                clsParschamacomptable a = new clsParschamacomptable();
-                a.clsResultat = new clsResultat();
-                a.clsResultat.SL_RESULTAT = "FALSE";
-                a.clsResultat.SL_MESSAGE = ex.Message;
-                _TAB_clsParschamacomptable.Add(a);
+                clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                oSchemaComptable.clsResultat = new clsResultat();
+                oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                oSchemaComptable.clsResultat.SL_MESSAGE = ex.Message;
+                _TAB_clsParschamacomptable.Add(oSchemaComptable);
             }
             catch (Exception ex)
             {
                 clsObjetRetour.OR_BOOLEEN = false;
                 _TAB_clsParschamacomptable.Clear();
-                clsParschamacomptable a = new clsParschamacomptable();
-                a.clsResultat = new clsResultat();
-                a.clsResultat.SL_RESULTAT = "FALSE";
-                a.clsResultat.SL_MESSAGE = ex.Message;
-                _TAB_clsParschamacomptable.Add(a);
+                clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                oSchemaComptable.clsResultat = new clsResultat();
+                oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                oSchemaComptable.clsResultat.SL_MESSAGE = ex.Message;
+                _TAB_clsParschamacomptable.Add(oSchemaComptable);
             }
             finally
             {
@@ -370,22 +370,22 @@ namespace Galdator.WCF
             {
                 if (o.clsObjetEnvoi == null)
                 {
-                    clsParschamacomptable a = new clsParschamacomptable();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    _clsParschamacomptable.Add(a);
+                    clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                    oSchemaComptable.clsResultat = new clsResultat();
+                    oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptable.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    _clsParschamacomptable.Add(oSchemaComptable);
                     return _clsParschamacomptable;
                 }
                 if (string.IsNullOrEmpty(o.clsObjetEnvoi.TYPEOPERATION))
                 {
-                    clsParschamacomptable a = new clsParschamacomptable();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    _clsParschamacomptable.Add(a);
+                    clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                    oSchemaComptable.clsResultat = new clsResultat();
+                    oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptable.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    _clsParschamacomptable.Add(oSchemaComptable);
                     return _clsParschamacomptable;
                 }
             }
@@ -410,56 +410,56 @@ namespace Galdator.WCF
                         {
                             foreach (DataRow oRow in clsObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
-                                clsParschamacomptable a = new clsParschamacomptable();
-                                a.clsResultat = new clsResultat();
-                                a.TY_CODETYPEOPERATIONDETAIL = oRow["TY_CODETYPEOPERATIONDETAIL"].ToString();
-                                a.CO_CODECOMPTE = oRow["CO_CODECOMPTE"].ToString();
-                                a.TO_CODETYPESCHEMACOMPTABLE = oRow["TO_CODETYPESCHEMACOMPTABLE"].ToString();
-                                a.TY_LIBELLEOPERATIONDETAIL = oRow["TY_LIBELLEOPERATIONDETAIL"].ToString();
-                                a.TY_NUMEROORDRE = oRow["TY_NUMEROORDRE"].ToString();
-                                a.TY_SENS = oRow["TY_SENS"].ToString();
-                                a.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                a.clsResultat.SL_RESULTAT = "TRUE";
-                                a.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                _clsParschamacomptable.Add(a);
+                                clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                                oSchemaComptable.clsResultat = new clsResultat();
+                                oSchemaComptable.TY_CODETYPEOPERATIONDETAIL = oRow["TY_CODETYPEOPERATIONDETAIL"].ToString();
+                                oSchemaComptable.CO_CODECOMPTE = oRow["CO_CODECOMPTE"].ToString();
+                                oSchemaComptable.TO_CODETYPESCHEMACOMPTABLE = oRow["TO_CODETYPESCHEMACOMPTABLE"].ToString();
+                                oSchemaComptable.TY_LIBELLEOPERATIONDETAIL = oRow["TY_LIBELLEOPERATIONDETAIL"].ToString();
+                                oSchemaComptable.TY_NUMEROORDRE = oRow["TY_NUMEROORDRE"].ToString();
+                                oSchemaComptable.TY_SENS = oRow["TY_SENS"].ToString();
+                                oSchemaComptable.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                oSchemaComptable.clsResultat.SL_RESULTAT = "TRUE";
+                                oSchemaComptable.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                _clsParschamacomptable.Add(oSchemaComptable);
                             }
                         }
                         else
                         {
-                            clsParschamacomptable a = new clsParschamacomptable();
-                            a.clsResultat = new clsResultat();
-                            a.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            a.clsResultat.SL_RESULTAT = "FALSE";
-                            a.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            _clsParschamacomptable.Add(a);
+                            clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                            oSchemaComptable.clsResultat = new clsResultat();
+                            oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                            oSchemaComptable.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            _clsParschamacomptable.Add(oSchemaComptable);
                         }
                     }
                     else
                     {
-                        clsParschamacomptable a = new clsParschamacomptable();
-                        a.clsResultat = new clsResultat();
-                        a.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        a.clsResultat.SL_RESULTAT = "FALSE";
-                        a.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        _clsParschamacomptable.Add(a);
+                        clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                        oSchemaComptable.clsResultat = new clsResultat();
+                        oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                        oSchemaComptable.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        _clsParschamacomptable.Add(oSchemaComptable);
                     }
                 }
             }
             catch (SqlException ex)
             {
-                clsParschamacomptable a = new clsParschamacomptable();
-                a.clsResultat = new clsResultat();
-                a.clsResultat.SL_RESULTAT = "FALSE";
-                a.clsResultat.SL_MESSAGE = ex.Message;
-                _clsParschamacomptable.Add(a);
+                clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                oSchemaComptable.clsResultat = new clsResultat();
+                oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                oSchemaComptable.clsResultat.SL_MESSAGE = ex.Message;
+                _clsParschamacomptable.Add(oSchemaComptable);
             }
             catch (Exception ex)
             {
-                clsParschamacomptable a = new clsParschamacomptable();
-                a.clsResultat = new clsResultat();
-                a.clsResultat.SL_RESULTAT = "FALSE";
-                a.clsResultat.SL_MESSAGE = ex.Message;
-                _clsParschamacomptable.Add(a);
+                clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                oSchemaComptable.clsResultat = new clsResultat();
+                oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                oSchemaComptable.clsResultat.SL_MESSAGE = ex.Message;
+                _clsParschamacomptable.Add(oSchemaComptable);
             }
             finally
             {
@@ -491,22 +491,22 @@ namespace Galdator.WCF
             {
                 if (o.clsObjetEnvoi == null)
                 {
-                    clsParschamacomptable a = new clsParschamacomptable();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    _clsParschamacomptable.Add(a);
+                    clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                    oSchemaComptable.clsResultat = new clsResultat();
+                    oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptable.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    _clsParschamacomptable.Add(oSchemaComptable);
                     return _clsParschamacomptable;
                 }
                 if (string.IsNullOrEmpty(o.clsObjetEnvoi.TYPEOPERATION))
                 {
-                    clsParschamacomptable a = new clsParschamacomptable();
-                    a.clsResultat = new clsResultat();
-                    a.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    a.clsResultat.SL_RESULTAT = "FALSE";
-                    a.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    _clsParschamacomptable.Add(a);
+                    clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                    oSchemaComptable.clsResultat = new clsResultat();
+                    oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                    oSchemaComptable.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    _clsParschamacomptable.Add(oSchemaComptable);
                     return _clsParschamacomptable;
                 }
             }
@@ -529,66 +529,66 @@ namespace Galdator.WCF
                         {
                             foreach (DataRow oRow in clsObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
-                                clsParschamacomptable a = new clsParschamacomptable();
-                                a.clsResultat = new clsResultat();
-                                a.TY_CODETYPEOPERATIONDETAIL = oRow["TY_CODETYPEOPERATIONDETAIL"].ToString();
-                                a.CO_CODECOMPTE = oRow["CO_CODECOMPTE"].ToString();
-                                a.CO_CODECOMPTECONTREPARTIE= oRow["CO_CODECOMPTECONTREPARTIE"].ToString();
-                                a.TO_CODETYPESCHEMACOMPTABLE = oRow["TO_CODETYPESCHEMACOMPTABLE"].ToString();
-                                a.TY_LIBELLEOPERATIONDETAIL = oRow["TY_LIBELLEOPERATIONDETAIL"].ToString();
-                                a.TY_NUMEROORDRE = oRow["TY_NUMEROORDRE"].ToString();
-                                a.TY_SENS = oRow["TY_SENS"].ToString();
+                                clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                                oSchemaComptable.clsResultat = new clsResultat();
+                                oSchemaComptable.TY_CODETYPEOPERATIONDETAIL = oRow["TY_CODETYPEOPERATIONDETAIL"].ToString();
+                                oSchemaComptable.CO_CODECOMPTE = oRow["CO_CODECOMPTE"].ToString();
+                                oSchemaComptable.CO_CODECOMPTECONTREPARTIE= oRow["CO_CODECOMPTECONTREPARTIE"].ToString();
+                                oSchemaComptable.TO_CODETYPESCHEMACOMPTABLE = oRow["TO_CODETYPESCHEMACOMPTABLE"].ToString();
+                                oSchemaComptable.TY_LIBELLEOPERATIONDETAIL = oRow["TY_LIBELLEOPERATIONDETAIL"].ToString();
+                                oSchemaComptable.TY_NUMEROORDRE = oRow["TY_NUMEROORDRE"].ToString();
+                                oSchemaComptable.TY_SENS = oRow["TY_SENS"].ToString();
                                 // The totals are passed on as strings formatted under the thread's
                                 // fr-FR culture, so a client that parses them must expect a comma
                                 // as the decimal separator.
-                                a.TOTALFACTURE = oRow["TOTALFACTURE"].ToString();
-                                a.TOTALVERSEMENT = oRow["TOTALVERSEMENT"].ToString();
-                                a.TOTALVERSER = oRow["TOTALVERSER"].ToString();
-                                a.FA_CODEFACTURATION = oRow["FA_CODEFACTURATION"].ToString();
-                                a.NA_CODENATURE = oRow["NA_CODENATURE"].ToString();
-                                a.AC_CODEACTEUR = oRow["AC_CODEACTEUR"].ToString();
-                                a.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                a.clsResultat.SL_RESULTAT = "TRUE";
-                                a.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                _clsParschamacomptable.Add(a);
+                                oSchemaComptable.TOTALFACTURE = oRow["TOTALFACTURE"].ToString();
+                                oSchemaComptable.TOTALVERSEMENT = oRow["TOTALVERSEMENT"].ToString();
+                                oSchemaComptable.TOTALVERSER = oRow["TOTALVERSER"].ToString();
+                                oSchemaComptable.FA_CODEFACTURATION = oRow["FA_CODEFACTURATION"].ToString();
+                                oSchemaComptable.NA_CODENATURE = oRow["NA_CODENATURE"].ToString();
+                                oSchemaComptable.AC_CODEACTEUR = oRow["AC_CODEACTEUR"].ToString();
+                                oSchemaComptable.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                oSchemaComptable.clsResultat.SL_RESULTAT = "TRUE";
+                                oSchemaComptable.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                _clsParschamacomptable.Add(oSchemaComptable);
                             }
                         }
                         else
                         {
-                            clsParschamacomptable a = new clsParschamacomptable();
-                            a.clsResultat = new clsResultat();
-                            a.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            a.clsResultat.SL_RESULTAT = "FALSE";
-                            a.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            _clsParschamacomptable.Add(a);
+                            clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                            oSchemaComptable.clsResultat = new clsResultat();
+                            oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                            oSchemaComptable.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            _clsParschamacomptable.Add(oSchemaComptable);
                         }
                     }
                     else
                     {
-                        clsParschamacomptable a = new clsParschamacomptable();
-                        a.clsResultat = new clsResultat();
-                        a.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        a.clsResultat.SL_RESULTAT = "FALSE";
-                        a.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        _clsParschamacomptable.Add(a);
+                        clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                        oSchemaComptable.clsResultat = new clsResultat();
+                        oSchemaComptable.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                        oSchemaComptable.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        _clsParschamacomptable.Add(oSchemaComptable);
                     }
                 }
             }
             catch (SqlException ex)
             {
-                clsParschamacomptable a = new clsParschamacomptable();
-                a.clsResultat = new clsResultat();
-                a.clsResultat.SL_RESULTAT = "FALSE";
-                a.clsResultat.SL_MESSAGE = ex.Message;
-                _clsParschamacomptable.Add(a);
+                clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                oSchemaComptable.clsResultat = new clsResultat();
+                oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                oSchemaComptable.clsResultat.SL_MESSAGE = ex.Message;
+                _clsParschamacomptable.Add(oSchemaComptable);
             }
             catch (Exception ex)
             {
-                clsParschamacomptable a = new clsParschamacomptable();
-                a.clsResultat = new clsResultat();
-                a.clsResultat.SL_RESULTAT = "FALSE";
-                a.clsResultat.SL_MESSAGE = ex.Message;
-                _clsParschamacomptable.Add(a);
+                clsParschamacomptable oSchemaComptable = new clsParschamacomptable();
+                oSchemaComptable.clsResultat = new clsResultat();
+                oSchemaComptable.clsResultat.SL_RESULTAT = "FALSE";
+                oSchemaComptable.clsResultat.SL_MESSAGE = ex.Message;
+                _clsParschamacomptable.Add(oSchemaComptable);
             }
             finally
             {
