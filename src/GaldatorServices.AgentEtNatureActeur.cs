@@ -266,19 +266,19 @@ namespace Galdator.WCF
                     // The entity type comes from the BOJ namespace. The clsParnatureacteur alias
                     // at the top points to the DTO type used for results.
                     var BoNature = new clsParnatureacteurWSBLL();
-                    var TsNature = new BOJ.clsParnatureacteur();
+                    var EntiteNature = new BOJ.clsParnatureacteur();
 
-                    TsNature.NA_CODENATURE = item.NA_CODENATURE;
-                    TsNature.NA_LIBELLENATURE = item.NA_LIBELLENATURE;
-                    TsNature.NA_ACTIF = item.NA_ACTIF;
+                    EntiteNature.NA_CODENATURE = item.NA_CODENATURE;
+                    EntiteNature.NA_LIBELLENATURE = item.NA_LIBELLENATURE;
+                    EntiteNature.NA_ACTIF = item.NA_ACTIF;
                     // TYPEOPERATION is copied from the request envelope onto the entity, because
                     // pvgMiseajour receives the entity and a fresh clsObjetEnvoi that has no
                     // TYPEOPERATION.
-                    TsNature.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
+                    EntiteNature.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
 
                     // SetValue is passed true together with the call's return value. Its own flag
                     // handling decides whether OR_BOOLEEN ends up true.
-                    clsObjetRetour.SetValue(true, BoNature.pvgMiseajour(clsDonnee, TsNature, clsObjetEnvoi), "Opération effectuée avec succès !!!");
+                    clsObjetRetour.SetValue(true, BoNature.pvgMiseajour(clsDonnee, EntiteNature, clsObjetEnvoi), "Opération effectuée avec succès !!!");
                     // A false outcome adds no result for this item, so the list holds only
                     // successes and any exception entry.
                     if (clsObjetRetour.OR_BOOLEEN)
