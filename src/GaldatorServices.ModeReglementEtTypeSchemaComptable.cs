@@ -420,7 +420,7 @@ namespace Galdator.WCF
                     vPartypeschamacomptable.TO_ACTIF = v.TO_ACTIF;
                     // TYPEOPERATION travels on the business object itself, not on objetEnvoi,
                     // because the per-entry objetEnvoi is left empty here.
-                    vPartypeschamacomptable.TYPEOPERATION = v.clsObjetEnvoi.TYPEOPERATION; ;
+                    vPartypeschamacomptable.TYPEOPERATION = v.clsObjetEnvoi.TYPEOPERATION;
                     objetRetour.SetValue(true, vPartypeschamacomptableWSBLL.pvgMiseajour(clsDonnee, vPartypeschamacomptable, objetEnvoi), "Opération effectuée avec succès !!!");
                     // A success item is added only when OR_BOOLEEN is true. When it is false,
                     // nothing is added for that entry.
@@ -541,7 +541,7 @@ namespace Galdator.WCF
                                 vPartypeschamacomptable.TO_CODETYPESCHEMACOMPTABLE = row["TO_CODETYPESCHEMACOMPTABLE"].ToString();
                                 vPartypeschamacomptable.TO_LIBELLETYPEOPERATION = row["TO_LIBELLETYPEOPERATION"].ToString();
                                 vPartypeschamacomptable.TO_ABREVIATION = row["TO_ABREVIATION"].ToString();
-                                vPartypeschamacomptable.TO_ACTIF = row["TO_ACTIF"].ToString(); ;
+                                vPartypeschamacomptable.TO_ACTIF = row["TO_ACTIF"].ToString();
                                 #endregion Champs Table
 
                                 #region resultat 
