@@ -327,7 +327,7 @@ namespace Galdator.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(objRetour.OR_BOOLEEN ? false : true);
+                clsDonnee.pvgTerminerTransaction(!objRetour.OR_BOOLEEN);
             }
 
                        
@@ -505,7 +505,7 @@ namespace Galdator.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(objRetour.OR_BOOLEEN ? false : true);
+                clsDonnee.pvgTerminerTransaction(!objRetour.OR_BOOLEEN);
             }
 
             
