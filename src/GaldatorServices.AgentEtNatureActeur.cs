@@ -277,7 +277,7 @@ namespace Galdator.WCF
                     EntiteNature.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
 
                     // SetValue is passed true together with the call's return value. Its own flag
-                    // handling decides whether OR_BOOLEEN ends up true.
+                    // handling stores that true in OR_BOOLEEN, whatever the call returned.
                     clsObjetRetour.SetValue(true, BoNature.pvgMiseajour(clsDonnee, EntiteNature, clsObjetEnvoi), "Opération effectuée avec succès !!!");
                     // A false outcome adds no result for this item, so the list holds only
                     // successes and any exception entry.

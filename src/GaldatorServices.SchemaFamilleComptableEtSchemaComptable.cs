@@ -84,7 +84,7 @@ namespace Galdator.WCF
                     clsParschamacomptablefamilleWSBLL _clsParschamacomptablefamilleWSBLL = new clsParschamacomptablefamilleWSBLL();
 
                     clsObjetEnvoi.OE_PARAM = o.OE_PARAM;
-                    // SetValue is given true for its flag, so OR_BOOLEEN depends on what SetValue
+                    // SetValue stores the true it is given in OR_BOOLEEN, whatever it
                     // does with the returned data; the else branch below is reached only if it
                     // ends up false.
                     clsObjetRetour.SetValue(true, _clsParschamacomptablefamilleWSBLL.pvgChargerDansDataSetFamilleComptableSelonNature(clsDonnee, clsObjetEnvoi), "Opération effectuée avec succès !!!");
