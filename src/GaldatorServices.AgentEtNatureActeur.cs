@@ -13,8 +13,6 @@ using clsParnatureacteur = Galdator.DTO.clsParnatureacteur;
 
 namespace Galdator.WCF
 {
-    // REMARQUE : vous pouvez utiliser la commande Renommer du menu Refactoriser pour changer le nom de classe "GaldatorServices" dans le code, le fichier svc et le fichier de configuration.
-    // REMARQUE : pour lancer le client test WCF afin de tester ce service, sélectionnez GaldatorServices.svc ou GaldatorServices.svc.cs dans l'Explorateur de solutions et démarrez le débogage.
     public partial class GaldatorServices : IGaldatorServices
     {
         #region AGENT
@@ -35,7 +33,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
-            List<clsAgent> test = new List<clsAgent>();
+            List<clsAgent> lstAgent = new List<clsAgent>();
 
             System.Globalization.CultureInfo NewCulture = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = NewCulture;
@@ -52,8 +50,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    test.Add(retour);
-                    return test;
+                    lstAgent.Add(retour);
+                    return lstAgent;
                 }
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -62,8 +60,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    test.Add(retour);
-                    return test;
+                    lstAgent.Add(retour);
+                    return lstAgent;
                 }
 
             }
@@ -107,7 +105,7 @@ namespace Galdator.WCF
                                 retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 retour.clsResultat.SL_RESULTAT = "TRUE";
                                 retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                test.Add(retour);
+                                lstAgent.Add(retour);
                             }
                         }
                         else
@@ -117,7 +115,7 @@ namespace Galdator.WCF
                             retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             retour.clsResultat.SL_RESULTAT = "FALSE";
                             retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            test.Add(retour);
+                            lstAgent.Add(retour);
                         }
 
                     }
@@ -128,7 +126,7 @@ namespace Galdator.WCF
                         retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         retour.clsResultat.SL_RESULTAT = "FALSE";
                         retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        test.Add(retour);
+                        lstAgent.Add(retour);
                     }
                     #endregion
                 }
@@ -140,7 +138,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstAgent.Add(retour);
             }
             catch (Exception ex)
             {
@@ -148,7 +146,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstAgent.Add(retour);
             }
             finally
             {
@@ -159,7 +157,7 @@ namespace Galdator.WCF
 
             // After an exception, the list keeps the entries added before it, followed by the
             // error entry.
-            return test;
+            return lstAgent;
         }
 
         #endregion
@@ -182,7 +180,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
-            List<clsParnatureacteur> test = new List<clsParnatureacteur>();
+            List<clsParnatureacteur> lstNatureActeur = new List<clsParnatureacteur>();
 
             // The thread culture is set to fr-FR so that DataRow ToString conversions, and any
             // formatting done further down, follow French conventions for dates and decimals.
@@ -202,8 +200,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    test.Add(retour);
-                    return test[0];
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur[0];
                 }
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -212,8 +210,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    test.Add(retour);
-                    return test[0];
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur[0];
                 }
                 else if (string.IsNullOrEmpty(item.NA_CODENATURE) && (item.clsObjetEnvoi.TYPEOPERATION == "1" || item.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
@@ -222,8 +220,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NA_CODENATURE";
-                    test.Add(retour);
-                    return test[0];
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur[0];
                 }
                 else if (string.IsNullOrEmpty(item.NA_LIBELLENATURE) && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -232,8 +230,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NA_LIBELLENATURE";
-                    test.Add(retour);
-                    return test[0];
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur[0];
                 }
                 else if (string.IsNullOrEmpty(item.NA_ACTIF) && (item.clsObjetEnvoi.TYPEOPERATION == "0" || item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -242,8 +240,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NA_ACTIF";
-                    test.Add(retour);
-                    return test[0];
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur[0];
                 }
             }
 
@@ -268,19 +266,19 @@ namespace Galdator.WCF
                     // The entity type comes from the BOJ namespace. The clsParnatureacteur alias
                     // at the top points to the DTO type used for results.
                     var BoNature = new clsParnatureacteurWSBLL();
-                    var TsNature = new BOJ.clsParnatureacteur();
+                    var EntiteNature = new BOJ.clsParnatureacteur();
 
-                    TsNature.NA_CODENATURE = item.NA_CODENATURE;
-                    TsNature.NA_LIBELLENATURE = item.NA_LIBELLENATURE;
-                    TsNature.NA_ACTIF = item.NA_ACTIF;
+                    EntiteNature.NA_CODENATURE = item.NA_CODENATURE;
+                    EntiteNature.NA_LIBELLENATURE = item.NA_LIBELLENATURE;
+                    EntiteNature.NA_ACTIF = item.NA_ACTIF;
                     // TYPEOPERATION is copied from the request envelope onto the entity, because
                     // pvgMiseajour receives the entity and a fresh clsObjetEnvoi that has no
                     // TYPEOPERATION.
-                    TsNature.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
+                    EntiteNature.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
 
                     // SetValue is passed true together with the call's return value. Its own flag
-                    // handling decides whether OR_BOOLEEN ends up true.
-                    clsObjetRetour.SetValue(true, BoNature.pvgMiseajour(clsDonnee, TsNature, clsObjetEnvoi), "Opération effectuée avec succès !!!");
+                    // handling stores that true in OR_BOOLEEN, whatever the call returned.
+                    clsObjetRetour.SetValue(true, BoNature.pvgMiseajour(clsDonnee, EntiteNature, clsObjetEnvoi), "Opération effectuée avec succès !!!");
                     // A false outcome adds no result for this item, so the list holds only
                     // successes and any exception entry.
                     if (clsObjetRetour.OR_BOOLEEN)
@@ -290,7 +288,7 @@ namespace Galdator.WCF
                         retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                         retour.clsResultat.SL_RESULTAT = "TRUE";
                         retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        test.Add(retour);
+                        lstNatureActeur.Add(retour);
                     }
 
                     #endregion
@@ -300,22 +298,22 @@ namespace Galdator.WCF
             catch (SqlException ex)
             {
                 clsObjetRetour.OR_BOOLEEN = false;
-                test.Clear();
+                lstNatureActeur.Clear();
                 var retour = new clsParnatureacteur();
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             catch (Exception ex)
             {
                 clsObjetRetour.OR_BOOLEEN = false;
-                test.Clear();
+                lstNatureActeur.Clear();
                 var retour = new clsParnatureacteur();
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             finally
             {
@@ -326,7 +324,7 @@ namespace Galdator.WCF
 
             // Only the first result goes back to the caller. After an exception the catches have
             // dropped the rolled-back successes, so it is the error; an empty request gets null.
-            return test.Count > 0 ? test[0] : null;
+            return lstNatureActeur.Count > 0 ? lstNatureActeur[0] : null;
         }
 
         /// <summary>
@@ -343,7 +341,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
-            List<clsParnatureacteur> test = new List<clsParnatureacteur>();
+            List<clsParnatureacteur> lstNatureActeur = new List<clsParnatureacteur>();
 
             System.Globalization.CultureInfo NewCulture = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = NewCulture;
@@ -360,8 +358,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    test.Add(retour);
-                    return test;
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur;
                 }
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -370,8 +368,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    test.Add(retour);
-                    return test;
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur;
                 }
 
             }
@@ -413,7 +411,7 @@ namespace Galdator.WCF
                                 retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 retour.clsResultat.SL_RESULTAT = "TRUE";
                                 retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                test.Add(retour);
+                                lstNatureActeur.Add(retour);
                             }
                         }
                         else
@@ -423,7 +421,7 @@ namespace Galdator.WCF
                             retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             retour.clsResultat.SL_RESULTAT = "FALSE";
                             retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            test.Add(retour);
+                            lstNatureActeur.Add(retour);
                         }
 
                     }
@@ -434,7 +432,7 @@ namespace Galdator.WCF
                         retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         retour.clsResultat.SL_RESULTAT = "FALSE";
                         retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        test.Add(retour);
+                        lstNatureActeur.Add(retour);
                     }
                     #endregion
                 }
@@ -446,7 +444,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             catch (Exception ex)
             {
@@ -454,7 +452,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             finally
             {
@@ -462,7 +460,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
 
-            return test;
+            return lstNatureActeur;
         }
 
         /// <summary>
@@ -479,7 +477,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
-            List<clsParnatureacteur> test = new List<clsParnatureacteur>();
+            List<clsParnatureacteur> lstNatureActeur = new List<clsParnatureacteur>();
 
             System.Globalization.CultureInfo NewCulture = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = NewCulture;
@@ -495,8 +493,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    test.Add(retour);
-                    return test;
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur;
                 }
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -505,8 +503,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    test.Add(retour);
-                    return test;
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur;
                 }
 
             }
@@ -545,7 +543,7 @@ namespace Galdator.WCF
                                 retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 retour.clsResultat.SL_RESULTAT = "TRUE";
                                 retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                test.Add(retour);
+                                lstNatureActeur.Add(retour);
                             }
                         }
                         else
@@ -555,7 +553,7 @@ namespace Galdator.WCF
                             retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             retour.clsResultat.SL_RESULTAT = "FALSE";
                             retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            test.Add(retour);
+                            lstNatureActeur.Add(retour);
                         }
 
                     }
@@ -566,7 +564,7 @@ namespace Galdator.WCF
                         retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         retour.clsResultat.SL_RESULTAT = "FALSE";
                         retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        test.Add(retour);
+                        lstNatureActeur.Add(retour);
                     }
                     #endregion
                 }
@@ -578,7 +576,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             catch (Exception ex)
             {
@@ -586,7 +584,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             finally
             {
@@ -594,7 +592,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
 
-            return test;
+            return lstNatureActeur;
         }
 
         /// <summary>
@@ -611,7 +609,7 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
-            List<clsParnatureacteur> test = new List<clsParnatureacteur>();
+            List<clsParnatureacteur> lstNatureActeur = new List<clsParnatureacteur>();
 
             System.Globalization.CultureInfo NewCulture = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = NewCulture;
@@ -627,8 +625,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    test.Add(retour);
-                    return test;
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur;
                 }
                 if (string.IsNullOrEmpty(item.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -637,8 +635,8 @@ namespace Galdator.WCF
                     retour.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     retour.clsResultat.SL_RESULTAT = "FALSE";
                     retour.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    test.Add(retour);
-                    return test;
+                    lstNatureActeur.Add(retour);
+                    return lstNatureActeur;
                 }
 
             }
@@ -678,7 +676,7 @@ namespace Galdator.WCF
                                 retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 retour.clsResultat.SL_RESULTAT = "TRUE";
                                 retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                test.Add(retour);
+                                lstNatureActeur.Add(retour);
                             }
                         }
                         else
@@ -688,7 +686,7 @@ namespace Galdator.WCF
                             retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             retour.clsResultat.SL_RESULTAT = "FALSE";
                             retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            test.Add(retour);
+                            lstNatureActeur.Add(retour);
                         }
 
                     }
@@ -699,7 +697,7 @@ namespace Galdator.WCF
                         retour.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         retour.clsResultat.SL_RESULTAT = "FALSE";
                         retour.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        test.Add(retour);
+                        lstNatureActeur.Add(retour);
                     }
                     #endregion
                 }
@@ -711,7 +709,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             catch (Exception ex)
             {
@@ -719,7 +717,7 @@ namespace Galdator.WCF
                 retour.clsResultat = new clsResultat();
                 retour.clsResultat.SL_RESULTAT = "FALSE";
                 retour.clsResultat.SL_MESSAGE = ex.Message;
-                test.Add(retour);
+                lstNatureActeur.Add(retour);
             }
             finally
             {
@@ -727,7 +725,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
 
-            return test;
+            return lstNatureActeur;
         }
 
         #endregion
