@@ -213,13 +213,13 @@ namespace Galdator.WCF
                         {
                             // Detail lines are inserted in the order received, each linked to the
                             // number returned for the header, not to any code the client sent.
-                            foreach (var lstFacturationdetailstock in Objet.clsFacturationdetailstocks)
+                            foreach (var ObjetFacturationdetailstock in Objet.clsFacturationdetailstocks)
                             {
                                 // Each detail must carry its own send object. A missing one aborts
                                 // the whole request even if earlier lines were valid: its entry goes
                                 // ahead of the earlier invoices' successes, so it is returned and the
                                 // finally rolls back.
-                                if (lstFacturationdetailstock.clsObjetEnvoi == null)
+                                if (ObjetFacturationdetailstock.clsObjetEnvoi == null)
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -229,7 +229,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.AN_CODEANTENNE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.AN_CODEANTENNE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -239,7 +239,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.clsObjetEnvoi.TYPEOPERATION))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.clsObjetEnvoi.TYPEOPERATION))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -249,7 +249,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.PR_CODEPRODUIT) && string.IsNullOrEmpty(lstFacturationdetailstock.LT_CODELOT))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.PR_CODEPRODUIT) && string.IsNullOrEmpty(ObjetFacturationdetailstock.LT_CODELOT))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -259,7 +259,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_QUANTITEENTREE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_QUANTITEENTREE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -269,7 +269,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_QUANTITESORTIE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_QUANTITESORTIE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -279,7 +279,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_PRIXUNITAIREACHAT))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_PRIXUNITAIREACHAT))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -289,7 +289,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_PRIXUNITAIREAVENTE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_PRIXUNITAIREAVENTE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -299,7 +299,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_STATUT))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_STATUT))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -309,7 +309,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_DATESAISIE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_DATESAISIE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -323,25 +323,25 @@ namespace Galdator.WCF
 
                                 
                                     clsFacturationdetailstock clsFacturationdetailstock = new clsFacturationdetailstock();
-                                    clsFacturationdetailstock.AN_CODEANTENNE = lstFacturationdetailstock.AN_CODEANTENNE;
-                                    clsFacturationdetailstock.FS_CODEFACTURATIONDETAILSTOCK = lstFacturationdetailstock.FS_CODEFACTURATIONDETAILSTOCK;
+                                    clsFacturationdetailstock.AN_CODEANTENNE = ObjetFacturationdetailstock.AN_CODEANTENNE;
+                                    clsFacturationdetailstock.FS_CODEFACTURATIONDETAILSTOCK = ObjetFacturationdetailstock.FS_CODEFACTURATIONDETAILSTOCK;
                                     // The link to the header comes from the header write, so the
                                     // client value for FA_CODEFACTURATION on detail lines is
                                     // ignored.
                                     clsFacturationdetailstock.FA_CODEFACTURATION = NumeroFacture;
-                                    clsFacturationdetailstock.PR_CODEPRODUIT = lstFacturationdetailstock.PR_CODEPRODUIT;
-                                    clsFacturationdetailstock.LT_CODELOT = lstFacturationdetailstock.LT_CODELOT;
+                                    clsFacturationdetailstock.PR_CODEPRODUIT = ObjetFacturationdetailstock.PR_CODEPRODUIT;
+                                    clsFacturationdetailstock.LT_CODELOT = ObjetFacturationdetailstock.LT_CODELOT;
                                     // int.Parse accepts no decimals. A quantity such as "2,5"
                                     // throws and rolls back the whole request.
-                                    clsFacturationdetailstock.FS_QUANTITEENTREE = int.Parse(lstFacturationdetailstock.FS_QUANTITEENTREE);
-                                    clsFacturationdetailstock.FS_QUANTITESORTIE = int.Parse(lstFacturationdetailstock.FS_QUANTITESORTIE);
+                                    clsFacturationdetailstock.FS_QUANTITEENTREE = int.Parse(ObjetFacturationdetailstock.FS_QUANTITEENTREE);
+                                    clsFacturationdetailstock.FS_QUANTITESORTIE = int.Parse(ObjetFacturationdetailstock.FS_QUANTITESORTIE);
                                     // Parsed under fr-FR, so "1500,75" gives 1500.75.
-                                    clsFacturationdetailstock.FS_PRIXUNITAIREACHAT = double.Parse(lstFacturationdetailstock.FS_PRIXUNITAIREACHAT);
-                                    clsFacturationdetailstock.FS_PRIXUNITAIREAVENTE = double.Parse(lstFacturationdetailstock.FS_PRIXUNITAIREAVENTE);
-                                    clsFacturationdetailstock.FS_STATUT = lstFacturationdetailstock.FS_STATUT;
+                                    clsFacturationdetailstock.FS_PRIXUNITAIREACHAT = double.Parse(ObjetFacturationdetailstock.FS_PRIXUNITAIREACHAT);
+                                    clsFacturationdetailstock.FS_PRIXUNITAIREAVENTE = double.Parse(ObjetFacturationdetailstock.FS_PRIXUNITAIREAVENTE);
+                                    clsFacturationdetailstock.FS_STATUT = ObjetFacturationdetailstock.FS_STATUT;
                                     // Parsed day first under fr-FR.
-                                    clsFacturationdetailstock.FS_DATESAISIE = DateTime.Parse(lstFacturationdetailstock.FS_DATESAISIE);
-                                    clsFacturationdetailstock.TYPEOPERATION = lstFacturationdetailstock.clsObjetEnvoi.TYPEOPERATION; 
+                                    clsFacturationdetailstock.FS_DATESAISIE = DateTime.Parse(ObjetFacturationdetailstock.FS_DATESAISIE);
+                                    clsFacturationdetailstock.TYPEOPERATION = ObjetFacturationdetailstock.clsObjetEnvoi.TYPEOPERATION; 
                                 
                                     //Déclaration des paramettres 
                                     Galdator.WSBLL.clsFacturationdetailstockWSBLL clsFacturationdetailstockWSBLL = new Galdator.WSBLL.clsFacturationdetailstockWSBLL();
@@ -372,12 +372,12 @@ namespace Galdator.WCF
                             clsFacturationreglementdetail.AG_CODEAGENT = Objet.AG_CODEAGENT;
                             clsFacturationreglementdetail.FR_DATEPIECE = clsFacturation.FA_DATEFACTURATION;
                             clsFacturationreglementdetail.FR_DATESAISIE = clsFacturation.FA_DATEFACTURATION;
-                            foreach (var lstFacturationReglementDetail in Objet.clsFacturationreglementdetails)
+                            foreach (var ObjetFacturationReglementDetail in Objet.clsFacturationreglementdetails)
                             {
                                 // The same rule applies here: each payment line carries its own
                                 // send object, and any missing field aborts the request through
                                 // the finally block.
-                                if (lstFacturationReglementDetail.clsObjetEnvoi == null)
+                                if (ObjetFacturationReglementDetail.clsObjetEnvoi == null)
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -387,7 +387,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.AN_CODEANTENNE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.AN_CODEANTENNE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -397,7 +397,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.clsObjetEnvoi.TYPEOPERATION))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.clsObjetEnvoi.TYPEOPERATION))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -407,7 +407,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.AG_CODEAGENT))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.AG_CODEAGENT))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -417,7 +417,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.TO_CODETYPESCHEMACOMPTABLE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.TO_CODETYPESCHEMACOMPTABLE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -427,7 +427,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_NUMEROPIECE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_NUMEROPIECE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -437,7 +437,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_NUMEROSEQUENCE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_NUMEROSEQUENCE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -447,7 +447,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_DATEPIECE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_DATEPIECE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -457,7 +457,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_DATESAISIE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_DATESAISIE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -467,7 +467,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -477,7 +477,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_ANNULER))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_ANNULER))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -487,7 +487,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_MONTANTCREDIT))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_MONTANTCREDIT))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -497,7 +497,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_MONTANTDEBIT))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_MONTANTDEBIT))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -507,7 +507,7 @@ namespace Galdator.WCF
                                     Lienservice.Insert(0, clsFacturation1);
                                     return Lienservice[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.CO_CODECOMPTE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.CO_CODECOMPTE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
@@ -519,31 +519,31 @@ namespace Galdator.WCF
                                 }
                                 
                                     clsFacturationreglementdetail = new clsFacturationreglementdetail();
-                                    clsFacturationreglementdetail.AN_CODEANTENNE = lstFacturationReglementDetail.AN_CODEANTENNE;
-                                    clsFacturationreglementdetail.FR_CODEFACTURATIONREGLEMENTDETAIL = lstFacturationReglementDetail.FR_CODEFACTURATIONREGLEMENTDETAIL;
+                                    clsFacturationreglementdetail.AN_CODEANTENNE = ObjetFacturationReglementDetail.AN_CODEANTENNE;
+                                    clsFacturationreglementdetail.FR_CODEFACTURATIONREGLEMENTDETAIL = ObjetFacturationReglementDetail.FR_CODEFACTURATIONREGLEMENTDETAIL;
                                     // Payment lines are also linked to the number returned for the
                                     // header.
                                     clsFacturationreglementdetail.FA_CODEFACTURATION = NumeroFacture;
-                                    clsFacturationreglementdetail.MR_CODEMODEREGLEMENT = lstFacturationReglementDetail.MR_CODEMODEREGLEMENT;
-                                    clsFacturationreglementdetail.AG_CODEAGENT = lstFacturationReglementDetail.AG_CODEAGENT;
-                                    clsFacturationreglementdetail.AC_CODEACTEUR = lstFacturationReglementDetail.AC_CODEACTEUR;
-                                    clsFacturationreglementdetail.TO_CODETYPESCHEMACOMPTABLE = lstFacturationReglementDetail.TO_CODETYPESCHEMACOMPTABLE;
-                                    clsFacturationreglementdetail.SI_CODESITE = lstFacturationReglementDetail.SI_CODESITE;
-                                    clsFacturationreglementdetail.LT_CODELOT = lstFacturationReglementDetail.LT_CODELOT;
-                                    clsFacturationreglementdetail.FR_NUMEROPIECE = lstFacturationReglementDetail.FR_NUMEROPIECE;
-                                    clsFacturationreglementdetail.FR_NUMEROSEQUENCE = lstFacturationReglementDetail.FR_NUMEROSEQUENCE;
+                                    clsFacturationreglementdetail.MR_CODEMODEREGLEMENT = ObjetFacturationReglementDetail.MR_CODEMODEREGLEMENT;
+                                    clsFacturationreglementdetail.AG_CODEAGENT = ObjetFacturationReglementDetail.AG_CODEAGENT;
+                                    clsFacturationreglementdetail.AC_CODEACTEUR = ObjetFacturationReglementDetail.AC_CODEACTEUR;
+                                    clsFacturationreglementdetail.TO_CODETYPESCHEMACOMPTABLE = ObjetFacturationReglementDetail.TO_CODETYPESCHEMACOMPTABLE;
+                                    clsFacturationreglementdetail.SI_CODESITE = ObjetFacturationReglementDetail.SI_CODESITE;
+                                    clsFacturationreglementdetail.LT_CODELOT = ObjetFacturationReglementDetail.LT_CODELOT;
+                                    clsFacturationreglementdetail.FR_NUMEROPIECE = ObjetFacturationReglementDetail.FR_NUMEROPIECE;
+                                    clsFacturationreglementdetail.FR_NUMEROSEQUENCE = ObjetFacturationReglementDetail.FR_NUMEROSEQUENCE;
                                     // Both dates are read day first.
-                                    clsFacturationreglementdetail.FR_DATEPIECE = DateTime.Parse(lstFacturationReglementDetail.FR_DATEPIECE);
-                                    clsFacturationreglementdetail.FR_DATESAISIE = DateTime.Parse(lstFacturationReglementDetail.FR_DATESAISIE);
-                                    clsFacturationreglementdetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL = lstFacturationReglementDetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL;
-                                    clsFacturationreglementdetail.FR_REFERENCEFACTURATIONREGLEMENTDETAIL = lstFacturationReglementDetail.FR_REFERENCEFACTURATIONREGLEMENTDETAIL;
+                                    clsFacturationreglementdetail.FR_DATEPIECE = DateTime.Parse(ObjetFacturationReglementDetail.FR_DATEPIECE);
+                                    clsFacturationreglementdetail.FR_DATESAISIE = DateTime.Parse(ObjetFacturationReglementDetail.FR_DATESAISIE);
+                                    clsFacturationreglementdetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL = ObjetFacturationReglementDetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL;
+                                    clsFacturationreglementdetail.FR_REFERENCEFACTURATIONREGLEMENTDETAIL = ObjetFacturationReglementDetail.FR_REFERENCEFACTURATIONREGLEMENTDETAIL;
                                     // Amounts are parsed under fr-FR with a decimal comma.
-                                    clsFacturationreglementdetail.FR_MONTANTCREDIT = double.Parse(lstFacturationReglementDetail.FR_MONTANTCREDIT);
-                                    clsFacturationreglementdetail.FR_MONTANTDEBIT = double.Parse(lstFacturationReglementDetail.FR_MONTANTDEBIT);
-                                    clsFacturationreglementdetail.FR_ANNULER = lstFacturationReglementDetail.FR_ANNULER;
-                                    clsFacturationreglementdetail.FR_REMETTANT = lstFacturationReglementDetail.FR_REMETTANT;
-                                    clsFacturationreglementdetail.TYPEOPERATION = lstFacturationReglementDetail.clsObjetEnvoi.TYPEOPERATION;
-                                    clsFacturationreglementdetail.CO_CODECOMPTE = lstFacturationReglementDetail.CO_CODECOMPTE;
+                                    clsFacturationreglementdetail.FR_MONTANTCREDIT = double.Parse(ObjetFacturationReglementDetail.FR_MONTANTCREDIT);
+                                    clsFacturationreglementdetail.FR_MONTANTDEBIT = double.Parse(ObjetFacturationReglementDetail.FR_MONTANTDEBIT);
+                                    clsFacturationreglementdetail.FR_ANNULER = ObjetFacturationReglementDetail.FR_ANNULER;
+                                    clsFacturationreglementdetail.FR_REMETTANT = ObjetFacturationReglementDetail.FR_REMETTANT;
+                                    clsFacturationreglementdetail.TYPEOPERATION = ObjetFacturationReglementDetail.clsObjetEnvoi.TYPEOPERATION;
+                                    clsFacturationreglementdetail.CO_CODECOMPTE = ObjetFacturationReglementDetail.CO_CODECOMPTE;
 
                                     //Déclaration des paramettres 
                                     Galdator.WSBLL.clsFacturationreglementdetailWSBLL clsFacturationreglementdetailWSBLL = new Galdator.WSBLL.clsFacturationreglementdetailWSBLL();
