@@ -305,7 +305,6 @@ namespace Galdator.WCF
                 foreach (var Objet in Objets)
                 {
                     clsObjetEnvoi = new clsObjetEnvoi();
-                    var clsFacturaReglementWSBLL = new clsFacturationWSBLL();
                     var _Objet = new Galdator.BOJ.clsFacturationreglementdetail();
                     _Objet.AN_CODEANTENNE = Objet.AN_CODEANTENNE;
                     _Objet.FR_CODEFACTURATIONREGLEMENTDETAIL = Objet.FR_CODEFACTURATIONREGLEMENTDETAIL;
