@@ -424,7 +424,6 @@ namespace Galdator.WCF
                     #region Remplissage variables
 
                     vObjEnvoi = new BOJ.clsObjetEnvoi();
-                    var cls = new clsFacturationWSBLL();
                     // Création objet
                     var pmObjFacturationreglementdetail = new Galdator.BOJ.clsFacturationreglementdetail();
                     // Remplissage objet avec param
@@ -442,8 +441,8 @@ namespace Galdator.WCF
                     #endregion Remplissage variables
 
                     #region Accès BLL
-                    var cls1 = new clsFacturationreglementdetailWSBLL();
-                    vvMsgRetour.SetValue(true, cls1.pvgExtourne(clsDonnee,pmObjFacturationreglementdetail), "Opération effectuée avec succès !!!");
+                    var cls = new clsFacturationreglementdetailWSBLL();
+                    vvMsgRetour.SetValue(true, cls.pvgExtourne(clsDonnee,pmObjFacturationreglementdetail), "Opération effectuée avec succès !!!");
 
                     #endregion Accès BLL
 
