@@ -40,8 +40,8 @@ namespace Galdator.WCF
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
 
-            //Déclaration de la liste d'objet des services
-            List<Galdator.DTO.clsFacturation> Lienservice = new List<Galdator.DTO.clsFacturation>();
+            //Déclaration de la liste des résultats
+            List<Galdator.DTO.clsFacturation> listeResultat = new List<Galdator.DTO.clsFacturation>();
 
            //On change de culture
             System.Globalization.CultureInfo cultureinfo = new System.Globalization.CultureInfo("fr-FR");
@@ -67,8 +67,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -77,8 +77,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }else if (string.IsNullOrEmpty(Objet.FA_CODEFACTURATION) && (Objet.clsObjetEnvoi.TYPEOPERATION == "1" || Objet.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
@@ -86,8 +86,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FA_CODEFACTURATION ";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.NF_CODENATUREFACTURATION) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -96,8 +96,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NF_CODENATUREFACTURATION";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.AN_CODEANTENNE) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -106,8 +106,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.FA_LIBELLEFACTURATION) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -116,8 +116,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FA_LIBELLEFACTURATION";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.AG_CODEAGENT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -126,8 +126,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AG_CODEAGENT";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.MONTANTVERSEMENT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -136,8 +136,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! MONTANTVERSEMENT";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.FA_DATEFACTURATION) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -146,8 +146,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FA_DATEFACTURATION";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.FA_STATUT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -156,8 +156,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FA_STATUT  ";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
             }
 
@@ -226,8 +226,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.AN_CODEANTENNE))
                                 {
@@ -236,8 +236,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.clsObjetEnvoi.TYPEOPERATION))
                                 {
@@ -246,8 +246,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.PR_CODEPRODUIT) && string.IsNullOrEmpty(ObjetFacturationdetailstock.LT_CODELOT))
                                 {
@@ -256,8 +256,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! PR_CODEPRODUIT ou LT_CODELOT";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_QUANTITEENTREE))
                                 {
@@ -266,8 +266,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_QUANTITEENTREE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_QUANTITESORTIE))
                                 {
@@ -276,8 +276,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_QUANTITESORTIE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_PRIXUNITAIREACHAT))
                                 {
@@ -286,8 +286,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_PRIXUNITAIREACHAT";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_PRIXUNITAIREAVENTE))
                                 {
@@ -296,8 +296,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_PRIXUNITAIREAVENTE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_STATUT))
                                 {
@@ -306,8 +306,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_STATUT";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_DATESAISIE))
                                 {
@@ -316,8 +316,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_DATESAISIE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
 
 
@@ -384,8 +384,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.AN_CODEANTENNE))
                                 {
@@ -394,8 +394,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.clsObjetEnvoi.TYPEOPERATION))
                                 {
@@ -404,8 +404,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.AG_CODEAGENT))
                                 {
@@ -414,8 +414,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AG_CODEAGENT";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.TO_CODETYPESCHEMACOMPTABLE))
                                 {
@@ -424,8 +424,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TO_CODETYPESCHEMACOMPTABLE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_NUMEROPIECE))
                                 {
@@ -434,8 +434,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_NUMEROPIECE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_NUMEROSEQUENCE))
                                 {
@@ -444,8 +444,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_NUMEROSEQUENCE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_DATEPIECE))
                                 {
@@ -454,8 +454,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_DATEPIECE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_DATESAISIE))
                                 {
@@ -464,8 +464,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_DATESAISIE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL))
                                 {
@@ -474,8 +474,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_LIBELLEFACTURATIONREGLEMENTDETAIL";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_ANNULER))
                                 {
@@ -484,8 +484,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_ANNULER";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_MONTANTCREDIT))
                                 {
@@ -494,8 +494,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_MONTANTCREDIT";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_MONTANTDEBIT))
                                 {
@@ -504,8 +504,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_MONTANTDEBIT";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.CO_CODECOMPTE))
                                 {
@@ -514,8 +514,8 @@ namespace Galdator.WCF
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! CO_CODECOMPTE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 
                                     clsFacturationreglementdetail = new clsFacturationreglementdetail();
@@ -610,7 +610,7 @@ namespace Galdator.WCF
                         clsFacturation2.clsResultat.SL_RESULTAT = "TRUE";
                         clsFacturation2.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
                         // One entry is added per successfully processed invoice, in request order.
-                        Lienservice.Add(clsFacturation2);
+                        listeResultat.Add(clsFacturation2);
 
                     }
 
@@ -622,7 +622,7 @@ namespace Galdator.WCF
             catch (SqlException ex)
             {
                 clsObjetRetour.OR_BOOLEEN = false;
-                Lienservice.Clear();
+                listeResultat.Clear();
                 // The more specific SqlException is caught first. Both handlers build the same
                 // result, with the database message passed through and no SL_CODEMESSAGE set.
                 Galdator.DTO.clsFacturation clsFacturation = new Galdator.DTO.clsFacturation();
@@ -631,19 +631,19 @@ namespace Galdator.WCF
                 clsFacturation.clsResultat.SL_MESSAGE = ex.Message;
                 // The success entries of the invoices before were cleared with their rollback, so
                 // this entry is first.
-                Lienservice.Add(clsFacturation);
+                listeResultat.Add(clsFacturation);
                 
             }
             catch (Exception ex)
             {
                 clsObjetRetour.OR_BOOLEEN = false;
-                Lienservice.Clear();
+                listeResultat.Clear();
                 // Catches parse failures such as a quantity or date the fr-FR culture cannot read.
                 Galdator.DTO.clsFacturation clsFacturation = new Galdator.DTO.clsFacturation();
                 clsFacturation.clsResultat = new Galdator.DTO.Common.clsResultat();
                 clsFacturation.clsResultat.SL_RESULTAT = "FALSE";
                 clsFacturation.clsResultat.SL_MESSAGE = ex.Message;
-                Lienservice.Add(clsFacturation);
+                listeResultat.Add(clsFacturation);
                 
             }
             finally
@@ -652,7 +652,7 @@ namespace Galdator.WCF
                 // because finally executes on return. Those returns put a FALSE entry first, so
                 // everything already written in this call goes through the failure path below,
                 // including an invoice header whose detail lines failed validation.
-                if (Lienservice.Count > 0 && Lienservice[0].clsResultat.SL_RESULTAT == "FALSE")
+                if (listeResultat.Count > 0 && listeResultat[0].clsResultat.SL_RESULTAT == "FALSE")
                 {
                     // Only the first entry in the list decides the outcome. An error always goes
                     // first, ahead of the success entries of the invoices before it.
@@ -667,7 +667,7 @@ namespace Galdator.WCF
             // The caller always receives only the first entry (none for an empty request). With
             // several invoices in one request, the results of the second and later ones are built
             // but never returned.
-            return Lienservice.Count > 0 ? Lienservice[0] : null;
+            return listeResultat.Count > 0 ? listeResultat[0] : null;
 
         }
 
