@@ -576,12 +576,12 @@ namespace Galdator.WCF
                                 // the loop. Every field not overwritten below (antenna, agent,
                                 // account, dates, label) comes from that last line. If the list
                                 // was empty, it is the object filled from the invoice's header.
-                                Galdator.WSBLL.clsFacturationreglementdetailWSBLL clsFacturationreglementdetailWSBLL1 = new Galdator.WSBLL.clsFacturationreglementdetailWSBLL();
+                                Galdator.WSBLL.clsFacturationreglementdetailWSBLL clsFacturationreglementdetailWSBLLVersement = new Galdator.WSBLL.clsFacturationreglementdetailWSBLL();
                                 // The down payment gets its own freshly incremented piece number,
                                 // separate from the one shared by the loop lines. If there were
                                 // three payment lines, they share one number and the down payment
                                 // takes the next one.
-                                strFRNUMEROPIECE = clsFacturationreglementdetailWSBLL1.pvgIncrementmvts(clsDonnee, clsFacturationreglementdetail);
+                                strFRNUMEROPIECE = clsFacturationreglementdetailWSBLLVersement.pvgIncrementmvts(clsDonnee, clsFacturationreglementdetail);
                                 IntTrouverPourFRNUMEROPIECE = 1;
                                 clsFacturationreglementdetail.FR_NUMEROPIECE = strFRNUMEROPIECE;
                                 // The payment mode comes from the current invoice, not from the
@@ -592,7 +592,7 @@ namespace Galdator.WCF
                                 // last line's debit was.
                                 clsFacturationreglementdetail.FR_MONTANTDEBIT = 0;
                                 // This call replaces the result of the last pvgMiseajour.
-                                strResultat = clsFacturationreglementdetailWSBLL1.pvgMiseajourVersement(clsDonnee, clsFacturationreglementdetail, clsObjetEnvoi);
+                                strResultat = clsFacturationreglementdetailWSBLLVersement.pvgMiseajourVersement(clsDonnee, clsFacturationreglementdetail, clsObjetEnvoi);
 
                             }
                         }
@@ -600,17 +600,17 @@ namespace Galdator.WCF
 
 
                         //RESULTAT FINAL POUR L'APPLIC
-                        Galdator.DTO.clsFacturation clsFacturation2 = new Galdator.DTO.clsFacturation();
-                        clsFacturation2.clsResultat = new Galdator.DTO.Common.clsResultat();
+                        Galdator.DTO.clsFacturation clsFacturationResultat = new Galdator.DTO.clsFacturation();
+                        clsFacturationResultat.clsResultat = new Galdator.DTO.Common.clsResultat();
                         // The code reported to the client is the invoice number, with or without
                         // payment lines.
-                        clsFacturation2.FA_CODEFACTURATION = NumeroFacture;
+                        clsFacturationResultat.FA_CODEFACTURATION = NumeroFacture;
                         // SUCCESS is set only here. Failures carry either GNE0001 or no code.
-                        clsFacturation2.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        clsFacturation2.clsResultat.SL_RESULTAT = "TRUE";
-                        clsFacturation2.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        clsFacturationResultat.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        clsFacturationResultat.clsResultat.SL_RESULTAT = "TRUE";
+                        clsFacturationResultat.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
                         // One entry is added per successfully processed invoice, in request order.
-                        listeResultat.Add(clsFacturation2);
+                        listeResultat.Add(clsFacturationResultat);
 
                     }
 
