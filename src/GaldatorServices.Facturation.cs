@@ -5,7 +5,6 @@ using System.CodeDom;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data.SqlClient;
-using System.Runtime.Remoting.Services;
 using System.Security.Cryptography;
 using System.Web;
 
