@@ -305,36 +305,36 @@ namespace Galdator.WCF
                 foreach (var Objet in Objets)
                 {
                     clsObjetEnvoi = new clsObjetEnvoi();
-                    var _Objet = new Galdator.BOJ.clsFacturationreglementdetail();
-                    _Objet.AN_CODEANTENNE = Objet.AN_CODEANTENNE;
-                    _Objet.FR_CODEFACTURATIONREGLEMENTDETAIL = Objet.FR_CODEFACTURATIONREGLEMENTDETAIL;
-                    _Objet.FA_CODEFACTURATION = Objet.FA_CODEFACTURATION;
-                    _Objet.MR_CODEMODEREGLEMENT = Objet.MR_CODEMODEREGLEMENT;
-                    _Objet.AG_CODEAGENT = Objet.AG_CODEAGENT;
-                    _Objet.AC_CODEACTEUR = Objet.AC_CODEACTEUR;
-                    _Objet.TO_CODETYPESCHEMACOMPTABLE = Objet.TO_CODETYPESCHEMACOMPTABLE;
-                    _Objet.SI_CODESITE = Objet.SI_CODESITE;
-                    _Objet.LT_CODELOT = Objet.LT_CODELOT;
-                    _Objet.FR_NUMEROPIECE = Objet.FR_NUMEROPIECE;
-                    _Objet.FR_NUMEROSEQUENCE = Objet.FR_NUMEROSEQUENCE;
-                    _Objet.FR_DATEPIECE = DateTime.Parse(Objet.FR_DATEPIECE);
-                    _Objet.FR_DATESAISIE = DateTime.Parse(Objet.FR_DATESAISIE);
-                    _Objet.FR_LIBELLEFACTURATIONREGLEMENTDETAIL = Objet.FR_LIBELLEFACTURATIONREGLEMENTDETAIL;
-                    _Objet.FR_REFERENCEFACTURATIONREGLEMENTDETAIL = Objet.FR_REFERENCEFACTURATIONREGLEMENTDETAIL;
-                    _Objet.FR_MONTANTCREDIT = double.Parse(Objet.FR_MONTANTCREDIT);
-                    _Objet.FR_MONTANTDEBIT = double.Parse(Objet.FR_MONTANTDEBIT);
-                    _Objet.FR_ANNULER = Objet.FR_ANNULER;
-                    _Objet.FR_REMETTANT = Objet.FR_REMETTANT;
-                    _Objet.TYPEOPERATION = Objet.clsObjetEnvoi.TYPEOPERATION;
-                    _Objet.CO_CODECOMPTE = Objet.CO_CODECOMPTE;
+                    var ObjFacturationreglementdetail = new Galdator.BOJ.clsFacturationreglementdetail();
+                    ObjFacturationreglementdetail.AN_CODEANTENNE = Objet.AN_CODEANTENNE;
+                    ObjFacturationreglementdetail.FR_CODEFACTURATIONREGLEMENTDETAIL = Objet.FR_CODEFACTURATIONREGLEMENTDETAIL;
+                    ObjFacturationreglementdetail.FA_CODEFACTURATION = Objet.FA_CODEFACTURATION;
+                    ObjFacturationreglementdetail.MR_CODEMODEREGLEMENT = Objet.MR_CODEMODEREGLEMENT;
+                    ObjFacturationreglementdetail.AG_CODEAGENT = Objet.AG_CODEAGENT;
+                    ObjFacturationreglementdetail.AC_CODEACTEUR = Objet.AC_CODEACTEUR;
+                    ObjFacturationreglementdetail.TO_CODETYPESCHEMACOMPTABLE = Objet.TO_CODETYPESCHEMACOMPTABLE;
+                    ObjFacturationreglementdetail.SI_CODESITE = Objet.SI_CODESITE;
+                    ObjFacturationreglementdetail.LT_CODELOT = Objet.LT_CODELOT;
+                    ObjFacturationreglementdetail.FR_NUMEROPIECE = Objet.FR_NUMEROPIECE;
+                    ObjFacturationreglementdetail.FR_NUMEROSEQUENCE = Objet.FR_NUMEROSEQUENCE;
+                    ObjFacturationreglementdetail.FR_DATEPIECE = DateTime.Parse(Objet.FR_DATEPIECE);
+                    ObjFacturationreglementdetail.FR_DATESAISIE = DateTime.Parse(Objet.FR_DATESAISIE);
+                    ObjFacturationreglementdetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL = Objet.FR_LIBELLEFACTURATIONREGLEMENTDETAIL;
+                    ObjFacturationreglementdetail.FR_REFERENCEFACTURATIONREGLEMENTDETAIL = Objet.FR_REFERENCEFACTURATIONREGLEMENTDETAIL;
+                    ObjFacturationreglementdetail.FR_MONTANTCREDIT = double.Parse(Objet.FR_MONTANTCREDIT);
+                    ObjFacturationreglementdetail.FR_MONTANTDEBIT = double.Parse(Objet.FR_MONTANTDEBIT);
+                    ObjFacturationreglementdetail.FR_ANNULER = Objet.FR_ANNULER;
+                    ObjFacturationreglementdetail.FR_REMETTANT = Objet.FR_REMETTANT;
+                    ObjFacturationreglementdetail.TYPEOPERATION = Objet.clsObjetEnvoi.TYPEOPERATION;
+                    ObjFacturationreglementdetail.CO_CODECOMPTE = Objet.CO_CODECOMPTE;
                     var clsFacturationreglementdetailWSBLL = new clsFacturationreglementdetailWSBLL();
                     if (val == 0)
                     {
-                        numerofp = clsFacturationreglementdetailWSBLL.pvgIncrementmvts(clsDonnee, _Objet);
+                        numerofp = clsFacturationreglementdetailWSBLL.pvgIncrementmvts(clsDonnee, ObjFacturationreglementdetail);
                         val = 1;
                     }
-                    _Objet.FR_NUMEROPIECE = numerofp;
-                    clsObjetRetour.SetValue(true, clsFacturationreglementdetailWSBLL.pvgMiseajour(clsDonnee, _Objet, clsObjetEnvoi), "Opération effectuée avec succès !!!");
+                    ObjFacturationreglementdetail.FR_NUMEROPIECE = numerofp;
+                    clsObjetRetour.SetValue(true, clsFacturationreglementdetailWSBLL.pvgMiseajour(clsDonnee, ObjFacturationreglementdetail, clsObjetEnvoi), "Opération effectuée avec succès !!!");
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
                         var ObjResultat = new clsFacturationreglementdetail();
