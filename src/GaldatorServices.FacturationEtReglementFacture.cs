@@ -144,8 +144,8 @@ namespace Galdator.WCF
             List<clsFacturationreglementdetail> listeResultat = new List<clsFacturationreglementdetail>();
             CultureInfo culture = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = culture;
-            int val = 0;
-            String numerofp = "";
+            int IntTrouverPourFRNUMEROPIECE = 0;
+            String strFRNUMEROPIECE = "";
             foreach (var Objet in Objets)
             {
                 if (Objet.clsObjetEnvoi == null)
@@ -328,12 +328,12 @@ namespace Galdator.WCF
                     ObjFacturationreglementdetail.TYPEOPERATION = Objet.clsObjetEnvoi.TYPEOPERATION;
                     ObjFacturationreglementdetail.CO_CODECOMPTE = Objet.CO_CODECOMPTE;
                     var clsFacturationreglementdetailWSBLL = new clsFacturationreglementdetailWSBLL();
-                    if (val == 0)
+                    if (IntTrouverPourFRNUMEROPIECE == 0)
                     {
-                        numerofp = clsFacturationreglementdetailWSBLL.pvgIncrementmvts(clsDonnee, ObjFacturationreglementdetail);
-                        val = 1;
+                        strFRNUMEROPIECE = clsFacturationreglementdetailWSBLL.pvgIncrementmvts(clsDonnee, ObjFacturationreglementdetail);
+                        IntTrouverPourFRNUMEROPIECE = 1;
                     }
-                    ObjFacturationreglementdetail.FR_NUMEROPIECE = numerofp;
+                    ObjFacturationreglementdetail.FR_NUMEROPIECE = strFRNUMEROPIECE;
                     clsObjetRetour.SetValue(true, clsFacturationreglementdetailWSBLL.pvgMiseajour(clsDonnee, ObjFacturationreglementdetail, clsObjetEnvoi), "Opération effectuée avec succès !!!");
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
