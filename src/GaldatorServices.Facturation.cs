@@ -23,7 +23,7 @@ namespace Galdator.WCF
             clsFacturationreglementdetail clsFacturationreglementdetail = new clsFacturationreglementdetail();
             // The result of the last payment booking; the client is answered the invoice number.
             string strResultat = "";
-            //Objet d'envoi du constructeur NameValueCollection
+            //Objet d'envoi
             clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
             // Read on every call, so a change in the configuration takes effect without restarting
@@ -173,7 +173,7 @@ namespace Galdator.WCF
                 //Boucle pour chaque objets de type Facturation
                 foreach (var Objet in Objets)
                 {
-                    //Objet d'envoi du constructeur NameValueCollection
+                    //Objet d'envoi
                     clsObjetEnvoi = new clsObjetEnvoi();
 
                     // A new, empty send object replaces the configured one for each invoice. It is
