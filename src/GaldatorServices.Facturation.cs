@@ -5,7 +5,6 @@ using System.CodeDom;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data.SqlClient;
-using System.Runtime.Remoting.Services;
 using System.Security.Cryptography;
 using System.Web;
 
@@ -24,7 +23,7 @@ namespace Galdator.WCF
             clsFacturationreglementdetail clsFacturationreglementdetail = new clsFacturationreglementdetail();
             // The result of the last payment booking; the client is answered the invoice number.
             string strResultat = "";
-            //Objet d'envoi du constructeur NameValueCollection
+            //Objet d'envoi
             clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
             // Read on every call, so a change in the configuration takes effect without restarting
@@ -40,8 +39,8 @@ namespace Galdator.WCF
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
 
-            //Déclaration de la liste d'objet des services
-            List<Galdator.DTO.clsFacturation> Lienservice = new List<Galdator.DTO.clsFacturation>();
+            //Déclaration de la liste des résultats
+            List<Galdator.DTO.clsFacturation> listeResultat = new List<Galdator.DTO.clsFacturation>();
 
            //On change de culture
             System.Globalization.CultureInfo cultureinfo = new System.Globalization.CultureInfo("fr-FR");
@@ -67,8 +66,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.clsObjetEnvoi.TYPEOPERATION))
                 {
@@ -77,8 +76,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }else if (string.IsNullOrEmpty(Objet.FA_CODEFACTURATION) && (Objet.clsObjetEnvoi.TYPEOPERATION == "1" || Objet.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
@@ -86,8 +85,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FA_CODEFACTURATION ";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.NF_CODENATUREFACTURATION) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -96,8 +95,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NF_CODENATUREFACTURATION";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.AN_CODEANTENNE) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -106,8 +105,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.FA_LIBELLEFACTURATION) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -116,8 +115,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FA_LIBELLEFACTURATION";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.AG_CODEAGENT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -126,8 +125,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AG_CODEAGENT";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.MONTANTVERSEMENT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -136,8 +135,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! MONTANTVERSEMENT";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.FA_DATEFACTURATION) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -146,8 +145,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FA_DATEFACTURATION";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
                 else if (string.IsNullOrEmpty(Objet.FA_STATUT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -156,8 +155,8 @@ namespace Galdator.WCF
                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FA_STATUT  ";
-                    Lienservice.Add(clsFacturation1);
-                    return Lienservice[0];
+                    listeResultat.Add(clsFacturation1);
+                    return listeResultat[0];
                 }
             }
 
@@ -174,7 +173,7 @@ namespace Galdator.WCF
                 //Boucle pour chaque objets de type Facturation
                 foreach (var Objet in Objets)
                 {
-                    //Objet d'envoi du constructeur NameValueCollection
+                    //Objet d'envoi
                     clsObjetEnvoi = new clsObjetEnvoi();
 
                     // A new, empty send object replaces the configured one for each invoice. It is
@@ -213,135 +212,135 @@ namespace Galdator.WCF
                         {
                             // Detail lines are inserted in the order received, each linked to the
                             // number returned for the header, not to any code the client sent.
-                            foreach (var lstFacturationdetailstock in Objet.clsFacturationdetailstocks)
+                            foreach (var ObjetFacturationdetailstock in Objet.clsFacturationdetailstocks)
                             {
                                 // Each detail must carry its own send object. A missing one aborts
                                 // the whole request even if earlier lines were valid: its entry goes
                                 // ahead of the earlier invoices' successes, so it is returned and the
                                 // finally rolls back.
-                                if (lstFacturationdetailstock.clsObjetEnvoi == null)
+                                if (ObjetFacturationdetailstock.clsObjetEnvoi == null)
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.AN_CODEANTENNE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.AN_CODEANTENNE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.clsObjetEnvoi.TYPEOPERATION))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.clsObjetEnvoi.TYPEOPERATION))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.PR_CODEPRODUIT) && string.IsNullOrEmpty(lstFacturationdetailstock.LT_CODELOT))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.PR_CODEPRODUIT) && string.IsNullOrEmpty(ObjetFacturationdetailstock.LT_CODELOT))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! PR_CODEPRODUIT ou LT_CODELOT";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_QUANTITEENTREE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_QUANTITEENTREE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_QUANTITEENTREE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_QUANTITESORTIE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_QUANTITESORTIE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_QUANTITESORTIE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_PRIXUNITAIREACHAT))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_PRIXUNITAIREACHAT))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_PRIXUNITAIREACHAT";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_PRIXUNITAIREAVENTE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_PRIXUNITAIREAVENTE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_PRIXUNITAIREAVENTE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_STATUT))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_STATUT))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_STATUT";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationdetailstock.FS_DATESAISIE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationdetailstock.FS_DATESAISIE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FS_DATESAISIE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
 
 
                                 
                                     clsFacturationdetailstock clsFacturationdetailstock = new clsFacturationdetailstock();
-                                    clsFacturationdetailstock.AN_CODEANTENNE = lstFacturationdetailstock.AN_CODEANTENNE;
-                                    clsFacturationdetailstock.FS_CODEFACTURATIONDETAILSTOCK = lstFacturationdetailstock.FS_CODEFACTURATIONDETAILSTOCK;
+                                    clsFacturationdetailstock.AN_CODEANTENNE = ObjetFacturationdetailstock.AN_CODEANTENNE;
+                                    clsFacturationdetailstock.FS_CODEFACTURATIONDETAILSTOCK = ObjetFacturationdetailstock.FS_CODEFACTURATIONDETAILSTOCK;
                                     // The link to the header comes from the header write, so the
                                     // client value for FA_CODEFACTURATION on detail lines is
                                     // ignored.
                                     clsFacturationdetailstock.FA_CODEFACTURATION = NumeroFacture;
-                                    clsFacturationdetailstock.PR_CODEPRODUIT = lstFacturationdetailstock.PR_CODEPRODUIT;
-                                    clsFacturationdetailstock.LT_CODELOT = lstFacturationdetailstock.LT_CODELOT;
+                                    clsFacturationdetailstock.PR_CODEPRODUIT = ObjetFacturationdetailstock.PR_CODEPRODUIT;
+                                    clsFacturationdetailstock.LT_CODELOT = ObjetFacturationdetailstock.LT_CODELOT;
                                     // int.Parse accepts no decimals. A quantity such as "2,5"
                                     // throws and rolls back the whole request.
-                                    clsFacturationdetailstock.FS_QUANTITEENTREE = int.Parse(lstFacturationdetailstock.FS_QUANTITEENTREE);
-                                    clsFacturationdetailstock.FS_QUANTITESORTIE = int.Parse(lstFacturationdetailstock.FS_QUANTITESORTIE);
+                                    clsFacturationdetailstock.FS_QUANTITEENTREE = int.Parse(ObjetFacturationdetailstock.FS_QUANTITEENTREE);
+                                    clsFacturationdetailstock.FS_QUANTITESORTIE = int.Parse(ObjetFacturationdetailstock.FS_QUANTITESORTIE);
                                     // Parsed under fr-FR, so "1500,75" gives 1500.75.
-                                    clsFacturationdetailstock.FS_PRIXUNITAIREACHAT = double.Parse(lstFacturationdetailstock.FS_PRIXUNITAIREACHAT);
-                                    clsFacturationdetailstock.FS_PRIXUNITAIREAVENTE = double.Parse(lstFacturationdetailstock.FS_PRIXUNITAIREAVENTE);
-                                    clsFacturationdetailstock.FS_STATUT = lstFacturationdetailstock.FS_STATUT;
+                                    clsFacturationdetailstock.FS_PRIXUNITAIREACHAT = double.Parse(ObjetFacturationdetailstock.FS_PRIXUNITAIREACHAT);
+                                    clsFacturationdetailstock.FS_PRIXUNITAIREAVENTE = double.Parse(ObjetFacturationdetailstock.FS_PRIXUNITAIREAVENTE);
+                                    clsFacturationdetailstock.FS_STATUT = ObjetFacturationdetailstock.FS_STATUT;
                                     // Parsed day first under fr-FR.
-                                    clsFacturationdetailstock.FS_DATESAISIE = DateTime.Parse(lstFacturationdetailstock.FS_DATESAISIE);
-                                    clsFacturationdetailstock.TYPEOPERATION = lstFacturationdetailstock.clsObjetEnvoi.TYPEOPERATION; 
+                                    clsFacturationdetailstock.FS_DATESAISIE = DateTime.Parse(ObjetFacturationdetailstock.FS_DATESAISIE);
+                                    clsFacturationdetailstock.TYPEOPERATION = ObjetFacturationdetailstock.clsObjetEnvoi.TYPEOPERATION; 
                                 
                                     //Déclaration des paramettres 
                                     Galdator.WSBLL.clsFacturationdetailstockWSBLL clsFacturationdetailstockWSBLL = new Galdator.WSBLL.clsFacturationdetailstockWSBLL();
@@ -372,178 +371,178 @@ namespace Galdator.WCF
                             clsFacturationreglementdetail.AG_CODEAGENT = Objet.AG_CODEAGENT;
                             clsFacturationreglementdetail.FR_DATEPIECE = clsFacturation.FA_DATEFACTURATION;
                             clsFacturationreglementdetail.FR_DATESAISIE = clsFacturation.FA_DATEFACTURATION;
-                            foreach (var lstFacturationReglementDetail in Objet.clsFacturationreglementdetails)
+                            foreach (var ObjetFacturationReglementDetail in Objet.clsFacturationreglementdetails)
                             {
                                 // The same rule applies here: each payment line carries its own
                                 // send object, and any missing field aborts the request through
                                 // the finally block.
-                                if (lstFacturationReglementDetail.clsObjetEnvoi == null)
+                                if (ObjetFacturationReglementDetail.clsObjetEnvoi == null)
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.AN_CODEANTENNE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.AN_CODEANTENNE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AN_CODEANTENNE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.clsObjetEnvoi.TYPEOPERATION))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.clsObjetEnvoi.TYPEOPERATION))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.AG_CODEAGENT))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.AG_CODEAGENT))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! AG_CODEAGENT";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.TO_CODETYPESCHEMACOMPTABLE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.TO_CODETYPESCHEMACOMPTABLE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TO_CODETYPESCHEMACOMPTABLE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_NUMEROPIECE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_NUMEROPIECE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_NUMEROPIECE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_NUMEROSEQUENCE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_NUMEROSEQUENCE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_NUMEROSEQUENCE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_DATEPIECE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_DATEPIECE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_DATEPIECE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_DATESAISIE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_DATESAISIE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_DATESAISIE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_LIBELLEFACTURATIONREGLEMENTDETAIL";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_ANNULER))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_ANNULER))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_ANNULER";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_MONTANTCREDIT))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_MONTANTCREDIT))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_MONTANTCREDIT";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.FR_MONTANTDEBIT))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.FR_MONTANTDEBIT))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! FR_MONTANTDEBIT";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
-                                else if (string.IsNullOrEmpty(lstFacturationReglementDetail.CO_CODECOMPTE))
+                                else if (string.IsNullOrEmpty(ObjetFacturationReglementDetail.CO_CODECOMPTE))
                                 {
                                     Galdator.DTO.clsFacturation clsFacturation1 = new Galdator.DTO.clsFacturation();
                                     clsFacturation1.clsResultat = new Galdator.DTO.Common.clsResultat();
                                     clsFacturation1.clsResultat.SL_CODEMESSAGE = "GNE0001";//Gnrerr
                                     clsFacturation1.clsResultat.SL_RESULTAT = "FALSE";
                                     clsFacturation1.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! CO_CODECOMPTE";
-                                    Lienservice.Insert(0, clsFacturation1);
-                                    return Lienservice[0];
+                                    listeResultat.Insert(0, clsFacturation1);
+                                    return listeResultat[0];
                                 }
                                 
                                     clsFacturationreglementdetail = new clsFacturationreglementdetail();
-                                    clsFacturationreglementdetail.AN_CODEANTENNE = lstFacturationReglementDetail.AN_CODEANTENNE;
-                                    clsFacturationreglementdetail.FR_CODEFACTURATIONREGLEMENTDETAIL = lstFacturationReglementDetail.FR_CODEFACTURATIONREGLEMENTDETAIL;
+                                    clsFacturationreglementdetail.AN_CODEANTENNE = ObjetFacturationReglementDetail.AN_CODEANTENNE;
+                                    clsFacturationreglementdetail.FR_CODEFACTURATIONREGLEMENTDETAIL = ObjetFacturationReglementDetail.FR_CODEFACTURATIONREGLEMENTDETAIL;
                                     // Payment lines are also linked to the number returned for the
                                     // header.
                                     clsFacturationreglementdetail.FA_CODEFACTURATION = NumeroFacture;
-                                    clsFacturationreglementdetail.MR_CODEMODEREGLEMENT = lstFacturationReglementDetail.MR_CODEMODEREGLEMENT;
-                                    clsFacturationreglementdetail.AG_CODEAGENT = lstFacturationReglementDetail.AG_CODEAGENT;
-                                    clsFacturationreglementdetail.AC_CODEACTEUR = lstFacturationReglementDetail.AC_CODEACTEUR;
-                                    clsFacturationreglementdetail.TO_CODETYPESCHEMACOMPTABLE = lstFacturationReglementDetail.TO_CODETYPESCHEMACOMPTABLE;
-                                    clsFacturationreglementdetail.SI_CODESITE = lstFacturationReglementDetail.SI_CODESITE;
-                                    clsFacturationreglementdetail.LT_CODELOT = lstFacturationReglementDetail.LT_CODELOT;
-                                    clsFacturationreglementdetail.FR_NUMEROPIECE = lstFacturationReglementDetail.FR_NUMEROPIECE;
-                                    clsFacturationreglementdetail.FR_NUMEROSEQUENCE = lstFacturationReglementDetail.FR_NUMEROSEQUENCE;
+                                    clsFacturationreglementdetail.MR_CODEMODEREGLEMENT = ObjetFacturationReglementDetail.MR_CODEMODEREGLEMENT;
+                                    clsFacturationreglementdetail.AG_CODEAGENT = ObjetFacturationReglementDetail.AG_CODEAGENT;
+                                    clsFacturationreglementdetail.AC_CODEACTEUR = ObjetFacturationReglementDetail.AC_CODEACTEUR;
+                                    clsFacturationreglementdetail.TO_CODETYPESCHEMACOMPTABLE = ObjetFacturationReglementDetail.TO_CODETYPESCHEMACOMPTABLE;
+                                    clsFacturationreglementdetail.SI_CODESITE = ObjetFacturationReglementDetail.SI_CODESITE;
+                                    clsFacturationreglementdetail.LT_CODELOT = ObjetFacturationReglementDetail.LT_CODELOT;
+                                    clsFacturationreglementdetail.FR_NUMEROPIECE = ObjetFacturationReglementDetail.FR_NUMEROPIECE;
+                                    clsFacturationreglementdetail.FR_NUMEROSEQUENCE = ObjetFacturationReglementDetail.FR_NUMEROSEQUENCE;
                                     // Both dates are read day first.
-                                    clsFacturationreglementdetail.FR_DATEPIECE = DateTime.Parse(lstFacturationReglementDetail.FR_DATEPIECE);
-                                    clsFacturationreglementdetail.FR_DATESAISIE = DateTime.Parse(lstFacturationReglementDetail.FR_DATESAISIE);
-                                    clsFacturationreglementdetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL = lstFacturationReglementDetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL;
-                                    clsFacturationreglementdetail.FR_REFERENCEFACTURATIONREGLEMENTDETAIL = lstFacturationReglementDetail.FR_REFERENCEFACTURATIONREGLEMENTDETAIL;
+                                    clsFacturationreglementdetail.FR_DATEPIECE = DateTime.Parse(ObjetFacturationReglementDetail.FR_DATEPIECE);
+                                    clsFacturationreglementdetail.FR_DATESAISIE = DateTime.Parse(ObjetFacturationReglementDetail.FR_DATESAISIE);
+                                    clsFacturationreglementdetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL = ObjetFacturationReglementDetail.FR_LIBELLEFACTURATIONREGLEMENTDETAIL;
+                                    clsFacturationreglementdetail.FR_REFERENCEFACTURATIONREGLEMENTDETAIL = ObjetFacturationReglementDetail.FR_REFERENCEFACTURATIONREGLEMENTDETAIL;
                                     // Amounts are parsed under fr-FR with a decimal comma.
-                                    clsFacturationreglementdetail.FR_MONTANTCREDIT = double.Parse(lstFacturationReglementDetail.FR_MONTANTCREDIT);
-                                    clsFacturationreglementdetail.FR_MONTANTDEBIT = double.Parse(lstFacturationReglementDetail.FR_MONTANTDEBIT);
-                                    clsFacturationreglementdetail.FR_ANNULER = lstFacturationReglementDetail.FR_ANNULER;
-                                    clsFacturationreglementdetail.FR_REMETTANT = lstFacturationReglementDetail.FR_REMETTANT;
-                                    clsFacturationreglementdetail.TYPEOPERATION = lstFacturationReglementDetail.clsObjetEnvoi.TYPEOPERATION;
-                                    clsFacturationreglementdetail.CO_CODECOMPTE = lstFacturationReglementDetail.CO_CODECOMPTE;
+                                    clsFacturationreglementdetail.FR_MONTANTCREDIT = double.Parse(ObjetFacturationReglementDetail.FR_MONTANTCREDIT);
+                                    clsFacturationreglementdetail.FR_MONTANTDEBIT = double.Parse(ObjetFacturationReglementDetail.FR_MONTANTDEBIT);
+                                    clsFacturationreglementdetail.FR_ANNULER = ObjetFacturationReglementDetail.FR_ANNULER;
+                                    clsFacturationreglementdetail.FR_REMETTANT = ObjetFacturationReglementDetail.FR_REMETTANT;
+                                    clsFacturationreglementdetail.TYPEOPERATION = ObjetFacturationReglementDetail.clsObjetEnvoi.TYPEOPERATION;
+                                    clsFacturationreglementdetail.CO_CODECOMPTE = ObjetFacturationReglementDetail.CO_CODECOMPTE;
 
                                     //Déclaration des paramettres 
                                     Galdator.WSBLL.clsFacturationreglementdetailWSBLL clsFacturationreglementdetailWSBLL = new Galdator.WSBLL.clsFacturationreglementdetailWSBLL();
@@ -576,12 +575,12 @@ namespace Galdator.WCF
                                 // the loop. Every field not overwritten below (antenna, agent,
                                 // account, dates, label) comes from that last line. If the list
                                 // was empty, it is the object filled from the invoice's header.
-                                Galdator.WSBLL.clsFacturationreglementdetailWSBLL clsFacturationreglementdetailWSBLL1 = new Galdator.WSBLL.clsFacturationreglementdetailWSBLL();
+                                Galdator.WSBLL.clsFacturationreglementdetailWSBLL clsFacturationreglementdetailWSBLLVersement = new Galdator.WSBLL.clsFacturationreglementdetailWSBLL();
                                 // The down payment gets its own freshly incremented piece number,
                                 // separate from the one shared by the loop lines. If there were
                                 // three payment lines, they share one number and the down payment
                                 // takes the next one.
-                                strFRNUMEROPIECE = clsFacturationreglementdetailWSBLL1.pvgIncrementmvts(clsDonnee, clsFacturationreglementdetail);
+                                strFRNUMEROPIECE = clsFacturationreglementdetailWSBLLVersement.pvgIncrementmvts(clsDonnee, clsFacturationreglementdetail);
                                 IntTrouverPourFRNUMEROPIECE = 1;
                                 clsFacturationreglementdetail.FR_NUMEROPIECE = strFRNUMEROPIECE;
                                 // The payment mode comes from the current invoice, not from the
@@ -592,7 +591,7 @@ namespace Galdator.WCF
                                 // last line's debit was.
                                 clsFacturationreglementdetail.FR_MONTANTDEBIT = 0;
                                 // This call replaces the result of the last pvgMiseajour.
-                                strResultat = clsFacturationreglementdetailWSBLL1.pvgMiseajourVersement(clsDonnee, clsFacturationreglementdetail, clsObjetEnvoi);
+                                strResultat = clsFacturationreglementdetailWSBLLVersement.pvgMiseajourVersement(clsDonnee, clsFacturationreglementdetail, clsObjetEnvoi);
 
                             }
                         }
@@ -600,17 +599,17 @@ namespace Galdator.WCF
 
 
                         //RESULTAT FINAL POUR L'APPLIC
-                        Galdator.DTO.clsFacturation clsFacturation2 = new Galdator.DTO.clsFacturation();
-                        clsFacturation2.clsResultat = new Galdator.DTO.Common.clsResultat();
+                        Galdator.DTO.clsFacturation clsFacturationResultat = new Galdator.DTO.clsFacturation();
+                        clsFacturationResultat.clsResultat = new Galdator.DTO.Common.clsResultat();
                         // The code reported to the client is the invoice number, with or without
                         // payment lines.
-                        clsFacturation2.FA_CODEFACTURATION = NumeroFacture;
+                        clsFacturationResultat.FA_CODEFACTURATION = NumeroFacture;
                         // SUCCESS is set only here. Failures carry either GNE0001 or no code.
-                        clsFacturation2.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        clsFacturation2.clsResultat.SL_RESULTAT = "TRUE";
-                        clsFacturation2.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        clsFacturationResultat.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        clsFacturationResultat.clsResultat.SL_RESULTAT = "TRUE";
+                        clsFacturationResultat.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
                         // One entry is added per successfully processed invoice, in request order.
-                        Lienservice.Add(clsFacturation2);
+                        listeResultat.Add(clsFacturationResultat);
 
                     }
 
@@ -622,7 +621,7 @@ namespace Galdator.WCF
             catch (SqlException ex)
             {
                 clsObjetRetour.OR_BOOLEEN = false;
-                Lienservice.Clear();
+                listeResultat.Clear();
                 // The more specific SqlException is caught first. Both handlers build the same
                 // result, with the database message passed through and no SL_CODEMESSAGE set.
                 Galdator.DTO.clsFacturation clsFacturation = new Galdator.DTO.clsFacturation();
@@ -631,19 +630,19 @@ namespace Galdator.WCF
                 clsFacturation.clsResultat.SL_MESSAGE = ex.Message;
                 // The success entries of the invoices before were cleared with their rollback, so
                 // this entry is first.
-                Lienservice.Add(clsFacturation);
+                listeResultat.Add(clsFacturation);
                 
             }
             catch (Exception ex)
             {
                 clsObjetRetour.OR_BOOLEEN = false;
-                Lienservice.Clear();
+                listeResultat.Clear();
                 // Catches parse failures such as a quantity or date the fr-FR culture cannot read.
                 Galdator.DTO.clsFacturation clsFacturation = new Galdator.DTO.clsFacturation();
                 clsFacturation.clsResultat = new Galdator.DTO.Common.clsResultat();
                 clsFacturation.clsResultat.SL_RESULTAT = "FALSE";
                 clsFacturation.clsResultat.SL_MESSAGE = ex.Message;
-                Lienservice.Add(clsFacturation);
+                listeResultat.Add(clsFacturation);
                 
             }
             finally
@@ -652,7 +651,7 @@ namespace Galdator.WCF
                 // because finally executes on return. Those returns put a FALSE entry first, so
                 // everything already written in this call goes through the failure path below,
                 // including an invoice header whose detail lines failed validation.
-                if (Lienservice.Count > 0 && Lienservice[0].clsResultat.SL_RESULTAT == "FALSE")
+                if (listeResultat.Count > 0 && listeResultat[0].clsResultat.SL_RESULTAT == "FALSE")
                 {
                     // Only the first entry in the list decides the outcome. An error always goes
                     // first, ahead of the success entries of the invoices before it.
@@ -667,7 +666,7 @@ namespace Galdator.WCF
             // The caller always receives only the first entry (none for an empty request). With
             // several invoices in one request, the results of the second and later ones are built
             // but never returned.
-            return Lienservice.Count > 0 ? Lienservice[0] : null;
+            return listeResultat.Count > 0 ? listeResultat[0] : null;
 
         }
 
