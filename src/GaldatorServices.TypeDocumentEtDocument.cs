@@ -18,7 +18,7 @@ namespace Galdator.WCF
 
     public partial class GaldatorServices : IGaldatorServices
     {
-        #region terdoctypedocument
+        #region typedocument
         /// <summary>
         /// Fills the document-type pick list. Every entry of Objets is checked first, then each
         /// entry's OE_PARAM is queried in turn and the rows are concatenated into one list. Every
@@ -47,12 +47,12 @@ namespace Galdator.WCF
             {
                 if (oi.clsObjetEnvoi == null)
                 {
-                    clsPartypedocument Ut = new clsPartypedocument();
-                    Ut.clsResultat = new clsResultat();
-                    Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    Ut.clsResultat.SL_RESULTAT = "FALSE";
-                    Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    List.Add(Ut);
+                    clsPartypedocument TypeDocument = new clsPartypedocument();
+                    TypeDocument.clsResultat = new clsResultat();
+                    TypeDocument.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    TypeDocument.clsResultat.SL_RESULTAT = "FALSE";
+                    TypeDocument.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    List.Add(TypeDocument);
                     return List;
                 }
 
@@ -60,12 +60,12 @@ namespace Galdator.WCF
                 {
                     if (string.IsNullOrEmpty(oi.clsObjetEnvoi.TYPEOPERATION))
                     {
-                        clsPartypedocument Ut = new clsPartypedocument();
-                        Ut.clsResultat = new clsResultat();
-                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                        Ut.clsResultat.SL_RESULTAT = "FALSE";
-                        Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                        List.Add(Ut);
+                        clsPartypedocument TypeDocument = new clsPartypedocument();
+                        TypeDocument.clsResultat = new clsResultat();
+                        TypeDocument.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                        TypeDocument.clsResultat.SL_RESULTAT = "FALSE";
+                        TypeDocument.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                        List.Add(TypeDocument);
                         return List;
 
                     }
@@ -79,12 +79,12 @@ namespace Galdator.WCF
                 foreach (var oi in Objets)
                 {
                     Envoi = new BOJ.clsObjetEnvoi();
-                    var Utilisateurs = new WSBLL.clsPartypedocumentWSBLL();
+                    var TypeDocumentWSBLL = new WSBLL.clsPartypedocumentWSBLL();
                     Envoi.OE_PARAM = (oi.OE_PARAM);
                     // OR_BOOLEEN, and therefore the commit or rollback in finally, reflects only
                     // the value set by the last SetValue. An entry with no rows adds a GNE0280
                     // item but does not stop the following entries.
-                    retour.SetValue(true, Utilisateurs.pvgChargerDansDataSetPourCombo(clsDonnee, Envoi), "Opération effectuée avec succès !!!");
+                    retour.SetValue(true, TypeDocumentWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, Envoi), "Opération effectuée avec succès !!!");
 
                     if (retour.OR_BOOLEEN)
                     {
@@ -94,54 +94,54 @@ namespace Galdator.WCF
 
                             foreach (System.Data.DataRow dataRow in retour.OR_DATASET.Tables[0].Rows)
                             {
-                                clsPartypedocument Ut = new clsPartypedocument();
-                                Ut.clsResultat = new clsResultat();
+                                clsPartypedocument TypeDocument = new clsPartypedocument();
+                                TypeDocument.clsResultat = new clsResultat();
 
-                                Ut.TD_CODETYEDOCUMENT = (dataRow["TD_CODETYEDOCUMENT"]).ToString();
-                                Ut.TD_LIBELLEDOCUMENT = (dataRow["TD_LIBELLEDOCUMENT"]).ToString();
-                                Ut.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                Ut.clsResultat.SL_RESULTAT = "TRUE";
-                                Ut.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                List.Add(Ut);
+                                TypeDocument.TD_CODETYEDOCUMENT = (dataRow["TD_CODETYEDOCUMENT"]).ToString();
+                                TypeDocument.TD_LIBELLEDOCUMENT = (dataRow["TD_LIBELLEDOCUMENT"]).ToString();
+                                TypeDocument.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                TypeDocument.clsResultat.SL_RESULTAT = "TRUE";
+                                TypeDocument.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                List.Add(TypeDocument);
                             }
                         }
                         else
                         {
-                            clsPartypedocument Ut = new clsPartypedocument();
-                            Ut.clsResultat = new clsResultat();
-                            Ut.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            Ut.clsResultat.SL_RESULTAT = "FALSE";
-                            Ut.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            List.Add(Ut);
+                            clsPartypedocument TypeDocument = new clsPartypedocument();
+                            TypeDocument.clsResultat = new clsResultat();
+                            TypeDocument.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            TypeDocument.clsResultat.SL_RESULTAT = "FALSE";
+                            TypeDocument.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            List.Add(TypeDocument);
                         }
                     }
                     else
                     {
-                        clsPartypedocument Ut = new clsPartypedocument();
-                        Ut.clsResultat = new clsResultat();
-                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        Ut.clsResultat.SL_RESULTAT = "FALSE";
-                        Ut.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        List.Add(Ut);
+                        clsPartypedocument TypeDocument = new clsPartypedocument();
+                        TypeDocument.clsResultat = new clsResultat();
+                        TypeDocument.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        TypeDocument.clsResultat.SL_RESULTAT = "FALSE";
+                        TypeDocument.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        List.Add(TypeDocument);
                     }
                 }
             }
             catch (System.Data.SqlClient.SqlException ex)
             {
-                clsPartypedocument Ut = new clsPartypedocument();
-                Ut.clsResultat = new clsResultat();
-                Ut.clsResultat.SL_RESULTAT = "FALSE";
-                Ut.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Ut);
+                clsPartypedocument TypeDocument = new clsPartypedocument();
+                TypeDocument.clsResultat = new clsResultat();
+                TypeDocument.clsResultat.SL_RESULTAT = "FALSE";
+                TypeDocument.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(TypeDocument);
 
             }
             catch (System.Exception ex)
             {
-                clsPartypedocument Ut = new clsPartypedocument();
-                Ut.clsResultat = new clsResultat();
-                Ut.clsResultat.SL_RESULTAT = "FALSE";
-                Ut.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Ut);
+                clsPartypedocument TypeDocument = new clsPartypedocument();
+                TypeDocument.clsResultat = new clsResultat();
+                TypeDocument.clsResultat.SL_RESULTAT = "FALSE";
+                TypeDocument.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(TypeDocument);
             }
             finally
             {
@@ -152,7 +152,7 @@ namespace Galdator.WCF
             }
             return List;
         }
-        #endregion terdoctypedocument
+        #endregion typedocument
 
         #region document
         /// <summary>
@@ -178,12 +178,12 @@ namespace Galdator.WCF
             {
                 if (oi.clsObjetEnvoi == null)
                 {
-                    clsPardocument Ut = new clsPardocument();
-                    Ut.clsResultat = new clsResultat();
-                    Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    Ut.clsResultat.SL_RESULTAT = "FALSE";
-                    Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    List.Add(Ut);
+                    clsPardocument Document = new clsPardocument();
+                    Document.clsResultat = new clsResultat();
+                    Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    Document.clsResultat.SL_RESULTAT = "FALSE";
+                    Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    List.Add(Document);
                     return List[0];
                 }
 
@@ -191,12 +191,12 @@ namespace Galdator.WCF
                 {
                     if (string.IsNullOrEmpty(oi.clsObjetEnvoi.TYPEOPERATION))
                     {
-                        clsPardocument Ut = new clsPardocument();
-                        Ut.clsResultat = new clsResultat();
-                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                        Ut.clsResultat.SL_RESULTAT = "FALSE";
-                        Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                        List.Add(Ut);
+                        clsPardocument Document = new clsPardocument();
+                        Document.clsResultat = new clsResultat();
+                        Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                        Document.clsResultat.SL_RESULTAT = "FALSE";
+                        Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                        List.Add(Document);
                         return List[0];
 
                     }
@@ -206,12 +206,12 @@ namespace Galdator.WCF
                         // be empty.
                         if (string.IsNullOrEmpty(oi.DO_CODEDOCUMENT) && (oi.clsObjetEnvoi.TYPEOPERATION == "1" || oi.clsObjetEnvoi.TYPEOPERATION == "2"))
                         {
-                            clsPardocument Ut = new clsPardocument();
-                            Ut.clsResultat = new clsResultat();
-                            Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                            Ut.clsResultat.SL_RESULTAT = "FALSE";
-                            Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_CODEDOCUMENT"; ;
-                            List.Add(Ut);
+                            clsPardocument Document = new clsPardocument();
+                            Document.clsResultat = new clsResultat();
+                            Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                            Document.clsResultat.SL_RESULTAT = "FALSE";
+                            Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_CODEDOCUMENT"; ;
+                            List.Add(Document);
                             return List[0];
 
                         }
@@ -221,12 +221,12 @@ namespace Galdator.WCF
                             // "0" and "1". A "2" request passes with just the code.
                             if (string.IsNullOrEmpty(oi.TD_CODETYEDOCUMENT) && (oi.clsObjetEnvoi.TYPEOPERATION == "0" || oi.clsObjetEnvoi.TYPEOPERATION == "1"))
                             {
-                                clsPardocument Ut = new clsPardocument();
-                                Ut.clsResultat = new clsResultat();
-                                Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                                Ut.clsResultat.SL_RESULTAT = "FALSE";
-                                Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TD_CODETYEDOCUMENT"; ;
-                                List.Add(Ut);
+                                clsPardocument Document = new clsPardocument();
+                                Document.clsResultat = new clsResultat();
+                                Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                                Document.clsResultat.SL_RESULTAT = "FALSE";
+                                Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TD_CODETYEDOCUMENT"; ;
+                                List.Add(Document);
                                 return List[0];
 
                             }
@@ -234,12 +234,12 @@ namespace Galdator.WCF
                             {
                                 if (string.IsNullOrEmpty(oi.DO_LIBELLEDOCUMENT) && (oi.clsObjetEnvoi.TYPEOPERATION == "0" || oi.clsObjetEnvoi.TYPEOPERATION == "1"))
                                 {
-                                    clsPardocument Ut = new clsPardocument();
-                                    Ut.clsResultat = new clsResultat();
-                                    Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                                    Ut.clsResultat.SL_RESULTAT = "FALSE";
-                                    Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_LIBELLEDOCUMENT"; ;
-                                    List.Add(Ut);
+                                    clsPardocument Document = new clsPardocument();
+                                    Document.clsResultat = new clsResultat();
+                                    Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                                    Document.clsResultat.SL_RESULTAT = "FALSE";
+                                    Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_LIBELLEDOCUMENT"; ;
+                                    List.Add(Document);
                                     return List[0];
 
                                 }
@@ -249,12 +249,12 @@ namespace Galdator.WCF
                                     // checks and is handed to pvgMiseajour as it stands.
                                     if (string.IsNullOrEmpty(oi.DO_ACTIF) && (oi.clsObjetEnvoi.TYPEOPERATION == "0" || oi.clsObjetEnvoi.TYPEOPERATION == "1"))
                                     {
-                                        clsPardocument Ut = new clsPardocument();
-                                        Ut.clsResultat = new clsResultat();
-                                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                                        Ut.clsResultat.SL_RESULTAT = "FALSE";
-                                        Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_ACTIF"; ;
-                                        List.Add(Ut);
+                                        clsPardocument Document = new clsPardocument();
+                                        Document.clsResultat = new clsResultat();
+                                        Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                                        Document.clsResultat.SL_RESULTAT = "FALSE";
+                                        Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_ACTIF"; ;
+                                        List.Add(Document);
                                         return List[0];
 
                                     }
@@ -272,27 +272,27 @@ namespace Galdator.WCF
                 foreach (var oi in Objets)
                 {
                     Envoi = new BOJ.clsObjetEnvoi();
-                    var Utilisateurs = new WSBLL.clsPardocumentWSBLL();
+                    var DocumentWSBLL = new WSBLL.clsPardocumentWSBLL();
                     // Only these four fields and TYPEOPERATION are copied to the business object.
                     // Anything else on the incoming item is ignored.
-                    BOJ.clsPardocument Utilisateur = new BOJ.clsPardocument();
-                    Utilisateur.DO_CODEDOCUMENT = oi.DO_CODEDOCUMENT;
-                    Utilisateur.TD_CODETYEDOCUMENT = oi.TD_CODETYEDOCUMENT;
-                    Utilisateur.DO_LIBELLEDOCUMENT = oi.DO_LIBELLEDOCUMENT;
-                    Utilisateur.DO_ACTIF = oi.DO_ACTIF;
-                    Utilisateur.TYPEOPERATION = oi.clsObjetEnvoi.TYPEOPERATION;
+                    BOJ.clsPardocument DocumentBOJ = new BOJ.clsPardocument();
+                    DocumentBOJ.DO_CODEDOCUMENT = oi.DO_CODEDOCUMENT;
+                    DocumentBOJ.TD_CODETYEDOCUMENT = oi.TD_CODETYEDOCUMENT;
+                    DocumentBOJ.DO_LIBELLEDOCUMENT = oi.DO_LIBELLEDOCUMENT;
+                    DocumentBOJ.DO_ACTIF = oi.DO_ACTIF;
+                    DocumentBOJ.TYPEOPERATION = oi.clsObjetEnvoi.TYPEOPERATION;
                     // A success item is added only when OR_BOOLEEN is true after the call. Because
                     // the caller receives List[0], it sees the status of the first entry, or the
                     // error once a catch has cleared the list, not a summary of all entries.
-                    retour.SetValue(true, Utilisateurs.pvgMiseajour(clsDonnee, Utilisateur, Envoi), "Opération effectuée avec succès !!!");
+                    retour.SetValue(true, DocumentWSBLL.pvgMiseajour(clsDonnee, DocumentBOJ, Envoi), "Opération effectuée avec succès !!!");
                     if (retour.OR_BOOLEEN)
                     {
-                        clsPardocument Ut = new clsPardocument();
-                        Ut.clsResultat = new clsResultat();
-                        Ut.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        Ut.clsResultat.SL_RESULTAT = "TRUE";
-                        Ut.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        List.Add(Ut);
+                        clsPardocument Document = new clsPardocument();
+                        Document.clsResultat = new clsResultat();
+                        Document.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        Document.clsResultat.SL_RESULTAT = "TRUE";
+                        Document.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        List.Add(Document);
                     }
                 }
 
@@ -301,22 +301,22 @@ namespace Galdator.WCF
             {
                 retour.OR_BOOLEEN = false;
                 List.Clear();
-                clsPardocument Ut = new clsPardocument();
-                Ut.clsResultat = new clsResultat();
-                Ut.clsResultat.SL_RESULTAT = "FALSE";
-                Ut.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Ut);
+                clsPardocument Document = new clsPardocument();
+                Document.clsResultat = new clsResultat();
+                Document.clsResultat.SL_RESULTAT = "FALSE";
+                Document.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Document);
 
             }
             catch (System.Exception ex)
             {
                 retour.OR_BOOLEEN = false;
                 List.Clear();
-                clsPardocument Ut = new clsPardocument();
-                Ut.clsResultat = new clsResultat();
-                Ut.clsResultat.SL_RESULTAT = "FALSE";
-                Ut.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Ut);
+                clsPardocument Document = new clsPardocument();
+                Document.clsResultat = new clsResultat();
+                Document.clsResultat.SL_RESULTAT = "FALSE";
+                Document.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Document);
             }
             finally
             {
@@ -346,12 +346,12 @@ namespace Galdator.WCF
             {
                 if (oi.clsObjetEnvoi == null)
                 {
-                    clsPardocument Ut = new clsPardocument();
-                    Ut.clsResultat = new clsResultat();
-                    Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    Ut.clsResultat.SL_RESULTAT = "FALSE";
-                    Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    List.Add(Ut);
+                    clsPardocument Document = new clsPardocument();
+                    Document.clsResultat = new clsResultat();
+                    Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    Document.clsResultat.SL_RESULTAT = "FALSE";
+                    Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    List.Add(Document);
                     return List;
                 }
 
@@ -359,12 +359,12 @@ namespace Galdator.WCF
                 {
                     if (string.IsNullOrEmpty(oi.clsObjetEnvoi.TYPEOPERATION))
                     {
-                        clsPardocument Ut = new clsPardocument();
-                        Ut.clsResultat = new clsResultat();
-                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                        Ut.clsResultat.SL_RESULTAT = "FALSE";
-                        Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                        List.Add(Ut);
+                        clsPardocument Document = new clsPardocument();
+                        Document.clsResultat = new clsResultat();
+                        Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                        Document.clsResultat.SL_RESULTAT = "FALSE";
+                        Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                        List.Add(Document);
                         return List;
 
                     }
@@ -376,12 +376,12 @@ namespace Galdator.WCF
                 foreach (var oi in Objets)
                 {
                     Envoi = new BOJ.clsObjetEnvoi();
-                    var Utilisateurs = new WSBLL.clsPardocumentWSBLL();
+                    var DocumentWSBLL = new WSBLL.clsPardocumentWSBLL();
                     Envoi.OE_PARAM = (oi.OE_PARAM);
                     // This uses pvgChargerDansDataSet, which returns all four document columns.
                     // The pick-list method below calls pvgChargerDansDataSetPourCombo and reads
                     // only code and label.
-                    retour.SetValue(true, Utilisateurs.pvgChargerDansDataSet(clsDonnee, Envoi), "Opération effectuée avec succès !!!");
+                    retour.SetValue(true, DocumentWSBLL.pvgChargerDansDataSet(clsDonnee, Envoi), "Opération effectuée avec succès !!!");
                     if (retour.OR_BOOLEEN)
                     {
                         if (retour.OR_DATASET.Tables[0].Rows.Count > 0)
@@ -389,59 +389,59 @@ namespace Galdator.WCF
 
                             foreach (System.Data.DataRow dataRow in retour.OR_DATASET.Tables[0].Rows)
                             {
-                                clsPardocument Ut = new clsPardocument();
-                                Ut.clsResultat = new clsResultat();
+                                clsPardocument Document = new clsPardocument();
+                                Document.clsResultat = new clsResultat();
                                 // These column names must match the result set exactly, otherwise
                                 // the DataRow indexer throws and the catch adds a FALSE item.
-                                Ut.DO_CODEDOCUMENT = (dataRow["DO_CODEDOCUMENT"]).ToString();
-                                Ut.TD_CODETYEDOCUMENT = (dataRow["TD_CODETYEDOCUMENT"]).ToString();
-                                Ut.DO_LIBELLEDOCUMENT = (dataRow["DO_LIBELLEDOCUMENT"]).ToString();
+                                Document.DO_CODEDOCUMENT = (dataRow["DO_CODEDOCUMENT"]).ToString();
+                                Document.TD_CODETYEDOCUMENT = (dataRow["TD_CODETYEDOCUMENT"]).ToString();
+                                Document.DO_LIBELLEDOCUMENT = (dataRow["DO_LIBELLEDOCUMENT"]).ToString();
                                 // DO_ACTIF is returned as the text form of the column value,
                                 // formatted under the fr-FR culture set above.
-                                Ut.DO_ACTIF = (dataRow["DO_ACTIF"]).ToString();
-                                Ut.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                Ut.clsResultat.SL_RESULTAT = "TRUE";
-                                Ut.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                List.Add(Ut);
+                                Document.DO_ACTIF = (dataRow["DO_ACTIF"]).ToString();
+                                Document.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                Document.clsResultat.SL_RESULTAT = "TRUE";
+                                Document.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                List.Add(Document);
                             }
                         }
                         else
                         {
-                            clsPardocument Ut = new clsPardocument();
-                            Ut.clsResultat = new clsResultat();
-                            Ut.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            Ut.clsResultat.SL_RESULTAT = "FALSE";
-                            Ut.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            List.Add(Ut);
+                            clsPardocument Document = new clsPardocument();
+                            Document.clsResultat = new clsResultat();
+                            Document.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            Document.clsResultat.SL_RESULTAT = "FALSE";
+                            Document.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            List.Add(Document);
                         }
                     }
                     else
                     {
-                        clsPardocument Ut = new clsPardocument();
-                        Ut.clsResultat = new clsResultat();
-                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        Ut.clsResultat.SL_RESULTAT = "FALSE";
-                        Ut.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        List.Add(Ut);
+                        clsPardocument Document = new clsPardocument();
+                        Document.clsResultat = new clsResultat();
+                        Document.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        Document.clsResultat.SL_RESULTAT = "FALSE";
+                        Document.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        List.Add(Document);
                     }
                 }
             }
             catch (System.Data.SqlClient.SqlException ex)
             {
-                clsPardocument Ut = new clsPardocument();
-                Ut.clsResultat = new clsResultat();
-                Ut.clsResultat.SL_RESULTAT = "FALSE";
-                Ut.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Ut);
+                clsPardocument Document = new clsPardocument();
+                Document.clsResultat = new clsResultat();
+                Document.clsResultat.SL_RESULTAT = "FALSE";
+                Document.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Document);
 
             }
             catch (System.Exception ex)
             {
-                clsPardocument Ut = new clsPardocument();
-                Ut.clsResultat = new clsResultat();
-                Ut.clsResultat.SL_RESULTAT = "FALSE";
-                Ut.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Ut);
+                clsPardocument Document = new clsPardocument();
+                Document.clsResultat = new clsResultat();
+                Document.clsResultat.SL_RESULTAT = "FALSE";
+                Document.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Document);
             }
             finally
             {
@@ -470,12 +470,12 @@ namespace Galdator.WCF
             {
                 if (oi.clsObjetEnvoi == null)
                 {
-                    clsPardocument Ut = new clsPardocument();
-                    Ut.clsResultat = new clsResultat();
-                    Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    Ut.clsResultat.SL_RESULTAT = "FALSE";
-                    Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    List.Add(Ut);
+                    clsPardocument Document = new clsPardocument();
+                    Document.clsResultat = new clsResultat();
+                    Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    Document.clsResultat.SL_RESULTAT = "FALSE";
+                    Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    List.Add(Document);
                     return List;
                 }
 
@@ -483,12 +483,12 @@ namespace Galdator.WCF
                 {
                     if (string.IsNullOrEmpty(oi.clsObjetEnvoi.TYPEOPERATION))
                     {
-                        clsPardocument Ut = new clsPardocument();
-                        Ut.clsResultat = new clsResultat();
-                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                        Ut.clsResultat.SL_RESULTAT = "FALSE";
-                        Ut.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                        List.Add(Ut);
+                        clsPardocument Document = new clsPardocument();
+                        Document.clsResultat = new clsResultat();
+                        Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                        Document.clsResultat.SL_RESULTAT = "FALSE";
+                        Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                        List.Add(Document);
                         return List;
 
                     }
@@ -500,11 +500,11 @@ namespace Galdator.WCF
                 foreach (var oi in Objets)
                 {
                     Envoi = new BOJ.clsObjetEnvoi();
-                    var Utilisateurs = new WSBLL.clsPardocumentWSBLL();
+                    var DocumentWSBLL = new WSBLL.clsPardocumentWSBLL();
                     Envoi.OE_PARAM = (oi.OE_PARAM);
                     // A query error surfaces as an exception, not as a false OR_BOOLEEN. The catch
                     // blocks report it with the exception message and no message code.
-                    retour.SetValue(true, Utilisateurs.pvgChargerDansDataSetPourCombo(clsDonnee, Envoi), "Opération effectuée avec succès !!!");
+                    retour.SetValue(true, DocumentWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, Envoi), "Opération effectuée avec succès !!!");
                     if (retour.OR_BOOLEEN)
                     {
                         if (retour.OR_DATASET.Tables[0].Rows.Count > 0)
@@ -512,53 +512,53 @@ namespace Galdator.WCF
 
                             foreach (System.Data.DataRow dataRow in retour.OR_DATASET.Tables[0].Rows)
                             {
-                                clsPardocument Ut = new clsPardocument();
-                                Ut.clsResultat = new clsResultat();
-                                Ut.DO_CODEDOCUMENT = (dataRow["DO_CODEDOCUMENT"]).ToString();
-                                Ut.DO_LIBELLEDOCUMENT = (dataRow["DO_LIBELLEDOCUMENT"]).ToString();
-                                Ut.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                Ut.clsResultat.SL_RESULTAT = "TRUE";
-                                Ut.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                List.Add(Ut);
+                                clsPardocument Document = new clsPardocument();
+                                Document.clsResultat = new clsResultat();
+                                Document.DO_CODEDOCUMENT = (dataRow["DO_CODEDOCUMENT"]).ToString();
+                                Document.DO_LIBELLEDOCUMENT = (dataRow["DO_LIBELLEDOCUMENT"]).ToString();
+                                Document.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                Document.clsResultat.SL_RESULTAT = "TRUE";
+                                Document.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                List.Add(Document);
                             }
                         }
                         else
                         {
-                            clsPardocument Ut = new clsPardocument();
-                            Ut.clsResultat = new clsResultat();
-                            Ut.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            Ut.clsResultat.SL_RESULTAT = "FALSE";
-                            Ut.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            List.Add(Ut);
+                            clsPardocument Document = new clsPardocument();
+                            Document.clsResultat = new clsResultat();
+                            Document.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            Document.clsResultat.SL_RESULTAT = "FALSE";
+                            Document.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            List.Add(Document);
                         }
                     }
                     else
                     {
-                        clsPardocument Ut = new clsPardocument();
-                        Ut.clsResultat = new clsResultat();
-                        Ut.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        Ut.clsResultat.SL_RESULTAT = "FALSE";
-                        Ut.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        List.Add(Ut);
+                        clsPardocument Document = new clsPardocument();
+                        Document.clsResultat = new clsResultat();
+                        Document.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        Document.clsResultat.SL_RESULTAT = "FALSE";
+                        Document.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        List.Add(Document);
                     }
                 }
             }
             catch (System.Data.SqlClient.SqlException ex)
             {
-                clsPardocument Ut = new clsPardocument();
-                Ut.clsResultat = new clsResultat();
-                Ut.clsResultat.SL_RESULTAT = "FALSE";
-                Ut.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Ut);
+                clsPardocument Document = new clsPardocument();
+                Document.clsResultat = new clsResultat();
+                Document.clsResultat.SL_RESULTAT = "FALSE";
+                Document.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Document);
 
             }
             catch (System.Exception ex)
             {
-                clsPardocument Ut = new clsPardocument();
-                Ut.clsResultat = new clsResultat();
-                Ut.clsResultat.SL_RESULTAT = "FALSE";
-                Ut.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Ut);
+                clsPardocument Document = new clsPardocument();
+                Document.clsResultat = new clsResultat();
+                Document.clsResultat.SL_RESULTAT = "FALSE";
+                Document.clsResultat.SL_MESSAGE = ex.Message;
+                List.Add(Document);
             }
             finally
             {
