@@ -97,8 +97,8 @@ namespace Galdator.WCF
                                 clsPartypedocument TypeDocument = new clsPartypedocument();
                                 TypeDocument.clsResultat = new clsResultat();
 
-                                TypeDocument.TD_CODETYEDOCUMENT = (dataRow["TD_CODETYEDOCUMENT"]).ToString();
-                                TypeDocument.TD_LIBELLEDOCUMENT = (dataRow["TD_LIBELLEDOCUMENT"]).ToString();
+                                TypeDocument.TD_CODETYEDOCUMENT = dataRow["TD_CODETYEDOCUMENT"].ToString();
+                                TypeDocument.TD_LIBELLEDOCUMENT = dataRow["TD_LIBELLEDOCUMENT"].ToString();
                                 TypeDocument.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 TypeDocument.clsResultat.SL_RESULTAT = "TRUE";
                                 TypeDocument.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
@@ -210,7 +210,7 @@ namespace Galdator.WCF
                             Document.clsResultat = new clsResultat();
                             Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                             Document.clsResultat.SL_RESULTAT = "FALSE";
-                            Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_CODEDOCUMENT"; ;
+                            Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_CODEDOCUMENT";
                             List.Add(Document);
                             return List[0];
 
@@ -225,7 +225,7 @@ namespace Galdator.WCF
                                 Document.clsResultat = new clsResultat();
                                 Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                                 Document.clsResultat.SL_RESULTAT = "FALSE";
-                                Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TD_CODETYEDOCUMENT"; ;
+                                Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TD_CODETYEDOCUMENT";
                                 List.Add(Document);
                                 return List[0];
 
@@ -238,7 +238,7 @@ namespace Galdator.WCF
                                     Document.clsResultat = new clsResultat();
                                     Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                                     Document.clsResultat.SL_RESULTAT = "FALSE";
-                                    Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_LIBELLEDOCUMENT"; ;
+                                    Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_LIBELLEDOCUMENT";
                                     List.Add(Document);
                                     return List[0];
 
@@ -253,7 +253,7 @@ namespace Galdator.WCF
                                         Document.clsResultat = new clsResultat();
                                         Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                                         Document.clsResultat.SL_RESULTAT = "FALSE";
-                                        Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_ACTIF"; ;
+                                        Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_ACTIF";
                                         List.Add(Document);
                                         return List[0];
 
@@ -393,12 +393,12 @@ namespace Galdator.WCF
                                 Document.clsResultat = new clsResultat();
                                 // These column names must match the result set exactly, otherwise
                                 // the DataRow indexer throws and the catch adds a FALSE item.
-                                Document.DO_CODEDOCUMENT = (dataRow["DO_CODEDOCUMENT"]).ToString();
-                                Document.TD_CODETYEDOCUMENT = (dataRow["TD_CODETYEDOCUMENT"]).ToString();
-                                Document.DO_LIBELLEDOCUMENT = (dataRow["DO_LIBELLEDOCUMENT"]).ToString();
+                                Document.DO_CODEDOCUMENT = dataRow["DO_CODEDOCUMENT"].ToString();
+                                Document.TD_CODETYEDOCUMENT = dataRow["TD_CODETYEDOCUMENT"].ToString();
+                                Document.DO_LIBELLEDOCUMENT = dataRow["DO_LIBELLEDOCUMENT"].ToString();
                                 // DO_ACTIF is returned as the text form of the column value,
                                 // formatted under the fr-FR culture set above.
-                                Document.DO_ACTIF = (dataRow["DO_ACTIF"]).ToString();
+                                Document.DO_ACTIF = dataRow["DO_ACTIF"].ToString();
                                 Document.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 Document.clsResultat.SL_RESULTAT = "TRUE";
                                 Document.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
@@ -514,8 +514,8 @@ namespace Galdator.WCF
                             {
                                 clsPardocument Document = new clsPardocument();
                                 Document.clsResultat = new clsResultat();
-                                Document.DO_CODEDOCUMENT = (dataRow["DO_CODEDOCUMENT"]).ToString();
-                                Document.DO_LIBELLEDOCUMENT = (dataRow["DO_LIBELLEDOCUMENT"]).ToString();
+                                Document.DO_CODEDOCUMENT = dataRow["DO_CODEDOCUMENT"].ToString();
+                                Document.DO_LIBELLEDOCUMENT = dataRow["DO_LIBELLEDOCUMENT"].ToString();
                                 Document.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 Document.clsResultat.SL_RESULTAT = "TRUE";
                                 Document.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
