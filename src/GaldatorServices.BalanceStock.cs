@@ -183,12 +183,12 @@ namespace Galdator.WCF
 
                     if (lvrRetour.OR_BOOLEEN)
                     {
-                        clsBalancestock clsBalancestockWSBLL1 = new clsBalancestock();
-                        clsBalancestockWSBLL1.clsResultat = new clsResultat();
-                        clsBalancestockWSBLL1.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        clsBalancestockWSBLL1.clsResultat.SL_RESULTAT = "TRUE";
-                        clsBalancestockWSBLL1.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        Liste.Add(clsBalancestockWSBLL1);
+                        clsBalancestock Balancestock = new clsBalancestock();
+                        Balancestock.clsResultat = new clsResultat();
+                        Balancestock.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        Balancestock.clsResultat.SL_RESULTAT = "TRUE";
+                        Balancestock.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        Liste.Add(Balancestock);
 
                     }
                 }
@@ -198,21 +198,21 @@ namespace Galdator.WCF
             {
                 lvrRetour.OR_BOOLEEN = false;
                 Liste.Clear();
-                clsBalancestock clsBalancestockWSBLL1 = new clsBalancestock();
-                clsBalancestockWSBLL1.clsResultat = new clsResultat();
-                clsBalancestockWSBLL1.clsResultat.SL_RESULTAT = "FALSE";
-                clsBalancestockWSBLL1.clsResultat.SL_MESSAGE = ex.Message;
-                Liste.Add(clsBalancestockWSBLL1);
+                clsBalancestock Balancestock = new clsBalancestock();
+                Balancestock.clsResultat = new clsResultat();
+                Balancestock.clsResultat.SL_RESULTAT = "FALSE";
+                Balancestock.clsResultat.SL_MESSAGE = ex.Message;
+                Liste.Add(Balancestock);
             }
             catch (Exception ex)
             {
                 lvrRetour.OR_BOOLEEN = false;
                 Liste.Clear();
-                clsBalancestock clsBalancestockWSBLL1 = new clsBalancestock();
-                clsBalancestockWSBLL1.clsResultat = new clsResultat();
-                clsBalancestockWSBLL1.clsResultat.SL_RESULTAT = "FALSE";
-                clsBalancestockWSBLL1.clsResultat.SL_MESSAGE = ex.Message;
-                Liste.Add(clsBalancestockWSBLL1);
+                clsBalancestock Balancestock = new clsBalancestock();
+                Balancestock.clsResultat = new clsResultat();
+                Balancestock.clsResultat.SL_RESULTAT = "FALSE";
+                Balancestock.clsResultat.SL_MESSAGE = ex.Message;
+                Liste.Add(Balancestock);
             }
             finally
             {
@@ -335,19 +335,19 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
-                clsBalancestock clsBalancestockWSBLL1 = new clsBalancestock();
-                clsBalancestockWSBLL1.clsResultat = new clsResultat();
-                clsBalancestockWSBLL1.clsResultat.SL_RESULTAT = "FALSE";
-                clsBalancestockWSBLL1.clsResultat.SL_MESSAGE = ex.Message;
-                Liste.Add(clsBalancestockWSBLL1);
+                clsBalancestock Balancestock = new clsBalancestock();
+                Balancestock.clsResultat = new clsResultat();
+                Balancestock.clsResultat.SL_RESULTAT = "FALSE";
+                Balancestock.clsResultat.SL_MESSAGE = ex.Message;
+                Liste.Add(Balancestock);
             }
             catch (Exception ex)
             {
-                clsBalancestock clsBalancestockWSBLL1 = new clsBalancestock();
-                clsBalancestockWSBLL1.clsResultat = new clsResultat();
-                clsBalancestockWSBLL1.clsResultat.SL_RESULTAT = "FALSE";
-                clsBalancestockWSBLL1.clsResultat.SL_MESSAGE = ex.Message;
-                Liste.Add(clsBalancestockWSBLL1);
+                clsBalancestock Balancestock = new clsBalancestock();
+                Balancestock.clsResultat = new clsResultat();
+                Balancestock.clsResultat.SL_RESULTAT = "FALSE";
+                Balancestock.clsResultat.SL_MESSAGE = ex.Message;
+                Liste.Add(Balancestock);
             }
             finally
             {
@@ -462,19 +462,19 @@ namespace Galdator.WCF
             }
             catch (SqlException ex)
             {
-                clsBalancestock clsBalancestockWSBLL1 = new clsBalancestock();
-                clsBalancestockWSBLL1.clsResultat = new clsResultat();
-                clsBalancestockWSBLL1.clsResultat.SL_RESULTAT = "FALSE";
-                clsBalancestockWSBLL1.clsResultat.SL_MESSAGE = ex.Message;
-                Liste.Add(clsBalancestockWSBLL1);
+                clsBalancestock Balancestock = new clsBalancestock();
+                Balancestock.clsResultat = new clsResultat();
+                Balancestock.clsResultat.SL_RESULTAT = "FALSE";
+                Balancestock.clsResultat.SL_MESSAGE = ex.Message;
+                Liste.Add(Balancestock);
             }
             catch (Exception ex)
             {
-                clsBalancestock clsBalancestockWSBLL1 = new clsBalancestock();
-                clsBalancestockWSBLL1.clsResultat = new clsResultat();
-                clsBalancestockWSBLL1.clsResultat.SL_RESULTAT = "FALSE";
-                clsBalancestockWSBLL1.clsResultat.SL_MESSAGE = ex.Message;
-                Liste.Add(clsBalancestockWSBLL1);
+                clsBalancestock Balancestock = new clsBalancestock();
+                Balancestock.clsResultat = new clsResultat();
+                Balancestock.clsResultat.SL_RESULTAT = "FALSE";
+                Balancestock.clsResultat.SL_MESSAGE = ex.Message;
+                Liste.Add(Balancestock);
             }
             finally
             {
