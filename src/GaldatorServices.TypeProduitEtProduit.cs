@@ -569,22 +569,22 @@ namespace Galdator.WCF
                     // set at the top of the method are not passed to the business layer here. They
                     // reach it only through clsDonnee.
                     myClsObjetEnvoi = new clsObjetEnvoi();
-                    clsProduitsWSBLL myClsTypeproduitWSBLL = new clsProduitsWSBLL();
-                    Galdator.BOJ.clsProduits myClsTypeproduit = new Galdator.BOJ.clsProduits();
-                    myClsTypeproduit.PR_CODEPRODUIT = item.PR_CODEPRODUIT;
-                    myClsTypeproduit.TP_CODETYPEPRODUIT = item.TP_CODETYPEPRODUIT;
-                    myClsTypeproduit.AG_CODEAGENT = item.AG_CODEAGENT;
-                    myClsTypeproduit.PR_LIBELLEPRODUIT = item.PR_LIBELLEPRODUIT;
+                    clsProduitsWSBLL myClsProduitWSBLL = new clsProduitsWSBLL();
+                    Galdator.BOJ.clsProduits myClsProduit = new Galdator.BOJ.clsProduits();
+                    myClsProduit.PR_CODEPRODUIT = item.PR_CODEPRODUIT;
+                    myClsProduit.TP_CODETYPEPRODUIT = item.TP_CODETYPEPRODUIT;
+                    myClsProduit.AG_CODEAGENT = item.AG_CODEAGENT;
+                    myClsProduit.PR_LIBELLEPRODUIT = item.PR_LIBELLEPRODUIT;
                     // Parsing uses the fr-FR culture set above, so the day comes before the month.
                     // A string that does not match that culture raises a FormatException, and the
                     // general catch reports it.
-                    myClsTypeproduit.PR_DATESAISIE = string.IsNullOrEmpty(item.PR_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(item.PR_DATESAISIE);
-                    myClsTypeproduit.PR_DATECLOTURE = string.IsNullOrEmpty(item.PR_DATECLOTURE) ? DateTime.MinValue : DateTime.Parse(item.PR_DATECLOTURE);
-                    myClsTypeproduit.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
+                    myClsProduit.PR_DATESAISIE = string.IsNullOrEmpty(item.PR_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(item.PR_DATESAISIE);
+                    myClsProduit.PR_DATECLOTURE = string.IsNullOrEmpty(item.PR_DATECLOTURE) ? DateTime.MinValue : DateTime.Parse(item.PR_DATECLOTURE);
+                    myClsProduit.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
                     // Each item is written inside the same open transaction. A SqlException or any
                     // other exception on one item stops the loop, and the catch adds a FALSE
                     // result carrying the exception message.
-                    myClsObjetRetour.SetValue(true, myClsTypeproduitWSBLL.pvgMiseajour(clsDonnee, myClsTypeproduit, myClsObjetEnvoi), "Opération effectuée avec succès !!!");
+                    myClsObjetRetour.SetValue(true, myClsProduitWSBLL.pvgMiseajour(clsDonnee, myClsProduit, myClsObjetEnvoi), "Opération effectuée avec succès !!!");
                     if (myClsObjetRetour.OR_BOOLEEN)
                     {
                         // A SUCCESS entry is added only when OR_BOOLEEN is true after SetValue. No
