@@ -57,11 +57,11 @@ namespace Galdator.WCF
                     // is passed. The OE_D and OE_X values set above are not carried into it.
                     locObjetEnvoi = new BOJ.clsObjetEnvoi();
 
-                    var loBLLTbTypeProduit = new clsProduitsWSBLL();
+                    var loBLLTbProduit = new clsProduitsWSBLL();
                     locObjetEnvoi.OE_PARAM = item.OE_PARAM;
                     // SetValue is always given true here, so the else branch below is reached only
                     // if SetValue or OR_BOOLEEN changes that value.
-                    loRetour.SetValue(true, loBLLTbTypeProduit.pvgChargerDansDataSet(clsDonnee, locObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loRetour.SetValue(true, loBLLTbProduit.pvgChargerDansDataSet(clsDonnee, locObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loRetour.OR_BOOLEEN == true)
                     {
@@ -170,11 +170,11 @@ namespace Galdator.WCF
                 {
                     locObjetEnvoi = new BOJ.clsObjetEnvoi();
 
-                    var loBLLTbTypeProduit = new clsProduitsWSBLL();
+                    var loBLLTbProduit = new clsProduitsWSBLL();
                     locObjetEnvoi.OE_PARAM = item.OE_PARAM;
                     // As in pvgListeProduit, the success flag is set to true before the result is
                     // examined.
-                    loRetour.SetValue(true, loBLLTbTypeProduit.pvgChargerDansDataSetSelonTypeProduit(clsDonnee, locObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loRetour.SetValue(true, loBLLTbProduit.pvgChargerDansDataSetSelonTypeProduit(clsDonnee, locObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loRetour.OR_BOOLEEN == true)
                     {
@@ -277,11 +277,11 @@ namespace Galdator.WCF
                 {
                     locObjetEnvoi = new BOJ.clsObjetEnvoi();
 
-                    var loBLLTbTypeProduit = new clsProduitsWSBLL();
+                    var loBLLTbProduit = new clsProduitsWSBLL();
                     locObjetEnvoi.OE_PARAM = item.OE_PARAM;
                     // Each entry's OE_PARAM drives the combo load. The result replaces the DataSet
                     // from the previous entry in loRetour.
-                    loRetour.SetValue(true, loBLLTbTypeProduit.pvgChargerDansDataSetPourCombo(clsDonnee, locObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loRetour.SetValue(true, loBLLTbProduit.pvgChargerDansDataSetPourCombo(clsDonnee, locObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loRetour.OR_BOOLEEN == true)
                     {
