@@ -43,8 +43,8 @@ namespace Galdator.WCF
             // fr-FR is forced on the thread because the DateTime.Parse and double.Parse calls
             // below depend on the current culture. Removing this line changes how dates and
             // amounts are read.
-            CultureInfo vCulture_original = new CultureInfo("fr-FR");
-            Thread.CurrentThread.CurrentCulture = vCulture_original;
+            CultureInfo vCulture = new CultureInfo("fr-FR");
+            Thread.CurrentThread.CurrentCulture = vCulture;
             // Validation stops at the first missing field of the first faulty item and returns
             // that message. Later items are not checked.
             foreach (clsEtapewizaredetail vclsetapewizaredetail in Objets)
@@ -228,8 +228,8 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = vclsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = vclsObjetEnvoi.OE_X;
             List<clsEtapewizaredetail> vListclsresultat = new List<clsEtapewizaredetail>();
-            CultureInfo vCulture_original = new CultureInfo("fr-FR");
-            Thread.CurrentThread.CurrentCulture = vCulture_original;
+            CultureInfo vCulture = new CultureInfo("fr-FR");
+            Thread.CurrentThread.CurrentCulture = vCulture;
             foreach (clsObjetEnvoiListe vclsobjetenvoilist in Objets)
             {
                 if (vclsobjetenvoilist.clsObjetEnvoi == null)
@@ -346,8 +346,8 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = vclsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = vclsObjetEnvoi.OE_X;
             List<clsEtapewizaredetail> vListclsresultat = new List<clsEtapewizaredetail>();
-            CultureInfo vCulture_original = new CultureInfo("fr-FR");
-            Thread.CurrentThread.CurrentCulture = vCulture_original;
+            CultureInfo vCulture = new CultureInfo("fr-FR");
+            Thread.CurrentThread.CurrentCulture = vCulture;
             foreach (clsObjetEnvoiListe vclsobjetenvoilist in Objets)
             {
                 if (vclsobjetenvoilist.clsObjetEnvoi == null)
@@ -473,8 +473,8 @@ namespace Galdator.WCF
             clsDonnee.vogCleCryptage = vclsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = vclsObjetEnvoi.OE_X;
             List<clsEtapewizaredetail> vListclsresultat = new List<clsEtapewizaredetail>();
-            CultureInfo vCulture_original = new CultureInfo("fr-FR");
-            Thread.CurrentThread.CurrentCulture = vCulture_original;
+            CultureInfo vCulture = new CultureInfo("fr-FR");
+            Thread.CurrentThread.CurrentCulture = vCulture;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
