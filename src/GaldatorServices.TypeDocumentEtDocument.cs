@@ -35,7 +35,7 @@ namespace Galdator.WCF
             Envoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = (Envoi.OE_D);
             clsDonnee.vogUtilisateur = (Envoi.OE_X);
-            List<clsPartypedocument> List = new List<clsPartypedocument>();
+            List<clsPartypedocument> TypesDocument = new List<clsPartypedocument>();
             // Setting fr-FR on the current thread changes how the DataRow values are turned into
             // text by ToString below. For example, a decimal 1234.5 comes out as "1234,5".
             CultureInfo vlgCulture = new CultureInfo("fr-FR");
@@ -52,8 +52,8 @@ namespace Galdator.WCF
                     TypeDocument.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     TypeDocument.clsResultat.SL_RESULTAT = "FALSE";
                     TypeDocument.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    List.Add(TypeDocument);
-                    return List;
+                    TypesDocument.Add(TypeDocument);
+                    return TypesDocument;
                 }
 
                 else
@@ -65,8 +65,8 @@ namespace Galdator.WCF
                         TypeDocument.clsResultat.SL_CODEMESSAGE = "GNE0001";
                         TypeDocument.clsResultat.SL_RESULTAT = "FALSE";
                         TypeDocument.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                        List.Add(TypeDocument);
-                        return List;
+                        TypesDocument.Add(TypeDocument);
+                        return TypesDocument;
 
                     }
                 }
@@ -102,7 +102,7 @@ namespace Galdator.WCF
                                 TypeDocument.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 TypeDocument.clsResultat.SL_RESULTAT = "TRUE";
                                 TypeDocument.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                List.Add(TypeDocument);
+                                TypesDocument.Add(TypeDocument);
                             }
                         }
                         else
@@ -112,7 +112,7 @@ namespace Galdator.WCF
                             TypeDocument.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             TypeDocument.clsResultat.SL_RESULTAT = "FALSE";
                             TypeDocument.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            List.Add(TypeDocument);
+                            TypesDocument.Add(TypeDocument);
                         }
                     }
                     else
@@ -122,7 +122,7 @@ namespace Galdator.WCF
                         TypeDocument.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         TypeDocument.clsResultat.SL_RESULTAT = "FALSE";
                         TypeDocument.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        List.Add(TypeDocument);
+                        TypesDocument.Add(TypeDocument);
                     }
                 }
             }
@@ -132,7 +132,7 @@ namespace Galdator.WCF
                 TypeDocument.clsResultat = new clsResultat();
                 TypeDocument.clsResultat.SL_RESULTAT = "FALSE";
                 TypeDocument.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(TypeDocument);
+                TypesDocument.Add(TypeDocument);
 
             }
             catch (System.Exception ex)
@@ -141,7 +141,7 @@ namespace Galdator.WCF
                 TypeDocument.clsResultat = new clsResultat();
                 TypeDocument.clsResultat.SL_RESULTAT = "FALSE";
                 TypeDocument.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(TypeDocument);
+                TypesDocument.Add(TypeDocument);
             }
             finally
             {
@@ -150,7 +150,7 @@ namespace Galdator.WCF
                 // retour as it was created.
                 clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
             }
-            return List;
+            return TypesDocument;
         }
         #endregion typedocument
 
@@ -168,7 +168,7 @@ namespace Galdator.WCF
             Envoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = (Envoi.OE_D);
             clsDonnee.vogUtilisateur = (Envoi.OE_X);
-            List<clsPardocument> List = new List<clsPardocument>();
+            List<clsPardocument> Documents = new List<clsPardocument>();
             CultureInfo vlgCulture = new CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = vlgCulture;
             // The checks are nested so that at most one missing field is reported, in this order:
@@ -183,8 +183,8 @@ namespace Galdator.WCF
                     Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     Document.clsResultat.SL_RESULTAT = "FALSE";
                     Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    List.Add(Document);
-                    return List[0];
+                    Documents.Add(Document);
+                    return Documents[0];
                 }
 
                 else
@@ -196,8 +196,8 @@ namespace Galdator.WCF
                         Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                         Document.clsResultat.SL_RESULTAT = "FALSE";
                         Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                        List.Add(Document);
-                        return List[0];
+                        Documents.Add(Document);
+                        return Documents[0];
 
                     }
                     else
@@ -211,8 +211,8 @@ namespace Galdator.WCF
                             Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                             Document.clsResultat.SL_RESULTAT = "FALSE";
                             Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_CODEDOCUMENT";
-                            List.Add(Document);
-                            return List[0];
+                            Documents.Add(Document);
+                            return Documents[0];
 
                         }
                         else
@@ -226,8 +226,8 @@ namespace Galdator.WCF
                                 Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                                 Document.clsResultat.SL_RESULTAT = "FALSE";
                                 Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TD_CODETYEDOCUMENT";
-                                List.Add(Document);
-                                return List[0];
+                                Documents.Add(Document);
+                                return Documents[0];
 
                             }
                             else
@@ -239,8 +239,8 @@ namespace Galdator.WCF
                                     Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                                     Document.clsResultat.SL_RESULTAT = "FALSE";
                                     Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_LIBELLEDOCUMENT";
-                                    List.Add(Document);
-                                    return List[0];
+                                    Documents.Add(Document);
+                                    return Documents[0];
 
                                 }
                                 else
@@ -254,8 +254,8 @@ namespace Galdator.WCF
                                         Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                                         Document.clsResultat.SL_RESULTAT = "FALSE";
                                         Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! DO_ACTIF";
-                                        List.Add(Document);
-                                        return List[0];
+                                        Documents.Add(Document);
+                                        return Documents[0];
 
                                     }
                                 }
@@ -282,7 +282,7 @@ namespace Galdator.WCF
                     DocumentBOJ.DO_ACTIF = oi.DO_ACTIF;
                     DocumentBOJ.TYPEOPERATION = oi.clsObjetEnvoi.TYPEOPERATION;
                     // A success item is added only when OR_BOOLEEN is true after the call. Because
-                    // the caller receives List[0], it sees the status of the first entry, or the
+                    // the caller receives Documents[0], it sees the status of the first entry, or the
                     // error once a catch has cleared the list, not a summary of all entries.
                     retour.SetValue(true, DocumentWSBLL.pvgMiseajour(clsDonnee, DocumentBOJ, Envoi), "Opération effectuée avec succès !!!");
                     if (retour.OR_BOOLEEN)
@@ -292,7 +292,7 @@ namespace Galdator.WCF
                         Document.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                         Document.clsResultat.SL_RESULTAT = "TRUE";
                         Document.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        List.Add(Document);
+                        Documents.Add(Document);
                     }
                 }
 
@@ -300,23 +300,23 @@ namespace Galdator.WCF
             catch (System.Data.SqlClient.SqlException ex)
             {
                 retour.OR_BOOLEEN = false;
-                List.Clear();
+                Documents.Clear();
                 clsPardocument Document = new clsPardocument();
                 Document.clsResultat = new clsResultat();
                 Document.clsResultat.SL_RESULTAT = "FALSE";
                 Document.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Document);
+                Documents.Add(Document);
 
             }
             catch (System.Exception ex)
             {
                 retour.OR_BOOLEEN = false;
-                List.Clear();
+                Documents.Clear();
                 clsPardocument Document = new clsPardocument();
                 Document.clsResultat = new clsResultat();
                 Document.clsResultat.SL_RESULTAT = "FALSE";
                 Document.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Document);
+                Documents.Add(Document);
             }
             finally
             {
@@ -325,7 +325,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
             }
             // An empty Objets list adds no item, so the answer is then null.
-            return List.Count > 0 ? List[0] : null;
+            return Documents.Count > 0 ? Documents[0] : null;
         }
         /// <summary>
         /// Lists full document records for each entry's OE_PARAM. The validation, transaction and
@@ -339,7 +339,7 @@ namespace Galdator.WCF
             Envoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = (Envoi.OE_D);
             clsDonnee.vogUtilisateur = (Envoi.OE_X);
-            List<clsPardocument> List = new List<clsPardocument>();
+            List<clsPardocument> Documents = new List<clsPardocument>();
             CultureInfo vlgCulture = new CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = vlgCulture;
             foreach (var oi in Objets)
@@ -351,8 +351,8 @@ namespace Galdator.WCF
                     Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     Document.clsResultat.SL_RESULTAT = "FALSE";
                     Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    List.Add(Document);
-                    return List;
+                    Documents.Add(Document);
+                    return Documents;
                 }
 
                 else
@@ -364,8 +364,8 @@ namespace Galdator.WCF
                         Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                         Document.clsResultat.SL_RESULTAT = "FALSE";
                         Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                        List.Add(Document);
-                        return List;
+                        Documents.Add(Document);
+                        return Documents;
 
                     }
                 }
@@ -402,7 +402,7 @@ namespace Galdator.WCF
                                 Document.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 Document.clsResultat.SL_RESULTAT = "TRUE";
                                 Document.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                List.Add(Document);
+                                Documents.Add(Document);
                             }
                         }
                         else
@@ -412,7 +412,7 @@ namespace Galdator.WCF
                             Document.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             Document.clsResultat.SL_RESULTAT = "FALSE";
                             Document.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            List.Add(Document);
+                            Documents.Add(Document);
                         }
                     }
                     else
@@ -422,7 +422,7 @@ namespace Galdator.WCF
                         Document.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         Document.clsResultat.SL_RESULTAT = "FALSE";
                         Document.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        List.Add(Document);
+                        Documents.Add(Document);
                     }
                 }
             }
@@ -432,7 +432,7 @@ namespace Galdator.WCF
                 Document.clsResultat = new clsResultat();
                 Document.clsResultat.SL_RESULTAT = "FALSE";
                 Document.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Document);
+                Documents.Add(Document);
 
             }
             catch (System.Exception ex)
@@ -441,13 +441,13 @@ namespace Galdator.WCF
                 Document.clsResultat = new clsResultat();
                 Document.clsResultat.SL_RESULTAT = "FALSE";
                 Document.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Document);
+                Documents.Add(Document);
             }
             finally
             {
                 clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
             }
-            return List;
+            return Documents;
         }
         /// <summary>
         /// Fills the document pick list. Only DO_CODEDOCUMENT and DO_LIBELLEDOCUMENT are set on
@@ -461,7 +461,7 @@ namespace Galdator.WCF
             Envoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = (Envoi.OE_D);
             clsDonnee.vogUtilisateur = (Envoi.OE_X);
-            List<clsPardocument> List = new List<clsPardocument>();
+            List<clsPardocument> Documents = new List<clsPardocument>();
             CultureInfo vlgCulture = new CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = vlgCulture;
             // As in the other list methods, TYPEOPERATION must be present even though its value is
@@ -475,8 +475,8 @@ namespace Galdator.WCF
                     Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     Document.clsResultat.SL_RESULTAT = "FALSE";
                     Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    List.Add(Document);
-                    return List;
+                    Documents.Add(Document);
+                    return Documents;
                 }
 
                 else
@@ -488,8 +488,8 @@ namespace Galdator.WCF
                         Document.clsResultat.SL_CODEMESSAGE = "GNE0001";
                         Document.clsResultat.SL_RESULTAT = "FALSE";
                         Document.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                        List.Add(Document);
-                        return List;
+                        Documents.Add(Document);
+                        return Documents;
 
                     }
                 }
@@ -519,7 +519,7 @@ namespace Galdator.WCF
                                 Document.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 Document.clsResultat.SL_RESULTAT = "TRUE";
                                 Document.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                List.Add(Document);
+                                Documents.Add(Document);
                             }
                         }
                         else
@@ -529,7 +529,7 @@ namespace Galdator.WCF
                             Document.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             Document.clsResultat.SL_RESULTAT = "FALSE";
                             Document.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            List.Add(Document);
+                            Documents.Add(Document);
                         }
                     }
                     else
@@ -539,7 +539,7 @@ namespace Galdator.WCF
                         Document.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         Document.clsResultat.SL_RESULTAT = "FALSE";
                         Document.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        List.Add(Document);
+                        Documents.Add(Document);
                     }
                 }
             }
@@ -549,7 +549,7 @@ namespace Galdator.WCF
                 Document.clsResultat = new clsResultat();
                 Document.clsResultat.SL_RESULTAT = "FALSE";
                 Document.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Document);
+                Documents.Add(Document);
 
             }
             catch (System.Exception ex)
@@ -558,7 +558,7 @@ namespace Galdator.WCF
                 Document.clsResultat = new clsResultat();
                 Document.clsResultat.SL_RESULTAT = "FALSE";
                 Document.clsResultat.SL_MESSAGE = ex.Message;
-                List.Add(Document);
+                Documents.Add(Document);
             }
             finally
             {
@@ -566,7 +566,7 @@ namespace Galdator.WCF
                 // on every path.
                 clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
             }
-            return List;
+            return Documents;
         }
 
         #endregion document
