@@ -68,18 +68,18 @@ namespace Galdator.WCF
                         // Only the first table of the returned DataSet is read.
                         if (loRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (System.Data.DataRow lavin in loRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (System.Data.DataRow loLigne in loRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var loReturn = new clsProduits();
                                 loReturn.clsResultat = new clsResultat();
                                 // ToString gives an empty string for a DBNull column, so missing
                                 // values come back as "" rather than null.
-                                loReturn.PR_CODEPRODUIT = lavin["PR_CODEPRODUIT"].ToString();
-                                loReturn.TP_CODETYPEPRODUIT = lavin["TP_CODETYPEPRODUIT"].ToString();
-                                loReturn.AG_CODEAGENT = lavin["AG_CODEAGENT"].ToString();
-                                loReturn.PR_LIBELLEPRODUIT = lavin["PR_LIBELLEPRODUIT"].ToString();
-								loReturn.PR_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(lavin["PR_DATESAISIE"].ToString());
-								loReturn.PR_DATECLOTURE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(lavin["PR_DATECLOTURE"].ToString());
+                                loReturn.PR_CODEPRODUIT = loLigne["PR_CODEPRODUIT"].ToString();
+                                loReturn.TP_CODETYPEPRODUIT = loLigne["TP_CODETYPEPRODUIT"].ToString();
+                                loReturn.AG_CODEAGENT = loLigne["AG_CODEAGENT"].ToString();
+                                loReturn.PR_LIBELLEPRODUIT = loLigne["PR_LIBELLEPRODUIT"].ToString();
+								loReturn.PR_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(loLigne["PR_DATESAISIE"].ToString());
+								loReturn.PR_DATECLOTURE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(loLigne["PR_DATECLOTURE"].ToString());
                                 loReturn.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 loReturn.clsResultat.SL_RESULTAT = "TRUE";
                                 loReturn.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
@@ -180,16 +180,16 @@ namespace Galdator.WCF
                     {
                         if (loRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (System.Data.DataRow lavin in loRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (System.Data.DataRow loLigne in loRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var loReturn = new clsProduits();
                                 loReturn.clsResultat = new clsResultat();
-                                loReturn.PR_CODEPRODUIT = lavin["PR_CODEPRODUIT"].ToString();
-                                loReturn.TP_CODETYPEPRODUIT = lavin["TP_CODETYPEPRODUIT"].ToString();
-                                loReturn.AG_CODEAGENT = lavin["AG_CODEAGENT"].ToString();
-                                loReturn.PR_LIBELLEPRODUIT = lavin["PR_LIBELLEPRODUIT"].ToString();
-								loReturn.PR_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(lavin["PR_DATESAISIE"].ToString());
-								loReturn.PR_DATECLOTURE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(lavin["PR_DATECLOTURE"].ToString());
+                                loReturn.PR_CODEPRODUIT = loLigne["PR_CODEPRODUIT"].ToString();
+                                loReturn.TP_CODETYPEPRODUIT = loLigne["TP_CODETYPEPRODUIT"].ToString();
+                                loReturn.AG_CODEAGENT = loLigne["AG_CODEAGENT"].ToString();
+                                loReturn.PR_LIBELLEPRODUIT = loLigne["PR_LIBELLEPRODUIT"].ToString();
+								loReturn.PR_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(loLigne["PR_DATESAISIE"].ToString());
+								loReturn.PR_DATECLOTURE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(loLigne["PR_DATECLOTURE"].ToString());
                                 loReturn.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 loReturn.clsResultat.SL_RESULTAT = "TRUE";
                                 loReturn.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
@@ -287,14 +287,14 @@ namespace Galdator.WCF
                     {
                         if (loRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (System.Data.DataRow lavin in loRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (System.Data.DataRow loLigne in loRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var loReturn = new clsProduits();
                                 loReturn.clsResultat = new clsResultat();
                                 // Only these two columns are read, so the combo query need not
                                 // return the other product columns.
-                                loReturn.PR_CODEPRODUIT = lavin["PR_CODEPRODUIT"].ToString();
-                                loReturn.PR_LIBELLEPRODUIT = lavin["PR_LIBELLEPRODUIT"].ToString();
+                                loReturn.PR_CODEPRODUIT = loLigne["PR_CODEPRODUIT"].ToString();
+                                loReturn.PR_LIBELLEPRODUIT = loLigne["PR_LIBELLEPRODUIT"].ToString();
                                 loReturn.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 loReturn.clsResultat.SL_RESULTAT = "TRUE";
                                 loReturn.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
