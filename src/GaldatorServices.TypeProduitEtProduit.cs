@@ -27,8 +27,8 @@ namespace Galdator.WCF
         {
             clsObjetRetour myClsObjetRetour = new clsObjetRetour();
             clsObjetEnvoi myClsObjetEnvoi = new clsObjetEnvoi();
-            myClsObjetEnvoi.OE_D = (string)ConfigurationManager.AppSettings["OE_D"];
-            myClsObjetEnvoi.OE_X = (string)ConfigurationManager.AppSettings["OE_X"];
+            myClsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            myClsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = myClsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = myClsObjetEnvoi.OE_X;
             List<clsPartypeproduit> ListObj = new List<clsPartypeproduit>();
@@ -191,8 +191,8 @@ namespace Galdator.WCF
 
             clsObjetRetour myClsObjetRetour = new clsObjetRetour();
             clsObjetEnvoi myClsObjetEnvoi = new clsObjetEnvoi();
-            myClsObjetEnvoi.OE_D = (string)ConfigurationManager.AppSettings["OE_D"];
-            myClsObjetEnvoi.OE_X = (string)ConfigurationManager.AppSettings["OE_X"];
+            myClsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            myClsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = myClsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = myClsObjetEnvoi.OE_X;
             List<clsPartypeproduit> ListObj = new List<clsPartypeproduit>();
@@ -308,7 +308,7 @@ namespace Galdator.WCF
 
             // The list may mix entries from several input items: rows, GNE0280 entries and a
             // trailing exception entry.
-            return ListObj; ;
+            return ListObj;
         }
 
         /// <summary>
@@ -320,8 +320,8 @@ namespace Galdator.WCF
 
             clsObjetRetour myClsObjetRetour = new clsObjetRetour();
             clsObjetEnvoi myClsObjetEnvoi = new clsObjetEnvoi();
-            myClsObjetEnvoi.OE_D = (string)ConfigurationManager.AppSettings["OE_D"];
-            myClsObjetEnvoi.OE_X = (string)ConfigurationManager.AppSettings["OE_X"];
+            myClsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            myClsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = myClsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = myClsObjetEnvoi.OE_X;
             List<clsPartypeproduit> ListObj = new List<clsPartypeproduit>();
@@ -428,7 +428,7 @@ namespace Galdator.WCF
                 clsDonnee.pvgTerminerTransaction(!myClsObjetRetour.OR_BOOLEEN);
             }
 
-            return ListObj; ;
+            return ListObj;
         }
 
 
@@ -444,8 +444,8 @@ namespace Galdator.WCF
             // batch.
             clsObjetRetour myClsObjetRetour = new clsObjetRetour();
             clsObjetEnvoi myClsObjetEnvoi = new clsObjetEnvoi();
-            myClsObjetEnvoi.OE_D = (string)ConfigurationManager.AppSettings["OE_D"];
-            myClsObjetEnvoi.OE_X = (string)ConfigurationManager.AppSettings["OE_X"];
+            myClsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            myClsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             // The AppSettings values OE_D and OE_X are copied onto the shared clsDonnee before any
             // database call. They must be set before pvgDemarrerTransaction runs.
             clsDonnee.vogCleCryptage = myClsObjetEnvoi.OE_D;
