@@ -57,29 +57,29 @@ namespace Galdator.WCF
                     // is passed. The OE_D and OE_X values set above are not carried into it.
                     locObjetEnvoi = new BOJ.clsObjetEnvoi();
 
-                    var loBLLTbTypeProduit = new clsProduitsWSBLL();
+                    var loBLLTbProduit = new clsProduitsWSBLL();
                     locObjetEnvoi.OE_PARAM = item.OE_PARAM;
                     // SetValue is always given true here, so the else branch below is reached only
                     // if SetValue or OR_BOOLEEN changes that value.
-                    loRetour.SetValue(true, loBLLTbTypeProduit.pvgChargerDansDataSet(clsDonnee, locObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loRetour.SetValue(true, loBLLTbProduit.pvgChargerDansDataSet(clsDonnee, locObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loRetour.OR_BOOLEEN == true)
                     {
                         // Only the first table of the returned DataSet is read.
                         if (loRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (System.Data.DataRow lavin in loRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (System.Data.DataRow loLigne in loRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var loReturn = new clsProduits();
                                 loReturn.clsResultat = new clsResultat();
                                 // ToString gives an empty string for a DBNull column, so missing
                                 // values come back as "" rather than null.
-                                loReturn.PR_CODEPRODUIT = lavin["PR_CODEPRODUIT"].ToString();
-                                loReturn.TP_CODETYPEPRODUIT = lavin["TP_CODETYPEPRODUIT"].ToString();
-                                loReturn.AG_CODEAGENT = lavin["AG_CODEAGENT"].ToString();
-                                loReturn.PR_LIBELLEPRODUIT = lavin["PR_LIBELLEPRODUIT"].ToString();
-								loReturn.PR_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(lavin["PR_DATESAISIE"].ToString());
-								loReturn.PR_DATECLOTURE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(lavin["PR_DATECLOTURE"].ToString());
+                                loReturn.PR_CODEPRODUIT = loLigne["PR_CODEPRODUIT"].ToString();
+                                loReturn.TP_CODETYPEPRODUIT = loLigne["TP_CODETYPEPRODUIT"].ToString();
+                                loReturn.AG_CODEAGENT = loLigne["AG_CODEAGENT"].ToString();
+                                loReturn.PR_LIBELLEPRODUIT = loLigne["PR_LIBELLEPRODUIT"].ToString();
+								loReturn.PR_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(loLigne["PR_DATESAISIE"].ToString());
+								loReturn.PR_DATECLOTURE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(loLigne["PR_DATECLOTURE"].ToString());
                                 loReturn.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 loReturn.clsResultat.SL_RESULTAT = "TRUE";
                                 loReturn.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
@@ -170,26 +170,26 @@ namespace Galdator.WCF
                 {
                     locObjetEnvoi = new BOJ.clsObjetEnvoi();
 
-                    var loBLLTbTypeProduit = new clsProduitsWSBLL();
+                    var loBLLTbProduit = new clsProduitsWSBLL();
                     locObjetEnvoi.OE_PARAM = item.OE_PARAM;
                     // As in pvgListeProduit, the success flag is set to true before the result is
                     // examined.
-                    loRetour.SetValue(true, loBLLTbTypeProduit.pvgChargerDansDataSetSelonTypeProduit(clsDonnee, locObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loRetour.SetValue(true, loBLLTbProduit.pvgChargerDansDataSetSelonTypeProduit(clsDonnee, locObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loRetour.OR_BOOLEEN == true)
                     {
                         if (loRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (System.Data.DataRow lavin in loRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (System.Data.DataRow loLigne in loRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var loReturn = new clsProduits();
                                 loReturn.clsResultat = new clsResultat();
-                                loReturn.PR_CODEPRODUIT = lavin["PR_CODEPRODUIT"].ToString();
-                                loReturn.TP_CODETYPEPRODUIT = lavin["TP_CODETYPEPRODUIT"].ToString();
-                                loReturn.AG_CODEAGENT = lavin["AG_CODEAGENT"].ToString();
-                                loReturn.PR_LIBELLEPRODUIT = lavin["PR_LIBELLEPRODUIT"].ToString();
-								loReturn.PR_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(lavin["PR_DATESAISIE"].ToString());
-								loReturn.PR_DATECLOTURE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(lavin["PR_DATECLOTURE"].ToString());
+                                loReturn.PR_CODEPRODUIT = loLigne["PR_CODEPRODUIT"].ToString();
+                                loReturn.TP_CODETYPEPRODUIT = loLigne["TP_CODETYPEPRODUIT"].ToString();
+                                loReturn.AG_CODEAGENT = loLigne["AG_CODEAGENT"].ToString();
+                                loReturn.PR_LIBELLEPRODUIT = loLigne["PR_LIBELLEPRODUIT"].ToString();
+								loReturn.PR_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(loLigne["PR_DATESAISIE"].ToString());
+								loReturn.PR_DATECLOTURE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(loLigne["PR_DATECLOTURE"].ToString());
                                 loReturn.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 loReturn.clsResultat.SL_RESULTAT = "TRUE";
                                 loReturn.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
@@ -277,24 +277,24 @@ namespace Galdator.WCF
                 {
                     locObjetEnvoi = new BOJ.clsObjetEnvoi();
 
-                    var loBLLTbTypeProduit = new clsProduitsWSBLL();
+                    var loBLLTbProduit = new clsProduitsWSBLL();
                     locObjetEnvoi.OE_PARAM = item.OE_PARAM;
                     // Each entry's OE_PARAM drives the combo load. The result replaces the DataSet
                     // from the previous entry in loRetour.
-                    loRetour.SetValue(true, loBLLTbTypeProduit.pvgChargerDansDataSetPourCombo(clsDonnee, locObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loRetour.SetValue(true, loBLLTbProduit.pvgChargerDansDataSetPourCombo(clsDonnee, locObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loRetour.OR_BOOLEEN == true)
                     {
                         if (loRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (System.Data.DataRow lavin in loRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (System.Data.DataRow loLigne in loRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var loReturn = new clsProduits();
                                 loReturn.clsResultat = new clsResultat();
                                 // Only these two columns are read, so the combo query need not
                                 // return the other product columns.
-                                loReturn.PR_CODEPRODUIT = lavin["PR_CODEPRODUIT"].ToString();
-                                loReturn.PR_LIBELLEPRODUIT = lavin["PR_LIBELLEPRODUIT"].ToString();
+                                loReturn.PR_CODEPRODUIT = loLigne["PR_CODEPRODUIT"].ToString();
+                                loReturn.PR_LIBELLEPRODUIT = loLigne["PR_LIBELLEPRODUIT"].ToString();
                                 loReturn.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 loReturn.clsResultat.SL_RESULTAT = "TRUE";
                                 loReturn.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
