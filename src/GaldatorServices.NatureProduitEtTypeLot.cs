@@ -12,7 +12,6 @@ using System.Web;
 using System.Threading;
 using System.Globalization;
 using System.Data.SqlClient;
-using System.Drawing.Printing;
 using System.Data.SqlTypes;
 using System.Web.Hosting;
 using clsObjetRetour = Galdator.BOJ.clsObjetRetour;
