@@ -89,13 +89,13 @@ namespace Galdator.WCF
                 foreach (clsObjetEnvoiListe e in Objets)
                 {
                     loObjetEnvoi = new clsObjetEnvoi();
-                    clsParnatureproduitWSBLL f = new clsParnatureproduitWSBLL();
+                    clsParnatureproduitWSBLL loNatureProduitWSBLL = new clsParnatureproduitWSBLL();
 
                     // Only OE_PARAM is forwarded to the data layer. The item's own clsObjetEnvoi
                     // is used just for the presence check above.
                     loObjetEnvoi.OE_PARAM = e.OE_PARAM;
 
-                    loObjetRetour.SetValue(true, f.pvgChargerDansDataSet(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loObjetRetour.SetValue(true, loNatureProduitWSBLL.pvgChargerDansDataSet(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loObjetRetour.OR_BOOLEEN)
                     {
@@ -220,13 +220,13 @@ namespace Galdator.WCF
                 foreach (clsObjetEnvoiListe e in Objets)
                 {
                     loObjetEnvoi = new clsObjetEnvoi();
-                    clsParnatureproduitWSBLL f = new clsParnatureproduitWSBLL();
+                    clsParnatureproduitWSBLL loNatureProduitWSBLL = new clsParnatureproduitWSBLL();
 
                     loObjetEnvoi.OE_PARAM = e.OE_PARAM;
 
                     // The combo loader is expected to return only code and label, so NP_ACTIF is
                     // not read here and stays unset on each result.
-                    loObjetRetour.SetValue(true, f.pvgChargerDansDataSetPourCombo(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loObjetRetour.SetValue(true, loNatureProduitWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loObjetRetour.OR_BOOLEEN)
                     {
@@ -383,22 +383,22 @@ namespace Galdator.WCF
                     // set at the top of the method are not carried onto this object. Those values
                     // reach the data layer only through clsDonnee.
                     loObjetEnvoi = new clsObjetEnvoi();
-                    clsPartypelotWSBLL f = new clsPartypelotWSBLL();
+                    clsPartypelotWSBLL loTypeLotWSBLL = new clsPartypelotWSBLL();
 
                     // The DTO fields are copied onto a BOJ object, and TYPEOPERATION is moved from
                     // the nested clsObjetEnvoi onto the entity itself, because pvgMiseajour takes
                     // the BOJ type.
-                    Galdator.BOJ.clsPartypelot g = new Galdator.BOJ.clsPartypelot();
-                    g.TL_CODETYPELOT = e.TL_CODETYPELOT;
-                    g.TL_LIBELLETYPELOT = e.TL_LIBELLETYPELOT;
-                    g.TL_ACTIF = e.TL_ACTIF;
-                    g.TYPEOPERATION = e.clsObjetEnvoi.TYPEOPERATION;
+                    Galdator.BOJ.clsPartypelot loTypeLot = new Galdator.BOJ.clsPartypelot();
+                    loTypeLot.TL_CODETYPELOT = e.TL_CODETYPELOT;
+                    loTypeLot.TL_LIBELLETYPELOT = e.TL_LIBELLETYPELOT;
+                    loTypeLot.TL_ACTIF = e.TL_ACTIF;
+                    loTypeLot.TYPEOPERATION = e.clsObjetEnvoi.TYPEOPERATION;
 
                     // SetValue is always called with true, so OR_BOOLEEN becomes true whenever
                     // pvgMiseajour returns without throwing. Only an exception from pvgMiseajour
                     // moves control to the catch blocks, which set OR_BOOLEEN back to false so
                     // that the whole batch is rolled back.
-                    loObjetRetour.SetValue(true, f.pvgMiseajour(clsDonnee, g, loObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loObjetRetour.SetValue(true, loTypeLotWSBLL.pvgMiseajour(clsDonnee, loTypeLot, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     // There is no else branch, so when OR_BOOLEEN is false nothing is added for
                     // this item. If that happens for every item and nothing is thrown, liste stays
@@ -495,13 +495,13 @@ namespace Galdator.WCF
                 foreach (clsObjetEnvoiListe e in Objets)
                 {
                     loObjetEnvoi = new clsObjetEnvoi();
-                    clsPartypelotWSBLL f = new clsPartypelotWSBLL();
+                    clsPartypelotWSBLL loTypeLotWSBLL = new clsPartypelotWSBLL();
 
                     loObjetEnvoi.OE_PARAM = e.OE_PARAM;
 
                     // Listing reads are wrapped in the same transaction handling as updates, and
                     // the finally block ends it with the same OR_BOOLEEN-based flag.
-                    loObjetRetour.SetValue(true, f.pvgChargerDansDataSet(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loObjetRetour.SetValue(true, loTypeLotWSBLL.pvgChargerDansDataSet(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loObjetRetour.OR_BOOLEEN)
                     {
@@ -615,11 +615,11 @@ namespace Galdator.WCF
                 foreach (clsObjetEnvoiListe e in Objets)
                 {
                     loObjetEnvoi = new clsObjetEnvoi();
-                    clsPartypelotWSBLL f = new clsPartypelotWSBLL();
+                    clsPartypelotWSBLL loTypeLotWSBLL = new clsPartypelotWSBLL();
 
                     loObjetEnvoi.OE_PARAM = e.OE_PARAM;
 
-                    loObjetRetour.SetValue(true, f.pvgChargerDansDataSetPourCombo(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loObjetRetour.SetValue(true, loTypeLotWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loObjetRetour.OR_BOOLEEN)
                     {
