@@ -215,12 +215,10 @@ namespace Galdator.WCF {
 
                     _OBJ_FONCTION.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
 
-                    // SetValue records the service result in OR_BOOLEEN. That flag decides the
-                    // success entry below and the commit or rollback in finally.
+                    // SetValue sets OR_BOOLEEN to true and keeps the result in OR_STRING. That flag
+                    // decides the success entry below and the commit or rollback in finally.
                     _OBJ_RETOUR.SetValue(true, _OBJ_SERVICE.pvgMiseajour(clsDonnee, _OBJ_FONCTION, _OBJ_ENVOI), "Opération effectuée avec succès !!!");
 
-                    // If an item reports failure, no entry is added and the loop moves on. The
-                    // flag still holds that failure when the finally block runs.
                     if (_OBJ_RETOUR.OR_BOOLEEN)
                     {
                         clsIlot _ILOT_RESULT = new clsIlot();

@@ -607,8 +607,8 @@ namespace Galdator.WCF
             }
             finally
             {
-                // The flag comes from the last parameter set processed. The one that follows the
-                // loop's last iteration decides how the transaction ends.
+                // The flag comes from the last parameter set processed and decides how the
+                // transaction ends.
                 clsDonnee.pvgTerminerTransaction(!loc_clsObjetRetour.OR_BOOLEEN);
             }
 

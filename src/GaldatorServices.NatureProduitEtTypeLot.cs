@@ -400,9 +400,6 @@ namespace Galdator.WCF
                     // that the whole batch is rolled back.
                     loObjetRetour.SetValue(true, loTypeLotWSBLL.pvgMiseajour(clsDonnee, loTypeLot, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
-                    // There is no else branch, so when OR_BOOLEEN is false nothing is added for
-                    // this item. If that happens for every item and nothing is thrown, liste stays
-                    // empty and the return below gives null.
                     if (loObjetRetour.OR_BOOLEEN)
                     {
                         clsPartypelot res = new clsPartypelot();

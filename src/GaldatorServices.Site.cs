@@ -276,7 +276,7 @@ namespace Galdator.WCF
                     // The shared send object is not used for it.
                     clsParsiteBOJ.TYPEOPERATION = Item.clsObjetEnvoi.TYPEOPERATION;
 
-                    // The value returned by pvgMiseajour becomes the result object's state.
+                    // SetValue sets OR_BOOLEEN to true and puts pvgMiseajour's result in OR_STRING.
                     // OR_BOOLEEN then decides both whether a success entry is added and how the
                     // transaction is ended.
                     OBJETRETOUR.SetValue(true, clsParsiteWSBLL.pvgMiseajour(clsDonnee, clsParsiteBOJ, OBJETENVOI), "Opération effectuée avec succès !!!");
