@@ -200,24 +200,24 @@ namespace Galdator.WCF {
                     _OBJ_ENVOI = new BOJ.clsObjetEnvoi();
 
                     WSBLL.clsIlotWSBLL _OBJ_SERVICE = new WSBLL.clsIlotWSBLL();
-                    BOJ.clsIlot _OBJ_FONCTION = new BOJ.clsIlot();
+                    BOJ.clsIlot _OBJ_ILOT = new BOJ.clsIlot();
 
-                    _OBJ_FONCTION.IL_CODEILOT = item.IL_CODEILOT;
-                    _OBJ_FONCTION.AN_CODEANTENNE = item.AN_CODEANTENNE;
-                    _OBJ_FONCTION.SI_CODESITE = item.SI_CODESITE;
-                    _OBJ_FONCTION.IL_LIBELLEILOT = item.IL_LIBELLEILOT;
-                    _OBJ_FONCTION.IL_NUMEROILOT = item.IL_NUMEROILOT;
+                    _OBJ_ILOT.IL_CODEILOT = item.IL_CODEILOT;
+                    _OBJ_ILOT.AN_CODEANTENNE = item.AN_CODEANTENNE;
+                    _OBJ_ILOT.SI_CODESITE = item.SI_CODESITE;
+                    _OBJ_ILOT.IL_LIBELLEILOT = item.IL_LIBELLEILOT;
+                    _OBJ_ILOT.IL_NUMEROILOT = item.IL_NUMEROILOT;
                     // With TYPEOPERATION "2" the bounds and date are not validated: an empty one
                     // stands as 0 or DateTime.MinValue, since a delete needs only the block code.
-                    _OBJ_FONCTION.IL_PLAGELOTDEBUT = string.IsNullOrEmpty(item.IL_PLAGELOTDEBUT) ? 0 : double.Parse(item.IL_PLAGELOTDEBUT);
-                    _OBJ_FONCTION.IL_PLAGELOTFIN = string.IsNullOrEmpty(item.IL_PLAGELOTFIN) ? 0 : double.Parse(item.IL_PLAGELOTFIN);
-                    _OBJ_FONCTION.IL_DATESAISIE = string.IsNullOrEmpty(item.IL_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(item.IL_DATESAISIE);
+                    _OBJ_ILOT.IL_PLAGELOTDEBUT = string.IsNullOrEmpty(item.IL_PLAGELOTDEBUT) ? 0 : double.Parse(item.IL_PLAGELOTDEBUT);
+                    _OBJ_ILOT.IL_PLAGELOTFIN = string.IsNullOrEmpty(item.IL_PLAGELOTFIN) ? 0 : double.Parse(item.IL_PLAGELOTFIN);
+                    _OBJ_ILOT.IL_DATESAISIE = string.IsNullOrEmpty(item.IL_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(item.IL_DATESAISIE);
 
-                    _OBJ_FONCTION.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
+                    _OBJ_ILOT.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
 
                     // SetValue sets OR_BOOLEEN to true and keeps the result in OR_STRING. That flag
                     // decides the success entry below and the commit or rollback in finally.
-                    _OBJ_RETOUR.SetValue(true, _OBJ_SERVICE.pvgMiseajour(clsDonnee, _OBJ_FONCTION, _OBJ_ENVOI), "Opération effectuée avec succès !!!");
+                    _OBJ_RETOUR.SetValue(true, _OBJ_SERVICE.pvgMiseajour(clsDonnee, _OBJ_ILOT, _OBJ_ENVOI), "Opération effectuée avec succès !!!");
 
                     if (_OBJ_RETOUR.OR_BOOLEEN)
                     {
@@ -353,24 +353,24 @@ namespace Galdator.WCF {
                     _OBJ_ENVOI = new BOJ.clsObjetEnvoi();
 
                     WSBLL.clsIlotWSBLL _OBJ_SERVICE = new WSBLL.clsIlotWSBLL();
-                    BOJ.clsIlot _OBJ_FONCTION = new BOJ.clsIlot();
+                    BOJ.clsIlot _OBJ_ILOT = new BOJ.clsIlot();
 
-                    _OBJ_FONCTION.IL_CODEILOT = item.IL_CODEILOT;
-                    _OBJ_FONCTION.AN_CODEANTENNE = item.AN_CODEANTENNE;
-                    _OBJ_FONCTION.SI_CODESITE = item.SI_CODESITE;
-                    _OBJ_FONCTION.IL_LIBELLEILOT = item.IL_LIBELLEILOT;
-                    _OBJ_FONCTION.IL_NUMEROILOT = item.IL_NUMEROILOT;
+                    _OBJ_ILOT.IL_CODEILOT = item.IL_CODEILOT;
+                    _OBJ_ILOT.AN_CODEANTENNE = item.AN_CODEANTENNE;
+                    _OBJ_ILOT.SI_CODESITE = item.SI_CODESITE;
+                    _OBJ_ILOT.IL_LIBELLEILOT = item.IL_LIBELLEILOT;
+                    _OBJ_ILOT.IL_NUMEROILOT = item.IL_NUMEROILOT;
                     // The range bounds are parsed but never validated above. An empty or null
                     // bound ends the whole call in the catch block with that parse message.
-                    _OBJ_FONCTION.IL_PLAGELOTDEBUT = double.Parse(item.IL_PLAGELOTDEBUT);
-                    _OBJ_FONCTION.IL_PLAGELOTFIN = double.Parse(item.IL_PLAGELOTFIN);
-                    _OBJ_FONCTION.IL_DATESAISIE = DateTime.Parse(item.IL_DATESAISIE);
+                    _OBJ_ILOT.IL_PLAGELOTDEBUT = double.Parse(item.IL_PLAGELOTDEBUT);
+                    _OBJ_ILOT.IL_PLAGELOTFIN = double.Parse(item.IL_PLAGELOTFIN);
+                    _OBJ_ILOT.IL_DATESAISIE = DateTime.Parse(item.IL_DATESAISIE);
 
-                    _OBJ_FONCTION.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
+                    _OBJ_ILOT.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
 
                     // Generation goes through pvgGenererIlot on the service with the same mapped
                     // fields and the same transaction as the update path.
-                    _OBJ_RETOUR.SetValue(true, _OBJ_SERVICE.pvgGenererIlot(clsDonnee, _OBJ_FONCTION, _OBJ_ENVOI), "Opération effectuée avec succès !!!");
+                    _OBJ_RETOUR.SetValue(true, _OBJ_SERVICE.pvgGenererIlot(clsDonnee, _OBJ_ILOT, _OBJ_ENVOI), "Opération effectuée avec succès !!!");
 
                     if (_OBJ_RETOUR.OR_BOOLEEN)
                     {
@@ -487,24 +487,24 @@ namespace Galdator.WCF {
                         // yields one GNE0280 entry, not an empty list.
                         if (_OBJ_RETOUR.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow _FONCTION in _OBJ_RETOUR.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow _LIGNE in _OBJ_RETOUR.OR_DATASET.Tables[0].Rows)
                             {
                                 clsIlot _ILOT_RESULT = new clsIlot();
                                 _ILOT_RESULT.clsResultat = new clsResultat();
-                                _ILOT_RESULT.IL_CODEILOT = _FONCTION["IL_CODEILOT"].ToString();
-                                _ILOT_RESULT.AN_CODEANTENNE = _FONCTION["AN_CODEANTENNE"].ToString();
-                                _ILOT_RESULT.SI_CODESITE = _FONCTION["SI_CODESITE"].ToString();
-                                _ILOT_RESULT.IL_LIBELLEILOT = _FONCTION["IL_LIBELLEILOT"].ToString();
-                                _ILOT_RESULT.IL_NUMEROILOT = _FONCTION["IL_NUMEROILOT"].ToString();
+                                _ILOT_RESULT.IL_CODEILOT = _LIGNE["IL_CODEILOT"].ToString();
+                                _ILOT_RESULT.AN_CODEANTENNE = _LIGNE["AN_CODEANTENNE"].ToString();
+                                _ILOT_RESULT.SI_CODESITE = _LIGNE["SI_CODESITE"].ToString();
+                                _ILOT_RESULT.IL_LIBELLEILOT = _LIGNE["IL_LIBELLEILOT"].ToString();
+                                _ILOT_RESULT.IL_NUMEROILOT = _LIGNE["IL_NUMEROILOT"].ToString();
                                 // Parsing and reformatting normalise the stored number to the
                                 // current culture. For example, a stored 12.50 comes back as
                                 // "12,5". A non-numeric value throws and ends the listing in the
                                 // catch block.
-                                _ILOT_RESULT.IL_PLAGELOTDEBUT = double.Parse(_FONCTION["IL_PLAGELOTDEBUT"].ToString()).ToString();
-                                _ILOT_RESULT.IL_PLAGELOTFIN = double.Parse(_FONCTION["IL_PLAGELOTFIN"].ToString()).ToString();
+                                _ILOT_RESULT.IL_PLAGELOTDEBUT = double.Parse(_LIGNE["IL_PLAGELOTDEBUT"].ToString()).ToString();
+                                _ILOT_RESULT.IL_PLAGELOTFIN = double.Parse(_LIGNE["IL_PLAGELOTFIN"].ToString()).ToString();
                                 // The date is reformatted by the shared date helper, so it is not
                                 // the raw column text.
-                                _ILOT_RESULT.IL_DATESAISIE = clsDate.ClasseDate.pvgFormaterDate(_FONCTION["IL_DATESAISIE"].ToString());
+                                _ILOT_RESULT.IL_DATESAISIE = clsDate.ClasseDate.pvgFormaterDate(_LIGNE["IL_DATESAISIE"].ToString());
                                 _ILOT_RESULT.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 _ILOT_RESULT.clsResultat.SL_RESULTAT = "TRUE";
                                 _ILOT_RESULT.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
@@ -624,14 +624,14 @@ namespace Galdator.WCF {
                     {
                         if (_OBJ_RETOUR.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow _FONCTION in _OBJ_RETOUR.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow _LIGNE in _OBJ_RETOUR.OR_DATASET.Tables[0].Rows)
                             {
                                 // Fields not copied here stay at their defaults on the returned
                                 // objects.
                                 clsIlot _ILOT_RESULT = new clsIlot();
                                 _ILOT_RESULT.clsResultat = new clsResultat();
-                                _ILOT_RESULT.IL_CODEILOT = _FONCTION["IL_CODEILOT"].ToString();
-                                _ILOT_RESULT.IL_LIBELLEILOT = _FONCTION["IL_LIBELLEILOT"].ToString();
+                                _ILOT_RESULT.IL_CODEILOT = _LIGNE["IL_CODEILOT"].ToString();
+                                _ILOT_RESULT.IL_LIBELLEILOT = _LIGNE["IL_LIBELLEILOT"].ToString();
                                 _ILOT_RESULT.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 _ILOT_RESULT.clsResultat.SL_RESULTAT = "TRUE";
                                 _ILOT_RESULT.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
