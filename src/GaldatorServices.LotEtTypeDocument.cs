@@ -33,7 +33,7 @@ namespace Galdator.WCF
             /****
 DECLARATION DES VARIABLES
 ****/
-            var dtoResultat = new clsObjetRetour();
+            var boRetour = new clsObjetRetour();
             var boEnvoi = new clsObjetEnvoi();
 
             // The two settings are read on every call and copied into clsDonnee before any
@@ -49,8 +49,8 @@ DECLARATION DES VARIABLES
             // The culture is fixed per thread so that the ToString calls on data rows format
             // numbers and dates in French style, e.g. a decimal price 1234.5 becomes "1234,5".
             // Clients parse these strings, so changing the culture changes the wire format.
-            var x = new CultureInfo("fr-FR");
-            Thread.CurrentThread.CurrentCulture = x;
+            var culture = new CultureInfo("fr-FR");
+            Thread.CurrentThread.CurrentCulture = culture;
 
 
             // Every item is validated before the transaction starts. The first missing field in
@@ -140,7 +140,7 @@ DECLARATION DES VARIABLES
                 {
 
                     boEnvoi = new clsObjetEnvoi();
-                    var a = new clsLotWSBLL();
+                    var bllLot = new clsLotWSBLL();
                     // The positions in this array are the contract with pvgChargerDansDataSetLots:
                     // branch, lot number, site, lot type, block, start date, end date, agent,
                     // operation type. Reordering them silently shifts the filters.
@@ -148,15 +148,15 @@ DECLARATION DES VARIABLES
                                                             c.SI_CODESITE, c.TL_CODETYPELOT,
                                                             c.IL_CODEILOT, c.clsObjetEnvoi.DATEDEBUT,
                                                             c.clsObjetEnvoi.DATEFIN, c.AG_CODEAGENT, c.clsObjetEnvoi.TYPEOPERATION};
-                    dtoResultat.SetValue(true, a.pvgChargerDansDataSetLots(clsDonnee, boEnvoi), "Opération effectuée avec succès !!!");
+                    boRetour.SetValue(true, bllLot.pvgChargerDansDataSetLots(clsDonnee, boEnvoi), "Opération effectuée avec succès !!!");
 
-                    if (dtoResultat.OR_BOOLEEN)
+                    if (boRetour.OR_BOOLEEN)
                     {
                         // An item matching no rows still adds one GNE0280 entry. A multi-item call
                         // can therefore mix SUCCESS rows with "not found" markers.
-                        if (dtoResultat.OR_DATASET.Tables[0].Rows.Count > 0)
+                        if (boRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow item in dtoResultat.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow item in boRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var Resultat = new clsLot();
                                 Resultat.clsResultat = new clsResultat();
@@ -225,7 +225,7 @@ DECLARATION DES VARIABLES
                 // The flag is the negation of OR_BOOLEEN as last set by SetValue. If an exception
                 // is thrown before the first SetValue, it reflects the state of the freshly
                 // created clsObjetRetour.
-                clsDonnee.pvgTerminerTransaction(!dtoResultat.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!boRetour.OR_BOOLEEN);
             }
             return lstResultat;
         }
@@ -240,7 +240,7 @@ DECLARATION DES VARIABLES
             /****
         DECLARATION DES VARIABLES
         ****/
-            var dtoResultat = new clsObjetRetour();
+            var boRetour = new clsObjetRetour();
             var boEnvoi = new clsObjetEnvoi();
 
             boEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
@@ -250,8 +250,8 @@ DECLARATION DES VARIABLES
 
             List<clsLot> lstResultat = new List<clsLot>();
 
-            var x = new CultureInfo("fr-FR");
-            Thread.CurrentThread.CurrentCulture = x;
+            var culture = new CultureInfo("fr-FR");
+            Thread.CurrentThread.CurrentCulture = culture;
 
             // Only clsObjetEnvoi and TYPEOPERATION are required. TYPEOPERATION is checked but not
             // passed to the query; only OE_PARAM is.
@@ -289,17 +289,17 @@ DECLARATION DES VARIABLES
                 {
 
                     boEnvoi = new clsObjetEnvoi();
-                    var a = new clsLotWSBLL();
+                    var bllLot = new clsLotWSBLL();
                     // The array is passed on as sent, so the caller must follow the parameter
                     // order pvgChargerDansDataSetPourCombo expects.
                     boEnvoi.OE_PARAM = c.OE_PARAM;
-                    dtoResultat.SetValue(true, a.pvgChargerDansDataSetPourCombo(clsDonnee, boEnvoi), "Opération effectuée avec succès !!!");
+                    boRetour.SetValue(true, bllLot.pvgChargerDansDataSetPourCombo(clsDonnee, boEnvoi), "Opération effectuée avec succès !!!");
 
-                    if (dtoResultat.OR_BOOLEEN)
+                    if (boRetour.OR_BOOLEEN)
                     {
-                        if (dtoResultat.OR_DATASET.Tables[0].Rows.Count > 0)
+                        if (boRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow item in dtoResultat.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow item in boRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var Resultat = new clsLot();
                                 Resultat.clsResultat = new clsResultat();
@@ -350,7 +350,7 @@ DECLARATION DES VARIABLES
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!dtoResultat.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!boRetour.OR_BOOLEEN);
             }
             return lstResultat;
         }
@@ -368,7 +368,7 @@ DECLARATION DES VARIABLES
             /****
                 DECLARATION DES VARIABLES
             ****/
-            var dtoResultat = new clsObjetRetour();
+            var boRetour = new clsObjetRetour();
             var boEnvoi = new clsObjetEnvoi();
 
             boEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
@@ -378,8 +378,8 @@ DECLARATION DES VARIABLES
 
             List<clsPartypedocument> lstResultat = new List<clsPartypedocument>();
 
-            var x = new CultureInfo("fr-FR");
-            Thread.CurrentThread.CurrentCulture = x;
+            var culture = new CultureInfo("fr-FR");
+            Thread.CurrentThread.CurrentCulture = culture;
 
 
             foreach (var c in Objets)
@@ -454,7 +454,7 @@ DECLARATION DES VARIABLES
                 {                   
 
                     boEnvoi = new clsObjetEnvoi();
-                    var a = new clsPartypedocumentWSBLL();
+                    var bllTypeDocument = new clsPartypedocumentWSBLL();
                     // The DTO is copied field by field into the BOJ type, so a field added to one
                     // type is not carried over unless it is mapped here.
                     var Objet = new Galdator.BOJ.clsPartypedocument();
@@ -465,11 +465,11 @@ DECLARATION DES VARIABLES
                     // passed empty.
                     Objet.TYPEOPERATION = c.clsObjetEnvoi.TYPEOPERATION;                        
 
-                    dtoResultat.SetValue(true, a.pvgMiseajour(clsDonnee, Objet, boEnvoi), "Opération effectuée avec succès !!!");
+                    boRetour.SetValue(true, bllTypeDocument.pvgMiseajour(clsDonnee, Objet, boEnvoi), "Opération effectuée avec succès !!!");
 
                     // Only the success branch adds an entry. No "not found" entry exists for
                     // updates.
-                    if (dtoResultat.OR_BOOLEEN)
+                    if (boRetour.OR_BOOLEEN)
                     {
                         var Resultat = new clsPartypedocument();
                         Resultat.clsResultat = new clsResultat();
@@ -482,7 +482,7 @@ DECLARATION DES VARIABLES
             }
             catch (SqlException ex)
             {
-                dtoResultat.OR_BOOLEEN = false;
+                boRetour.OR_BOOLEEN = false;
                 lstResultat.Clear();
                 var Resultat = new clsPartypedocument();
                 Resultat.clsResultat = new clsResultat();
@@ -492,7 +492,7 @@ DECLARATION DES VARIABLES
             }
             catch (Exception exc)
             {
-                dtoResultat.OR_BOOLEEN = false;
+                boRetour.OR_BOOLEEN = false;
                 lstResultat.Clear();
                 var Resultat = new clsPartypedocument();
                 Resultat.clsResultat = new clsResultat();
@@ -502,7 +502,7 @@ DECLARATION DES VARIABLES
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!dtoResultat.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!boRetour.OR_BOOLEEN);
             }
             return lstResultat.Count > 0 ? lstResultat[0] : null;
         }
@@ -517,7 +517,7 @@ DECLARATION DES VARIABLES
             /****
         DECLARATION DES VARIABLES
         ****/
-            var dtoResultat = new clsObjetRetour();
+            var boRetour = new clsObjetRetour();
             var boEnvoi = new clsObjetEnvoi();
 
             boEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
@@ -527,8 +527,8 @@ DECLARATION DES VARIABLES
 
             List<clsPartypedocument> lstResultat = new List<clsPartypedocument>();
 
-            var x = new CultureInfo("fr-FR");
-            Thread.CurrentThread.CurrentCulture = x;
+            var culture = new CultureInfo("fr-FR");
+            Thread.CurrentThread.CurrentCulture = culture;
 
             foreach (var c in Objets)
             {
@@ -565,17 +565,17 @@ DECLARATION DES VARIABLES
                 {
 
                     boEnvoi = new clsObjetEnvoi();
-                    var a = new clsPartypedocumentWSBLL();
+                    var bllTypeDocument = new clsPartypedocumentWSBLL();
                     boEnvoi.OE_PARAM = c.OE_PARAM;
-                    dtoResultat.SetValue(true, a.pvgChargerDansDataSet(clsDonnee, boEnvoi), "Opération effectuée avec succès !!!");
+                    boRetour.SetValue(true, bllTypeDocument.pvgChargerDansDataSet(clsDonnee, boEnvoi), "Opération effectuée avec succès !!!");
 
-                    if (dtoResultat.OR_BOOLEEN)
+                    if (boRetour.OR_BOOLEEN)
                     {
                         // An empty result adds a single GNE0280 entry, so the list is never empty
                         // after a successful query.
-                        if (dtoResultat.OR_DATASET.Tables[0].Rows.Count > 0)
+                        if (boRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow item in dtoResultat.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow item in boRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var Resultat = new clsPartypedocument();
                                 Resultat.clsResultat = new clsResultat();
@@ -629,7 +629,7 @@ DECLARATION DES VARIABLES
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!dtoResultat.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!boRetour.OR_BOOLEEN);
             }
             return lstResultat;
         }
