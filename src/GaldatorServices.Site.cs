@@ -246,7 +246,7 @@ namespace Galdator.WCF
                     // A fresh send object is built for each item. Only the business object carries
                     // the item's data to pvgMiseajour.
                     OBJETENVOI = new clsObjetEnvoi();
-                    var clsParsiteWSBLL = new clsParsiteWSBLL();
+                    var clsBLL = new clsParsiteWSBLL();
                     var clsParsiteBOJ = new Galdator.BOJ.clsParsite();
 
 
@@ -279,7 +279,7 @@ namespace Galdator.WCF
                     // SetValue sets OR_BOOLEEN to true and puts pvgMiseajour's result in OR_STRING.
                     // OR_BOOLEEN then decides both whether a success entry is added and how the
                     // transaction is ended.
-                    OBJETRETOUR.SetValue(true, clsParsiteWSBLL.pvgMiseajour(clsDonnee, clsParsiteBOJ, OBJETENVOI), "Opération effectuée avec succès !!!");
+                    OBJETRETOUR.SetValue(true, clsBLL.pvgMiseajour(clsDonnee, clsParsiteBOJ, OBJETENVOI), "Opération effectuée avec succès !!!");
 
                     // A success entry is added only when OR_BOOLEEN is true. Nothing is added to
                     // the list otherwise.
@@ -379,13 +379,13 @@ namespace Galdator.WCF
                 foreach (var Item in Objets)
                 {
                     OBJETENVOI = new clsObjetEnvoi();
-                    var clsParsiteWSBLL = new clsParsiteWSBLL();
+                    var clsBLL = new clsParsiteWSBLL();
 
                     // Only OE_PARAM is passed to the business layer. The request's TYPEOPERATION
                     // is checked but never forwarded.
                     OBJETENVOI.OE_PARAM = Item.OE_PARAM;
                                         
-                    OBJETRETOUR.SetValue(true, clsParsiteWSBLL.pvgChargerDansDataSet(clsDonnee, OBJETENVOI), "Opération effectuée avec succès !!!");
+                    OBJETRETOUR.SetValue(true, clsBLL.pvgChargerDansDataSet(clsDonnee, OBJETENVOI), "Opération effectuée avec succès !!!");
 
                     if (OBJETRETOUR.OR_BOOLEEN)
                     {
@@ -531,13 +531,13 @@ namespace Galdator.WCF
                 foreach (var Item in Objets)
                 {
                     OBJETENVOI = new clsObjetEnvoi();
-                    var clsParsiteWSBLL = new clsParsiteWSBLL();
+                    var clsBLL = new clsParsiteWSBLL();
 
                     OBJETENVOI.OE_PARAM = Item.OE_PARAM;
 
                     // This call uses the combo loader, so the table may hold only the code and
                     // label columns. Reading any other column here would throw.
-                    OBJETRETOUR.SetValue(true, clsParsiteWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, OBJETENVOI), "Opération effectuée avec succès !!!");
+                    OBJETRETOUR.SetValue(true, clsBLL.pvgChargerDansDataSetPourCombo(clsDonnee, OBJETENVOI), "Opération effectuée avec succès !!!");
 
                     if (OBJETRETOUR.OR_BOOLEEN)
                     {
