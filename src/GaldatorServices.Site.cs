@@ -44,11 +44,11 @@ namespace Galdator.WCF
             // This first pass runs before any transaction is opened. The first missing field on
             // any item ends the call with a GNE0001 entry, so nothing is written unless every item
             // passes.
-            foreach (var o in Objets)
+            foreach (var Item in Objets)
             {
                 // Every later check reads TYPEOPERATION through clsObjetEnvoi, so these two checks
                 // must stay first.
-                if (o.clsObjetEnvoi == null)
+                if (Item.clsObjetEnvoi == null)
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -58,7 +58,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.clsObjetEnvoi.TYPEOPERATION))
+                if (String.IsNullOrEmpty(Item.clsObjetEnvoi.TYPEOPERATION))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -70,7 +70,7 @@ namespace Galdator.WCF
                 }
                 // A site code is required only when TYPEOPERATION is "1" or "2". Type "0" may
                 // arrive without one.
-                if (String.IsNullOrEmpty(o.SI_CODESITE) && (o.clsObjetEnvoi.TYPEOPERATION == "1" || o.clsObjetEnvoi.TYPEOPERATION == "2"))
+                if (String.IsNullOrEmpty(Item.SI_CODESITE) && (Item.clsObjetEnvoi.TYPEOPERATION == "1" || Item.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -82,7 +82,7 @@ namespace Galdator.WCF
                 }
                 // From here on, each field is required only for TYPEOPERATION "0" or "1". Type "2"
                 // needs just the site code.
-                if (String.IsNullOrEmpty(o.ET_CODEETABLISSEMENT) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.ET_CODEETABLISSEMENT) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -92,7 +92,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.LO_CODELOCALITE) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.LO_CODELOCALITE) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -102,7 +102,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.SI_LONGITUDE) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_LONGITUDE) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -112,7 +112,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.SI_LATITUDE) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_LATITUDE) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -122,7 +122,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.SI_LIBELLESITE) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_LIBELLESITE) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -135,7 +135,7 @@ namespace Galdator.WCF
                 // These date and number fields are only checked for presence here. Their format is
                 // first tested by the parse calls in the save loop, so a badly formatted value
                 // fails inside the transaction, not with a GNE0001 entry.
-                if (String.IsNullOrEmpty(o.SI_DATESAISIE) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_DATESAISIE) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -145,7 +145,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.SI_ACTIF) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_ACTIF) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -155,7 +155,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.SI_DATECLOTURE) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_DATECLOTURE) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -165,7 +165,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.SI_SUPERFICIE) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_SUPERFICIE) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -175,7 +175,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.SI_PLAGEILOTDEBUT) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_PLAGEILOTDEBUT) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -185,7 +185,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.SI_PLAGEILOTFIN) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_PLAGEILOTFIN) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -195,7 +195,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.SI_NOMBRETOTALLOT) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_NOMBRETOTALLOT) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -205,7 +205,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.SI_NUMEROARRETE) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_NUMEROARRETE) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -215,7 +215,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.SI_AFFECTATION) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_AFFECTATION) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -225,7 +225,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE[0];
                 }
-                if (String.IsNullOrEmpty(o.SI_NUMEROTF) && (o.clsObjetEnvoi.TYPEOPERATION == "0" || o.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (String.IsNullOrEmpty(Item.SI_NUMEROTF) && (Item.clsObjetEnvoi.TYPEOPERATION == "0" || Item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -347,9 +347,9 @@ namespace Galdator.WCF
 
             // As in pvgMajSite, every request item is checked before the transaction opens. Here
             // the whole list returned holds only the single error entry.
-            foreach (var o in Objets)
+            foreach (var Item in Objets)
             {
-                if (o.clsObjetEnvoi == null)
+                if (Item.clsObjetEnvoi == null)
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -359,7 +359,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE;
                 }
-                if (String.IsNullOrEmpty(o.clsObjetEnvoi.TYPEOPERATION))
+                if (String.IsNullOrEmpty(Item.clsObjetEnvoi.TYPEOPERATION))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -501,9 +501,9 @@ namespace Galdator.WCF
             CultureInfo ci = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = ci;
 
-            foreach (var o in Objets)
+            foreach (var Item in Objets)
             {
-                if (o.clsObjetEnvoi == null)
+                if (Item.clsObjetEnvoi == null)
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
@@ -513,7 +513,7 @@ namespace Galdator.WCF
                     LSTPARSITE.Add(clsReponse);
                     return LSTPARSITE;
                 }
-                if (String.IsNullOrEmpty(o.clsObjetEnvoi.TYPEOPERATION))
+                if (String.IsNullOrEmpty(Item.clsObjetEnvoi.TYPEOPERATION))
                 {
                     var clsReponse = new clsParsite();
                     clsReponse.clsResultat = new clsResultat();
