@@ -205,7 +205,7 @@ namespace Galdator.WCF
                     // A fresh send object is used for each lot, so no state from one lot carries
                     // over into the next.
                     loc_clsObjetEnvoi = new Galdator.BOJ.clsObjetEnvoi();
-                    clsLotWSBLL clsP_Blb = new clsLotWSBLL();
+                    clsLotWSBLL loc_clsLotWSBLL = new clsLotWSBLL();
                     Galdator.BOJ.clsLot clsEnvoiWCF = new Galdator.BOJ.clsLot();
                     clsEnvoiWCF.LT_CODELOT = clsP.LT_CODELOT;
                     clsEnvoiWCF.TL_CODETYPELOT = clsP.TL_CODETYPELOT;
@@ -229,7 +229,7 @@ namespace Galdator.WCF
                     // SetValue records true together with what pvgMiseajour returns. OR_BOOLEEN
                     // therefore reflects the most recent lot only, and the finally block acts on
                     // that value.
-                    loc_clsObjetRetour.SetValue(true, clsP_Blb.pvgMiseajour(clsDonnee, clsEnvoiWCF, loc_clsObjetEnvoi),
+                    loc_clsObjetRetour.SetValue(true, loc_clsLotWSBLL.pvgMiseajour(clsDonnee, clsEnvoiWCF, loc_clsObjetEnvoi),
                         "Opération effectuée avec succès !!!");
 
                     if (loc_clsObjetRetour.OR_BOOLEEN == true)
@@ -408,7 +408,7 @@ namespace Galdator.WCF
                 foreach (clsLot clsP in Objets)
                 {
                     loc_clsObjetEnvoi = new Galdator.BOJ.clsObjetEnvoi();
-                    clsLotWSBLL clsP_Blb = new clsLotWSBLL();
+                    clsLotWSBLL loc_clsLotWSBLL = new clsLotWSBLL();
                     Galdator.BOJ.clsLot clsEnvoiWCF = new Galdator.BOJ.clsLot();
                     clsEnvoiWCF.AN_CODEANTENNE = clsP.AN_CODEANTENNE;
                     clsEnvoiWCF.SI_CODESITE = clsP.SI_CODESITE;
@@ -421,7 +421,7 @@ namespace Galdator.WCF
                     clsEnvoiWCF.TYPEOPERATION = clsP.clsObjetEnvoi.TYPEOPERATION;
                     // The business layer creates the lots for the given site and block. It
                     // receives only the codes and the entry date, not prices or positions.
-                    loc_clsObjetRetour.SetValue(true, clsP_Blb.pvgGenererLot(clsDonnee, clsEnvoiWCF, loc_clsObjetEnvoi),
+                    loc_clsObjetRetour.SetValue(true, loc_clsLotWSBLL.pvgGenererLot(clsDonnee, clsEnvoiWCF, loc_clsObjetEnvoi),
                         "Opération effectuée avec succès !!!");
 
                     if (loc_clsObjetRetour.OR_BOOLEEN == true)
@@ -530,10 +530,10 @@ namespace Galdator.WCF
                 foreach (clsObjetEnvoiListe clsP in Objets)
                 {
                     loc_clsObjetEnvoi = new Galdator.BOJ.clsObjetEnvoi();
-                    clsLotWSBLL clsLot_Blb = new clsLotWSBLL();
+                    clsLotWSBLL loc_clsLotWSBLL = new clsLotWSBLL();
                     // Only OE_PARAM is forwarded. The search criteria are entirely in that field.
                     loc_clsObjetEnvoi.OE_PARAM = clsP.OE_PARAM;
-                    loc_clsObjetRetour.SetValue(true, clsLot_Blb.pvgChargerDansDataSet(clsDonnee, loc_clsObjetEnvoi),
+                    loc_clsObjetRetour.SetValue(true, loc_clsLotWSBLL.pvgChargerDansDataSet(clsDonnee, loc_clsObjetEnvoi),
                         "Opération effectuée avec succès !!!");
 
                     if (loc_clsObjetRetour.OR_BOOLEEN == true)
