@@ -232,7 +232,7 @@ namespace Galdator.WCF
                     loc_clsObjetRetour.SetValue(true, loc_clsLotWSBLL.pvgMiseajour(clsDonnee, clsEnvoiWCF, loc_clsObjetEnvoi),
                         "Opération effectuée avec succès !!!");
 
-                    if (loc_clsObjetRetour.OR_BOOLEEN == true)
+                    if (loc_clsObjetRetour.OR_BOOLEEN)
                     {
                         clsLot clsLot = new clsLot();
                         clsLot.clsResultat = new clsResultat();
@@ -424,7 +424,7 @@ namespace Galdator.WCF
                     loc_clsObjetRetour.SetValue(true, loc_clsLotWSBLL.pvgGenererLot(clsDonnee, clsEnvoiWCF, loc_clsObjetEnvoi),
                         "Opération effectuée avec succès !!!");
 
-                    if (loc_clsObjetRetour.OR_BOOLEEN == true)
+                    if (loc_clsObjetRetour.OR_BOOLEEN)
                     {
                         clsLot clsLot = new clsLot();
                         clsLot.clsResultat = new clsResultat();
@@ -536,7 +536,7 @@ namespace Galdator.WCF
                     loc_clsObjetRetour.SetValue(true, loc_clsLotWSBLL.pvgChargerDansDataSet(clsDonnee, loc_clsObjetEnvoi),
                         "Opération effectuée avec succès !!!");
 
-                    if (loc_clsObjetRetour.OR_BOOLEEN == true)
+                    if (loc_clsObjetRetour.OR_BOOLEEN)
                     {
                         // A successful load with no rows still adds one GNE0280 entry, so a caller
                         // always gets at least one item for each parameter set.
