@@ -324,34 +324,34 @@ namespace Galdator.WCF
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
-                foreach (clsDocumentouverturedossierclient DTO in Objets)
+                foreach (clsDocumentouverturedossierclient Objet in Objets)
                 {
                     // A fresh clsObjetEnvoi and row object are built for each item so values from
                     // one document never carry over to the next.
                     clsEnvoi = new clsObjetEnvoi();
                     clsDocumentouverturedossierclientWSBLL clsBLL = new clsDocumentouverturedossierclientWSBLL();
                     Galdator.BOJ.clsDocumentouverturedossierclient clsTable = new Galdator.BOJ.clsDocumentouverturedossierclient();
-                    clsTable.DP_CODEDOCUMMENTPRINCIPAL = DTO.DP_CODEDOCUMMENTPRINCIPAL;
-                    clsTable.OP_CODEDOCUMENT = DTO.OP_CODEDOCUMENT;
-                    clsTable.AG_CODEAGENT = DTO.AG_CODEAGENT;
+                    clsTable.DP_CODEDOCUMMENTPRINCIPAL = Objet.DP_CODEDOCUMMENTPRINCIPAL;
+                    clsTable.OP_CODEDOCUMENT = Objet.OP_CODEDOCUMENT;
+                    clsTable.AG_CODEAGENT = Objet.AG_CODEAGENT;
                     // Parsed under the fr-FR culture set above, so a day-first value such as
                     // "03/04/..." reads as the 3rd of the 4th month. A value that does not parse
                     // throws and is reported by the general catch.
-                    clsTable.DO_DATESAISIE = string.IsNullOrEmpty(DTO.DO_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(DTO.DO_DATESAISIE);
-                    clsTable.DO_URLDOCUMENT = DTO.DO_URLDOCUMENT;
-                    clsTable.TYPEOPERATION = DTO.clsObjetEnvoi.TYPEOPERATION;
+                    clsTable.DO_DATESAISIE = string.IsNullOrEmpty(Objet.DO_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(Objet.DO_DATESAISIE);
+                    clsTable.DO_URLDOCUMENT = Objet.DO_URLDOCUMENT;
+                    clsTable.TYPEOPERATION = Objet.clsObjetEnvoi.TYPEOPERATION;
 
                     // A success entry is added only when the response is true. A later failure
                     // in the batch clears these entries in the catch blocks, so the caller sees it.
                     clsReponse.SetValue(true, clsBLL.pvgMiseajour(clsDonnee, clsTable, clsEnvoi), "Opération effectuée avec succès !!!");
                     if (clsReponse.OR_BOOLEEN)
                     {
-                        clsDocumentouverturedossierclient DTO1 = new clsDocumentouverturedossierclient();
-                        DTO1.clsResultat = new clsResultat();
-                        DTO1.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        DTO1.clsResultat.SL_RESULTAT = "TRUE";
-                        DTO1.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        lstObjetR.Add(DTO1);
+                        clsDocumentouverturedossierclient DTO = new clsDocumentouverturedossierclient();
+                        DTO.clsResultat = new clsResultat();
+                        DTO.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        DTO.clsResultat.SL_RESULTAT = "TRUE";
+                        DTO.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        lstObjetR.Add(DTO);
                     }
                 }
             }
