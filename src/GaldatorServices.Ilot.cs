@@ -461,7 +461,7 @@ namespace Galdator.WCF {
                         return results;
                     }
                 }
-            };
+            }
 
             // A transaction is opened even for reads, so the loads share clsDonnee's connection
             // state and are closed the same way as writes.
@@ -602,7 +602,7 @@ namespace Galdator.WCF {
                         return results;
                     }
                 }
-            };
+            }
 
             try
             {

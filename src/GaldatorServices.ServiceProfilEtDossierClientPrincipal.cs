@@ -81,7 +81,7 @@ namespace Galdator.WCF
                                 Retour.SE_CODESERVICE = dataRow["SE_CODESERVICE"].ToString();
                                 Retour.SE_LIBELLE = dataRow["SE_LIBELLE"].ToString();
                                 Retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                Retour.clsResultat.SL_RESULTAT = "TRUE"; ;
+                                Retour.clsResultat.SL_RESULTAT = "TRUE";
                                 Retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
                                 lstRetour.Add(Retour);
                             }
@@ -190,7 +190,7 @@ namespace Galdator.WCF
                                 Retour.PO_CODEPROFIL = dataRow["PO_CODEPROFIL"].ToString();
                                 Retour.PO_LIBELLEPROFIL = dataRow["PO_LIBELLEPROFIL"].ToString();
                                 Retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                Retour.clsResultat.SL_RESULTAT = "TRUE"; ;
+                                Retour.clsResultat.SL_RESULTAT = "TRUE";
                                 Retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
                                 lstRetour.Add(Retour);
                             }
@@ -357,7 +357,7 @@ namespace Galdator.WCF
                         clsDocumentouverturedossierclientprincipal Retour = new clsDocumentouverturedossierclientprincipal();
                         Retour.clsResultat = new clsResultat();
                         Retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        Retour.clsResultat.SL_RESULTAT = "TRUE"; ;
+                        Retour.clsResultat.SL_RESULTAT = "TRUE";
                         Retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
                         lstRetour.Add(Retour);
                     }
@@ -455,7 +455,7 @@ namespace Galdator.WCF
                                 Retour.AG_CODEAGENT = dataRow["AG_CODEAGENT"].ToString();
                                 Retour.DP_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(dataRow["DP_DATESAISIE"].ToString());
                                 Retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                Retour.clsResultat.SL_RESULTAT = "TRUE"; ;
+                                Retour.clsResultat.SL_RESULTAT = "TRUE";
                                 Retour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
                                 lstRetour.Add(Retour);
                             }
