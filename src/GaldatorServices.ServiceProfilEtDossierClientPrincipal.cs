@@ -451,7 +451,6 @@ namespace Galdator.WCF
                                 Retour.AN_CODEANTENNE = dataRow["AN_CODEANTENNE"].ToString();
                                 Retour.AC_CODEACTEUR = dataRow["AC_CODEACTEUR"].ToString();
                                 Retour.LT_CODELOT = dataRow["LT_CODELOT"].ToString();
-                                Retour.LT_CODELOT = dataRow["LT_CODELOT"].ToString();
                                 Retour.AG_CODEAGENT = dataRow["AG_CODEAGENT"].ToString();
                                 Retour.DP_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(dataRow["DP_DATESAISIE"].ToString());
                                 Retour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
