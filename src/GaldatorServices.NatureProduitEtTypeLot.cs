@@ -104,16 +104,16 @@ namespace Galdator.WCF
                         // turns into a FALSE entry.
                         if (loObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow oContexte in loObjetRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow oLigne in loObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 clsParnatureproduit res = new clsParnatureproduit();
                                 res.clsResultat = new clsResultat();
                                 // The row must contain these columns or the indexer throws
                                 // ArgumentException. A DBNull value becomes an empty string
                                 // through ToString.
-                                res.NP_CODENATUREPRODUIT = oContexte["NP_CODENATUREPRODUIT"].ToString();
-                                res.NP_LIBELLENATUREPRODUIT = oContexte["NP_LIBELLENATUREPRODUIT"].ToString();
-                                res.NP_ACTIF = oContexte["NP_ACTIF"].ToString();
+                                res.NP_CODENATUREPRODUIT = oLigne["NP_CODENATUREPRODUIT"].ToString();
+                                res.NP_LIBELLENATUREPRODUIT = oLigne["NP_LIBELLENATUREPRODUIT"].ToString();
+                                res.NP_ACTIF = oLigne["NP_ACTIF"].ToString();
 
                                 res.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 res.clsResultat.SL_RESULTAT = "TRUE";
@@ -232,12 +232,12 @@ namespace Galdator.WCF
                     {
                         if (loObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow oContexte in loObjetRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow oLigne in loObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 clsParnatureproduit res = new clsParnatureproduit();
                                 res.clsResultat = new clsResultat();
-                                res.NP_CODENATUREPRODUIT = oContexte["NP_CODENATUREPRODUIT"].ToString();
-                                res.NP_LIBELLENATUREPRODUIT = oContexte["NP_LIBELLENATUREPRODUIT"].ToString();
+                                res.NP_CODENATUREPRODUIT = oLigne["NP_CODENATUREPRODUIT"].ToString();
+                                res.NP_LIBELLENATUREPRODUIT = oLigne["NP_LIBELLENATUREPRODUIT"].ToString();
 
                                 res.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 res.clsResultat.SL_RESULTAT = "TRUE";
@@ -504,13 +504,13 @@ namespace Galdator.WCF
                     {
                         if (loObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow oContexte in loObjetRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow oLigne in loObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 clsPartypelot res = new clsPartypelot();
                                 res.clsResultat = new clsResultat();
-                                res.TL_CODETYPELOT = oContexte["TL_CODETYPELOT"].ToString();
-                                res.TL_LIBELLETYPELOT = oContexte["TL_LIBELLETYPELOT"].ToString();
-                                res.TL_ACTIF = oContexte["TL_ACTIF"].ToString();
+                                res.TL_CODETYPELOT = oLigne["TL_CODETYPELOT"].ToString();
+                                res.TL_LIBELLETYPELOT = oLigne["TL_LIBELLETYPELOT"].ToString();
+                                res.TL_ACTIF = oLigne["TL_ACTIF"].ToString();
 
                                 res.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 res.clsResultat.SL_RESULTAT = "TRUE";
@@ -622,14 +622,14 @@ namespace Galdator.WCF
                     {
                         if (loObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow oContexte in loObjetRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow oLigne in loObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 clsPartypelot res = new clsPartypelot();
                                 res.clsResultat = new clsResultat();
                                 // As in the nature-of-product combo, only code and label are
                                 // mapped, and TL_ACTIF is left unset.
-                                res.TL_CODETYPELOT = oContexte["TL_CODETYPELOT"].ToString();
-                                res.TL_LIBELLETYPELOT = oContexte["TL_LIBELLETYPELOT"].ToString();
+                                res.TL_CODETYPELOT = oLigne["TL_CODETYPELOT"].ToString();
+                                res.TL_LIBELLETYPELOT = oLigne["TL_LIBELLETYPELOT"].ToString();
 
                                 res.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 res.clsResultat.SL_RESULTAT = "TRUE";
