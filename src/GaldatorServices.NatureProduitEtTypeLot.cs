@@ -49,13 +49,13 @@ namespace Galdator.WCF
             // A null Objets throws here, before the try, instead of returning a status object. An
             // empty list skips validation, opens and ends a transaction, and returns an empty list
             // with no status entry.
-            foreach (clsObjetEnvoiListe e in Objets)
+            foreach (clsObjetEnvoiListe loItem in Objets)
             {
                 // Each request item must carry a clsObjetEnvoi with a non-empty TYPEOPERATION. The
                 // first failure returns a single GNE0001 entry naming the missing field. For
                 // listing, TYPEOPERATION is checked only for presence and is never passed on; only
                 // OE_PARAM is.
-                if (e.clsObjetEnvoi == null)
+                if (loItem.clsObjetEnvoi == null)
                 {
                     clsParnatureproduit res = new clsParnatureproduit();
                     res.clsResultat = new clsResultat();
@@ -66,7 +66,7 @@ namespace Galdator.WCF
 
                     return liste;
                 }
-                else if (string.IsNullOrEmpty(e.clsObjetEnvoi.TYPEOPERATION))
+                else if (string.IsNullOrEmpty(loItem.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsParnatureproduit res = new clsParnatureproduit();
                     res.clsResultat = new clsResultat();
@@ -86,14 +86,14 @@ namespace Galdator.WCF
                 // Results from every item are appended to one flat list, so the caller cannot tell
                 // which entry came from which request item. An item that matches nothing adds a
                 // single GNE0280 entry, and all other entries from the batch stay in the list.
-                foreach (clsObjetEnvoiListe e in Objets)
+                foreach (clsObjetEnvoiListe loItem in Objets)
                 {
                     loObjetEnvoi = new clsObjetEnvoi();
                     clsParnatureproduitWSBLL loNatureProduitWSBLL = new clsParnatureproduitWSBLL();
 
                     // Only OE_PARAM is forwarded to the data layer. The item's own clsObjetEnvoi
                     // is used just for the presence check above.
-                    loObjetEnvoi.OE_PARAM = e.OE_PARAM;
+                    loObjetEnvoi.OE_PARAM = loItem.OE_PARAM;
 
                     loObjetRetour.SetValue(true, loNatureProduitWSBLL.pvgChargerDansDataSet(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
@@ -187,9 +187,9 @@ namespace Galdator.WCF
             CultureInfo culture = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = culture;
 
-            foreach (clsObjetEnvoiListe e in Objets)
+            foreach (clsObjetEnvoiListe loItem in Objets)
             {
-                if (e.clsObjetEnvoi == null)
+                if (loItem.clsObjetEnvoi == null)
                 {
                     clsParnatureproduit res = new clsParnatureproduit();
                     res.clsResultat = new clsResultat();
@@ -200,7 +200,7 @@ namespace Galdator.WCF
 
                     return liste;
                 }
-                else if (string.IsNullOrEmpty(e.clsObjetEnvoi.TYPEOPERATION))
+                else if (string.IsNullOrEmpty(loItem.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsParnatureproduit res = new clsParnatureproduit();
                     res.clsResultat = new clsResultat();
@@ -217,12 +217,12 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgDemarrerTransaction();
 
-                foreach (clsObjetEnvoiListe e in Objets)
+                foreach (clsObjetEnvoiListe loItem in Objets)
                 {
                     loObjetEnvoi = new clsObjetEnvoi();
                     clsParnatureproduitWSBLL loNatureProduitWSBLL = new clsParnatureproduitWSBLL();
 
-                    loObjetEnvoi.OE_PARAM = e.OE_PARAM;
+                    loObjetEnvoi.OE_PARAM = loItem.OE_PARAM;
 
                     // The combo loader is expected to return only code and label, so NP_ACTIF is
                     // not read here and stays unset on each result.
@@ -312,9 +312,9 @@ namespace Galdator.WCF
             // All items are validated before the transaction opens, so the first invalid item
             // rejects the whole batch with nothing written. A null entry in Objets, or a null
             // Objets, throws here outside any try and is not turned into a status object.
-            foreach (clsPartypelot e in Objets)
+            foreach (clsPartypelot loItem in Objets)
             {
-                if (e.clsObjetEnvoi == null)
+                if (loItem.clsObjetEnvoi == null)
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -325,7 +325,7 @@ namespace Galdator.WCF
 
                     return liste[0];
                 }
-                else if (string.IsNullOrEmpty(e.clsObjetEnvoi.TYPEOPERATION))
+                else if (string.IsNullOrEmpty(loItem.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -336,7 +336,7 @@ namespace Galdator.WCF
 
                     return liste[0];
                 }
-                else if (string.IsNullOrEmpty(e.TL_CODETYPELOT) && (e.clsObjetEnvoi.TYPEOPERATION == "1" || e.clsObjetEnvoi.TYPEOPERATION == "2"))
+                else if (string.IsNullOrEmpty(loItem.TL_CODETYPELOT) && (loItem.clsObjetEnvoi.TYPEOPERATION == "1" || loItem.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -347,7 +347,7 @@ namespace Galdator.WCF
 
                     return liste[0];
                 }
-                else if (string.IsNullOrEmpty(e.TL_LIBELLETYPELOT) && (e.clsObjetEnvoi.TYPEOPERATION == "0" || e.clsObjetEnvoi.TYPEOPERATION == "1"))
+                else if (string.IsNullOrEmpty(loItem.TL_LIBELLETYPELOT) && (loItem.clsObjetEnvoi.TYPEOPERATION == "0" || loItem.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -358,7 +358,7 @@ namespace Galdator.WCF
 
                     return liste[0];
                 }
-                else if (string.IsNullOrEmpty(e.TL_ACTIF) && (e.clsObjetEnvoi.TYPEOPERATION == "0" || e.clsObjetEnvoi.TYPEOPERATION == "1"))
+                else if (string.IsNullOrEmpty(loItem.TL_ACTIF) && (loItem.clsObjetEnvoi.TYPEOPERATION == "0" || loItem.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -377,7 +377,7 @@ namespace Galdator.WCF
 
                 // Every item runs inside the single transaction opened above, so items are
                 // committed or rolled back together, not one by one.
-                foreach (clsPartypelot e in Objets)
+                foreach (clsPartypelot loItem in Objets)
                 {
                     // A fresh clsObjetEnvoi is created for each item, so the OE_D and OE_X values
                     // set at the top of the method are not carried onto this object. Those values
@@ -389,10 +389,10 @@ namespace Galdator.WCF
                     // the nested clsObjetEnvoi onto the entity itself, because pvgMiseajour takes
                     // the BOJ type.
                     Galdator.BOJ.clsPartypelot loTypeLot = new Galdator.BOJ.clsPartypelot();
-                    loTypeLot.TL_CODETYPELOT = e.TL_CODETYPELOT;
-                    loTypeLot.TL_LIBELLETYPELOT = e.TL_LIBELLETYPELOT;
-                    loTypeLot.TL_ACTIF = e.TL_ACTIF;
-                    loTypeLot.TYPEOPERATION = e.clsObjetEnvoi.TYPEOPERATION;
+                    loTypeLot.TL_CODETYPELOT = loItem.TL_CODETYPELOT;
+                    loTypeLot.TL_LIBELLETYPELOT = loItem.TL_LIBELLETYPELOT;
+                    loTypeLot.TL_ACTIF = loItem.TL_ACTIF;
+                    loTypeLot.TYPEOPERATION = loItem.clsObjetEnvoi.TYPEOPERATION;
 
                     // SetValue is always called with true, so OR_BOOLEEN becomes true whenever
                     // pvgMiseajour returns without throwing. Only an exception from pvgMiseajour
@@ -459,9 +459,9 @@ namespace Galdator.WCF
             CultureInfo culture = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = culture;
 
-            foreach (clsObjetEnvoiListe e in Objets)
+            foreach (clsObjetEnvoiListe loItem in Objets)
             {
-                if (e.clsObjetEnvoi == null)
+                if (loItem.clsObjetEnvoi == null)
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -472,7 +472,7 @@ namespace Galdator.WCF
 
                     return liste;
                 }
-                else if (string.IsNullOrEmpty(e.clsObjetEnvoi.TYPEOPERATION))
+                else if (string.IsNullOrEmpty(loItem.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -489,12 +489,12 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgDemarrerTransaction();
 
-                foreach (clsObjetEnvoiListe e in Objets)
+                foreach (clsObjetEnvoiListe loItem in Objets)
                 {
                     loObjetEnvoi = new clsObjetEnvoi();
                     clsPartypelotWSBLL loTypeLotWSBLL = new clsPartypelotWSBLL();
 
-                    loObjetEnvoi.OE_PARAM = e.OE_PARAM;
+                    loObjetEnvoi.OE_PARAM = loItem.OE_PARAM;
 
                     // Listing reads are wrapped in the same transaction handling as updates, and
                     // the finally block ends it with the same OR_BOOLEEN-based flag.
@@ -579,9 +579,9 @@ namespace Galdator.WCF
             CultureInfo culture = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = culture;
 
-            foreach (clsObjetEnvoiListe e in Objets)
+            foreach (clsObjetEnvoiListe loItem in Objets)
             {
-                if (e.clsObjetEnvoi == null)
+                if (loItem.clsObjetEnvoi == null)
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -592,7 +592,7 @@ namespace Galdator.WCF
 
                     return liste;
                 }
-                else if (string.IsNullOrEmpty(e.clsObjetEnvoi.TYPEOPERATION))
+                else if (string.IsNullOrEmpty(loItem.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -609,12 +609,12 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgDemarrerTransaction();
 
-                foreach (clsObjetEnvoiListe e in Objets)
+                foreach (clsObjetEnvoiListe loItem in Objets)
                 {
                     loObjetEnvoi = new clsObjetEnvoi();
                     clsPartypelotWSBLL loTypeLotWSBLL = new clsPartypelotWSBLL();
 
-                    loObjetEnvoi.OE_PARAM = e.OE_PARAM;
+                    loObjetEnvoi.OE_PARAM = loItem.OE_PARAM;
 
                     loObjetRetour.SetValue(true, loTypeLotWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
