@@ -56,11 +56,11 @@ DECLARATION DES VARIABLES
             // Every item is validated before the transaction starts. The first missing field in
             // any item ends the call with a single GNE0001 entry, so no item is queried when one
             // is invalid.
-            foreach (var c in Objets)
+            foreach (var Demande in Objets)
             {
                 // This check must stay first because the checks after it dereference
                 // clsObjetEnvoi.
-                if (c.clsObjetEnvoi == null)
+                if (Demande.clsObjetEnvoi == null)
                 {
                     var Resultat = new clsLot();
                     Resultat.clsResultat = new clsResultat();
@@ -71,7 +71,7 @@ DECLARATION DES VARIABLES
                     return lstResultat;
                 }
 
-                if (string.IsNullOrEmpty(c.clsObjetEnvoi.TYPEOPERATION))
+                if (string.IsNullOrEmpty(Demande.clsObjetEnvoi.TYPEOPERATION))
                 {
                     var Resultat = new clsLot();
                     Resultat.clsResultat = new clsResultat();
@@ -84,7 +84,7 @@ DECLARATION DES VARIABLES
 
                 // Agent, branch, start date and end date are mandatory here. Lot number, site, lot
                 // type and block are not checked and may be sent empty.
-                if (string.IsNullOrEmpty(c.AG_CODEAGENT))
+                if (string.IsNullOrEmpty(Demande.AG_CODEAGENT))
                 {
                     var Resultat = new clsLot();
                     Resultat.clsResultat = new clsResultat();
@@ -95,7 +95,7 @@ DECLARATION DES VARIABLES
                     return lstResultat;
                 }
 
-                if (string.IsNullOrEmpty(c.AN_CODEANTENNE))
+                if (string.IsNullOrEmpty(Demande.AN_CODEANTENNE))
                 {
                     var Resultat = new clsLot();
                     Resultat.clsResultat = new clsResultat();
@@ -106,7 +106,7 @@ DECLARATION DES VARIABLES
                     return lstResultat;
                 }
 
-                if (string.IsNullOrEmpty(c.clsObjetEnvoi.DATEDEBUT))
+                if (string.IsNullOrEmpty(Demande.clsObjetEnvoi.DATEDEBUT))
                 {
                     var Resultat = new clsLot();
                     Resultat.clsResultat = new clsResultat();
@@ -117,7 +117,7 @@ DECLARATION DES VARIABLES
                     return lstResultat;
                 }
 
-                if (string.IsNullOrEmpty(c.clsObjetEnvoi.DATEFIN))
+                if (string.IsNullOrEmpty(Demande.clsObjetEnvoi.DATEFIN))
                 {
                     var Resultat = new clsLot();
                     Resultat.clsResultat = new clsResultat();
@@ -136,7 +136,7 @@ DECLARATION DES VARIABLES
                 // A single transaction spans all items. Its end is decided in the finally block,
                 // after every item or the first exception.
                 clsDonnee.pvgDemarrerTransaction();
-                foreach (var c in Objets)
+                foreach (var Demande in Objets)
                 {
 
                     boEnvoi = new clsObjetEnvoi();
@@ -144,10 +144,10 @@ DECLARATION DES VARIABLES
                     // The positions in this array are the contract with pvgChargerDansDataSetLots:
                     // branch, lot number, site, lot type, block, start date, end date, agent,
                     // operation type. Reordering them silently shifts the filters.
-                    boEnvoi.OE_PARAM = new string[] { c.AN_CODEANTENNE, c.LT_NUMEROLOT, 
-                                                            c.SI_CODESITE, c.TL_CODETYPELOT,
-                                                            c.IL_CODEILOT, c.clsObjetEnvoi.DATEDEBUT,
-                                                            c.clsObjetEnvoi.DATEFIN, c.AG_CODEAGENT, c.clsObjetEnvoi.TYPEOPERATION};
+                    boEnvoi.OE_PARAM = new string[] { Demande.AN_CODEANTENNE, Demande.LT_NUMEROLOT, 
+                                                            Demande.SI_CODESITE, Demande.TL_CODETYPELOT,
+                                                            Demande.IL_CODEILOT, Demande.clsObjetEnvoi.DATEDEBUT,
+                                                            Demande.clsObjetEnvoi.DATEFIN, Demande.AG_CODEAGENT, Demande.clsObjetEnvoi.TYPEOPERATION};
                     boRetour.SetValue(true, bllLot.pvgChargerDansDataSetLots(clsDonnee, boEnvoi), "Opération effectuée avec succès !!!");
 
                     if (boRetour.OR_BOOLEEN)
@@ -255,9 +255,9 @@ DECLARATION DES VARIABLES
 
             // Only clsObjetEnvoi and TYPEOPERATION are required. TYPEOPERATION is checked but not
             // passed to the query; only OE_PARAM is.
-            foreach (var c in Objets)
+            foreach (var Demande in Objets)
             {
-                if (c.clsObjetEnvoi == null)
+                if (Demande.clsObjetEnvoi == null)
                 {
                     var Resultat = new clsLot();
                     Resultat.clsResultat = new clsResultat();
@@ -268,7 +268,7 @@ DECLARATION DES VARIABLES
                     return lstResultat;
                 }
 
-                if (string.IsNullOrEmpty(c.clsObjetEnvoi.TYPEOPERATION))
+                if (string.IsNullOrEmpty(Demande.clsObjetEnvoi.TYPEOPERATION))
                 {
                     var Resultat = new clsLot();
                     Resultat.clsResultat = new clsResultat();
@@ -285,14 +285,14 @@ DECLARATION DES VARIABLES
             {
 
                 clsDonnee.pvgDemarrerTransaction();
-                foreach (var c in Objets)
+                foreach (var Demande in Objets)
                 {
 
                     boEnvoi = new clsObjetEnvoi();
                     var bllLot = new clsLotWSBLL();
                     // The array is passed on as sent, so the caller must follow the parameter
                     // order pvgChargerDansDataSetPourCombo expects.
-                    boEnvoi.OE_PARAM = c.OE_PARAM;
+                    boEnvoi.OE_PARAM = Demande.OE_PARAM;
                     boRetour.SetValue(true, bllLot.pvgChargerDansDataSetPourCombo(clsDonnee, boEnvoi), "Opération effectuée avec succès !!!");
 
                     if (boRetour.OR_BOOLEEN)
@@ -382,9 +382,9 @@ DECLARATION DES VARIABLES
             Thread.CurrentThread.CurrentCulture = culture;
 
 
-            foreach (var c in Objets)
+            foreach (var Demande in Objets)
             {
-                if (c.clsObjetEnvoi == null)
+                if (Demande.clsObjetEnvoi == null)
                 {
                     var Resultat = new clsPartypedocument();
                     Resultat.clsResultat = new clsResultat();
@@ -397,7 +397,7 @@ DECLARATION DES VARIABLES
                     return lstResultat[0];
                 }
 
-                if (string.IsNullOrEmpty(c.clsObjetEnvoi.TYPEOPERATION))
+                if (string.IsNullOrEmpty(Demande.clsObjetEnvoi.TYPEOPERATION))
                 {
                     var Resultat = new clsPartypedocument();
                     Resultat.clsResultat = new clsResultat();
@@ -411,7 +411,7 @@ DECLARATION DES VARIABLES
                 // The code is required for operations "1" and "2", the label and active flag for
                 // "0" and "1". Any other operation value passes these checks with no field
                 // required.
-                if (string.IsNullOrEmpty(c.TD_CODETYEDOCUMENT) && (c.clsObjetEnvoi.TYPEOPERATION == "1" || c.clsObjetEnvoi.TYPEOPERATION == "2"))
+                if (string.IsNullOrEmpty(Demande.TD_CODETYEDOCUMENT) && (Demande.clsObjetEnvoi.TYPEOPERATION == "1" || Demande.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
                     var Resultat = new clsPartypedocument();
                     Resultat.clsResultat = new clsResultat();
@@ -422,7 +422,7 @@ DECLARATION DES VARIABLES
                     return lstResultat[0];
                 }
 
-                if (string.IsNullOrEmpty(c.TD_LIBELLEDOCUMENT) && (c.clsObjetEnvoi.TYPEOPERATION == "0" || c.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(Demande.TD_LIBELLEDOCUMENT) && (Demande.clsObjetEnvoi.TYPEOPERATION == "0" || Demande.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var Resultat = new clsPartypedocument();
                     Resultat.clsResultat = new clsResultat();
@@ -433,7 +433,7 @@ DECLARATION DES VARIABLES
                     return lstResultat[0];
                 }
 
-                if (string.IsNullOrEmpty(c.TD_ACTIF) && (c.clsObjetEnvoi.TYPEOPERATION == "0" || c.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(Demande.TD_ACTIF) && (Demande.clsObjetEnvoi.TYPEOPERATION == "0" || Demande.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     var Resultat = new clsPartypedocument();
                     Resultat.clsResultat = new clsResultat();
@@ -450,7 +450,7 @@ DECLARATION DES VARIABLES
             {
 
                 clsDonnee.pvgDemarrerTransaction();
-                foreach (var c in Objets)
+                foreach (var Demande in Objets)
                 {                   
 
                     boEnvoi = new clsObjetEnvoi();
@@ -458,12 +458,12 @@ DECLARATION DES VARIABLES
                     // The DTO is copied field by field into the BOJ type, so a field added to one
                     // type is not carried over unless it is mapped here.
                     var Objet = new Galdator.BOJ.clsPartypedocument();
-                    Objet.TD_CODETYEDOCUMENT = c.TD_CODETYEDOCUMENT;
-                    Objet.TD_LIBELLEDOCUMENT = c.TD_LIBELLEDOCUMENT;
-                    Objet.TD_ACTIF = c.TD_ACTIF;                    
+                    Objet.TD_CODETYEDOCUMENT = Demande.TD_CODETYEDOCUMENT;
+                    Objet.TD_LIBELLEDOCUMENT = Demande.TD_LIBELLEDOCUMENT;
+                    Objet.TD_ACTIF = Demande.TD_ACTIF;                    
                     // TYPEOPERATION travels on the object itself rather than in boEnvoi, which is
                     // passed empty.
-                    Objet.TYPEOPERATION = c.clsObjetEnvoi.TYPEOPERATION;                        
+                    Objet.TYPEOPERATION = Demande.clsObjetEnvoi.TYPEOPERATION;                        
 
                     boRetour.SetValue(true, bllTypeDocument.pvgMiseajour(clsDonnee, Objet, boEnvoi), "Opération effectuée avec succès !!!");
 
@@ -530,9 +530,9 @@ DECLARATION DES VARIABLES
             var culture = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = culture;
 
-            foreach (var c in Objets)
+            foreach (var Demande in Objets)
             {
-                if (c.clsObjetEnvoi == null)
+                if (Demande.clsObjetEnvoi == null)
                 {
                     var Resultat = new clsPartypedocument();
                     Resultat.clsResultat = new clsResultat();
@@ -544,7 +544,7 @@ DECLARATION DES VARIABLES
                 }
 
                 // TYPEOPERATION is required even though only OE_PARAM reaches the query.
-                if (string.IsNullOrEmpty(c.clsObjetEnvoi.TYPEOPERATION))
+                if (string.IsNullOrEmpty(Demande.clsObjetEnvoi.TYPEOPERATION))
                 {
                     var Resultat = new clsPartypedocument();
                     Resultat.clsResultat = new clsResultat();
@@ -561,12 +561,12 @@ DECLARATION DES VARIABLES
             {
 
                 clsDonnee.pvgDemarrerTransaction();
-                foreach (var c in Objets)
+                foreach (var Demande in Objets)
                 {
 
                     boEnvoi = new clsObjetEnvoi();
                     var bllTypeDocument = new clsPartypedocumentWSBLL();
-                    boEnvoi.OE_PARAM = c.OE_PARAM;
+                    boEnvoi.OE_PARAM = Demande.OE_PARAM;
                     boRetour.SetValue(true, bllTypeDocument.pvgChargerDansDataSet(clsDonnee, boEnvoi), "Opération effectuée avec succès !!!");
 
                     if (boRetour.OR_BOOLEEN)
