@@ -44,9 +44,9 @@ namespace Galdator.WCF
             // culture.
             System.Threading.Thread.CurrentThread.CurrentCulture = ci;
             ///Vérifie les données obligatoires
-            foreach (clsLot clsP in Objets)
+            foreach (clsLot Objet in Objets)
             {
-                if (clsP.clsObjetEnvoi == null)
+                if (Objet.clsObjetEnvoi == null)
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -57,7 +57,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.clsObjetEnvoi.TYPEOPERATION))
+                if (string.IsNullOrEmpty(Objet.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -70,7 +70,7 @@ namespace Galdator.WCF
 
                 // LT_CODELOT is required only for operation types "1" and "2". Type "0" may leave
                 // it empty.
-                if (string.IsNullOrEmpty(clsP.LT_CODELOT) && (clsP.clsObjetEnvoi.TYPEOPERATION == "1" || clsP.clsObjetEnvoi.TYPEOPERATION == "2"))
+                if (string.IsNullOrEmpty(Objet.LT_CODELOT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "1" || Objet.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -83,7 +83,7 @@ namespace Galdator.WCF
 
                 // The descriptive fields that follow are required only for types "0" and "1". Type
                 // "2" needs nothing beyond LT_CODELOT and TYPEOPERATION.
-                if (string.IsNullOrEmpty(clsP.TL_CODETYPELOT) && (clsP.clsObjetEnvoi.TYPEOPERATION == "0" || clsP.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(Objet.TL_CODETYPELOT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -94,7 +94,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.IL_CODEILOT) && (clsP.clsObjetEnvoi.TYPEOPERATION == "0" || clsP.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(Objet.IL_CODEILOT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -105,7 +105,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.AC_CODEACTEUR) && (clsP.clsObjetEnvoi.TYPEOPERATION == "0" || clsP.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(Objet.AC_CODEACTEUR) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -116,7 +116,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.LT_PRIXACHATLOT) && (clsP.clsObjetEnvoi.TYPEOPERATION == "0" || clsP.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(Objet.LT_PRIXACHATLOT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -127,7 +127,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.LT_PRIXVENTELOT) && (clsP.clsObjetEnvoi.TYPEOPERATION == "0" || clsP.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(Objet.LT_PRIXVENTELOT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -138,7 +138,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.LT_SUPERFICIELOT) && (clsP.clsObjetEnvoi.TYPEOPERATION == "0" || clsP.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(Objet.LT_SUPERFICIELOT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -149,7 +149,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.LT_DATESAISIE) && (clsP.clsObjetEnvoi.TYPEOPERATION == "0" || clsP.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(Objet.LT_DATESAISIE) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -160,7 +160,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.LT_NUMEROLOT) && (clsP.clsObjetEnvoi.TYPEOPERATION == "0" || clsP.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(Objet.LT_NUMEROLOT) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -171,7 +171,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.LT_LONGITUDE) && (clsP.clsObjetEnvoi.TYPEOPERATION == "0" || clsP.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(Objet.LT_LONGITUDE) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -182,7 +182,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.LT_LATITUDE) && (clsP.clsObjetEnvoi.TYPEOPERATION == "0" || clsP.clsObjetEnvoi.TYPEOPERATION == "1"))
+                if (string.IsNullOrEmpty(Objet.LT_LATITUDE) && (Objet.clsObjetEnvoi.TYPEOPERATION == "0" || Objet.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -200,32 +200,32 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgDemarrerTransaction();
                 //Début traitement
-                foreach (clsLot clsP in Objets)
+                foreach (clsLot Objet in Objets)
                 {
                     // A fresh send object is used for each lot, so no state from one lot carries
                     // over into the next.
                     loc_clsObjetEnvoi = new Galdator.BOJ.clsObjetEnvoi();
                     clsLotWSBLL loc_clsLotWSBLL = new clsLotWSBLL();
                     Galdator.BOJ.clsLot clsEnvoiWCF = new Galdator.BOJ.clsLot();
-                    clsEnvoiWCF.LT_CODELOT = clsP.LT_CODELOT;
-                    clsEnvoiWCF.TL_CODETYPELOT = clsP.TL_CODETYPELOT;
-                    clsEnvoiWCF.IL_CODEILOT = clsP.IL_CODEILOT;
-                    clsEnvoiWCF.AC_CODEACTEUR = clsP.AC_CODEACTEUR;
-                    clsEnvoiWCF.LT_NUMEROLOT = clsP.LT_NUMEROLOT;
-                    clsEnvoiWCF.LT_LONGITUDE = clsP.LT_LONGITUDE;
-                    clsEnvoiWCF.LT_LATITUDE = clsP.LT_LATITUDE;
-                    clsEnvoiWCF.LT_SUPERFICIELOT = clsP.LT_SUPERFICIELOT;
+                    clsEnvoiWCF.LT_CODELOT = Objet.LT_CODELOT;
+                    clsEnvoiWCF.TL_CODETYPELOT = Objet.TL_CODETYPELOT;
+                    clsEnvoiWCF.IL_CODEILOT = Objet.IL_CODEILOT;
+                    clsEnvoiWCF.AC_CODEACTEUR = Objet.AC_CODEACTEUR;
+                    clsEnvoiWCF.LT_NUMEROLOT = Objet.LT_NUMEROLOT;
+                    clsEnvoiWCF.LT_LONGITUDE = Objet.LT_LONGITUDE;
+                    clsEnvoiWCF.LT_LATITUDE = Objet.LT_LATITUDE;
+                    clsEnvoiWCF.LT_SUPERFICIELOT = Objet.LT_SUPERFICIELOT;
                     // Both prices and the date are not checked above for type "2": an empty one
                     // stands as 0 or DateTime.MinValue, since a delete needs only LT_CODELOT. An
                     // unparsable value throws a FormatException, and the general catch below turns
                     // it into a FALSE result. Under fr-FR a comma is the decimal separator:
                     // "1250,50" gives 1250.5.
-                    clsEnvoiWCF.LT_PRIXACHATLOT = string.IsNullOrEmpty(clsP.LT_PRIXACHATLOT) ? 0 : Double.Parse(clsP.LT_PRIXACHATLOT);
-                    clsEnvoiWCF.LT_PRIXVENTELOT = string.IsNullOrEmpty(clsP.LT_PRIXVENTELOT) ? 0 : Double.Parse(clsP.LT_PRIXVENTELOT);
+                    clsEnvoiWCF.LT_PRIXACHATLOT = string.IsNullOrEmpty(Objet.LT_PRIXACHATLOT) ? 0 : Double.Parse(Objet.LT_PRIXACHATLOT);
+                    clsEnvoiWCF.LT_PRIXVENTELOT = string.IsNullOrEmpty(Objet.LT_PRIXVENTELOT) ? 0 : Double.Parse(Objet.LT_PRIXVENTELOT);
                     // Parsing follows the fr-FR culture set above, so a date string is read day
                     // first, whatever the caller's own culture.
-                    clsEnvoiWCF.LT_DATESAISIE = string.IsNullOrEmpty(clsP.LT_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(clsP.LT_DATESAISIE);
-                    clsEnvoiWCF.TYPEOPERATION = clsP.clsObjetEnvoi.TYPEOPERATION;
+                    clsEnvoiWCF.LT_DATESAISIE = string.IsNullOrEmpty(Objet.LT_DATESAISIE) ? DateTime.MinValue : DateTime.Parse(Objet.LT_DATESAISIE);
+                    clsEnvoiWCF.TYPEOPERATION = Objet.clsObjetEnvoi.TYPEOPERATION;
                     // SetValue records true together with what pvgMiseajour returns. OR_BOOLEEN
                     // therefore reflects the most recent lot only, and the finally block acts on
                     // that value.
@@ -305,9 +305,9 @@ namespace Galdator.WCF
             System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = ci;
             ///Vérifie les données obligatoires
-            foreach (clsLot clsP in Objets)
+            foreach (clsLot Objet in Objets)
             {
-                if (clsP.clsObjetEnvoi == null)
+                if (Objet.clsObjetEnvoi == null)
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -318,7 +318,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.clsObjetEnvoi.TYPEOPERATION))
+                if (string.IsNullOrEmpty(Objet.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -331,7 +331,7 @@ namespace Galdator.WCF
 
                 // In generation mode every field is required whatever TYPEOPERATION says. The
                 // first empty one ends the call.
-                if (string.IsNullOrEmpty(clsP.AN_CODEANTENNE))
+                if (string.IsNullOrEmpty(Objet.AN_CODEANTENNE))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -343,7 +343,7 @@ namespace Galdator.WCF
                 }
 
 
-                if (string.IsNullOrEmpty(clsP.SI_CODESITE))
+                if (string.IsNullOrEmpty(Objet.SI_CODESITE))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -354,7 +354,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.IL_CODEILOT))
+                if (string.IsNullOrEmpty(Objet.IL_CODEILOT))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -365,7 +365,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.TL_CODETYPELOT))
+                if (string.IsNullOrEmpty(Objet.TL_CODETYPELOT))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -376,7 +376,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.AC_CODEACTEUR))
+                if (string.IsNullOrEmpty(Objet.AC_CODEACTEUR))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -387,7 +387,7 @@ namespace Galdator.WCF
                     return clsL[0];
                 }
 
-                if (string.IsNullOrEmpty(clsP.LT_DATESAISIE))
+                if (string.IsNullOrEmpty(Objet.LT_DATESAISIE))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -405,20 +405,20 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgDemarrerTransaction();
                 //Début traitement
-                foreach (clsLot clsP in Objets)
+                foreach (clsLot Objet in Objets)
                 {
                     loc_clsObjetEnvoi = new Galdator.BOJ.clsObjetEnvoi();
                     clsLotWSBLL loc_clsLotWSBLL = new clsLotWSBLL();
                     Galdator.BOJ.clsLot clsEnvoiWCF = new Galdator.BOJ.clsLot();
-                    clsEnvoiWCF.AN_CODEANTENNE = clsP.AN_CODEANTENNE;
-                    clsEnvoiWCF.SI_CODESITE = clsP.SI_CODESITE;
-                    clsEnvoiWCF.IL_CODEILOT = clsP.IL_CODEILOT;
-                    clsEnvoiWCF.TL_CODETYPELOT = clsP.TL_CODETYPELOT;
-                    clsEnvoiWCF.AC_CODEACTEUR = clsP.AC_CODEACTEUR;
+                    clsEnvoiWCF.AN_CODEANTENNE = Objet.AN_CODEANTENNE;
+                    clsEnvoiWCF.SI_CODESITE = Objet.SI_CODESITE;
+                    clsEnvoiWCF.IL_CODEILOT = Objet.IL_CODEILOT;
+                    clsEnvoiWCF.TL_CODETYPELOT = Objet.TL_CODETYPELOT;
+                    clsEnvoiWCF.AC_CODEACTEUR = Objet.AC_CODEACTEUR;
                     // Parsing uses the fr-FR thread culture set above, so the day comes before the
                     // month.
-                    clsEnvoiWCF.LT_DATESAISIE = DateTime.Parse(clsP.LT_DATESAISIE);
-                    clsEnvoiWCF.TYPEOPERATION = clsP.clsObjetEnvoi.TYPEOPERATION;
+                    clsEnvoiWCF.LT_DATESAISIE = DateTime.Parse(Objet.LT_DATESAISIE);
+                    clsEnvoiWCF.TYPEOPERATION = Objet.clsObjetEnvoi.TYPEOPERATION;
                     // The business layer creates the lots for the given site and block. It
                     // receives only the codes and the entry date, not prices or positions.
                     loc_clsObjetRetour.SetValue(true, loc_clsLotWSBLL.pvgGenererLot(clsDonnee, clsEnvoiWCF, loc_clsObjetEnvoi),
@@ -494,9 +494,9 @@ namespace Galdator.WCF
             System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = ci;
             ///Vérifie les données obligatoires
-            foreach (clsObjetEnvoiListe clsP in Objets)
+            foreach (clsObjetEnvoiListe Objet in Objets)
             {
-                if (clsP.clsObjetEnvoi == null)
+                if (Objet.clsObjetEnvoi == null)
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -509,7 +509,7 @@ namespace Galdator.WCF
 
                 // Any non-empty TYPEOPERATION is accepted here, and its value is not used further
                 // down in the listing.
-                if (string.IsNullOrEmpty(clsP.clsObjetEnvoi.TYPEOPERATION))
+                if (string.IsNullOrEmpty(Objet.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsLot clsLot = new clsLot();
                     clsLot.clsResultat = new clsResultat();
@@ -527,12 +527,12 @@ namespace Galdator.WCF
                 // closes.
                 clsDonnee.pvgDemarrerTransaction();
                 //Charger les données des lots
-                foreach (clsObjetEnvoiListe clsP in Objets)
+                foreach (clsObjetEnvoiListe Objet in Objets)
                 {
                     loc_clsObjetEnvoi = new Galdator.BOJ.clsObjetEnvoi();
                     clsLotWSBLL loc_clsLotWSBLL = new clsLotWSBLL();
                     // Only OE_PARAM is forwarded. The search criteria are entirely in that field.
-                    loc_clsObjetEnvoi.OE_PARAM = clsP.OE_PARAM;
+                    loc_clsObjetEnvoi.OE_PARAM = Objet.OE_PARAM;
                     loc_clsObjetRetour.SetValue(true, loc_clsLotWSBLL.pvgChargerDansDataSet(clsDonnee, loc_clsObjetEnvoi),
                         "Opération effectuée avec succès !!!");
 
