@@ -12,7 +12,6 @@ using System.Web;
 using System.Threading;
 using System.Globalization;
 using System.Data.SqlClient;
-using System.Drawing.Printing;
 using System.Data.SqlTypes;
 using System.Web.Hosting;
 using clsObjetRetour = Galdator.BOJ.clsObjetRetour;
@@ -50,13 +49,13 @@ namespace Galdator.WCF
             // A null Objets throws here, before the try, instead of returning a status object. An
             // empty list skips validation, opens and ends a transaction, and returns an empty list
             // with no status entry.
-            foreach (clsObjetEnvoiListe e in Objets)
+            foreach (clsObjetEnvoiListe loItem in Objets)
             {
                 // Each request item must carry a clsObjetEnvoi with a non-empty TYPEOPERATION. The
                 // first failure returns a single GNE0001 entry naming the missing field. For
                 // listing, TYPEOPERATION is checked only for presence and is never passed on; only
                 // OE_PARAM is.
-                if (e.clsObjetEnvoi == null)
+                if (loItem.clsObjetEnvoi == null)
                 {
                     clsParnatureproduit res = new clsParnatureproduit();
                     res.clsResultat = new clsResultat();
@@ -67,7 +66,7 @@ namespace Galdator.WCF
 
                     return liste;
                 }
-                else if (string.IsNullOrEmpty(e.clsObjetEnvoi.TYPEOPERATION))
+                else if (string.IsNullOrEmpty(loItem.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsParnatureproduit res = new clsParnatureproduit();
                     res.clsResultat = new clsResultat();
@@ -87,16 +86,16 @@ namespace Galdator.WCF
                 // Results from every item are appended to one flat list, so the caller cannot tell
                 // which entry came from which request item. An item that matches nothing adds a
                 // single GNE0280 entry, and all other entries from the batch stay in the list.
-                foreach (clsObjetEnvoiListe e in Objets)
+                foreach (clsObjetEnvoiListe loItem in Objets)
                 {
                     loObjetEnvoi = new clsObjetEnvoi();
-                    clsParnatureproduitWSBLL f = new clsParnatureproduitWSBLL();
+                    clsParnatureproduitWSBLL loNatureProduitWSBLL = new clsParnatureproduitWSBLL();
 
                     // Only OE_PARAM is forwarded to the data layer. The item's own clsObjetEnvoi
                     // is used just for the presence check above.
-                    loObjetEnvoi.OE_PARAM = e.OE_PARAM;
+                    loObjetEnvoi.OE_PARAM = loItem.OE_PARAM;
 
-                    loObjetRetour.SetValue(true, f.pvgChargerDansDataSet(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loObjetRetour.SetValue(true, loNatureProduitWSBLL.pvgChargerDansDataSet(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loObjetRetour.OR_BOOLEEN)
                     {
@@ -105,16 +104,16 @@ namespace Galdator.WCF
                         // turns into a FALSE entry.
                         if (loObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow oContexte in loObjetRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow oLigne in loObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 clsParnatureproduit res = new clsParnatureproduit();
                                 res.clsResultat = new clsResultat();
                                 // The row must contain these columns or the indexer throws
                                 // ArgumentException. A DBNull value becomes an empty string
                                 // through ToString.
-                                res.NP_CODENATUREPRODUIT = oContexte["NP_CODENATUREPRODUIT"].ToString();
-                                res.NP_LIBELLENATUREPRODUIT = oContexte["NP_LIBELLENATUREPRODUIT"].ToString();
-                                res.NP_ACTIF = oContexte["NP_ACTIF"].ToString();
+                                res.NP_CODENATUREPRODUIT = oLigne["NP_CODENATUREPRODUIT"].ToString();
+                                res.NP_LIBELLENATUREPRODUIT = oLigne["NP_LIBELLENATUREPRODUIT"].ToString();
+                                res.NP_ACTIF = oLigne["NP_ACTIF"].ToString();
 
                                 res.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 res.clsResultat.SL_RESULTAT = "TRUE";
@@ -188,9 +187,9 @@ namespace Galdator.WCF
             CultureInfo culture = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = culture;
 
-            foreach (clsObjetEnvoiListe e in Objets)
+            foreach (clsObjetEnvoiListe loItem in Objets)
             {
-                if (e.clsObjetEnvoi == null)
+                if (loItem.clsObjetEnvoi == null)
                 {
                     clsParnatureproduit res = new clsParnatureproduit();
                     res.clsResultat = new clsResultat();
@@ -201,7 +200,7 @@ namespace Galdator.WCF
 
                     return liste;
                 }
-                else if (string.IsNullOrEmpty(e.clsObjetEnvoi.TYPEOPERATION))
+                else if (string.IsNullOrEmpty(loItem.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsParnatureproduit res = new clsParnatureproduit();
                     res.clsResultat = new clsResultat();
@@ -218,27 +217,27 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgDemarrerTransaction();
 
-                foreach (clsObjetEnvoiListe e in Objets)
+                foreach (clsObjetEnvoiListe loItem in Objets)
                 {
                     loObjetEnvoi = new clsObjetEnvoi();
-                    clsParnatureproduitWSBLL f = new clsParnatureproduitWSBLL();
+                    clsParnatureproduitWSBLL loNatureProduitWSBLL = new clsParnatureproduitWSBLL();
 
-                    loObjetEnvoi.OE_PARAM = e.OE_PARAM;
+                    loObjetEnvoi.OE_PARAM = loItem.OE_PARAM;
 
                     // The combo loader is expected to return only code and label, so NP_ACTIF is
                     // not read here and stays unset on each result.
-                    loObjetRetour.SetValue(true, f.pvgChargerDansDataSetPourCombo(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loObjetRetour.SetValue(true, loNatureProduitWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loObjetRetour.OR_BOOLEEN)
                     {
                         if (loObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow oContexte in loObjetRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow oLigne in loObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 clsParnatureproduit res = new clsParnatureproduit();
                                 res.clsResultat = new clsResultat();
-                                res.NP_CODENATUREPRODUIT = oContexte["NP_CODENATUREPRODUIT"].ToString();
-                                res.NP_LIBELLENATUREPRODUIT = oContexte["NP_LIBELLENATUREPRODUIT"].ToString();
+                                res.NP_CODENATUREPRODUIT = oLigne["NP_CODENATUREPRODUIT"].ToString();
+                                res.NP_LIBELLENATUREPRODUIT = oLigne["NP_LIBELLENATUREPRODUIT"].ToString();
 
                                 res.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 res.clsResultat.SL_RESULTAT = "TRUE";
@@ -313,9 +312,9 @@ namespace Galdator.WCF
             // All items are validated before the transaction opens, so the first invalid item
             // rejects the whole batch with nothing written. A null entry in Objets, or a null
             // Objets, throws here outside any try and is not turned into a status object.
-            foreach (clsPartypelot e in Objets)
+            foreach (clsPartypelot loItem in Objets)
             {
-                if (e.clsObjetEnvoi == null)
+                if (loItem.clsObjetEnvoi == null)
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -326,7 +325,7 @@ namespace Galdator.WCF
 
                     return liste[0];
                 }
-                else if (string.IsNullOrEmpty(e.clsObjetEnvoi.TYPEOPERATION))
+                else if (string.IsNullOrEmpty(loItem.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -337,7 +336,7 @@ namespace Galdator.WCF
 
                     return liste[0];
                 }
-                else if (string.IsNullOrEmpty(e.TL_CODETYPELOT) && (e.clsObjetEnvoi.TYPEOPERATION == "1" || e.clsObjetEnvoi.TYPEOPERATION == "2"))
+                else if (string.IsNullOrEmpty(loItem.TL_CODETYPELOT) && (loItem.clsObjetEnvoi.TYPEOPERATION == "1" || loItem.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -348,7 +347,7 @@ namespace Galdator.WCF
 
                     return liste[0];
                 }
-                else if (string.IsNullOrEmpty(e.TL_LIBELLETYPELOT) && (e.clsObjetEnvoi.TYPEOPERATION == "0" || e.clsObjetEnvoi.TYPEOPERATION == "1"))
+                else if (string.IsNullOrEmpty(loItem.TL_LIBELLETYPELOT) && (loItem.clsObjetEnvoi.TYPEOPERATION == "0" || loItem.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -359,7 +358,7 @@ namespace Galdator.WCF
 
                     return liste[0];
                 }
-                else if (string.IsNullOrEmpty(e.TL_ACTIF) && (e.clsObjetEnvoi.TYPEOPERATION == "0" || e.clsObjetEnvoi.TYPEOPERATION == "1"))
+                else if (string.IsNullOrEmpty(loItem.TL_ACTIF) && (loItem.clsObjetEnvoi.TYPEOPERATION == "0" || loItem.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -378,32 +377,29 @@ namespace Galdator.WCF
 
                 // Every item runs inside the single transaction opened above, so items are
                 // committed or rolled back together, not one by one.
-                foreach (clsPartypelot e in Objets)
+                foreach (clsPartypelot loItem in Objets)
                 {
                     // A fresh clsObjetEnvoi is created for each item, so the OE_D and OE_X values
                     // set at the top of the method are not carried onto this object. Those values
                     // reach the data layer only through clsDonnee.
                     loObjetEnvoi = new clsObjetEnvoi();
-                    clsPartypelotWSBLL f = new clsPartypelotWSBLL();
+                    clsPartypelotWSBLL loTypeLotWSBLL = new clsPartypelotWSBLL();
 
                     // The DTO fields are copied onto a BOJ object, and TYPEOPERATION is moved from
                     // the nested clsObjetEnvoi onto the entity itself, because pvgMiseajour takes
                     // the BOJ type.
-                    Galdator.BOJ.clsPartypelot g = new Galdator.BOJ.clsPartypelot();
-                    g.TL_CODETYPELOT = e.TL_CODETYPELOT;
-                    g.TL_LIBELLETYPELOT = e.TL_LIBELLETYPELOT;
-                    g.TL_ACTIF = e.TL_ACTIF;
-                    g.TYPEOPERATION = e.clsObjetEnvoi.TYPEOPERATION;
+                    Galdator.BOJ.clsPartypelot loTypeLot = new Galdator.BOJ.clsPartypelot();
+                    loTypeLot.TL_CODETYPELOT = loItem.TL_CODETYPELOT;
+                    loTypeLot.TL_LIBELLETYPELOT = loItem.TL_LIBELLETYPELOT;
+                    loTypeLot.TL_ACTIF = loItem.TL_ACTIF;
+                    loTypeLot.TYPEOPERATION = loItem.clsObjetEnvoi.TYPEOPERATION;
 
                     // SetValue is always called with true, so OR_BOOLEEN becomes true whenever
                     // pvgMiseajour returns without throwing. Only an exception from pvgMiseajour
                     // moves control to the catch blocks, which set OR_BOOLEEN back to false so
                     // that the whole batch is rolled back.
-                    loObjetRetour.SetValue(true, f.pvgMiseajour(clsDonnee, g, loObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loObjetRetour.SetValue(true, loTypeLotWSBLL.pvgMiseajour(clsDonnee, loTypeLot, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
-                    // There is no else branch, so when OR_BOOLEEN is false nothing is added for
-                    // this item. If that happens for every item and nothing is thrown, liste stays
-                    // empty and the return below gives null.
                     if (loObjetRetour.OR_BOOLEEN)
                     {
                         clsPartypelot res = new clsPartypelot();
@@ -463,9 +459,9 @@ namespace Galdator.WCF
             CultureInfo culture = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = culture;
 
-            foreach (clsObjetEnvoiListe e in Objets)
+            foreach (clsObjetEnvoiListe loItem in Objets)
             {
-                if (e.clsObjetEnvoi == null)
+                if (loItem.clsObjetEnvoi == null)
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -476,7 +472,7 @@ namespace Galdator.WCF
 
                     return liste;
                 }
-                else if (string.IsNullOrEmpty(e.clsObjetEnvoi.TYPEOPERATION))
+                else if (string.IsNullOrEmpty(loItem.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -493,28 +489,28 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgDemarrerTransaction();
 
-                foreach (clsObjetEnvoiListe e in Objets)
+                foreach (clsObjetEnvoiListe loItem in Objets)
                 {
                     loObjetEnvoi = new clsObjetEnvoi();
-                    clsPartypelotWSBLL f = new clsPartypelotWSBLL();
+                    clsPartypelotWSBLL loTypeLotWSBLL = new clsPartypelotWSBLL();
 
-                    loObjetEnvoi.OE_PARAM = e.OE_PARAM;
+                    loObjetEnvoi.OE_PARAM = loItem.OE_PARAM;
 
                     // Listing reads are wrapped in the same transaction handling as updates, and
                     // the finally block ends it with the same OR_BOOLEEN-based flag.
-                    loObjetRetour.SetValue(true, f.pvgChargerDansDataSet(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loObjetRetour.SetValue(true, loTypeLotWSBLL.pvgChargerDansDataSet(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loObjetRetour.OR_BOOLEEN)
                     {
                         if (loObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow oContexte in loObjetRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow oLigne in loObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 clsPartypelot res = new clsPartypelot();
                                 res.clsResultat = new clsResultat();
-                                res.TL_CODETYPELOT = oContexte["TL_CODETYPELOT"].ToString();
-                                res.TL_LIBELLETYPELOT = oContexte["TL_LIBELLETYPELOT"].ToString();
-                                res.TL_ACTIF = oContexte["TL_ACTIF"].ToString();
+                                res.TL_CODETYPELOT = oLigne["TL_CODETYPELOT"].ToString();
+                                res.TL_LIBELLETYPELOT = oLigne["TL_LIBELLETYPELOT"].ToString();
+                                res.TL_ACTIF = oLigne["TL_ACTIF"].ToString();
 
                                 res.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 res.clsResultat.SL_RESULTAT = "TRUE";
@@ -583,9 +579,9 @@ namespace Galdator.WCF
             CultureInfo culture = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = culture;
 
-            foreach (clsObjetEnvoiListe e in Objets)
+            foreach (clsObjetEnvoiListe loItem in Objets)
             {
-                if (e.clsObjetEnvoi == null)
+                if (loItem.clsObjetEnvoi == null)
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -596,7 +592,7 @@ namespace Galdator.WCF
 
                     return liste;
                 }
-                else if (string.IsNullOrEmpty(e.clsObjetEnvoi.TYPEOPERATION))
+                else if (string.IsNullOrEmpty(loItem.clsObjetEnvoi.TYPEOPERATION))
                 {
                     clsPartypelot res = new clsPartypelot();
                     res.clsResultat = new clsResultat();
@@ -613,27 +609,27 @@ namespace Galdator.WCF
             {
                 clsDonnee.pvgDemarrerTransaction();
 
-                foreach (clsObjetEnvoiListe e in Objets)
+                foreach (clsObjetEnvoiListe loItem in Objets)
                 {
                     loObjetEnvoi = new clsObjetEnvoi();
-                    clsPartypelotWSBLL f = new clsPartypelotWSBLL();
+                    clsPartypelotWSBLL loTypeLotWSBLL = new clsPartypelotWSBLL();
 
-                    loObjetEnvoi.OE_PARAM = e.OE_PARAM;
+                    loObjetEnvoi.OE_PARAM = loItem.OE_PARAM;
 
-                    loObjetRetour.SetValue(true, f.pvgChargerDansDataSetPourCombo(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
+                    loObjetRetour.SetValue(true, loTypeLotWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, loObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (loObjetRetour.OR_BOOLEEN)
                     {
                         if (loObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow oContexte in loObjetRetour.OR_DATASET.Tables[0].Rows)
+                            foreach (DataRow oLigne in loObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 clsPartypelot res = new clsPartypelot();
                                 res.clsResultat = new clsResultat();
                                 // As in the nature-of-product combo, only code and label are
                                 // mapped, and TL_ACTIF is left unset.
-                                res.TL_CODETYPELOT = oContexte["TL_CODETYPELOT"].ToString();
-                                res.TL_LIBELLETYPELOT = oContexte["TL_LIBELLETYPELOT"].ToString();
+                                res.TL_CODETYPELOT = oLigne["TL_CODETYPELOT"].ToString();
+                                res.TL_LIBELLETYPELOT = oLigne["TL_LIBELLETYPELOT"].ToString();
 
                                 res.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 res.clsResultat.SL_RESULTAT = "TRUE";
