@@ -92,11 +92,11 @@ namespace Galdator.WCF
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
                         /* recupération dataset*/
-                        if (((DataSet)(clsObjetRetour.OR_DATASET)).Tables[0].Rows.Count > 0)
+                        if (clsObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
                             // Each row becomes one entry carrying its own SUCCESS status. A caller
                             // must read clsResultat on every entry, not only on the first.
-                            foreach (DataRow ligne in ((DataSet)(clsObjetRetour.OR_DATASET)).Tables[0].Rows)
+                            foreach (DataRow ligne in clsObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var retour = new clsAgent();
                                 retour.clsResultat = new clsResultat();
@@ -399,9 +399,9 @@ namespace Galdator.WCF
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
                         /* recupération dataset*/
-                        if (((DataSet)(clsObjetRetour.OR_DATASET)).Tables[0].Rows.Count > 0)
+                        if (clsObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow ligne in ((DataSet)(clsObjetRetour.OR_DATASET)).Tables[0].Rows)
+                            foreach (DataRow ligne in clsObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var retour = new clsParnatureacteur();
                                 retour.clsResultat = new clsResultat();
@@ -532,9 +532,9 @@ namespace Galdator.WCF
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
                         /* recupération dataset*/
-                        if (((DataSet)(clsObjetRetour.OR_DATASET)).Tables[0].Rows.Count > 0)
+                        if (clsObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow ligne in ((DataSet)(clsObjetRetour.OR_DATASET)).Tables[0].Rows)
+                            foreach (DataRow ligne in clsObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var retour = new clsParnatureacteur();
                                 retour.clsResultat = new clsResultat();
@@ -665,9 +665,9 @@ namespace Galdator.WCF
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
                         /* recupération dataset*/
-                        if (((DataSet)(clsObjetRetour.OR_DATASET)).Tables[0].Rows.Count > 0)
+                        if (clsObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow ligne in ((DataSet)(clsObjetRetour.OR_DATASET)).Tables[0].Rows)
+                            foreach (DataRow ligne in clsObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
                                 var retour = new clsParnatureacteur();
                                 retour.clsResultat = new clsResultat();

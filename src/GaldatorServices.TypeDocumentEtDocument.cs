@@ -33,8 +33,8 @@ namespace Galdator.WCF
             // them.
             Envoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
             Envoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
-            clsDonnee.vogCleCryptage = (Envoi.OE_D);
-            clsDonnee.vogUtilisateur = (Envoi.OE_X);
+            clsDonnee.vogCleCryptage = Envoi.OE_D;
+            clsDonnee.vogUtilisateur = Envoi.OE_X;
             List<clsPartypedocument> TypesDocument = new List<clsPartypedocument>();
             // Setting fr-FR on the current thread changes how the DataRow values are turned into
             // text by ToString below. For example, a decimal 1234.5 comes out as "1234,5".
@@ -80,7 +80,7 @@ namespace Galdator.WCF
                 {
                     Envoi = new BOJ.clsObjetEnvoi();
                     var TypeDocumentWSBLL = new WSBLL.clsPartypedocumentWSBLL();
-                    Envoi.OE_PARAM = (oi.OE_PARAM);
+                    Envoi.OE_PARAM = oi.OE_PARAM;
                     // OR_BOOLEEN, and therefore the commit or rollback in finally, reflects only
                     // the value set by the last SetValue. An entry with no rows adds a GNE0280
                     // item but does not stop the following entries.
@@ -148,7 +148,7 @@ namespace Galdator.WCF
                 // The transaction is always closed here. The argument is the negation of the
                 // status last recorded in retour. An exception thrown before any SetValue leaves
                 // retour as it was created.
-                clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
+                clsDonnee.pvgTerminerTransaction(!retour.OR_BOOLEEN);
             }
             return TypesDocument;
         }
@@ -166,8 +166,8 @@ namespace Galdator.WCF
             var Envoi = new BOJ.clsObjetEnvoi();
             Envoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
             Envoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
-            clsDonnee.vogCleCryptage = (Envoi.OE_D);
-            clsDonnee.vogUtilisateur = (Envoi.OE_X);
+            clsDonnee.vogCleCryptage = Envoi.OE_D;
+            clsDonnee.vogUtilisateur = Envoi.OE_X;
             List<clsPardocument> Documents = new List<clsPardocument>();
             CultureInfo vlgCulture = new CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = vlgCulture;
@@ -322,7 +322,7 @@ namespace Galdator.WCF
             {
                 // Whether changes are committed depends on OR_BOOLEEN as last set by SetValue, or
                 // false after a caught error.
-                clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
+                clsDonnee.pvgTerminerTransaction(!retour.OR_BOOLEEN);
             }
             // An empty Objets list adds no item, so the answer is then null.
             return Documents.Count > 0 ? Documents[0] : null;
@@ -337,8 +337,8 @@ namespace Galdator.WCF
             var Envoi = new BOJ.clsObjetEnvoi();
             Envoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
             Envoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
-            clsDonnee.vogCleCryptage = (Envoi.OE_D);
-            clsDonnee.vogUtilisateur = (Envoi.OE_X);
+            clsDonnee.vogCleCryptage = Envoi.OE_D;
+            clsDonnee.vogUtilisateur = Envoi.OE_X;
             List<clsPardocument> Documents = new List<clsPardocument>();
             CultureInfo vlgCulture = new CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = vlgCulture;
@@ -377,7 +377,7 @@ namespace Galdator.WCF
                 {
                     Envoi = new BOJ.clsObjetEnvoi();
                     var DocumentWSBLL = new WSBLL.clsPardocumentWSBLL();
-                    Envoi.OE_PARAM = (oi.OE_PARAM);
+                    Envoi.OE_PARAM = oi.OE_PARAM;
                     // This uses pvgChargerDansDataSet, which returns all four document columns.
                     // The pick-list method below calls pvgChargerDansDataSetPourCombo and reads
                     // only code and label.
@@ -445,7 +445,7 @@ namespace Galdator.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
+                clsDonnee.pvgTerminerTransaction(!retour.OR_BOOLEEN);
             }
             return Documents;
         }
@@ -459,8 +459,8 @@ namespace Galdator.WCF
             var Envoi = new BOJ.clsObjetEnvoi();
             Envoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
             Envoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
-            clsDonnee.vogCleCryptage = (Envoi.OE_D);
-            clsDonnee.vogUtilisateur = (Envoi.OE_X);
+            clsDonnee.vogCleCryptage = Envoi.OE_D;
+            clsDonnee.vogUtilisateur = Envoi.OE_X;
             List<clsPardocument> Documents = new List<clsPardocument>();
             CultureInfo vlgCulture = new CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = vlgCulture;
@@ -501,7 +501,7 @@ namespace Galdator.WCF
                 {
                     Envoi = new BOJ.clsObjetEnvoi();
                     var DocumentWSBLL = new WSBLL.clsPardocumentWSBLL();
-                    Envoi.OE_PARAM = (oi.OE_PARAM);
+                    Envoi.OE_PARAM = oi.OE_PARAM;
                     // A query error surfaces as an exception, not as a false OR_BOOLEEN. The catch
                     // blocks report it with the exception message and no message code.
                     retour.SetValue(true, DocumentWSBLL.pvgChargerDansDataSetPourCombo(clsDonnee, Envoi), "Opération effectuée avec succès !!!");
@@ -564,7 +564,7 @@ namespace Galdator.WCF
             {
                 // The read runs inside a transaction like the write methods, and it is closed here
                 // on every path.
-                clsDonnee.pvgTerminerTransaction((!retour.OR_BOOLEEN));
+                clsDonnee.pvgTerminerTransaction(!retour.OR_BOOLEEN);
             }
             return Documents;
         }
