@@ -177,8 +177,8 @@ namespace Galdator.WCF
                         TYPEOPERATION = objet.clsObjetEnvoi.TYPEOPERATION
 
                     };
-                    // The success flag is taken from the value pvgMiseajour returns. Only entries
-                    // that report success add a SUCCESS item to the list.
+                    // The success flag is set to true: a pvgMiseajour that fails throws, and the
+                    // catch answers its error.
                     lvrRetour.SetValue(true, clsBalancestockWSBLL.pvgMiseajour(clsDonnee, cltBalancestock, clsObjetEnvoi), "Opération effectuée avec succès !!!");
 
                     if (lvrRetour.OR_BOOLEEN)

@@ -190,9 +190,8 @@ namespace Galdator.WCF
             CultureInfo vlCultureInfo = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = vlCultureInfo;
 
-            // The required fields depend on TYPEOPERATION. SI_CODESITE is required for "0"? No: it
-            // is required for "1" and "2". The document fields are required for "0" and "1". For
-            // "2", only SI_CODESITE is checked. Any other non-empty value skips all field checks.
+            // The required fields depend on TYPEOPERATION: SI_CODESITE for "1" and "2", the document
+            // fields for "0" and "1". Any other non-empty value skips all field checks.
             foreach (clsSitedocument vlItemObjetEnvoi in Objets)
             {
                 if (vlItemObjetEnvoi.clsObjetEnvoi == null)

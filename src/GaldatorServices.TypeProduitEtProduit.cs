@@ -454,7 +454,7 @@ namespace Galdator.WCF
             CultureInfo ci = new CultureInfo("fr-FR");
             // The French culture is set on the request thread before any parsing, because the
             // DateTime.Parse calls below read dates with the current culture. For example,
-            // "05/03/2020" is read as 5 March, not 4 May.
+            // "05/03/2020" is read as 5 March, not 3 May.
             Thread.CurrentThread.CurrentCulture = ci;
 
             // First pass: every item is checked before any database work begins. The method stops
