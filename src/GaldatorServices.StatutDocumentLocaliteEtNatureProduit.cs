@@ -46,24 +46,24 @@ namespace Galdator.WCF
             {
                 if (v_item.clsObjetEnvoi == null)
                 {
-                    var v_clsObjetEnvoi = new clsParstatutdocuments();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParstatutdocuments();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    v_List.Add(v_Reponse);
                     // Validation stops at the first failure and returns a list holding only that
                     // error entry.
                     return v_List;
                 }
                 if (string.IsNullOrEmpty(v_item.clsObjetEnvoi.TYPEOPERATION))
                 {
-                    var v_clsObjetEnvoi = new clsParstatutdocuments();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParstatutdocuments();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    v_List.Add(v_Reponse);
                     return v_List;
                 }                
             }
@@ -88,38 +88,38 @@ namespace Galdator.WCF
                         {
                             foreach (DataRow v_row in pclsObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
-                                var v_clsObjetEnvoi = new clsParstatutdocuments();
-                                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                                v_clsObjetEnvoi.ST_CODESTATUTDOCUMENT = v_row["ST_CODESTATUTDOCUMENT"].ToString();
-                                v_clsObjetEnvoi.ST_LIBELLESTATUTDOCUMENT = v_row["ST_LIBELLESTATUTDOCUMENT"].ToString();
+                                var v_Reponse = new clsParstatutdocuments();
+                                v_Reponse.clsResultat = new clsResultat();
+                                v_Reponse.ST_CODESTATUTDOCUMENT = v_row["ST_CODESTATUTDOCUMENT"].ToString();
+                                v_Reponse.ST_LIBELLESTATUTDOCUMENT = v_row["ST_LIBELLESTATUTDOCUMENT"].ToString();
 
-                                v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "TRUE";
-                                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                v_List.Add(v_clsObjetEnvoi);
+                                v_Reponse.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                v_Reponse.clsResultat.SL_RESULTAT = "TRUE";
+                                v_Reponse.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                v_List.Add(v_Reponse);
                             }
                         }
                         else
                         {
                             // An empty result still adds one entry, with code GNE0280, so the list
                             // is never empty for a request item that ran.
-                            var v_clsObjetEnvoi = new clsParstatutdocuments();
-                            v_clsObjetEnvoi.clsResultat = new clsResultat();
-                            v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                            v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            v_List.Add(v_clsObjetEnvoi);
+                            var v_Reponse = new clsParstatutdocuments();
+                            v_Reponse.clsResultat = new clsResultat();
+                            v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                            v_Reponse.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            v_List.Add(v_Reponse);
                         }
 
                     }
                     else
                     {
-                        var v_clsObjetEnvoi = new clsParstatutdocuments();
-                        v_clsObjetEnvoi.clsResultat = new clsResultat();
-                        v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                        v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        v_List.Add(v_clsObjetEnvoi);
+                        var v_Reponse = new clsParstatutdocuments();
+                        v_Reponse.clsResultat = new clsResultat();
+                        v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                        v_Reponse.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        v_List.Add(v_Reponse);
                     }
                 }
                 
@@ -128,19 +128,19 @@ namespace Galdator.WCF
             {
                 // Entries added for earlier items stay in the list; this error entry is appended
                 // after them and carries no SL_CODEMESSAGE.
-                var v_clsObjetEnvoi = new clsParstatutdocuments();
-                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = ex.Message;
-                v_List.Add(v_clsObjetEnvoi);
+                var v_Reponse = new clsParstatutdocuments();
+                v_Reponse.clsResultat = new clsResultat();
+                v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                v_Reponse.clsResultat.SL_MESSAGE = ex.Message;
+                v_List.Add(v_Reponse);
             }
             catch (Exception ex)
             {
-                var v_clsObjetEnvoi = new clsParstatutdocuments();
-                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = ex.Message;
-                v_List.Add(v_clsObjetEnvoi);
+                var v_Reponse = new clsParstatutdocuments();
+                v_Reponse.clsResultat = new clsResultat();
+                v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                v_Reponse.clsResultat.SL_MESSAGE = ex.Message;
+                v_List.Add(v_Reponse);
             }
             finally
             {
@@ -173,58 +173,58 @@ namespace Galdator.WCF
             {
                 if (v_item.clsObjetEnvoi == null)
                 {
-                    var v_clsObjetEnvoi = new clsParlocalite();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParlocalite();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    v_List.Add(v_Reponse);
                     // The error entry is the only item in the list here, so index 0 is that error.
                     return v_List[0];
                 }
                 if (string.IsNullOrEmpty(v_item.clsObjetEnvoi.TYPEOPERATION))
                 {
-                    var v_clsObjetEnvoi = new clsParlocalite();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParlocalite();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    v_List.Add(v_Reponse);
                     return v_List[0];
                 }                
                 // The locality code is required when TYPEOPERATION is "1" or "2"; for "0" it may
                 // be empty.
                 if (string.IsNullOrEmpty(v_item.LO_CODELOCALITE) && (v_item.clsObjetEnvoi.TYPEOPERATION == "1" || v_item.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
-                    var v_clsObjetEnvoi = new clsParlocalite();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! LO_CODELOCALITE";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParlocalite();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! LO_CODELOCALITE";
+                    v_List.Add(v_Reponse);
                     return v_List[0];
                 }
                 // The establishment code is required only when TYPEOPERATION is "0" or "1".
                 if (string.IsNullOrEmpty(v_item.ET_CODEETABLISSEMENT) && (v_item.clsObjetEnvoi.TYPEOPERATION == "0" || v_item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    var v_clsObjetEnvoi = new clsParlocalite();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! ET_CODEETABLISSEMENT";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParlocalite();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! ET_CODEETABLISSEMENT";
+                    v_List.Add(v_Reponse);
                     return v_List[0];
                 }
                 // The label is required only when TYPEOPERATION is "0" or "1"; with "2" only the
                 // locality code is checked.
                 if (string.IsNullOrEmpty(v_item.LO_LIBELLELOCALITE) && (v_item.clsObjetEnvoi.TYPEOPERATION == "0" || v_item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    var v_clsObjetEnvoi = new clsParlocalite();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! LO_LIBELLELOCALITE";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParlocalite();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! LO_LIBELLELOCALITE";
+                    v_List.Add(v_Reponse);
                     return v_List[0];
                 }
             }
@@ -249,13 +249,13 @@ namespace Galdator.WCF
                     pclsObjetRetour.SetValue(true, pclsParlocaliteWSBLL.pvgMiseajour(clsDonnee, pclsParlocalite, pclsObjetEnvoi), "Opération effectuée avec succès !!!");
                     if (pclsObjetRetour.OR_BOOLEEN)
                     {
-                        var v_clsObjetEnvoi = new clsParlocalite();
-                        v_clsObjetEnvoi.clsResultat = new clsResultat();
+                        var v_Reponse = new clsParlocalite();
+                        v_Reponse.clsResultat = new clsResultat();
 
-                        v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "TRUE";
-                        v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        v_List.Add(v_clsObjetEnvoi);
+                        v_Reponse.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        v_Reponse.clsResultat.SL_RESULTAT = "TRUE";
+                        v_Reponse.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        v_List.Add(v_Reponse);
                         
                     }
                 }
@@ -267,21 +267,21 @@ namespace Galdator.WCF
                 v_List.Clear();
                 // The entries of earlier items, rolled back, were cleared above, so the caller
                 // receives this error at index 0.
-                var v_clsObjetEnvoi = new clsParlocalite();
-                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = ex.Message;
-                v_List.Add(v_clsObjetEnvoi);
+                var v_Reponse = new clsParlocalite();
+                v_Reponse.clsResultat = new clsResultat();
+                v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                v_Reponse.clsResultat.SL_MESSAGE = ex.Message;
+                v_List.Add(v_Reponse);
             }
             catch (Exception ex)
             {
                 pclsObjetRetour.OR_BOOLEEN = false;
                 v_List.Clear();
-                var v_clsObjetEnvoi = new clsParlocalite();
-                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = ex.Message;
-                v_List.Add(v_clsObjetEnvoi);
+                var v_Reponse = new clsParlocalite();
+                v_Reponse.clsResultat = new clsResultat();
+                v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                v_Reponse.clsResultat.SL_MESSAGE = ex.Message;
+                v_List.Add(v_Reponse);
             }
             finally
             {
@@ -315,22 +315,22 @@ namespace Galdator.WCF
             {
                 if (v_item.clsObjetEnvoi == null)
                 {
-                    var v_clsObjetEnvoi = new clsParlocalite();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParlocalite();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    v_List.Add(v_Reponse);
                     return v_List;
                 }
                 if (string.IsNullOrEmpty(v_item.clsObjetEnvoi.TYPEOPERATION))
                 {
-                    var v_clsObjetEnvoi = new clsParlocalite();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParlocalite();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    v_List.Add(v_Reponse);
                     return v_List;
                 }
             }
@@ -353,37 +353,37 @@ namespace Galdator.WCF
                         {
                             foreach (DataRow v_row in pclsObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
-                                var v_clsObjetEnvoi = new clsParlocalite();
-                                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                                v_clsObjetEnvoi.LO_CODELOCALITE = v_row["LO_CODELOCALITE"].ToString();
-                                v_clsObjetEnvoi.ET_CODEETABLISSEMENT = v_row["ET_CODEETABLISSEMENT"].ToString();
-                                v_clsObjetEnvoi.LO_LIBELLELOCALITE = v_row["LO_LIBELLELOCALITE"].ToString();
+                                var v_Reponse = new clsParlocalite();
+                                v_Reponse.clsResultat = new clsResultat();
+                                v_Reponse.LO_CODELOCALITE = v_row["LO_CODELOCALITE"].ToString();
+                                v_Reponse.ET_CODEETABLISSEMENT = v_row["ET_CODEETABLISSEMENT"].ToString();
+                                v_Reponse.LO_LIBELLELOCALITE = v_row["LO_LIBELLELOCALITE"].ToString();
 
-                                v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "TRUE";
-                                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                v_List.Add(v_clsObjetEnvoi);
+                                v_Reponse.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                v_Reponse.clsResultat.SL_RESULTAT = "TRUE";
+                                v_Reponse.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                v_List.Add(v_Reponse);
                             }
                         }
                         else
                         {
-                            var v_clsObjetEnvoi = new clsParlocalite();
-                            v_clsObjetEnvoi.clsResultat = new clsResultat();
-                            v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                            v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            v_List.Add(v_clsObjetEnvoi);
+                            var v_Reponse = new clsParlocalite();
+                            v_Reponse.clsResultat = new clsResultat();
+                            v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                            v_Reponse.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            v_List.Add(v_Reponse);
                         }
 
                     }
                     else
                     {
-                        var v_clsObjetEnvoi = new clsParlocalite();
-                        v_clsObjetEnvoi.clsResultat = new clsResultat();
-                        v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                        v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        v_List.Add(v_clsObjetEnvoi);
+                        var v_Reponse = new clsParlocalite();
+                        v_Reponse.clsResultat = new clsResultat();
+                        v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                        v_Reponse.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        v_List.Add(v_Reponse);
                     }
                 }
                 
@@ -391,19 +391,19 @@ namespace Galdator.WCF
             catch (SqlException ex)
             {
                 // Earlier entries are kept, and this entry carries no SL_CODEMESSAGE.
-                var v_clsObjetEnvoi = new clsParlocalite();
-                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = ex.Message;
-                v_List.Add(v_clsObjetEnvoi);
+                var v_Reponse = new clsParlocalite();
+                v_Reponse.clsResultat = new clsResultat();
+                v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                v_Reponse.clsResultat.SL_MESSAGE = ex.Message;
+                v_List.Add(v_Reponse);
             }
             catch (Exception ex)
             {
-                var v_clsObjetEnvoi = new clsParlocalite();
-                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = ex.Message;
-                v_List.Add(v_clsObjetEnvoi);
+                var v_Reponse = new clsParlocalite();
+                v_Reponse.clsResultat = new clsResultat();
+                v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                v_Reponse.clsResultat.SL_MESSAGE = ex.Message;
+                v_List.Add(v_Reponse);
             }
             finally
             {
@@ -433,22 +433,22 @@ namespace Galdator.WCF
             {
                 if (v_item.clsObjetEnvoi == null)
                 {
-                    var v_clsObjetEnvoi = new clsParlocalite();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParlocalite();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    v_List.Add(v_Reponse);
                     return v_List;
                 }
                 if (string.IsNullOrEmpty(v_item.clsObjetEnvoi.TYPEOPERATION))
                 {
-                    var v_clsObjetEnvoi = new clsParlocalite();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParlocalite();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    v_List.Add(v_Reponse);
                     return v_List;
                 }
             }
@@ -471,36 +471,36 @@ namespace Galdator.WCF
                         {
                             foreach (DataRow v_row in pclsObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
-                                var v_clsObjetEnvoi = new clsParlocalite();
-                                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                                v_clsObjetEnvoi.LO_CODELOCALITE = v_row["LO_CODELOCALITE"].ToString();
-                                v_clsObjetEnvoi.LO_LIBELLELOCALITE = v_row["LO_LIBELLELOCALITE"].ToString();
+                                var v_Reponse = new clsParlocalite();
+                                v_Reponse.clsResultat = new clsResultat();
+                                v_Reponse.LO_CODELOCALITE = v_row["LO_CODELOCALITE"].ToString();
+                                v_Reponse.LO_LIBELLELOCALITE = v_row["LO_LIBELLELOCALITE"].ToString();
 
-                                v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "TRUE";
-                                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                v_List.Add(v_clsObjetEnvoi);
+                                v_Reponse.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                v_Reponse.clsResultat.SL_RESULTAT = "TRUE";
+                                v_Reponse.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                v_List.Add(v_Reponse);
                             }
                         }
                         else
                         {
-                            var v_clsObjetEnvoi = new clsParlocalite();
-                            v_clsObjetEnvoi.clsResultat = new clsResultat();
-                            v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                            v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            v_List.Add(v_clsObjetEnvoi);
+                            var v_Reponse = new clsParlocalite();
+                            v_Reponse.clsResultat = new clsResultat();
+                            v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                            v_Reponse.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            v_List.Add(v_Reponse);
                         }
 
                     }
                     else
                     {
-                        var v_clsObjetEnvoi = new clsParlocalite();
-                        v_clsObjetEnvoi.clsResultat = new clsResultat();
-                        v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                        v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        v_List.Add(v_clsObjetEnvoi);
+                        var v_Reponse = new clsParlocalite();
+                        v_Reponse.clsResultat = new clsResultat();
+                        v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                        v_Reponse.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        v_List.Add(v_Reponse);
                     }
                 }
                 
@@ -509,19 +509,19 @@ namespace Galdator.WCF
             {
                 // This entry is appended after any entries already produced and has no
                 // SL_CODEMESSAGE.
-                var v_clsObjetEnvoi = new clsParlocalite();
-                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = ex.Message;
-                v_List.Add(v_clsObjetEnvoi);
+                var v_Reponse = new clsParlocalite();
+                v_Reponse.clsResultat = new clsResultat();
+                v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                v_Reponse.clsResultat.SL_MESSAGE = ex.Message;
+                v_List.Add(v_Reponse);
             }
             catch (Exception ex)
             {
-                var v_clsObjetEnvoi = new clsParlocalite();
-                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = ex.Message;
-                v_List.Add(v_clsObjetEnvoi);
+                var v_Reponse = new clsParlocalite();
+                v_Reponse.clsResultat = new clsResultat();
+                v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                v_Reponse.clsResultat.SL_MESSAGE = ex.Message;
+                v_List.Add(v_Reponse);
             }
             finally
             {
@@ -551,56 +551,56 @@ namespace Galdator.WCF
             {
                 if (v_item.clsObjetEnvoi == null)
                 {
-                    var v_clsObjetEnvoi = new clsParnatureproduit();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParnatureproduit();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
+                    v_List.Add(v_Reponse);
                     return v_List[0];
                 }
                 if (string.IsNullOrEmpty(v_item.clsObjetEnvoi.TYPEOPERATION))
                 {
-                    var v_clsObjetEnvoi = new clsParnatureproduit();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParnatureproduit();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
+                    v_List.Add(v_Reponse);
                     return v_List[0];
                 }                
                 // The product kind code is required when TYPEOPERATION is "1" or "2".
                 if (string.IsNullOrEmpty(v_item.NP_CODENATUREPRODUIT) && (v_item.clsObjetEnvoi.TYPEOPERATION == "1" || v_item.clsObjetEnvoi.TYPEOPERATION == "2"))
                 {
-                    var v_clsObjetEnvoi = new clsParnatureproduit();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NP_CODENATUREPRODUIT";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParnatureproduit();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NP_CODENATUREPRODUIT";
+                    v_List.Add(v_Reponse);
                     return v_List[0];
                 }
                 // The label is required only when TYPEOPERATION is "0" or "1".
                 if (string.IsNullOrEmpty(v_item.NP_LIBELLENATUREPRODUIT) && (v_item.clsObjetEnvoi.TYPEOPERATION == "0" || v_item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    var v_clsObjetEnvoi = new clsParnatureproduit();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NP_LIBELLENATUREPRODUIT";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParnatureproduit();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NP_LIBELLENATUREPRODUIT";
+                    v_List.Add(v_Reponse);
                     return v_List[0];
                 }
                 // NP_ACTIF is taken as a string and only checked for presence, not for its value,
                 // when TYPEOPERATION is "0" or "1".
                 if (string.IsNullOrEmpty(v_item.NP_ACTIF) && (v_item.clsObjetEnvoi.TYPEOPERATION == "0" || v_item.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
-                    var v_clsObjetEnvoi = new clsParnatureproduit();
-                    v_clsObjetEnvoi.clsResultat = new clsResultat();
-                    v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "GNE0001";
-                    v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                    v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NP_ACTIF";
-                    v_List.Add(v_clsObjetEnvoi);
+                    var v_Reponse = new clsParnatureproduit();
+                    v_Reponse.clsResultat = new clsResultat();
+                    v_Reponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                    v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                    v_Reponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! NP_ACTIF";
+                    v_List.Add(v_Reponse);
                     return v_List[0];
                 }
             }
@@ -625,13 +625,13 @@ namespace Galdator.WCF
                     pclsObjetRetour.SetValue(true, pclsParnatureproduitWSBLL.pvgMiseajour(clsDonnee, pclsParnatureproduit, pclsObjetEnvoi), "Opération effectuée avec succès !!!");
                     if (pclsObjetRetour.OR_BOOLEEN)
                     {
-                        var v_clsObjetEnvoi = new clsParnatureproduit();
-                        v_clsObjetEnvoi.clsResultat = new clsResultat();
+                        var v_Reponse = new clsParnatureproduit();
+                        v_Reponse.clsResultat = new clsResultat();
 
-                        v_clsObjetEnvoi.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "TRUE";
-                        v_clsObjetEnvoi.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        v_List.Add(v_clsObjetEnvoi);
+                        v_Reponse.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        v_Reponse.clsResultat.SL_RESULTAT = "TRUE";
+                        v_Reponse.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        v_List.Add(v_Reponse);
                         
                     }
                 }
@@ -643,21 +643,21 @@ namespace Galdator.WCF
                 v_List.Clear();
                 // The entries of earlier items, rolled back, were cleared above, so the caller
                 // receives this error at index 0.
-                var v_clsObjetEnvoi = new clsParnatureproduit();
-                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = ex.Message;
-                v_List.Add(v_clsObjetEnvoi);
+                var v_Reponse = new clsParnatureproduit();
+                v_Reponse.clsResultat = new clsResultat();
+                v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                v_Reponse.clsResultat.SL_MESSAGE = ex.Message;
+                v_List.Add(v_Reponse);
             }
             catch (Exception ex)
             {
                 pclsObjetRetour.OR_BOOLEEN = false;
                 v_List.Clear();
-                var v_clsObjetEnvoi = new clsParnatureproduit();
-                v_clsObjetEnvoi.clsResultat = new clsResultat();
-                v_clsObjetEnvoi.clsResultat.SL_RESULTAT = "FALSE";
-                v_clsObjetEnvoi.clsResultat.SL_MESSAGE = ex.Message;
-                v_List.Add(v_clsObjetEnvoi);
+                var v_Reponse = new clsParnatureproduit();
+                v_Reponse.clsResultat = new clsResultat();
+                v_Reponse.clsResultat.SL_RESULTAT = "FALSE";
+                v_Reponse.clsResultat.SL_MESSAGE = ex.Message;
+                v_List.Add(v_Reponse);
             }
             finally
             {
